@@ -4,6 +4,8 @@ using System.Linq;
 using Tekla.Structures.Model;
 using System.Collections;
 using pelnovel;
+using Model = Tekla.Structures.Model.Model;
+using StringLookup = ResourceStringTable;
 
 namespace BranoTec
 {

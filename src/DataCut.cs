@@ -5,6 +5,7 @@ using Tekla.Structures.Model;
 using Tekla.Structures.Model.UI;
 using Tekla.Structures;
 using pelnovel;
+using Model = Tekla.Structures.Model.Model;
 
 namespace BranoTec
 {

@@ -8,9 +8,8 @@ using Tekla.Structures.Model;
 using Tekla.Structures.Catalogs;
 using Microsoft.Office.Interop.Excel;
 using pelnovel;
-using ClipboardUserSpace;
 using BranoTec;
-using BranoTec.Helper;
+using CellAddress = ColumnAddress;
 
 namespace BranoTec
 {

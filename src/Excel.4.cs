@@ -30,7 +30,7 @@ namespace BranoTec
             heightOfImageCellsMaximalValue = 0;
 
             // per all selected items
-            foreach (ListItem item in this.selectedItems)
+            foreach (ListItem item in selectedItems)
             {
                 // do something if allow item according to items settings filter
                 bool allowItem = true;
@@ -144,7 +144,7 @@ namespace BranoTec
                                     }
                                     
                                     // Several cuts on one end are joined with ", ", e.g. "15, 30".
-                                    uhol1 += Precision.GetRoundedValueString(number: Math.Abs(val), type: PrecisionTypes.Angle);                                            
+                                    uhol1 += Precision.GetRoundedValueString(Math.Abs(val), PrecisionTypes.Angle);                                            
                                 }
 
                                 // pre rezPoziciuY // angles by axis Y
@@ -166,7 +166,7 @@ namespace BranoTec
                                         val = 0;
                                     }
 
-                                    uhol2 += Precision.GetRoundedValueString(number: Math.Abs(val), type: PrecisionTypes.Angle);
+                                    uhol2 += Precision.GetRoundedValueString(Math.Abs(val), PrecisionTypes.Angle);
                                 }
 
                                 // pre rezPoziciuZ // angles by axis Z
@@ -188,7 +188,7 @@ namespace BranoTec
                                         val = 0;
                                     }
 
-                                    uhol3 += Precision.GetRoundedValueString(number: Math.Abs(val), type: PrecisionTypes.Angle);                                            
+                                    uhol3 += Precision.GetRoundedValueString(Math.Abs(val), PrecisionTypes.Angle);                                            
                                 }
 
                                 // pre rezPoziciuZ // angles by axis Z
@@ -210,7 +210,7 @@ namespace BranoTec
                                         val = 0;
                                     }
 
-                                    uhol4 += Precision.GetRoundedValueString(number: Math.Abs(val), type: PrecisionTypes.Angle);                                         
+                                    uhol4 += Precision.GetRoundedValueString(Math.Abs(val), PrecisionTypes.Angle);                                         
                                 }
 
                                 // The Y and Z lists are rearranged here: start Z, end Z, start Y,
@@ -518,7 +518,7 @@ namespace BranoTec
                                         xlWorkSheet.Cells[row, currentColumn].VerticalAlignment = XlVAlign.xlVAlignTop;
                                         // Integer attributes use the surface precision for
                                         // formatting, like doubles.
-                                        xlWorkSheet.Cells[row, currentColumn] = Precision.GetRoundedValueString(number: userProperty, type: PrecisionTypes.Surface);
+                                        xlWorkSheet.Cells[row, currentColumn] = Precision.GetRoundedValueString(userProperty, PrecisionTypes.Surface);
                                     }
                                     // column type double
                                     else if (BeamParameters.userAttributeTypes[item.name] == typeof(double))
@@ -526,7 +526,7 @@ namespace BranoTec
                                         double userProperty = 0.0;
                                         actPart.part.GetUserProperty(item.name, ref userProperty);
                                         xlWorkSheet.Cells[row, currentColumn].VerticalAlignment = XlVAlign.xlVAlignTop;
-                                        xlWorkSheet.Cells[row, currentColumn] = Precision.GetRoundedValueString(number: userProperty, type: PrecisionTypes.Surface);
+                                        xlWorkSheet.Cells[row, currentColumn] = Precision.GetRoundedValueString(userProperty, PrecisionTypes.Surface);
                                     }
                                     // column type string
                                     else if (BeamParameters.userAttributeTypes[item.name] == typeof(string))

@@ -266,7 +266,8 @@ namespace BranoTec
             public enum ActionWithListType
             {
                 USE,
-                IGNORE
+                IGNORE,
+                LIMIT
             }
         }
 }

@@ -594,7 +594,7 @@ namespace BranoTec
                 ProgressBarHandler.GetInstance().Reset(0, num, 1, ResourceStringTable.LookupString(17322));
                 manager2.PrepareGeometries();
                 manager2.CountGoverningArea();
-                Rectangle goveringningArea = manager2.GoverningArea;
+                AreaSize goveringningArea = manager2.GoverningArea;
                 // geometryStopwatch is never started, so the time recorded here stays zero unless
                 // something else starts it.
                 this.geometryStopwatch.Stop();

@@ -18,6 +18,8 @@ using Tekla.Structures.Catalogs;
 using Tekla.Structures.Dialog;
 using TSD = Tekla.Structures.Dialog;
 using Tekla.Structures.Datatype;
+using ModelObjectSelector = Tekla.Structures.Model.UI.ModelObjectSelector;
+using Model = Tekla.Structures.Model.Model;
 
 namespace BranoTec
 {
@@ -38,7 +40,7 @@ namespace BranoTec
             }
         }
 
-        public enum ExportedReportFormats { Excel, WebBrowser };
+        public enum ExportedReportFormats { Excel, WebBrowser, PDF = WebBrowser };
 
         /// <summary>
         /// Delegate types for marshalling getters and progress updates onto the UI thread.

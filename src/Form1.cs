@@ -791,6 +791,7 @@ namespace BranoTec
 			// The format is read again from the combo box, not from reportFormat, so the thread
 			// uses what is shown even if UpdateReportFormat has not run since the last change.
 			request.Format = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.PDF);
+			ProgressBarHandler.GetInstance().SetParrentForm(this);
 			exportThread = new Thread(new ThreadStart(request.RunExport));
 			// The export thread runs in a single-threaded apartment, which COM automation such as
 			// Excel and the file dialogs requires. It must be set before Start.

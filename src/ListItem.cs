@@ -64,17 +64,16 @@ namespace BranoTec
         }
 
         /// <summary>
-        /// Indexed by (int)ItemType, so the order must follow the enum. HAS_HOLES and PROFILE, and
-        /// also HAS_CUTS, sit at different positions in the enum, and DEFAULT_SORT_ITEM has no
+        /// Indexed by (int)ItemType, so the order must follow the enum; DEFAULT_SORT_ITEM has no
         /// entry.
         /// </summary>
         public static string[] ListBoxAlblItems = {
-                                                      "HAS_HOLES_TEXT", "PROFILE_TEXT", "PART_POS_TEXT",
+                                                      "PROFILE_TEXT", "PART_POS_TEXT",
                                                       "ASS_POS_TEXT", "AMOUNT_TEXT", "LENGTH_NETTO_TEXT",
                                                       "LENGTH_NETTO_SUM_TEXT", "LENGTH_GROSS_TEXT", "LENGTH_GROSS_SUM_TEXT", 
 													  "SURFACE_TEXT", "SURFACE_SUM_TEXT", "WEIGHT_TEXT",
                                                       "WEIGHT_SUM_TEXT", "MATERIAL_TEXT", "FINISH_TEXT",
-                                                      "CROSS_SECTION_IMAGES_TEXT", "HAS_CUTS_TEXT", "FACE_AREA_NETTO_TEXT",
+                                                      "CROSS_SECTION_IMAGES_TEXT", "HAS_HOLES_TEXT", "HAS_CUTS_TEXT", "FACE_AREA_NETTO_TEXT",
                                                       "FACE_AREA_NETTO_SUM_TEXT", "FACE_AREA_GROSS_TEXT", "FACE_AREA_GROSS_SUM_TEXT",
                                                       "VOLUME_TEXT", "VOLUME_SUM_TEXT", "NAME_TEXT",
                                                       "CLASS_ATTR_TEXT", "ANGLES", "USER_DEFINED_TEXT",

@@ -918,7 +918,7 @@ namespace BranoTec
             return retVal;
         }
 
-        private List<List<Point>> GetMeaningfullFitting(Fitting fitting, List<List<Point>> collection)
+        private List<List<Point>> GetMeaningfullFitting(Tekla.Structures.Model.Fitting fitting, List<List<Point>> collection)
         {
             List<List<Point>> result = new List<List<Point>>();
 
@@ -1050,9 +1050,9 @@ namespace BranoTec
                         partCPlaneFaces.AddRange(GetMeaningfullCutPlane(booleans.Current as CutPlane,
                             partFaces));
                     }
-                    else if (booleans.Current.GetType().Equals(typeof(Fitting)))
+                    else if (booleans.Current.GetType().Equals(typeof(Tekla.Structures.Model.Fitting)))
                     {
-                        partCPlaneFaces.AddRange(GetMeaningfullFitting(booleans.Current as Fitting,
+                        partCPlaneFaces.AddRange(GetMeaningfullFitting(booleans.Current as Tekla.Structures.Model.Fitting,
                             partFaces));
                     }
                     else if (booleans.Current.GetType().Equals(typeof(BooleanPart)))

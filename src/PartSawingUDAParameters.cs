@@ -5,6 +5,7 @@ using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Datatype;
 using Tekla.Structures.Filtering;
 using Tekla.Structures.Filtering.Categories;
+using StringLookup = ResourceStringTable;
 
 
 namespace BranoTec

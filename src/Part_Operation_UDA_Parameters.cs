@@ -1,5 +1,6 @@
 using Tekla.Structures.Model;
 using pelnovel;
+using Model = Tekla.Structures.Model.Model;
 
 namespace BranoTec
 {

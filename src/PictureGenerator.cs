@@ -8,6 +8,7 @@ using System.Drawing.Imaging;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Model;
 using pelnovel;
+using Model = Tekla.Structures.Model.Model;
 using Point = Tekla.Structures.Geometry3d.Point;
 
 namespace BranoTec

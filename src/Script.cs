@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using Tekla.Structures.Model.Operations;
 using Tekla.Structures;
+using StringLookup = ResourceStringTable;
 
 namespace BranoTec
 {

@@ -1,0 +1,55 @@
+using Xunit;
+
+namespace BranoTec.Tests
+{
+    /// <summary>
+    /// The small own-code rules that the jobs rest on: the item-state string, rounding, column letters.
+    /// </summary>
+    public class RulesTests
+    {
+        [Fact]
+        public void UserDefinedItemStateRoundTripsThroughItsString()
+        {
+            ListItem item = new ListItem(ListItem.ItemType.USER_DEFINED, "T_T_03_17_comment", null);
+
+            Assert.True(item.selected);
+            Assert.True(item.userDefined);
+            Assert.Equal(3, item.leftPosition);
+            Assert.Equal(17, item.rightPosition);
+            Assert.Equal("comment", item.name);
+            Assert.Equal("T_T_03_17_comment_OFF", item.GetAllValues());
+        }
+
+        [Fact]
+        public void ShortItemStateStringIsRefused()
+        {
+            Assert.ThrowsAny<System.ArgumentOutOfRangeException>(() => new ListItem(ListItem.ItemType.USER_DEFINED, "T_T_3", null));
+        }
+
+        [Fact]
+        public void RoundingUsesTheLastRegisteredPrecisionAndDecimalComma()
+        {
+            Precision.Reset();
+            Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Lenght, 3));
+            Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Lenght, 1));
+            try
+            {
+                Assert.Equal("12,2", Precision.GetRoundedValueString(12.25, PrecisionTypes.Lenght));
+                Assert.Equal("12", Precision.GetRoundedValueString((object)12.5, PrecisionTypes.Weight));
+                Assert.Equal("0", Precision.GetRoundedValueString((object)"12.5", PrecisionTypes.Lenght));
+            }
+            finally
+            {
+                Precision.Reset();
+            }
+        }
+
+        [Theory]
+        [InlineData(7, 66, "B7")]
+        [InlineData(2, 117, "BA2")]
+        public void ColumnAddressGivesExcelLetters(int row, int column, string expected)
+        {
+            Assert.Equal(expected, new ColumnAddress(row, column).ToString());
+        }
+    }
+}
