@@ -234,16 +234,20 @@ namespace BranoTec.Tests
         }
 
         [Fact]
-        public void PartFiltersSwitchTheirControls()
+        public void PartFiltersChooseTheReportedParts()
         {
-            Open();
+            OpenWithItems("amountBox");
 
             Get<CheckBox>("exportPlatesCheck").Checked = true;
             Get<CheckBox>("exportBeamsAndColsCheck").Checked = false;
-
             Assert.True(Get<ComboBox>("criteriumSource").Enabled);
             Assert.False(Get<ComboBox>("criteriumSourceAll").Enabled);
-            Assert.False(Get<ComboBox>("firstCriteriumBeamBox").Visible && Get<ComboBox>("firstCriteriumPlateBox").Visible);
+            Get<CheckBox>("exportBeamsAndColsCheck").Checked = true;
+            Get<ComboBox>("layoutBox").SelectedIndex = 1;
+            Run();
+
+            // Only the part selected in the model.
+            Assert.Equal(new[] { 2 }, ReportBuilder.BeamList.Select(b => b.part.Identifier.ID).ToArray());
         }
 
         [Fact]
@@ -273,6 +277,21 @@ namespace BranoTec.Tests
 
             Assert.Equal("S235JR", Get<TextBox>("material1Box").Text);
             Assert.Contains("S235JR", (string)Get<ComboBox>("materialSourceBox").Items[3]);
+        }
+
+        [Fact]
+        public void HoleFlagIsWrittenToThePartsWhenChosen()
+        {
+            OpenWithItems("amountBox");
+            Get<ComboBox>("headerChoiceBox").SelectedIndex = 0;
+            Get<TextBox>("headerTextBox").Text = "HOLES";
+
+            Run();
+
+            int flag = -1;
+            Assert.NotEmpty(ReportBuilder.BeamList);
+            Assert.All(ReportBuilder.BeamList, b => Assert.True(b.part.GetUserProperty("HOLES", ref flag)));
+            Assert.All(ReportBuilder.BeamList, b => Assert.False(b.part.GetUserProperty(Get<TextBox>("footerTextBox").Text, ref flag)));
         }
 
         [Fact]
