@@ -46,7 +46,7 @@ namespace pelnovel
 
         /// <summary>
         /// The loops (each an ArrayList of Point) of the solid's section by the plane through the
-        /// three points, each outer loop followed by its holes; empty when the plane misses it.
+        /// three points, each outer loop followed by its holes; null when the plane misses it.
         /// </summary>
         public static ArrayList IntersectAllFaces(Tekla.Structures.Model.Solid solid, Point p1, Point p2, Point p3)
         {
@@ -56,7 +56,7 @@ namespace pelnovel
             {
                 loops.AddRange((ArrayList)polygons.Current);
             }
-            return loops;
+            return loops.Count > 0 ? loops : null;
         }
 
         /// <summary>
