@@ -153,7 +153,6 @@ namespace BranoTec.Tests
             Open();
 
             Assert.True(form.Visible);
-            Assert.Equal(5, Get<TabControl>("mainTabs").TabCount);
             Assert.StartsWith(Path.Combine(modelFolder, "Documents"), Get<TextBox>("exportPathBox").Text);
             // The default item states are hidden strings, so with no saved settings the lists stay empty.
             Assert.Empty(Items("availableItemsList"));

@@ -35,7 +35,7 @@ namespace BranoTec.Tests
             ReportBuilder.Orientation = 1;
             Excel.selectedItems = new System.Collections.ArrayList();
             Model model = new Model();
-            ModelObjectEnumerator parts = model.GetModelObjectSelector().GetAllObjectsWithType(ModelObject.ModelObjectEnum.BEAM);
+            ModelObjectEnumerator parts = model.GetModelObjectSelector().GetAllObjects();
             while (parts.MoveNext())
             {
                 Beam beam = parts.Current as Beam;
@@ -143,8 +143,7 @@ namespace BranoTec.Tests
         [Fact]
         public void Mitred_end_gets_its_angle_mark_in_the_top_view_and_a_square_end_none()
         {
-            TestModel.Use("basic");
-            GeneratePictures(Path.GetTempPath());
+            GeneratePictures(Path.Combine(TestModel.Use("basic"), "images"));
             GraphicExporter exporter = GraphicExporter.GetInstance();
 
             // Part 2 is cut at 45 degrees at its end and square at its begin.

@@ -47,20 +47,6 @@ namespace Tekla.Structures.Geometry3d
                 values[2, 0] * point.X + values[2, 1] * point.Y + values[2, 2] * point.Z + values[2, 3]);
         }
 
-        /// <summary>The transposed matrix (for a pure rotation, its inverse).</summary>
-        public Matrix GetTranspose()
-        {
-            Matrix result = new Matrix();
-            for (int r = 0; r < 4; r++)
-            {
-                for (int c = 0; c < 4; c++)
-                {
-                    result.values[r, c] = values[c, r];
-                }
-            }
-            return result;
-        }
-
         /// <summary>Composition: (a * b).Transform(p) equals a.Transform(b.Transform(p)), i.e. b is applied first.</summary>
         public static Matrix operator *(Matrix a, Matrix b)
         {

@@ -53,13 +53,6 @@ namespace Tekla.Structures.Geometry3d
             return m;
         }
 
-        /// <summary>Maps coordinates given in system <paramref name="from"/> to coordinates in system <paramref name="to"/>
-        /// (both systems given in the same parent coordinates).</summary>
-        public static Matrix ByCoordinateSystems(CoordinateSystem from, CoordinateSystem to)
-        {
-            return ToCoordinateSystem(to) * FromCoordinateSystem(from);
-        }
-
         /// <summary>Orthonormal axes of a system: X along AxisX, Z = X × Y, Y = Z × X.</summary>
         private static void GetUnitAxes(CoordinateSystem coordinateSystem, out Vector x, out Vector y, out Vector z)
         {

@@ -27,11 +27,5 @@ namespace Tekla.Structures.Model
             index++;
             return index < objects.Count;
         }
-
-        /// <summary>The number of objects.</summary>
-        public int GetSize()
-        {
-            return objects.Count;
-        }
     }
 }

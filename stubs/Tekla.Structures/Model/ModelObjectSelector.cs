@@ -17,13 +17,6 @@ namespace Tekla.Structures.Model
             return Select(p => true);
         }
 
-        /// <summary>The parts of the given kind (BEAM: beams, CONTOURPLATE: contour plates).</summary>
-        public ModelObjectEnumerator GetAllObjectsWithType(ModelObject.ModelObjectEnum type)
-        {
-            return Select(p => (type == ModelObject.ModelObjectEnum.BEAM && p is Beam)
-                || (type == ModelObject.ModelObjectEnum.CONTOURPLATE && p is ContourPlate));
-        }
-
         /// <summary>The parts that the named selection filter passes (none for an unknown filter).</summary>
         public ModelObjectEnumerator GetObjectsByFilterName(string filterName)
         {

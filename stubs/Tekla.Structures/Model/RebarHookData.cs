@@ -8,10 +8,7 @@ namespace Tekla.Structures.Model
         public enum RebarHookShapeEnum
         {
             /// <summary>No hook.</summary>
-            NO_HOOK,
-
-            /// <summary>A hook of custom angle.</summary>
-            CUSTOM_HOOK
+            NO_HOOK
         }
 
         /// <summary>The hook's shape.</summary>

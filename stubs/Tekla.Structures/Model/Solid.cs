@@ -13,9 +13,6 @@ namespace Tekla.Structures.Model
         /// <summary>The kinds of solid a part can give.</summary>
         public enum SolidCreationTypeEnum
         {
-            /// <summary>With all cuts and fittings.</summary>
-            NORMAL,
-
             /// <summary>With fittings only.</summary>
             FITTED,
 

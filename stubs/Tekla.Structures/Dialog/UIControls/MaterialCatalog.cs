@@ -1,15 +1,13 @@
 // Stand-in for Tekla.Structures.Dialog.UIControls.MaterialCatalog (Tekla Structures Open API): picks a material of the model's catalog.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Windows.Forms;
-using System.Xml;
 
 namespace Tekla.Structures.Dialog.UIControls
 {
     /// <summary>
     /// A button that opens a pick list of the materials the model's catalog offers (the
-    /// <c>&lt;material name=...&gt;</c> elements of model.xml in the model folder).
+    /// <c>&lt;material name=...&gt;</c> elements of model.xml).
     /// </summary>
     public class MaterialCatalog : UserControl
     {
@@ -34,18 +32,8 @@ namespace Tekla.Structures.Dialog.UIControls
         /// </summary>
         static List<string> Materials()
         {
-            List<string> materials = new List<string>();
-            string file = Path.Combine(Environment.GetEnvironmentVariable("TEKLA_MODEL_PATH") ?? "", "model.xml");
-            if (File.Exists(file))
-            {
-                XmlDocument document = new XmlDocument();
-                document.Load(file);
-                foreach (XmlElement material in document.GetElementsByTagName("material"))
-                {
-                    materials.Add(material.GetAttribute("name"));
-                }
-            }
-            return materials;
+            Tekla.Structures.Model.ModelFile file = Tekla.Structures.Model.ModelFile.Current;
+            return file == null ? new List<string>() : file.Materials;
         }
 
         /// <summary>
