@@ -78,10 +78,6 @@ namespace BranoTec
         /// </summary>
         public void ExportImages(List<ViewScanType> viewTypes, PictureContentPurposeType purpose, PicturePlacingPartinenceType placing, int width, int height, string namePrefix)
         {
-            if (viewTypes == null || viewTypes.Count == 0)
-            {
-                return;
-            }
             Directory.CreateDirectory(exportDirectory);
             foreach (GraphicInterpreter graphicInterpreter in graphicInterpreters)
             {

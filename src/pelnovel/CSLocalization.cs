@@ -6,8 +6,8 @@ using System.Windows.Forms;
 namespace pelnovel
 {
     /// <summary>
-    /// Translations read from a text file of "key=value" lines (looked for as given, then beside
-    /// the program). A key without a translation stands for itself.
+    /// Translations read from a text file of "key=value" lines, when it exists. A key without a
+    /// translation stands for itself.
     /// </summary>
     public class CSLocalization
     {
@@ -15,12 +15,11 @@ namespace pelnovel
 
         public CSLocalization(string fileName)
         {
-            string path = File.Exists(fileName) ? fileName : Path.Combine(AppDomain.CurrentDomain.BaseDirectory, fileName);
-            if (!File.Exists(path))
+            if (!File.Exists(fileName))
             {
                 return;
             }
-            foreach (string line in File.ReadAllLines(path))
+            foreach (string line in File.ReadAllLines(fileName))
             {
                 int separator = line.IndexOf('=');
                 if (separator > 0)
