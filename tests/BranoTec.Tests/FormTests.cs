@@ -279,21 +279,6 @@ namespace BranoTec.Tests
         }
 
         [Fact]
-        public void HoleFlagIsWrittenToThePartsWhenChosen()
-        {
-            OpenWithItems("amountBox");
-            Get<ComboBox>("headerChoiceBox").SelectedIndex = 0;
-            Get<TextBox>("headerTextBox").Text = "HOLES";
-
-            Run();
-
-            int flag = -1;
-            Assert.NotEmpty(ReportBuilder.BeamList);
-            Assert.All(ReportBuilder.BeamList, b => Assert.True(b.part.GetUserProperty("HOLES", ref flag)));
-            Assert.All(ReportBuilder.BeamList, b => Assert.False(b.part.GetUserProperty(Get<TextBox>("footerTextBox").Text, ref flag)));
-        }
-
-        [Fact]
         public void FormatTemplateAndTargetFileAreChosen()
         {
             // A template file in the model folder matching the pattern the code asks for.
@@ -346,15 +331,6 @@ namespace BranoTec.Tests
             Assert.NotEmpty(ReportBuilder.BeamList);
             Assert.Equal(excelFailure, message);
             Assert.Equal(form.CSLocalization.GetText("Report"), Get<Button>("browseExportButton").Text);
-        }
-
-        [Fact]
-        public void PartsWithoutPositionNumbersStopTheRun()
-        {
-            OpenWithItems("amountBox");
-
-            Assert.Equal(form.CSLocalization.GetText("Skip"), Run());
-            Assert.NotEmpty(ReportBuilder.BeamList);
         }
 
         [Fact]

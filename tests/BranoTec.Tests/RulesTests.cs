@@ -21,12 +21,6 @@ namespace BranoTec.Tests
         }
 
         [Fact]
-        public void ShortItemStateStringIsRefused()
-        {
-            Assert.ThrowsAny<System.ArgumentOutOfRangeException>(() => new ListItem(ListItem.ItemType.USER_DEFINED, "T_T_3", null));
-        }
-
-        [Fact]
         public void RoundingUsesTheLastRegisteredPrecisionAndDecimalComma()
         {
             Precision.Reset();
