@@ -85,15 +85,15 @@ namespace BranoTec
         }
 
         /// <summary>
-        /// Draws the top edge of a header row from fromCell to toCell: of the first header row
-        /// (First) or of the last one (Second). The border is reached by late binding, as
-        /// WriteFormattedCell does.
+        /// Closes the header band from fromCell to toCell: the top edge of the first header row
+        /// (First), the bottom edge of the last one (Second). The border is reached by late
+        /// binding, as WriteFormattedCell does.
         /// </summary>
         private void ye(SheetIndex index, string fromCell, string toCell)
         {
             object range = xlWorkSheet.Range[fromCell, toCell];
             object borders = GetComMember(range, ResourceStringTable.LookupString(20371), true);
-            object border = GetComIndex(borders, XlBordersIndex.xlEdgeTop);
+            object border = GetComIndex(borders, index == SheetIndex.First ? XlBordersIndex.xlEdgeTop : XlBordersIndex.xlEdgeBottom);
             SetComMember(border, ResourceStringTable.LookupString(20365), System.Drawing.KnownColor.Black);
         }
         #endregion

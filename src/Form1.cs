@@ -729,7 +729,7 @@ namespace BranoTec
 			// The sort order is taken from the current criterium selections when the run starts,
 			// not when they are edited.
 			PropertyComparer.criteriumOrder = BuildSortCriteriaList();
-			ReportBuilder.EndIndex = unitSystemBox.SelectedIndex;
+			ReportBuilder.StartIndex = unitSystemBox.SelectedIndex;
 			ReportBuilder.ReportMode = layoutBox.SelectedIndex;
 			ReportBuilder.IncludeBeams = showPartsCheck.Checked;
 			ReportBuilder.IncludeHoles = showMarksCheck.Checked;

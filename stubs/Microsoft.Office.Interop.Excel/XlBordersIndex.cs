@@ -4,6 +4,7 @@ namespace Microsoft.Office.Interop.Excel
     /// <summary>Which border of a range.</summary>
     public enum XlBordersIndex
     {
-        xlEdgeTop = 8
+        xlEdgeTop = 8,
+        xlEdgeBottom = 9
     }
 }

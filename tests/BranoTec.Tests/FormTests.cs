@@ -171,6 +171,8 @@ namespace BranoTec.Tests
             Add(i => i.userDefined);
 
             Assert.Equal(new[] { "PROFILE", "comment" }, Items("selectedItemsList").Select(i => i.userDefined ? i.name : i.type.ToString()));
+            // The item is shown by its own caption key (no translation file here).
+            Assert.Equal("PROFILE_TEXT", Items("selectedItemsList")[0].ToString());
             Assert.StartsWith("T_F_", Get<TextBox>("labelTextBox13").Text);
             Assert.Equal("T_T_00_01_comment_OFF", Get<TextBox>("angleFirstBox").Text);
 
