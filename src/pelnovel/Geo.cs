@@ -164,6 +164,23 @@ namespace pelnovel
 
         #region Polygons
         /// <summary>
+        /// Newell's vector of a loop: its normal, twice as long as the loop's area.
+        /// </summary>
+        public static Vector GetNewellVector(List<Point> loop)
+        {
+            Vector newell = new Vector();
+            for (int i = 0; i < loop.Count; i++)
+            {
+                Point current = loop[i];
+                Point next = loop[(i + 1) % loop.Count];
+                newell.X += (current.Y - next.Y) * (current.Z + next.Z);
+                newell.Y += (current.Z - next.Z) * (current.X + next.X);
+                newell.Z += (current.X - next.X) * (current.Y + next.Y);
+            }
+            return newell;
+        }
+
+        /// <summary>
         /// A system on the polygon: origin at its first point, X towards the second, Z along the
         /// polygon's normal (so it runs anticlockwise in XY). For points on one line, any system
         /// with that X axis.
@@ -172,15 +189,7 @@ namespace pelnovel
         {
             Point origin = new Point(polygon[0]);
             Vector axisX = new Vector(polygon[1] - polygon[0]);
-            Vector normal = new Vector();
-            for (int i = 0; i < polygon.Count; i++)
-            {
-                Point a = polygon[i];
-                Point b = polygon[(i + 1) % polygon.Count];
-                normal.X += (a.Y - b.Y) * (a.Z + b.Z);
-                normal.Y += (a.Z - b.Z) * (a.X + b.X);
-                normal.Z += (a.X - b.X) * (a.Y + b.Y);
-            }
+            Vector normal = GetNewellVector(polygon);
             if (normal.GetLength() < 1e-9)
             {
                 normal = axisX.Cross(Math.Abs(axisX.GetNormal().Z) < 0.9 ? new Vector(0, 0, 1) : new Vector(1, 0, 0));
