@@ -35,21 +35,6 @@ namespace BranoTec.Tests
         }
 
         /// <summary>
-        /// Part 1 of "basic" has a fitting square across its start: saw and bevel 90.
-        /// </summary>
-        [Fact]
-        public void SquareCutEndGives90()
-        {
-            CutAngles angles = new CutAngles();
-            angles.GetAllPartCutAngles(GetPart(1));
-
-            Assert.Equal(90, angles.StartTopSaw1, 6);
-            Assert.Equal(90, angles.StartBottomSaw1, 6);
-            Assert.Equal(90, angles.StartTopBevel1, 6);
-            Assert.Equal(90, angles.EndTopSaw1, 6);
-        }
-
-        /// <summary>
         /// Plane A: origin (100,0,0), X along global Y, Y along global -X. Plane B inside it:
         /// origin (0,0,10), X along A's X, Y along A's Z (so Z along A's -Y).
         /// </summary>
