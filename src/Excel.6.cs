@@ -22,11 +22,13 @@ namespace BranoTec
         {
 
             /// <summary>
-            /// Fills BeamParametersByGroup and returns the number of parts, not the number of
-            /// groups. The option argument is not read; groupByFirst decides the mode.
+            /// Fills BeamParametersByGroup with the parts that match the selection and returns the
+            /// number of those parts, not the number of groups. The option argument is not read;
+            /// groupByFirst decides the mode.
             /// </summary>
             private int GroupBeamsByKey(List<BeamParameters> beams, bool option)
             {
+                beams = beams.FindAll(MatchesSelection);
                 BeamParametersByGroup = new Dictionary<string, List<BeamParameters>>();
                 PropertyComparer comparer = new PropertyComparer();
                 // Sorting before grouping keeps groups in the order of the full comparer, since
