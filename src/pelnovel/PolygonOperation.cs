@@ -116,14 +116,7 @@ namespace pelnovel
 
         private static double Area(List<Point> polygon)
         {
-            double area = 0;
-            for (int i = 0; i < polygon.Count; i++)
-            {
-                Point a = polygon[i];
-                Point b = polygon[(i + 1) % polygon.Count];
-                area += a.X * b.Y - b.X * a.Y;
-            }
-            return area / 2;
+            return Geo.GetNewellVector(polygon).Z / 2;
         }
 
         /// <summary>

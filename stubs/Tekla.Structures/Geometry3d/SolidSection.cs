@@ -55,10 +55,7 @@ namespace Tekla.Structures.Geometry3d
             double area = 0.0;
             foreach (List<Point> loop in loops)
             {
-                for (int i = 0; i < loop.Count; i++)
-                {
-                    area += 0.5 * normal.Dot(new Vector(loop[i]).Cross(new Vector(loop[(i + 1) % loop.Count])));
-                }
+                area += 0.5 * normal.Dot(GetAreaVector(loop));
             }
             return area;
         }
@@ -70,7 +67,8 @@ namespace Tekla.Structures.Geometry3d
             {
                 return;
             }
-            Vector faceNormal = GetLoopNormal(face[0]);
+            Vector faceNormal = GetAreaVector(face[0]);
+            faceNormal.Normalize();
             Vector direction = normal.Cross(faceNormal);
             if (direction.GetLength() < 1e-9)
             {
@@ -120,20 +118,18 @@ namespace Tekla.Structures.Geometry3d
             }
         }
 
-        /// <summary>Normal of a loop by Newell's method (not normalised).</summary>
-        private static Vector GetLoopNormal(List<Point> loop)
+        /// <summary>Twice the loop's vector area (Newell): its normal, not normalised.</summary>
+        internal static Vector GetAreaVector(List<Point> loop)
         {
-            Vector normal = new Vector();
+            Vector sum = new Vector();
             for (int i = 0; i < loop.Count; i++)
             {
-                Point a = loop[i];
-                Point b = loop[(i + 1) % loop.Count];
-                normal.X += (a.Y - b.Y) * (a.Z + b.Z);
-                normal.Y += (a.Z - b.Z) * (a.X + b.X);
-                normal.Z += (a.X - b.X) * (a.Y + b.Y);
+                Point a = loop[i], b = loop[(i + 1) % loop.Count];
+                sum.X += (a.Y - b.Y) * (a.Z + b.Z);
+                sum.Y += (a.Z - b.Z) * (a.X + b.X);
+                sum.Z += (a.X - b.X) * (a.Y + b.Y);
             }
-            normal.Normalize();
-            return normal;
+            return sum;
         }
 
         /// <summary>Index of the node equal to the point, adding it when new.</summary>
@@ -230,8 +226,10 @@ namespace Tekla.Structures.Geometry3d
             u.Normalize();
             Vector v = normal.Cross(u);
             List<double[][]> flat = new List<double[][]>();
+            List<double> areas = new List<double>();
             foreach (List<Point> loop in loops)
             {
+                areas.Add(0.5 * normal.Dot(GetAreaVector(loop)));
                 double[][] coords = new double[loop.Count][];
                 for (int i = 0; i < loop.Count; i++)
                 {
@@ -252,7 +250,7 @@ namespace Tekla.Structures.Geometry3d
                     if (i != j && Contains(flat[j], flat[i]))
                     {
                         depth[i]++;
-                        if (parent[i] < 0 || Math.Abs(GetArea(flat[j])) < Math.Abs(GetArea(flat[parent[i]])))
+                        if (parent[i] < 0 || Math.Abs(areas[j]) < Math.Abs(areas[parent[i]]))
                         {
                             parent[i] = j;
                         }
@@ -267,12 +265,12 @@ namespace Tekla.Structures.Geometry3d
                 {
                     continue;
                 }
-                ordered.Add(Orient(loops[i], flat[i], true));
+                ordered.Add(Orient(loops[i], areas[i], true));
                 for (int j = 0; j < loops.Count; j++)
                 {
                     if (parent[j] == i && depth[j] % 2 != 0)
                     {
-                        ordered.Add(Orient(loops[j], flat[j], false));
+                        ordered.Add(Orient(loops[j], areas[j], false));
                     }
                 }
             }
@@ -280,27 +278,15 @@ namespace Tekla.Structures.Geometry3d
         }
 
         /// <summary>The loop reversed when needed so that it runs anticlockwise (or clockwise).</summary>
-        private static List<Point> Orient(List<Point> loop, double[][] coords, bool anticlockwise)
+        private static List<Point> Orient(List<Point> loop, double area, bool anticlockwise)
         {
-            if ((GetArea(coords) > 0) != anticlockwise)
+            if ((area > 0) != anticlockwise)
             {
                 loop.Reverse();
             }
             return loop;
         }
 
-        /// <summary>Signed area of a 2D loop (positive when anticlockwise).</summary>
-        private static double GetArea(double[][] coords)
-        {
-            double area = 0.0;
-            for (int i = 0; i < coords.Length; i++)
-            {
-                double[] a = coords[i];
-                double[] b = coords[(i + 1) % coords.Length];
-                area += a[0] * b[1] - b[0] * a[1];
-            }
-            return area / 2.0;
-        }
 
         /// <summary>True when the inner loop lies inside the outer one (tested at the midpoint of its first edge).</summary>
         private static bool Contains(double[][] outer, double[][] inner)

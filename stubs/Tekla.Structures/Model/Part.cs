@@ -123,10 +123,8 @@ namespace Tekla.Structures.Model
             bool all = true;
             foreach (string name in names)
             {
-                string text;
                 double number = 0.0;
-                bool found = TryGetReportText(name, out text) && TryParse(text, out number);
-                all &= found;
+                all &= GetReportProperty(name, ref number);
                 values[name] = (int)Math.Round(number);
             }
             return all;

@@ -57,27 +57,13 @@ namespace Tekla.Structures.Model
             foreach (List<Point> loop in SolidSection.Cut(faces, point1, point2, point3))
             {
                 // Outer loops run anticlockwise about the normal and are followed by their holes.
-                if (GetAreaVector(loop).Dot(normal) > 0 || polygons.Count == 0)
+                if (SolidSection.GetAreaVector(loop).Dot(normal) > 0 || polygons.Count == 0)
                 {
                     polygons.Add(new ArrayList());
                 }
                 ((ArrayList)polygons[polygons.Count - 1]).Add(new ArrayList(loop));
             }
             return polygons.GetEnumerator();
-        }
-
-        /// <summary>Twice the loop's vector area (Newell).</summary>
-        private static Vector GetAreaVector(List<Point> loop)
-        {
-            Vector sum = new Vector();
-            for (int i = 0; i < loop.Count; i++)
-            {
-                Point a = loop[i], b = loop[(i + 1) % loop.Count];
-                sum.X += (a.Y - b.Y) * (a.Z + b.Z);
-                sum.Y += (a.Z - b.Z) * (a.X + b.X);
-                sum.Z += (a.X - b.X) * (a.Y + b.Y);
-            }
-            return sum;
         }
 
         /// <summary>The componentwise minimum (sign -1) or maximum (sign 1) of all vertices.</summary>
