@@ -429,13 +429,13 @@ namespace BranoTec
             this.SawAndBevelProperties.StartSawAnglesZ = CutAngle.GetBevelAnglesAtStart();
             this.SawAndBevelProperties.EndSawAnglesZ = CutAngle.GetBevelAnglesAtEnd();
 
-            // The Y and Z length lists both receive the saw lengths, the same lists for start and
-            // end. The Z side does not use a bevel-specific length. AddRange appends, so the
-            // target lists must be created by SawAndBevelProperties.
+            // The Y length lists receive the saw lengths and the Z lists the bevel length of each
+            // end. AddRange and Add append, so the target lists must be created by
+            // SawAndBevelProperties.
             this.SawAndBevelProperties.StartSawLengthsY.AddRange(CutAngle.GetSawLengthAtStart());
             this.SawAndBevelProperties.EndSawLengthsY.AddRange(CutAngle.GetSawLengthAtEnd());
-            this.SawAndBevelProperties.StartSawLengthsZ.AddRange(CutAngle.GetSawLengthAtStart());
-            this.SawAndBevelProperties.EndSawLengthsZ.AddRange(CutAngle.GetSawLengthAtEnd());
+            this.SawAndBevelProperties.StartSawLengthsZ.Add(CutAngle.StartBevelCutLength);
+            this.SawAndBevelProperties.EndSawLengthsZ.Add(CutAngle.EndBevelCutLength);
 
             // isPlate and the face areas are set only when plateExport is true. Otherwise isPlate
             // stays false and both areas stay 0.
@@ -721,8 +721,10 @@ namespace BranoTec
         private bool getIsLess(string profile)
         {
             string[] SerSize = profile.Split(new char[] { '*' });
-            double heightSect = Convert.ToDouble(SerSize[0]);
-            double widthSect = Convert.ToDouble(SerSize[1]);
+            if (SerSize.Length < 2)
+                return false;
+            double heightSect = Convert.ToDouble(SerSize[0], System.Globalization.CultureInfo.InvariantCulture);
+            double widthSect = Convert.ToDouble(SerSize[1], System.Globalization.CultureInfo.InvariantCulture);
 
             // Both limits must hold. For example, "40*100" returns true, while "40*200" and
             // "60*100" return false.

@@ -445,8 +445,8 @@ namespace BranoTec
 
         /// <summary>
         /// The fraction is derived from the width divided by 2.2. Padding is applied only when the
-        /// text is shorter than the fraction. PadRight's target is fraction minus text length, so
-        /// the result can be shorter than the fraction.
+        /// text is shorter than the fraction: half the spare width goes left, and the result is
+        /// padded right to the fraction.
         /// </summary>
         private string CenterText(string text, int width)
         {
@@ -454,8 +454,8 @@ namespace BranoTec
             int fraction = GetImageWidthFraction((int)(width / 2.2));
             if (fraction - text.Length > 0)
             {
-                result = result.PadLeft(fraction / 2, ' ');
-                result = result.PadRight(fraction - text.Length, ' ');
+                result = result.PadLeft(text.Length + (fraction - text.Length) / 2, ' ');
+                result = result.PadRight(fraction, ' ');
             }
             return result;
         }
@@ -485,9 +485,9 @@ namespace BranoTec
         private void PasteBitmapToRange(Bitmap bitmap, Range range)
         {
             // The bitmap is passed through the clipboard for the paste. Passing false means it is
-            // not kept after the application exits.
+            // not kept after the application exits, and pastes it without a link.
             Clipboard.SetDataObject(bitmap, false);
-            xlWorkSheet.Paste(range, bitmap);
+            xlWorkSheet.Paste(range, false);
         }
     }
 }

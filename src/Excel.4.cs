@@ -57,12 +57,11 @@ namespace BranoTec
                     }
                 }
 
-                // A hidden item still consumes one column so later values keep their header
-                // positions. ANGLES takes four columns when shown but only one here, so hiding it
-                // shifts every later column left by three.
+                // A hidden item still consumes its columns (four for ANGLES, as when shown) so
+                // later values keep their header positions.
                 if (!allowItem) // do not show item so do not increase position (current column)
                 {
-                    currentColumn++;
+                    currentColumn += item.type == ListItem.ItemType.ANGLES ? 4 : 1;
                     continue;
                 }
                 else if (allowItem) // show item so increase increase position (current column)

@@ -233,7 +233,7 @@ namespace BranoTec
                     object cellPart = GetComMember(cell, ResourceStringTable.LookupString(20374), false);
                     object borders = GetComMember(cellPart, ResourceStringTable.LookupString(20371), true);
                     object border = GetComIndex(borders, Microsoft.Office.Interop.Excel.XlBordersIndex.xlEdgeTop);
-                    SetComMember(border, ResourceStringTable.LookupString(20365), System.Drawing.KnownColor.Black);
+                    SetComMember(border, ResourceStringTable.LookupString(20365), System.Drawing.ColorTranslator.ToOle(System.Drawing.Color.Black));
                 }
             }
 

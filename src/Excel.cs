@@ -143,14 +143,16 @@ namespace BranoTec
                 System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo(ResourceStringTable.LookupString(17347));
                 this.xlWorkBook = this.xlApp.Workbooks.Add(System.Type.Missing);
                 this.xlWorkSheet = this.xlWorkBook.ActiveSheet as Microsoft.Office.Interop.Excel.Worksheet;
-                // The instance stays hidden; if a later step throws before cleanup, an invisible
-                // Excel process can be left running.
+                // The instance stays hidden; if a later step here throws, the catch closes it.
                 this.xlApp.Visible = false;
             }
             catch (Exception exception)
             {
+                // An Excel instance already started is closed before the failure is passed on.
                 // Rethrowing with "throw exception" resets the stack trace to this line, so the
                 // original failure point inside the COM call is not shown.
+                if (this.xlApp != null)
+                    this.xlApp.Quit();
                 throw exception;
             }
         }
@@ -503,6 +505,7 @@ namespace BranoTec
                 // finished with the model.
                 process.Start();
                 process.WaitForExit();
+                process.Dispose();
             }
             else
             {
@@ -526,8 +529,8 @@ namespace BranoTec
 
         /// <summary>
         /// Builds view and cross-section PNGs for the grouped beams; with commentsSelected the
-        /// grouping also takes comments into account. Any exception is swallowed by the empty
-        /// catch, so a failure simply ends the export with no message.
+        /// grouping also takes comments into account. Any exception is passed on to the caller,
+        /// which tells the user.
         /// </summary>
         public void ExportImagesOnly(bool commentsSelected)
         {
@@ -592,11 +595,10 @@ namespace BranoTec
                 // view types = 30 steps.
                 int num = manager2.PartGeometryInterpretersSize * list4.Count;
                 ProgressBarHandler.GetInstance().Reset(0, num, 1, ResourceStringTable.LookupString(17322));
+                this.geometryStopwatch.Start();
                 manager2.PrepareGeometries();
                 manager2.CountGoverningArea();
                 AreaSize goveringningArea = manager2.GoverningArea;
-                // geometryStopwatch is never started, so the time recorded here stays zero unless
-                // something else starts it.
                 this.geometryStopwatch.Stop();
                 TimeMonitorManager.GetInstance().GetTimeMonitor(ResourceStringTable.LookupString(17895)).AddTimeToMonitoredIssue(ResourceStringTable.LookupString(16966), this.geometryStopwatch.Elapsed);
                 this.imageStopwatch.Start();
@@ -616,6 +618,7 @@ namespace BranoTec
             }
             catch
             {
+                throw;
             }
         }
     }

@@ -186,9 +186,11 @@ namespace BranoTec
                     }
                     else
                     {
-                        // For user-defined items the name is everything after offset 10, so the
-                        // "_OFF" suffix written by GetAllValues stays part of the name.
+                        // For user-defined items the name is everything after offset 10, less
+                        // the "_OFF" suffix that GetAllValues writes.
                         name = itemString.Substring(10);
+                        if (name.EndsWith("_OFF"))
+                            name = name.Substring(0, name.Length - 4);
                         translatedName = name;
                     }
                     
@@ -263,12 +265,11 @@ namespace BranoTec
         }
 
         /// <summary>
-        /// Uses the base hash, so two equal items can have different hashes; hashed collections
-        /// will not treat them as equal.
+        /// Hashes the type alone, which equal items (and an equal boxed ItemType) share.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return type.GetHashCode();
         }
 
         public override string ToString()
@@ -289,13 +290,11 @@ namespace BranoTec
         public ListItemComparer()
         { }
         /// <summary>
-        /// This never returns 0, even for equal positions, so the ordering is not consistent for
-        /// ties.
+        /// Orders by right-side position; equal positions compare as 0.
         /// </summary>
         public int Compare(ListItem itemA, ListItem itemB)
         {
-            if (itemA.rightPosition < itemB.rightPosition) return -1;
-            else return 1;
+            return itemA.rightPosition.CompareTo(itemB.rightPosition);
         }
     }
 

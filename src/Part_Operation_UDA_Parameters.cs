@@ -314,82 +314,81 @@ namespace BranoTec
             if (mPart == null)
                 return;
 
-            // One variable is reused for every read; if GetUserProperty leaves it unchanged when
-            // an attribute is missing, the previous attribute's value is stored again, so read
-            // order affects results.
+            // One variable is reused for every read; a value is stored only when the part holds
+            // the attribute, so a missing one keeps its default.
             double data = 0;
 
-            mPart.GetUserProperty(mNotchDimensionParamaters.StartTopHeight1NameUDA, ref data);
-            mNotchDimensionParamaters.StartTopHeight1 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.StartTopWidth1NameUDA, ref data);
-            mNotchDimensionParamaters.StartTopWidth1 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.StartTopHeight2NameUDA, ref data);
-            mNotchDimensionParamaters.StartTopHeight2 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.StartTopWidth2NameUDA, ref data);
-            mNotchDimensionParamaters.StartTopWidth2 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.StartTopHeight1NameUDA, ref data))
+                mNotchDimensionParamaters.StartTopHeight1 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.StartTopWidth1NameUDA, ref data))
+                mNotchDimensionParamaters.StartTopWidth1 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.StartTopHeight2NameUDA, ref data))
+                mNotchDimensionParamaters.StartTopHeight2 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.StartTopWidth2NameUDA, ref data))
+                mNotchDimensionParamaters.StartTopWidth2 = data;
 
-            mPart.GetUserProperty(mNotchDimensionParamaters.EndTopHeight1NameUDA, ref data);
-            mNotchDimensionParamaters.EndTopHeight1 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.EndTopWidth1NameUDA, ref data);
-            mNotchDimensionParamaters.EndTopWidth1 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.EndTopHeight2NameUDA, ref data);
-            mNotchDimensionParamaters.EndTopHeight2 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.EndTopWidth2NameUDA, ref data);
-            mNotchDimensionParamaters.EndTopWidth2 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.EndTopHeight1NameUDA, ref data))
+                mNotchDimensionParamaters.EndTopHeight1 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.EndTopWidth1NameUDA, ref data))
+                mNotchDimensionParamaters.EndTopWidth1 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.EndTopHeight2NameUDA, ref data))
+                mNotchDimensionParamaters.EndTopHeight2 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.EndTopWidth2NameUDA, ref data))
+                mNotchDimensionParamaters.EndTopWidth2 = data;
 
-            mPart.GetUserProperty(mNotchDimensionParamaters.StartBotHeight1NameUDA, ref data);
-            mNotchDimensionParamaters.StartBotHeight1 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.StartBotWidth1NameUDA, ref data);
-            mNotchDimensionParamaters.StartBotWidth1 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.StartBotHeight2NameUDA, ref data);
-            mNotchDimensionParamaters.StartBotHeight2 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.StartBotWidth2NameUDA, ref data);
-            mNotchDimensionParamaters.StartBotWidth2 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.StartBotHeight1NameUDA, ref data))
+                mNotchDimensionParamaters.StartBotHeight1 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.StartBotWidth1NameUDA, ref data))
+                mNotchDimensionParamaters.StartBotWidth1 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.StartBotHeight2NameUDA, ref data))
+                mNotchDimensionParamaters.StartBotHeight2 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.StartBotWidth2NameUDA, ref data))
+                mNotchDimensionParamaters.StartBotWidth2 = data;
 
-            mPart.GetUserProperty(mNotchDimensionParamaters.EndBotHeight1NameUDA, ref data);
-            mNotchDimensionParamaters.EndBotHeight1 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.EndBotWidth1NameUDA, ref data);
-            mNotchDimensionParamaters.EndBotWidth1 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.EndBotHeight2NameUDA, ref data);
-            mNotchDimensionParamaters.EndBotHeight2 = data;
-            mPart.GetUserProperty(mNotchDimensionParamaters.EndBotWidth2NameUDA, ref data);
-            mNotchDimensionParamaters.EndBotWidth2 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.EndBotHeight1NameUDA, ref data))
+                mNotchDimensionParamaters.EndBotHeight1 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.EndBotWidth1NameUDA, ref data))
+                mNotchDimensionParamaters.EndBotWidth1 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.EndBotHeight2NameUDA, ref data))
+                mNotchDimensionParamaters.EndBotHeight2 = data;
+            if (mPart.GetUserProperty(mNotchDimensionParamaters.EndBotWidth2NameUDA, ref data))
+                mNotchDimensionParamaters.EndBotWidth2 = data;
 
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.StartTopSaw1NameUDA, ref data);
-            mSawBevelCutAngleParameters.StartTopSaw1 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.StartTopSaw2NameUDA, ref data);
-            mSawBevelCutAngleParameters.StartTopSaw2 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.StartTopBevel1NameUDA, ref data);
-            mSawBevelCutAngleParameters.StartTopBevel1 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.StartTopBevel2NameUDA, ref data);
-            mSawBevelCutAngleParameters.StartTopBevel2 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.StartTopSaw1NameUDA, ref data))
+                mSawBevelCutAngleParameters.StartTopSaw1 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.StartTopSaw2NameUDA, ref data))
+                mSawBevelCutAngleParameters.StartTopSaw2 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.StartTopBevel1NameUDA, ref data))
+                mSawBevelCutAngleParameters.StartTopBevel1 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.StartTopBevel2NameUDA, ref data))
+                mSawBevelCutAngleParameters.StartTopBevel2 = data;
 
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.StartBottomSaw1NameUDA, ref data);
-            mSawBevelCutAngleParameters.StartBottomSaw1 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.StartBottomSaw2NameUDA, ref data);
-            mSawBevelCutAngleParameters.StartBottomSaw2 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.StartBottomBevel1NameUDA, ref data);
-            mSawBevelCutAngleParameters.StartBottomBevel1 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.StartBottomBevel2NameUDA, ref data);
-            mSawBevelCutAngleParameters.StartBottomBevel2 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.StartBottomSaw1NameUDA, ref data))
+                mSawBevelCutAngleParameters.StartBottomSaw1 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.StartBottomSaw2NameUDA, ref data))
+                mSawBevelCutAngleParameters.StartBottomSaw2 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.StartBottomBevel1NameUDA, ref data))
+                mSawBevelCutAngleParameters.StartBottomBevel1 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.StartBottomBevel2NameUDA, ref data))
+                mSawBevelCutAngleParameters.StartBottomBevel2 = data;
 
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.EndTopSaw1NameUDA, ref data);
-            mSawBevelCutAngleParameters.EndTopSaw1 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.EndTopSaw2NameUDA, ref data);
-            mSawBevelCutAngleParameters.EndTopSaw2 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.EndTopBevel1NameUDA, ref data);
-            mSawBevelCutAngleParameters.EndTopBevel1 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.EndTopBevel2NameUDA, ref data);
-            mSawBevelCutAngleParameters.EndTopBevel2 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.EndTopSaw1NameUDA, ref data))
+                mSawBevelCutAngleParameters.EndTopSaw1 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.EndTopSaw2NameUDA, ref data))
+                mSawBevelCutAngleParameters.EndTopSaw2 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.EndTopBevel1NameUDA, ref data))
+                mSawBevelCutAngleParameters.EndTopBevel1 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.EndTopBevel2NameUDA, ref data))
+                mSawBevelCutAngleParameters.EndTopBevel2 = data;
 
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.EndBottomSaw1NameUDA, ref data);
-            mSawBevelCutAngleParameters.EndBottomSaw1 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.EndBottomSaw2NameUDA, ref data);
-            mSawBevelCutAngleParameters.EndBottomSaw2 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.EndBottomBevel1NameUDA, ref data);
-            mSawBevelCutAngleParameters.EndBottomBevel1 = data;
-            mPart.GetUserProperty(mSawBevelCutAngleParameters.EndBottomBevel2NameUDA, ref data);
-            mSawBevelCutAngleParameters.EndBottomBevel2 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.EndBottomSaw1NameUDA, ref data))
+                mSawBevelCutAngleParameters.EndBottomSaw1 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.EndBottomSaw2NameUDA, ref data))
+                mSawBevelCutAngleParameters.EndBottomSaw2 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.EndBottomBevel1NameUDA, ref data))
+                mSawBevelCutAngleParameters.EndBottomBevel1 = data;
+            if (mPart.GetUserProperty(mSawBevelCutAngleParameters.EndBottomBevel2NameUDA, ref data))
+                mSawBevelCutAngleParameters.EndBottomBevel2 = data;
         }
 
         public PartNotchingUDAParameters NotchDimensionParamaters

@@ -69,6 +69,15 @@ namespace BranoTec.Tests
             Assert.Equal(90.0, Reported(1).properties.SawAndBevelProperties.EndSawAnglesZ.Single(), 3);
             Assert.Equal(1, Reported(2).properties.hasCuts);
             Assert.Equal(45.0, Reported(2).properties.SawAndBevelProperties.EndSawAnglesZ.Single(), 3);
+            // The Z (bevel) lengths are the bevel lengths, not the saw lengths.
+            Assert.Equal(100.0, Reported(2).properties.SawAndBevelProperties.EndSawLengthsZ.Single(), 3);
+            Assert.Empty(Reported(2).properties.SawAndBevelProperties.EndSawLengthsY);
+
+            // The part's notch attributes: the one it holds is read, a missing one stays 0.
+            Reported(1).LoadBeamUDAAnglesParamaters();
+            PartNotchingUDAParameters notch = Reported(1).PartOperationUDAParameters.NotchDimensionParamaters;
+            Assert.Equal(20.5, notch.StartTopHeight1);
+            Assert.Equal(0.0, notch.StartTopWidth1);
 
             // The flags are written back to the parts' user attributes.
             ModelObjectEnumerator parts = new Model().GetModelObjectSelector().GetAllObjects();

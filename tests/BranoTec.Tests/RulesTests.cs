@@ -18,6 +18,20 @@ namespace BranoTec.Tests
             Assert.Equal(17, item.rightPosition);
             Assert.Equal("comment", item.name);
             Assert.Equal("T_T_03_17_comment_OFF", item.GetAllValues());
+            // Loaded back, the name is the same again.
+            Assert.Equal("comment", new ListItem(ListItem.ItemType.USER_DEFINED, item.GetAllValues(), null).name);
+        }
+
+        [Fact]
+        public void SelectedItemsSortByRightPositionTiesEqual()
+        {
+            ListItem first = new ListItem(ListItem.ItemType.USER_DEFINED, "T_T_00_01_a", null);
+            ListItem second = new ListItem(ListItem.ItemType.USER_DEFINED, "T_T_00_01_b", null);
+            ListItemComparer comparer = new ListItemComparer();
+
+            Assert.Equal(0, comparer.Compare(first, first));
+            Assert.Equal(0, comparer.Compare(first, second));
+            Assert.Equal(-1, comparer.Compare(first, new ListItem(ListItem.ItemType.USER_DEFINED, "T_T_00_02_c", null)));
         }
 
         [Fact]
