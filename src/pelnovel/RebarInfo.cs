@@ -708,7 +708,7 @@ namespace pelnovel
             // Every Begin call above is matched by an End, two per inner segment. The count is one
             // more overall because the first plane was also begun. Changing how many Begin calls
             // the loop makes requires changing this count to match.
-            for (int j = 0; j < points.Count * 2 - 2; j++)
+            for (int j = 0; j < points.Count * 2 - 3; j++)
                 plane.End();
 
             if (points.Count > 2)
@@ -1087,7 +1087,8 @@ namespace pelnovel
                     {
                         LineSegment originalLine = new LineSegment(points[2], p1_p3);
 
-                        double round50 = (double)Geometry.BendingRadiuses[2];
+                        // UpdatePoints took out index 1, so the radius of the bend at points[3] is now at 1.
+                        double round50 = (double)Geometry.BendingRadiuses[1];
                         var rounedpoints50 = GetPointsRounded(p1_p3, points[2], points[4], round50);
                         Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints50[1], originalLine, true);
                         Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints50[2], originalLine, true);

@@ -55,9 +55,8 @@ namespace pelnovel
                 }
                 catch
                 {
-                    // A failed save reopens the file and saves once more; a second failure is not
-                    // caught.
-                    Open();
+                    // A failed save, as when the file is briefly locked, is tried once more with
+                    // the same values; a second failure is not caught.
                     m_config.Save();
                 }
             }
