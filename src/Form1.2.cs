@@ -387,8 +387,9 @@ namespace BranoTec {
         private void ReleaseExcel() {
             // COM cleanup runs in a fixed order: worksheet, workbook closed without saving, then
             // the application is quit. The thread culture is switched for these calls and restored
-            // from Oldci afterwards. Any exception is swallowed and skips all later steps,
-            // including the culture restore and the file delete.
+            // afterwards (from Oldci when there is an export object). Any exception is swallowed
+            // and skips the later release steps, but not the culture restore and the file delete.
+            CultureInfo l_oldCulture = this.excelExport != null ? this.excelExport.Oldci : Thread.CurrentThread.CurrentCulture;
             try {
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
                 Microsoft.Office.Interop.Excel.Worksheet l_workSheet = this.excelExport.xlWorkSheet;
@@ -405,9 +406,13 @@ namespace BranoTec {
                     this.excelExport.xlApp.Quit();
                     ReportBuilder.ReleaseComObject(this.excelExport.xlApp);
                 }
-                if (this.excelExport != null) {
-                    Thread.CurrentThread.CurrentCulture = this.excelExport.Oldci;
-                }
+            }
+            catch (Exception) {
+            }
+            finally {
+                Thread.CurrentThread.CurrentCulture = l_oldCulture;
+            }
+            try {
                 // The temporary export file in the model folder is deleted after Excel has
                 // released it.
                 FileInfo l_f = new FileInfo(this.exporter.Model.GetInfo().ModelPath + "\\systemSawReportFile.xls");

@@ -843,19 +843,20 @@ namespace BranoTec
 
 		/// <summary>
 		/// Index 0 selects the Excel output. Every other index uses the alternate export file. The
-		/// path is computed only when it has not been computed before.
+		/// path is computed only when it has not been computed before, for the newly chosen format.
 		/// </summary>
 		private void OnReportTypeChanged(object sender, EventArgs e)
 		{
 			int selectedIndex = this.reportTypeBox.SelectedIndex;
+			this.UpdateReportFormat();
 			if (selectedIndex != 0)
 			{
 				this.autoNumberCheck.Text = this.localization.GetText(ResourceStringTable.LookupString(19167));
 				if (string.IsNullOrEmpty(this.alternateExportFile))
 				{
-					// UpdateOutputPath returns early when the box already has text, so
-					// alternateExportFile can still be empty after this call and the box then gets
-					// cleared.
+					// UpdateOutputPath returns early when the box already has text, and the box
+					// still shows the other format's path here.
+					this.exportPathBox.Text = string.Empty;
 					this.UpdateOutputPath();
 				}
 				this.exportPathBox.Text = this.alternateExportFile;
@@ -865,11 +866,11 @@ namespace BranoTec
 				this.autoNumberCheck.Text = this.localization.GetText(ResourceStringTable.LookupString(19145));
 				if (string.IsNullOrEmpty(this.exportFilePath))
 				{
+					this.exportPathBox.Text = string.Empty;
 					this.UpdateOutputPath();
 				}
 				this.exportPathBox.Text = this.exportFilePath;
 			}
-			this.UpdateReportFormat();
 			this.UpdateTemplateEnabled();
 		}
 

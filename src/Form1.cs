@@ -674,8 +674,12 @@ namespace BranoTec
 		//***************************** Run report generation thread *******************************
 		void OnRunExportClick(Object sender, EventArgs e)
 		{
-			String partOfPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(exportPathBox.Text), reportFileName);
-			try { System.IO.Directory.CreateDirectory(partOfPath); }
+			// An empty path or a drive root has no folder to combine with, and then none is made here.
+			try
+			{
+				String partOfPath = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(exportPathBox.Text), reportFileName);
+				System.IO.Directory.CreateDirectory(partOfPath);
+			}
 			catch { }
 
 			secondaryFilterText = criteriumSourceAll.Text;
@@ -741,8 +745,11 @@ namespace BranoTec
 			ReportBuilder.Orientation = footerChoiceBox.SelectedIndex;
 			ReportBuilder.CheckLength = includeSecondaryCheck.Checked;
 			// A comma is turned into a point and parsed with the invariant culture, so "1,5" and
-			// "1.5" both give 1.5 whatever the system locale is.
-			ReportBuilder.MinimumLength = Convert.ToDouble(lengthScaleBox.Text.Replace(',', '.'), CultureInfo.InvariantCulture);
+			// "1.5" both give 1.5 whatever the system locale is; empty or non-numeric text gives 0,
+			// no minimum length.
+			double minimumLength;
+			Double.TryParse(lengthScaleBox.Text.Replace(',', '.'), NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out minimumLength);
+			ReportBuilder.MinimumLength = minimumLength;
 			// An empty header or footer text falls back to a fixed resource string.
 			if (headerTextBox.Text == String.Empty)
 				ReportBuilder.TemplateName = ResourceStringTable.LookupString(20021);
@@ -759,15 +766,18 @@ namespace BranoTec
 
 			exporter = new ReportBuilder(getForm());
 
-			// A running export makes this button act as Cancel. The thread is aborted, then the
-			// transformation plane saved in savePlane is restored and committed, Excel is
-			// released, and the UI is reset. Without the restore, the model would be left in the
+			// A running export makes this button act as Cancel. The thread is aborted and waited
+			// for, then the transformation plane saved in savePlane is restored and committed, Excel
+			// is released, and the UI is reset. Without the restore, the model would be left in the
 			// plane the export switched to.
 			if (exportThread != null
 			    && exportThread.IsAlive) {
 
-				// Trigger working thread termination.
+				// Trigger working thread termination and wait for its end; meanwhile the dialog
+				// keeps serving the thread's Invoke calls.
 				exportThread.Abort();
+				while (!exportThread.Join(50))
+					Application.DoEvents();
 
 				ReportBuilder.ReleaseComObject(exportThread);
 

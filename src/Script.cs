@@ -22,8 +22,8 @@ namespace BranoTec
         /// <summary>
         /// Builds the macro source from the template name and export path, writes it to the macro
         /// folder and asks Tekla Structures to run it. Returns false if the macro text is empty,
-        /// the run fails, or it throws. A failure to write the file is not checked, so an older
-        /// file with the same name may run instead.
+        /// the file cannot be written (so no older file of the same name runs), the run fails, or
+        /// it throws.
         /// </summary>
         public bool RunScript(string templateName, string exportPathFileName)
         {
@@ -42,9 +42,8 @@ namespace BranoTec
             // them while building the text.
             SetMacroText(_RunMacro_);
 
-            if (!string.IsNullOrEmpty(this.templateText))
+            if (!string.IsNullOrEmpty(this.templateText) && SaveRunTempFile())
             {
-                SaveRunTempFile();
                 try
                 {
                     // The file name passed here must match the one SaveRunTempFile writes, since

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -291,6 +292,8 @@ namespace BranoTec.Tests
 
             format.SelectedIndex = 1;
             Assert.True(Get<ComboBox>("templateBox").Enabled);
+            // The path box held the Excel path; it now points at the web file in the same folder.
+            Assert.Equal(Path.Combine(modelFolder, "Documents", ResourceStringTable.LookupString(20407)), Get<TextBox>("exportPathBox").Text);
             Assert.Equal(new object[] { template }, Get<ComboBox>("templateBox").Items.Cast<object>());
             format.SelectedIndex = 0;
             Assert.False(Get<ComboBox>("templateBox").Enabled);
@@ -336,15 +339,34 @@ namespace BranoTec.Tests
         }
 
         [Fact]
+        public void RunStartsWithAnEmptyPathOrLengthBox()
+        {
+            OpenWithItems("amountBox");
+            TextBox path = Get<TextBox>("exportPathBox");
+            string excelPath = path.Text;
+
+            path.Text = "";
+            Assert.NotNull(Run());
+            path.Text = excelPath;
+            Get<TextBox>("lengthScaleBox").Text = "";
+            Assert.NotNull(Run());
+
+            Assert.Equal(0, ReportBuilder.MinimumLength);
+        }
+
+        [Fact]
         public void RunningExportIsCancelled()
         {
             OpenWithItems("amountBox");
             Button report = Get<Button>("browseExportButton");
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
             report.PerformClick();
 
-            // Clicked again while the export runs.
+            // Clicked again while the export runs: the export has ended when the click returns.
             report.PerformClick();
 
+            Assert.False(Get<Thread>("exportThread").IsAlive);
+            Assert.Equal(culture, Thread.CurrentThread.CurrentCulture);
             Assert.Null(Run(false));
             Assert.Equal(0, Get<ProgressBar>("exportProgressBar").Value);
         }
