@@ -477,13 +477,16 @@ namespace BranoTec
 
                     int indexPosTmpCustom;
 
-                    while ((indexPosTmpCustom = tmpCustom.IndexOf(ResourceStringTable.LookupString(18770))) > 0)
+                    while ((indexPosTmpCustom = tmpCustom.IndexOf(ResourceStringTable.LookupString(18770))) >= 0)
                     {
-                        comboBoxVals.Add(
-                            new ListItem(
-                                ListItem.ItemType.USER_DEFINED,
-                                tmpCustom.Substring(0, indexPosTmpCustom),
-                                this));
+                        // An empty entry (a leading or doubled separator) is skipped, and the
+                        // entries after it are still read.
+                        if (indexPosTmpCustom > 0)
+                            comboBoxVals.Add(
+                                new ListItem(
+                                    ListItem.ItemType.USER_DEFINED,
+                                    tmpCustom.Substring(0, indexPosTmpCustom),
+                                    this));
 
                         tmpCustom = tmpCustom.Substring(indexPosTmpCustom + ResourceStringTable.LookupString(18770).Length);
                     }

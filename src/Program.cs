@@ -36,17 +36,16 @@ static class Program
             form = new Form1();
             form.Show();
         }
+        int exitCode = 0;
         try
         {
-            // The message loop starts only if the form has focus; either way the process ends
-            // through Environment.Exit.
-            if (form.ContainsFocus)
-            {
-                Application.Run(form);
-            }
+            // The message loop runs until the form closes, whether or not the form got the focus;
+            // then the process ends through Environment.Exit, with code 1 after an error.
+            Application.Run(form);
         }
         catch (Exception)
         {
+            exitCode = 1;
             try
             {
                 // clean up only events which are watched by this running instance.
@@ -56,6 +55,6 @@ static class Program
             {
             }
         }
-        System.Environment.Exit(0);
+        System.Environment.Exit(exitCode);
     }
 }
