@@ -171,6 +171,7 @@ namespace BranoTec
             this.StartSawCutLength2 = 0;
             this.StartBevelCutLength = 0;
             this.EndSawCutLength1 = 0;
+            this.EndSawCutLength2 = 0;
             this.EndBevelCutLength = 0;
             #endregion
 

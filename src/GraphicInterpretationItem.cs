@@ -154,11 +154,12 @@ namespace BranoTec
             double right = orginRect.Right * factorX;
             double top = orginRect.Top * factorY;
             double bottom = orginRect.Bottom * factorY;
-            // Rectangle takes (x, y, width, height), so the third argument is the scaled width.
-            // For example, Left 10, Right 30 and factorX 2 give x 20 and width 40.
+            // Rectangle takes (x, y, width, height), so the third argument is the scaled width
+            // and the fourth the scaled height. For example, Left 10, Right 30 and factorX 2 give
+            // x 20 and width 40.
             int resizedBottow = Tools.ConvertDoubleToAccurateInteger(right - left);
             int resizedRight = Tools.ConvertDoubleToAccurateInteger(left);
-            int resizedWidth = Tools.ConvertDoubleToAccurateInteger(top - bottom);
+            int resizedWidth = Tools.ConvertDoubleToAccurateInteger(bottom - top);
             int resizedHeight = Tools.ConvertDoubleToAccurateInteger(top);
             Rectangle = new Rectangle(resizedRight, resizedHeight, resizedBottow, resizedWidth);
         }

@@ -26,8 +26,7 @@ namespace BranoTec
 
         #region public functions
         /// <summary>
-        /// The box uses half the radius on each side, while Draw paints a circle whose diameter is
-        /// twice the radius.
+        /// The box reaches one radius on each side of the centre, as the circle Draw paints.
         /// </summary>
         public override void CalculateBoundingBox()
         {
@@ -36,8 +35,8 @@ namespace BranoTec
 
             // Y is added at top-left and subtracted at bottom-right, matching the ellipse box,
             // which spans downward from its corner.
-            points.Add(new Point(CenterPoint.X - Radius * 0.5, CenterPoint.Y + Radius * 0.5));
-            points.Add(new Point(CenterPoint.X + Radius * 0.5, CenterPoint.Y - Radius * 0.5));
+            points.Add(new Point(CenterPoint.X - Radius, CenterPoint.Y + Radius));
+            points.Add(new Point(CenterPoint.X + Radius, CenterPoint.Y - Radius));
 
 
             this.SetBoundingBoxOfPoints(points);
@@ -63,10 +62,9 @@ namespace BranoTec
 
             Point currentPoint = TransformPointToDrawCoordSystem(CenterPoint, vectorToCoordSystemOrigin);
 
-            // The offset is half the radius but the size is two radii, so the painted circle's
-            // centre is 0.5×Radius right of and below CenterPoint. With radius 4 at (10,10) the
-            // circle spans 8 to 16 on each axis.
-            graphics.FillEllipse(Brush, (float)currentPoint.X - (float)(Radius * 0.5), (float)currentPoint.Y - (float)(Radius * 0.5), ((float)Radius) * 2, ((float)Radius) * 2);
+            // The ellipse box starts one radius left of and above the centre and is two radii
+            // wide. With radius 4 at (10,10) the circle spans 6 to 14 on each axis.
+            graphics.FillEllipse(Brush, (float)currentPoint.X - (float)Radius, (float)currentPoint.Y - (float)Radius, ((float)Radius) * 2, ((float)Radius) * 2);
 
 
             performanceStopWatch.Stop();

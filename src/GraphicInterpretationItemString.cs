@@ -37,9 +37,11 @@ namespace BranoTec
 
 
             SizeF sizeF;
-            // Neither the bitmap nor the Graphics is disposed here.
-            Graphics g = System.Drawing.Graphics.FromImage(new System.Drawing.Bitmap(500, 500));
-            sizeF = g.MeasureString(String, Font);
+            using (System.Drawing.Bitmap bitmap = new System.Drawing.Bitmap(500, 500))
+            using (Graphics g = System.Drawing.Graphics.FromImage(bitmap))
+            {
+                sizeF = g.MeasureString(String, Font);
+            }
 
 
             double distanceX;

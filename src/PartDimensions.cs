@@ -135,16 +135,20 @@ namespace BranoTec
 
             // write the dimension value outside of the dimension line not on it.
             double valueHorizontalPos = (dimensionLineStart.X + dimensionLineEnd.X) * 0.5;
-            // The text centre is raised by half the font height, so the text sits fully beside the
-            // line with the configured gap instead of on top of the line.
+            // The text centre is moved by half the font height on the upVector side, so the text
+            // sits fully beside the line with the configured gap instead of on top of the line.
             double valueVerticalPos = dimensionLineStart.Y + upVector.Y * parameters.DimensionValueExtraSpaceOverDimensionLine
-                + dimension.TextFont.GetHeight() * 0.5;
+                + upVector.Y * dimension.TextFont.GetHeight() * 0.5;
 
             // Warning: calculations with one dimensional scale lenghts or deltas have to be in the same unit.
-            Graphics test = Graphics.FromImage(new Bitmap(500, 500));
-            // The text width is measured with the dimension font so the value can be kept inside
-            // the area.
-            SizeF textSize = test.MeasureString(dimension.DimensionString, dimension.TextFont);
+            SizeF textSize;
+            using (Bitmap testBitmap = new Bitmap(500, 500))
+            using (Graphics test = Graphics.FromImage(testBitmap))
+            {
+                // The text width is measured with the dimension font so the value can be kept
+                // inside the area.
+                textSize = test.MeasureString(dimension.DimensionString, dimension.TextFont);
+            }
 
             // This keeps the value inside the area horizontally. The right edge is checked first
             // and the left edge second, so text wider than the area ends up aligned to the left

@@ -400,9 +400,9 @@ namespace BranoTec
         }
 
         /// <summary>
-        /// SetPlane.Begin switches the model work plane to the part coordinate system, so the
-        /// solid's X extent is measured along the part axis. End restores the previous plane. For
-        /// example, min X 0 and max X 6000 gives a length of 6000.
+        /// SetPlane.Begin switches the model work plane to the part coordinate system, and the
+        /// solid is fetched anew in it, so its X extent is measured along the part axis. End
+        /// restores the previous plane. For example, min X 0 and max X 6000 gives a length of 6000.
         /// </summary>
         private void SetPartLength()
         {
@@ -411,7 +411,8 @@ namespace BranoTec
                 SetPlane helpCoord = new SetPlane(new Tekla.Structures.Model.Model());
 
                 helpCoord.Begin(part.GetCoordinateSystem());
-                partLength = solid.MaximumPoint.X - solid.MinimumPoint.X;
+                Solid partSolid = part.GetSolid();
+                partLength = partSolid.MaximumPoint.X - partSolid.MinimumPoint.X;
                 helpCoord.End();
             }
         }
@@ -989,6 +990,8 @@ namespace BranoTec
 
                 partCPlaneFacesAtBegin.Clear();
                 partCPlaneFacesAtEnd.Clear();
+                bPartPartsSolidFacesAtBegin.Clear();
+                bPartPartsSolidFacesAtEnd.Clear();
 
                 longestAtStart = 0;
                 longestAtEnd = 0;

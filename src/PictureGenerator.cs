@@ -473,6 +473,9 @@ namespace BranoTec
 			beamEndShapeLocation.Clear();
 			shapeDimensions.Clear();
 			separateLines.Clear();
+			beggingNotches.Clear();
+			endNotches.Clear();
+			insideNotches.Clear();
 			this.imageFilePath = string.Empty;
 			savedImageFileName = string.Empty;
 			graphicInterpreter.Reset();
@@ -938,8 +941,8 @@ namespace BranoTec
 				}
 				sp.End();
 
-				// The results are appended, not replaced. Each call adds one entry per scan type,
-				// and lookups use Find or FindAll on the key.
+				// Reset clears the lists before each picture, so each call adds the one entry of
+				// its scan type, and lookups use Find or FindAll on the key.
 				beggingNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, forBegin));
 				endNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, forEnd));
 				insideNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, inside));
@@ -1624,6 +1627,7 @@ namespace BranoTec
 			{
 				// The hatch lines use the hatch pen colour over the fill colour as background.
 				// Without a hatch pen the fill is solid.
+				brush.Dispose();
 				brush = new HatchBrush(hatchStyle, hatchPen.Color, fillPen.Color);
 			}
 			graphicInterpreter.DrawFillPolygon(brush, points, Tools.PicturePurposeUsageAll);
@@ -1639,8 +1643,8 @@ namespace BranoTec
 			Point startBorderPoint = new Point(startPoint.X + direction.X * dimensionShapeParameters.DimensionLineBorderLineExtraLength, startPoint.Y);
 			Point endBorderPoint = new Point(endPoint.X + direction.X * dimensionShapeParameters.DimensionLineBorderLineExtraLength, endPoint.Y);
 			// The text is placed past the border line extension by the extra space plus one font
-			// height. It does not overlap the arrow.
-			double textX = startPoint.X + direction.X * dimensionShapeParameters.DimensionValueExtraSpaceOverDimensionLine + dimension.TextFont.GetHeight();
+			// height, both along direction. It does not overlap the arrow.
+			double textX = startPoint.X + direction.X * dimensionShapeParameters.DimensionValueExtraSpaceOverDimensionLine + direction.X * dimension.TextFont.GetHeight();
 			double textY = (startPoint.Y + endPoint.Y) * 0.5;
 			StringFormat format = new StringFormat();
 			format.LineAlignment = StringAlignment.Center;

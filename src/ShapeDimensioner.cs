@@ -287,9 +287,10 @@ namespace BranoTec
                     // Signed length along X; only its absolute value decides whether a dimension
                     // is drawn.
                     double length = this.SawCutEndPoint.X - this.SawCutStartPoint.X;
-                    // verticalPlacing is a field and keeps its value between calls. Front always
-                    // forces 1 and Back forces -1. In the Auto branch it is set to -1 only when
-                    // the end is higher; otherwise the previous call's value stays.
+                    // Each call starts from 1 (above). Front keeps 1 and Back forces -1. In the
+                    // Auto branch it is set to -1 only when the end is higher, and Bottom placing
+                    // forces -1.
+                    this.verticalPlacing = 1;
                     if (viewType == ViewScanType.Front)
                     {
                         this.verticalPlacing = 1;
@@ -533,9 +534,13 @@ namespace BranoTec
                     }
                     int dotCenterXPosition = Tools.ConvertPointToGraphicPoint(dotCenterPosition).X;
                     int dotCenterYPosition = Tools.ConvertPointToGraphicPoint(dotCenterPosition).Y;
-                    System.Drawing.Pen localPen = new Pen(this.sawAnglePen.Color);
-                    localPen.Brush = new SolidBrush(localPen.Color);
-                    this.graphic.DrawFillCircle(localPen.Brush, dotCenterXPosition, dotCenterYPosition, dotDiameter, this.picturePurposes);
+                    using (System.Drawing.Pen localPen = new Pen(this.sawAnglePen.Color))
+                    using (SolidBrush localBrush = new SolidBrush(localPen.Color))
+                    {
+                        // The pen's Brush getter hands out a copy, which the dot item keeps.
+                        localPen.Brush = localBrush;
+                        this.graphic.DrawFillCircle(localPen.Brush, dotCenterXPosition, dotCenterYPosition, dotDiameter, this.picturePurposes);
+                    }
                 }
                 if (DimensionParameters.DrawAngleArc)
                 {
@@ -667,9 +672,12 @@ namespace BranoTec
                         }
                         int dotCenterXPosition = Tools.ConvertPointToGraphicPoint(dotCenterPosition).X;
                         int dotCenterYPosition = Tools.ConvertPointToGraphicPoint(dotCenterPosition).Y;
-                        System.Drawing.Pen localPen = new Pen(this.sawAnglePen.Color);
-                        localPen.Brush = new SolidBrush(localPen.Color);
-                        this.graphic.DrawFillCircle(localPen.Brush, dotCenterXPosition, dotCenterYPosition, dotDiameter, this.picturePurposes);
+                        using (System.Drawing.Pen localPen = new Pen(this.sawAnglePen.Color))
+                        using (SolidBrush localBrush = new SolidBrush(localPen.Color))
+                        {
+                            localPen.Brush = localBrush;
+                            this.graphic.DrawFillCircle(localPen.Brush, dotCenterXPosition, dotCenterYPosition, dotDiameter, this.picturePurposes);
+                        }
                     }
                     if (DimensionParameters.DrawAngleArc)
                     {
