@@ -2,8 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
+using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Model;
 using Xunit;
+using Point = Tekla.Structures.Geometry3d.Point;
 
 namespace BranoTec.Tests
 {
@@ -165,6 +168,110 @@ namespace BranoTec.Tests
             // The mitre of part 2 reaches 100 into the part; the profiles are 200 high.
             Assert.Equal(100 + 300, manager.GoverningArea.Width, 3);
             Assert.Equal(200, manager.GoverningArea.Height, 3);
+        }
+
+        [Fact]
+        public void Angle_arc_and_dot_of_the_mitred_end_keep_their_place_when_fitted_and_drawn()
+        {
+            GeneratePictures(Path.Combine(TestModel.Use("basic"), "images"));
+            GraphicExporter exporter = GraphicExporter.GetInstance();
+            GraphicInterpreter top = exporter.GetGraphicInterpreter(ViewScanType.Top, PartSideTypes.End, "P2");
+            GraphicInterpretationItemArc arc = top.Items.OfType<GraphicInterpretationItemArc>().First();
+            GraphicInterpretationItemFillCircle dot = top.Items.OfType<GraphicInterpretationItemFillCircle>().First();
+
+            // Fitted to a picture the arc is scaled, not flipped.
+            Assert.True(arc.Rectangle.Height > 0);
+            exporter.ClipGraphicsItemsToArea(top, PictureContentPurposeType.VIEW_PICTURE, 800, 600, true);
+            Assert.True(arc.Rectangle.Height > 0);
+            Assert.Equal(arc.Rectangle.Width, arc.Rectangle.Height);
+
+            // The dot's box spans its diameter, and it is painted round its centre.
+            dot.CalculateBoundingBox();
+            Assert.Equal(2 * dot.Radius, dot.BoundingBox.MaxPoint.X - dot.BoundingBox.MinPoint.X, 3);
+            int sumX = 0, sumY = 0, count = 0;
+            using (Bitmap bitmap = new Bitmap(40, 40))
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                dot.Draw(graphics, new Vector(20 - dot.CenterPoint.X, -20 - dot.CenterPoint.Y, 0), PictureContentPurposeType.VIEW_PICTURE);
+                for (int x = 0; x < 40; x++)
+                {
+                    for (int y = 0; y < 40; y++)
+                    {
+                        if (bitmap.GetPixel(x, y).G < 250)
+                        {
+                            sumX += x;
+                            sumY += y;
+                            count++;
+                        }
+                    }
+                }
+            }
+            Assert.True(count > 0);
+            Assert.InRange(sumX / (double)count, 19, 20);
+            Assert.InRange(sumY / (double)count, 19, 20);
+        }
+
+        [Fact]
+        public void Dimension_text_below_the_part_sits_below_its_line()
+        {
+            GraphicInterpreter graphic = new GraphicInterpreter();
+            PartDimensions.GetInstance().Initialize(new AABB(new Point(0, -100, 0), new Point(3000, 100, 0)), graphic, new DimensionShapeParameters());
+            DimensionPresentation dimension = new DimensionPresentation();
+            dimension.StartPoint = new Point(2900, -100, 0);
+            dimension.EndPoint = new Point(3000, -100, 0);
+            dimension.DimensionString = "100";
+            dimension.TextFont = new Font(FontFamily.GenericSansSerif, 10);
+            dimension.LinePen = new Pen(Color.Black);
+            dimension.TextPen = new Pen(Color.Black);
+            PartDimensions.GetInstance().DrawHorizontalDimension(dimension, new Vector(0, -1, 0), -150, new AABB(new Point(0, -250, 0), new Point(3300, -100, 0)));
+
+            GraphicInterpretationItemString text = graphic.Items.OfType<GraphicInterpretationItemString>().Single();
+            Assert.True(text.Point.Y <= -150 - dimension.TextFont.GetHeight() * 0.5, text.Point.Y.ToString());
+        }
+
+        [Fact]
+        public void End_notch_outline_is_drawn_once_in_the_end_picture()
+        {
+            GeneratePictures(Path.Combine(TestModel.Use("notch"), "images"));
+            GraphicInterpreter end = GraphicExporter.GetInstance().GetGraphicInterpreter(ViewScanType.Top, PartSideTypes.End, "P1");
+
+            List<string> dashed = new List<string>();
+            foreach (GraphicInterpretationItemLine line in end.Items.OfType<GraphicInterpretationItemLine>())
+            {
+                if (line.Pen.DashStyle == System.Drawing.Drawing2D.DashStyle.Dash)
+                {
+                    dashed.Add(line.Point1.ToString() + line.Point2.ToString());
+                }
+            }
+            Assert.NotEmpty(dashed);
+            Assert.Equal(dashed.Count, dashed.Distinct().Count());
+        }
+
+        [Fact]
+        public void Part_geometry_measures_along_the_part_axis_in_a_view_plane_and_per_part_when_reused()
+        {
+            TestModel.Use("notch");
+            Model model = new Model();
+            ModelObjectEnumerator parts = model.GetModelObjectSelector().GetAllObjects();
+            parts.MoveNext();
+            Beam notched = (Beam)parts.Current;
+            parts.MoveNext();
+            Beam cutter = (Beam)parts.Current;
+            bool inverted;
+            pelnovel.SetPlane plane = new pelnovel.SetPlane(model);
+            // As PartGeometryInterpreter scans the profile view, looking along the part.
+            plane.Begin(PartGeometry.GetViewCoordSystem(ViewScanType.Profile, notched, out inverted));
+            PartGeometry geometry = new PartGeometry();
+            geometry.Initialize(notched);
+            Assert.Equal(3000, geometry.PartLength, 3);
+            plane.End();
+
+            // The notch reaches 100 into the end of part 1; the plain block 2 has none.
+            geometry.Initialize(notched);
+            Assert.Equal(100, geometry.LongestOperationAtEnd, 3);
+            geometry.Initialize(cutter);
+            Assert.Equal(0, geometry.LongestOperationAtEnd, 3);
         }
     }
 }
