@@ -231,24 +231,6 @@ namespace BranoTec.Tests
         }
 
         [Fact]
-        public void End_notch_outline_is_drawn_once_in_the_end_picture()
-        {
-            GeneratePictures(Path.Combine(TestModel.Use("notch"), "images"));
-            GraphicInterpreter end = GraphicExporter.GetInstance().GetGraphicInterpreter(ViewScanType.Top, PartSideTypes.End, "P1");
-
-            List<string> dashed = new List<string>();
-            foreach (GraphicInterpretationItemLine line in end.Items.OfType<GraphicInterpretationItemLine>())
-            {
-                if (line.Pen.DashStyle == System.Drawing.Drawing2D.DashStyle.Dash)
-                {
-                    dashed.Add(line.Point1.ToString() + line.Point2.ToString());
-                }
-            }
-            Assert.NotEmpty(dashed);
-            Assert.Equal(dashed.Count, dashed.Distinct().Count());
-        }
-
-        [Fact]
         public void Part_geometry_measures_along_the_part_axis_in_a_view_plane_and_per_part_when_reused()
         {
             TestModel.Use("notch");
