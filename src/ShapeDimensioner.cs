@@ -534,13 +534,8 @@ namespace BranoTec
                     }
                     int dotCenterXPosition = Tools.ConvertPointToGraphicPoint(dotCenterPosition).X;
                     int dotCenterYPosition = Tools.ConvertPointToGraphicPoint(dotCenterPosition).Y;
-                    using (System.Drawing.Pen localPen = new Pen(this.sawAnglePen.Color))
-                    using (SolidBrush localBrush = new SolidBrush(localPen.Color))
-                    {
-                        // The pen's Brush getter hands out a copy, which the dot item keeps.
-                        localPen.Brush = localBrush;
-                        this.graphic.DrawFillCircle(localPen.Brush, dotCenterXPosition, dotCenterYPosition, dotDiameter, this.picturePurposes);
-                    }
+                    // The dot item keeps the brush until the picture is drawn.
+                    this.graphic.DrawFillCircle(new SolidBrush(this.sawAnglePen.Color), dotCenterXPosition, dotCenterYPosition, dotDiameter, this.picturePurposes);
                 }
                 if (DimensionParameters.DrawAngleArc)
                 {
@@ -672,12 +667,7 @@ namespace BranoTec
                         }
                         int dotCenterXPosition = Tools.ConvertPointToGraphicPoint(dotCenterPosition).X;
                         int dotCenterYPosition = Tools.ConvertPointToGraphicPoint(dotCenterPosition).Y;
-                        using (System.Drawing.Pen localPen = new Pen(this.sawAnglePen.Color))
-                        using (SolidBrush localBrush = new SolidBrush(localPen.Color))
-                        {
-                            localPen.Brush = localBrush;
-                            this.graphic.DrawFillCircle(localPen.Brush, dotCenterXPosition, dotCenterYPosition, dotDiameter, this.picturePurposes);
-                        }
+                        this.graphic.DrawFillCircle(new SolidBrush(this.sawAnglePen.Color), dotCenterXPosition, dotCenterYPosition, dotDiameter, this.picturePurposes);
                     }
                     if (DimensionParameters.DrawAngleArc)
                     {
