@@ -25,12 +25,13 @@ namespace BranoTec
         }
 
         /// <summary>
-        /// Which header row ye formats: the top one (First) or the last one (Second).
+        /// Which edge of the header band DrawHeaderBandEdge draws: the top edge of the first
+        /// header row (Top) or the bottom edge of the last one (Bottom).
         /// </summary>
-        private enum SheetIndex
+        private enum HeaderBandEdge
         {
-            First,
-            Second
+            Top,
+            Bottom
         }
 
         /// <summary>
@@ -86,14 +87,14 @@ namespace BranoTec
 
         /// <summary>
         /// Closes the header band from fromCell to toCell: the top edge of the first header row
-        /// (First), the bottom edge of the last one (Second). The border is reached by late
+        /// (Top), the bottom edge of the last one (Bottom). The border is reached by late
         /// binding, as WriteFormattedCell does.
         /// </summary>
-        private void ye(SheetIndex index, string fromCell, string toCell)
+        private void DrawHeaderBandEdge(HeaderBandEdge edge, string fromCell, string toCell)
         {
             object range = xlWorkSheet.Range[fromCell, toCell];
             object borders = GetComMember(range, ResourceStringTable.LookupString(20371), true);
-            object border = GetComIndex(borders, index == SheetIndex.First ? XlBordersIndex.xlEdgeTop : XlBordersIndex.xlEdgeBottom);
+            object border = GetComIndex(borders, edge == HeaderBandEdge.Top ? XlBordersIndex.xlEdgeTop : XlBordersIndex.xlEdgeBottom);
             SetComMember(border, ResourceStringTable.LookupString(20365), System.Drawing.KnownColor.Black);
         }
         #endregion

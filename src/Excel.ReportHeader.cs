@@ -49,7 +49,7 @@ namespace BranoTec
 				case ListItem.ItemType.AMOUNT:
 					// Single-row header. The post-increment writes to the current column and then
 					// moves on to the next one.
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19790));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19790));
 					break;
 				// This attribute always takes four adjacent columns. Each column has a three-row
 				// caption, and the four cover both combinations of the row-two and row-three
@@ -60,21 +60,21 @@ namespace BranoTec
 					// loop below can find them after column has moved four places on.
 					int angleRow = address.RowNumber + 6;
 					int angleColumn = column;
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19802));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(16573));
-					xlWorkSheet.Cells[address.RowNumber + 8, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19815));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19802));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(16573));
+					xlWorkSheet.Cells[address.RowNumber + 8, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19815));
 					column++;
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19802));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(16573));
-					xlWorkSheet.Cells[address.RowNumber + 8, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19824));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19802));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(16573));
+					xlWorkSheet.Cells[address.RowNumber + 8, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19824));
 					column++;
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19802));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(17243));
-					xlWorkSheet.Cells[address.RowNumber + 8, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19815));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19802));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(17243));
+					xlWorkSheet.Cells[address.RowNumber + 8, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19815));
 					column++;
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19802));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(17243));
-					xlWorkSheet.Cells[address.RowNumber + 8, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19824));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19802));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(17243));
+					xlWorkSheet.Cells[address.RowNumber + 8, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19824));
 					column++;
 					// Centres all twelve caption cells: rows angleRow to angleRow + 2 across the
 					// four columns.
@@ -117,90 +117,90 @@ namespace BranoTec
 					break;
 				}
 				case ListItem.ItemType.ASS_POS:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19727));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19727));
 					break;
 				// The caption is passed through CenterText with ViewHeight, so it is laid out to
 				// suit the image height of this column.
 				case ListItem.ItemType.CROSS_SECTION_IMAGES:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = CenterText(mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19738)), ViewHeight);
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = CenterText(mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19738)), ViewHeight);
 					break;
 				// Three-row header: the name, then a qualifier, then a unit string written as it
 				// is without translation. The gross, netto and summed variants differ only in the
 				// middle row.
 				case ListItem.ItemType.FACE_AREA_GROSS:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19759));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19772));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19759));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19772));
 					xlWorkSheet.Cells[address.RowNumber + 8, column++] = ResourceStringTable.LookupString(19912);
 					break;
 				case ListItem.ItemType.FACE_AREA_GROSS_SUM:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19759));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19919));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19759));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19919));
 					xlWorkSheet.Cells[address.RowNumber + 8, column++] = ResourceStringTable.LookupString(19912);
 					break;
 				case ListItem.ItemType.FACE_AREA_NETTO:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19759));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19933));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19759));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19933));
 					xlWorkSheet.Cells[address.RowNumber + 8, column++] = ResourceStringTable.LookupString(19912);
 					break;
 				case ListItem.ItemType.FACE_AREA_NETTO_SUM:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19759));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19942));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19759));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19942));
 					xlWorkSheet.Cells[address.RowNumber + 8, column++] = ResourceStringTable.LookupString(19912);
 					break;
 				case ListItem.ItemType.FINISH:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19957));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19957));
 					break;
 				case ListItem.ItemType.NAME:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19841));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19841));
 					break;
 				case ListItem.ItemType.CLASS_ATTR:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19851));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19851));
 					break;
 				case ListItem.ItemType.HAS_CUTS:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19860));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19860));
 					break;
 				case ListItem.ItemType.HAS_HOLES:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19874));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19874));
 					break;
 				// Same three-row pattern as the face areas, with a different title and unit
 				// string. The middle-row qualifiers are the same keys used for the areas.
 				case ListItem.ItemType.LENGTH_GROSS:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19891));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19772));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19891));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19772));
 					xlWorkSheet.Cells[address.RowNumber + 8, column++] = ResourceStringTable.LookupString(19903);
 					break;
 				case ListItem.ItemType.LENGTH_GROSS_SUM:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19891));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19919));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19891));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19919));
 					xlWorkSheet.Cells[address.RowNumber + 8, column++] = ResourceStringTable.LookupString(19903);
 					break;
 				case ListItem.ItemType.LENGTH_NETTO:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19891));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19933));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19891));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19933));
 					xlWorkSheet.Cells[address.RowNumber + 8, column++] = ResourceStringTable.LookupString(19903);
 					break;
 				case ListItem.ItemType.LENGTH_NETTO_SUM:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19891));
-					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19942));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19891));
+					xlWorkSheet.Cells[address.RowNumber + 7, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19942));
 					xlWorkSheet.Cells[address.RowNumber + 8, column++] = ResourceStringTable.LookupString(19903);
 					break;
 				case ListItem.ItemType.MATERIAL:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19522));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19522));
 					break;
 				case ListItem.ItemType.PART_POS:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19536));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19536));
 					break;
 				case ListItem.ItemType.PROFILE:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19555));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19555));
 					break;
 				// Two-row header: the title, then a unit string that is not translated. Volume and
 				// weight below follow the same pattern.
 				case ListItem.ItemType.SURFACE:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19566));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19566));
 					xlWorkSheet.Cells[address.RowNumber + 7, column++] = ResourceStringTable.LookupString(19912);
 					break;
 				case ListItem.ItemType.SURFACE_SUM:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19581));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19581));
 					xlWorkSheet.Cells[address.RowNumber + 7, column++] = ResourceStringTable.LookupString(19912);
 					break;
 				// User-defined attributes use the list item's own name as the caption, without
@@ -209,19 +209,19 @@ namespace BranoTec
 					xlWorkSheet.Cells[address.RowNumber + 6, column++] = listItem.name;
 					break;
 				case ListItem.ItemType.VOLUME:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19466));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19466));
 					xlWorkSheet.Cells[address.RowNumber + 7, column++] = ResourceStringTable.LookupString(19478);
 					break;
 				case ListItem.ItemType.VOLUME_SUM:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19485));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19485));
 					xlWorkSheet.Cells[address.RowNumber + 7, column++] = ResourceStringTable.LookupString(19478);
 					break;
 				case ListItem.ItemType.WEIGHT:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19499));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19499));
 					xlWorkSheet.Cells[address.RowNumber + 7, column++] = ResourceStringTable.LookupString(19511);
 					break;
 				case ListItem.ItemType.WEIGHT_SUM:
-					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19514));
+					xlWorkSheet.Cells[address.RowNumber + 6, column] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19514));
 					xlWorkSheet.Cells[address.RowNumber + 7, column++] = ResourceStringTable.LookupString(19511);
 					break;
 				// Every view case does the same work. It centres rows + 5 to + 7 of its column,
@@ -261,9 +261,9 @@ namespace BranoTec
 					Excel.CellAlignBinders.HorizontalAlignBinder06.Target.Invoke(Excel.CellAlignBinders.HorizontalAlignBinder06, xlWorkSheet.Cells[address.RowNumber + 7, viewColumn], XlHAlign.xlHAlignCenter);
 					// viewLabel is overwritten by each view case. It is used only for the row + 8
 					// write directly below.
-					viewLabel = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19815));
-					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19656));
-					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.PrivoRix.GetText(Tools.GetViewLabelByType(ViewScanType.Top));
+					viewLabel = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19815));
+					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19656));
+					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.CSLocalization.GetText(Tools.GetViewLabelByType(ViewScanType.Top));
 					xlWorkSheet.Cells[address.RowNumber + 8, viewColumn] = viewLabel;
 					// Recorded before the increment, so the list holds this view's own column
 					// index.
@@ -301,9 +301,9 @@ namespace BranoTec
 						}));
 					}
 					Excel.CellAlignBinders.HorizontalAlignBinder09.Target.Invoke(Excel.CellAlignBinders.HorizontalAlignBinder09, xlWorkSheet.Cells[address.RowNumber + 7, viewColumn], XlHAlign.xlHAlignCenter);
-					viewLabel = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19824));
-					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19656));
-					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.PrivoRix.GetText(Tools.GetViewLabelByType(ViewScanType.Top));
+					viewLabel = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19824));
+					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19656));
+					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.CSLocalization.GetText(Tools.GetViewLabelByType(ViewScanType.Top));
 					xlWorkSheet.Cells[address.RowNumber + 8, viewColumn] = viewLabel;
 					viewColumns.Add(column);
 					column++;
@@ -339,9 +339,9 @@ namespace BranoTec
 						}));
 					}
 					Excel.CellAlignBinders.HorizontalAlignBinder12.Target.Invoke(Excel.CellAlignBinders.HorizontalAlignBinder12, xlWorkSheet.Cells[address.RowNumber + 7, viewColumn], XlHAlign.xlHAlignCenter);
-					viewLabel = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19815));
-					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19656));
-					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.PrivoRix.GetText(Tools.GetViewLabelByType(ViewScanType.Front));
+					viewLabel = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19815));
+					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19656));
+					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.CSLocalization.GetText(Tools.GetViewLabelByType(ViewScanType.Front));
 					xlWorkSheet.Cells[address.RowNumber + 8, viewColumn] = viewLabel;
 					viewColumns.Add(column);
 					column++;
@@ -376,9 +376,9 @@ namespace BranoTec
 						}));
 					}
 					Excel.CellAlignBinders.HorizontalAlignBinder15.Target.Invoke(Excel.CellAlignBinders.HorizontalAlignBinder15, xlWorkSheet.Cells[address.RowNumber + 7, viewColumn], XlHAlign.xlHAlignCenter);
-					viewLabel = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19824));
-					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19656));
-					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.PrivoRix.GetText(Tools.GetViewLabelByType(ViewScanType.Front));
+					viewLabel = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19824));
+					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19656));
+					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.CSLocalization.GetText(Tools.GetViewLabelByType(ViewScanType.Front));
 					xlWorkSheet.Cells[address.RowNumber + 8, viewColumn] = viewLabel;
 					viewColumns.Add(column);
 					column++;
@@ -413,9 +413,9 @@ namespace BranoTec
 						}));
 					}
 					Excel.CellAlignBinders.HorizontalAlignBinder18.Target.Invoke(Excel.CellAlignBinders.HorizontalAlignBinder18, xlWorkSheet.Cells[address.RowNumber + 7, viewColumn], XlHAlign.xlHAlignCenter);
-					viewLabel = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19815));
-					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19656));
-					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.PrivoRix.GetText(Tools.GetViewLabelByType(ViewScanType.Bottom));
+					viewLabel = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19815));
+					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19656));
+					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.CSLocalization.GetText(Tools.GetViewLabelByType(ViewScanType.Bottom));
 					xlWorkSheet.Cells[address.RowNumber + 8, viewColumn] = viewLabel;
 					viewColumns.Add(column);
 					column++;
@@ -450,9 +450,9 @@ namespace BranoTec
 						}));
 					}
 					Excel.CellAlignBinders.HorizontalAlignBinder21.Target.Invoke(Excel.CellAlignBinders.HorizontalAlignBinder21, xlWorkSheet.Cells[address.RowNumber + 7, viewColumn], XlHAlign.xlHAlignCenter);
-					viewLabel = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19824));
-					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19656));
-					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.PrivoRix.GetText(Tools.GetViewLabelByType(ViewScanType.Bottom));
+					viewLabel = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19824));
+					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19656));
+					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.CSLocalization.GetText(Tools.GetViewLabelByType(ViewScanType.Bottom));
 					xlWorkSheet.Cells[address.RowNumber + 8, viewColumn] = viewLabel;
 					viewColumns.Add(column);
 					column++;
@@ -487,9 +487,9 @@ namespace BranoTec
 						}));
 					}
 					Excel.CellAlignBinders.HorizontalAlignBinder24.Target.Invoke(Excel.CellAlignBinders.HorizontalAlignBinder24, xlWorkSheet.Cells[address.RowNumber + 7, viewColumn], XlHAlign.xlHAlignCenter);
-					viewLabel = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19815));
-					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19656));
-					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.PrivoRix.GetText(Tools.GetViewLabelByType(ViewScanType.Back));
+					viewLabel = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19815));
+					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19656));
+					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.CSLocalization.GetText(Tools.GetViewLabelByType(ViewScanType.Back));
 					xlWorkSheet.Cells[address.RowNumber + 8, viewColumn] = viewLabel;
 					viewColumns.Add(column);
 					column++;
@@ -524,16 +524,16 @@ namespace BranoTec
 						}));
 					}
 					Excel.CellAlignBinders.HorizontalAlignBinder27.Target.Invoke(Excel.CellAlignBinders.HorizontalAlignBinder27, xlWorkSheet.Cells[address.RowNumber + 7, viewColumn], XlHAlign.xlHAlignCenter);
-					viewLabel = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19824));
-					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19656));
-					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.PrivoRix.GetText(Tools.GetViewLabelByType(ViewScanType.Back));
+					viewLabel = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19824));
+					xlWorkSheet.Cells[address.RowNumber + 6, viewColumn] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19656));
+					xlWorkSheet.Cells[address.RowNumber + 7, viewColumn] = mainForm.CSLocalization.GetText(Tools.GetViewLabelByType(ViewScanType.Back));
 					xlWorkSheet.Cells[address.RowNumber + 8, viewColumn] = viewLabel;
 					viewColumns.Add(column);
 					column++;
 					break;
 				// Item types that no case matches write nothing and do not advance column.
 				case ListItem.ItemType.PART_PHASE:
-					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19666));
+					xlWorkSheet.Cells[address.RowNumber + 6, column++] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19666));
 					break;
 				}
 			}
@@ -547,7 +547,7 @@ namespace BranoTec
 			// while column is at most 25.
 			endColumn = (char)(65 + column);
 			// Same value as endColumn. This one serves as the right edge for bolding and for the
-			// ranges passed to ye.
+			// ranges passed to DrawHeaderBandEdge.
 			lastColumn = (char)(65 + column);
 			// Bolds the first header row from A to lastColumn. ColumnAddress is given 65 here, the
 			// code of 'A'.
@@ -556,14 +556,14 @@ namespace BranoTec
 			xlWorkSheet.Range[new ColumnAddress(address.RowNumber + headerRow, firstColumn).ToString(), new ColumnAddress(address.RowNumber + headerRow + 1, endColumn).ToString()].HorizontalAlignment = XlHAlign.xlHAlignCenter;
 			// Field labels in column A have a shared suffix string appended. Their values are
 			// written in column C further down.
-			xlWorkSheet.Cells[address.RowNumber + 2, 1] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19679)) + ResourceStringTable.LookupString(17163);
+			xlWorkSheet.Cells[address.RowNumber + 2, 1] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19679)) + ResourceStringTable.LookupString(17163);
 			// This label is written again at the end of the method without the suffix. The later
 			// write is the one left in the sheet.
-			xlWorkSheet.Cells[address.RowNumber + 4, 1] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19688)) + ResourceStringTable.LookupString(17163);
+			xlWorkSheet.Cells[address.RowNumber + 4, 1] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19688)) + ResourceStringTable.LookupString(17163);
 			// Date and time labels sit in column H (8), and their values sit in column I (9) on
 			// the same rows.
-			xlWorkSheet.Cells[address.RowNumber + 2, 8] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19704)) + ResourceStringTable.LookupString(17163);
-			xlWorkSheet.Cells[address.RowNumber + 3, 8] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19586)) + ResourceStringTable.LookupString(17163);
+			xlWorkSheet.Cells[address.RowNumber + 2, 8] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19704)) + ResourceStringTable.LookupString(17163);
+			xlWorkSheet.Cells[address.RowNumber + 3, 8] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19586)) + ResourceStringTable.LookupString(17163);
 			// Only the date part of the current local time, in the short date pattern of the
 			// current culture.
 			xlWorkSheet.Cells[address.RowNumber + 2, 9] = DateTime.Now.Date.ToShortDateString();
@@ -599,7 +599,7 @@ namespace BranoTec
 			}
 			// Sheet row 2, column C. The range below bolds the same cell, C2, using 67, the code
 			// of 'C'.
-			xlWorkSheet.Cells[address.RowNumber + 1, 3] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19614));
+			xlWorkSheet.Cells[address.RowNumber + 1, 3] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19614));
 			xlWorkSheet.Range[new ColumnAddress(address.RowNumber + 1, 67).ToString(), Type.Missing].Font.Bold = true;
 			// Removes everything from the first '.' onward in the model name. If the name contains
 			// no '.', IndexOf returns -1 and Remove throws ArgumentOutOfRangeException.
@@ -612,30 +612,30 @@ namespace BranoTec
 			{
 				// Filter notes go in column K, rows 3 to 5, as fixed sheet coordinates that do not
 				// depend on address. Each note has the same shared ending appended.
-				xlWorkSheet.Cells[3, 11] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(20289)) + ResourceStringTable.LookupString(16491) + defaultMaterial + ResourceStringTable.LookupString(16491) + mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(20312)) + ResourceStringTable.LookupString(16530);
+				xlWorkSheet.Cells[3, 11] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(20289)) + ResourceStringTable.LookupString(16491) + defaultMaterial + ResourceStringTable.LookupString(16491) + mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(20312)) + ResourceStringTable.LookupString(16530);
 			}
 			// This note is written only when angle shapes are hidden.
 			if (!showAngleShapes)
 			{
-				xlWorkSheet.Cells[4, 11] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(20340)) + ResourceStringTable.LookupString(16491) + mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(20312)) + ResourceStringTable.LookupString(16530);
+				xlWorkSheet.Cells[4, 11] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(20340)) + ResourceStringTable.LookupString(16491) + mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(20312)) + ResourceStringTable.LookupString(16530);
 			}
 			// This note is written only when exceptRectangle is set. A flag that does not apply
 			// leaves its K cell unwritten.
 			if (exceptRectangle)
 			{
-				xlWorkSheet.Cells[5, 11] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(20243)) + ResourceStringTable.LookupString(16491) + mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(20312)) + ResourceStringTable.LookupString(16530);
+				xlWorkSheet.Cells[5, 11] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(20243)) + ResourceStringTable.LookupString(16491) + mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(20312)) + ResourceStringTable.LookupString(16530);
 			}
 			// Rewrites A5 without the suffix that was appended earlier, so the sheet shows the
 			// label without it.
-			xlWorkSheet.Cells[address.RowNumber + 4, 1] = mainForm.PrivoRix.GetText(ResourceStringTable.LookupString(19688));
+			xlWorkSheet.Cells[address.RowNumber + 4, 1] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(19688));
 			// Writes the project number to C5 again, which calls GetProjectInfo a second time.
 			xlWorkSheet.Cells[address.RowNumber + 4, 3] = model.GetProjectInfo().ProjectNumber;
 			// Both calls span from 'A' to two letters before lastColumn, which is the last header
 			// column. In the example above, 'E' - 2 gives 'C'. The first call passes the top
 			// header row (sheet row 7).
-			ye(SheetIndex.First, new ColumnAddress(address.RowNumber + 6, 65).ToString(), new ColumnAddress(address.RowNumber + 6, lastColumn - 2).ToString());
+			DrawHeaderBandEdge(HeaderBandEdge.Top, new ColumnAddress(address.RowNumber + 6, 65).ToString(), new ColumnAddress(address.RowNumber + 6, lastColumn - 2).ToString());
 			// The second call passes sheet row 9 (1 + 7 + 1), which is the last header row.
-			ye(SheetIndex.Second, new ColumnAddress(address.RowNumber + headerRow + 1, 65).ToString(), new ColumnAddress(address.RowNumber + headerRow + 1, lastColumn - 2).ToString());
+			DrawHeaderBandEdge(HeaderBandEdge.Bottom, new ColumnAddress(address.RowNumber + headerRow + 1, 65).ToString(), new ColumnAddress(address.RowNumber + headerRow + 1, lastColumn - 2).ToString());
 		}
 	}
 }

@@ -17,14 +17,6 @@ namespace BranoTec
 
         #region SECOND NAMES
         /// <summary>
-        /// The localization under the name the Excel export uses.
-        /// </summary>
-        public pelnovel.CSLocalization PrivoRix
-        {
-            get { return localization; }
-        }
-
-        /// <summary>
         /// The report format box under the name OnReportTypeChanged uses.
         /// </summary>
         ComboBox reportTypeBox
