@@ -9,7 +9,6 @@ using Tekla.Structures.Catalogs;
 using Microsoft.Office.Interop.Excel;
 using pelnovel;
 using BranoTec;
-using CellAddress = ColumnAddress;
 
 namespace BranoTec
 {
@@ -273,11 +272,11 @@ namespace BranoTec
                             {
                                 mergeEndColumn = (char)(65 + selectedItems.Count);
                             }
-                            MergeRange(RangeKind.Merge, string.Format(ResourceStringTable.LookupString(17129), row), new CellAddress(row, mergeEndColumn).ToString());
+                            MergeRange(RangeKind.Merge, string.Format(ResourceStringTable.LookupString(17129), row), new ColumnAddress(row, mergeEndColumn).ToString());
                         }
                     }
                 }
-                xlWorkSheet.Range[new CellAddress(row, alignStartColumn).ToString(), new CellAddress(row, alignEndColumn).ToString()].HorizontalAlignment = XlHAlign.xlHAlignLeft;
+                xlWorkSheet.Range[new ColumnAddress(row, alignStartColumn).ToString(), new ColumnAddress(row, alignEndColumn).ToString()].HorizontalAlignment = XlHAlign.xlHAlignLeft;
                 // The overall total row is written only when showTotals is set and at least one
                 // summable item is selected, or when forceTotals is set. forceTotals is false in
                 // this method.
@@ -287,7 +286,7 @@ namespace BranoTec
                     // the total row. For example, 5 items plus ANGLES merge from 'A' through 65 +
                     // 12.
                     int totalColumnCount = selectedItems.Count + (selectedItems.Contains(ListItem.ItemType.ANGLES) ? 7 : 0);
-                    MergeRange(RangeKind.Merge, new CellAddress(row, 65).ToString(), new CellAddress(row, (ushort)(65 + totalColumnCount)).ToString());
+                    MergeRange(RangeKind.Merge, new ColumnAddress(row, 65).ToString(), new ColumnAddress(row, (ushort)(65 + totalColumnCount)).ToString());
                     // column still holds the value firstColumn from the last group processed, so
                     // the label lands one column to its left.
                     xlWorkSheet.Cells[row, column - 1] = mainForm.CSLocalization.GetText(ResourceStringTable.LookupString(17132));
@@ -295,8 +294,8 @@ namespace BranoTec
                 }
                 // The header sheet is filled only after all rows are written, and row 7 is centred
                 // from 'A' across one column per selected item.
-                FillReportSheet(new CellAddress(1, 65));
-                xlWorkSheet.Range[new CellAddress(7, 65).ToString(), new CellAddress(7, (ushort)(65 + selectedItems.Count)).ToString()].HorizontalAlignment = XlHAlign.xlHAlignCenter;
+                FillReportSheet(new ColumnAddress(1, 65));
+                xlWorkSheet.Range[new ColumnAddress(7, 65).ToString(), new ColumnAddress(7, (ushort)(65 + selectedItems.Count)).ToString()].HorizontalAlignment = XlHAlign.xlHAlignCenter;
                 setupWatch.Stop();
                 TimeMonitorManager.GetInstance().GetActiveTimeMonitor().AddTimeToMonitoredIssue(ResourceStringTable.LookupString(17145), setupWatch.Elapsed);
             }

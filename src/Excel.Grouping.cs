@@ -155,14 +155,14 @@ namespace BranoTec
                 hasEndOperation |= notchAtEnd;
 
 
-                if (beginSelection == PartOperationSelectionTypes.All)
+                if (beginSelection == PartOperationSelectionTypes.AllParts)
                     beginMatches = true;
                 else if (beginSelection == PartOperationSelectionTypes.PartsWithOperation)
                     beginMatches |= hasBeginOperation;
                 else if (beginSelection == PartOperationSelectionTypes.PartsWithoutOperation)
                     beginMatches |= !hasBeginOperation;
 
-                if (endSelection == PartOperationSelectionTypes.All)
+                if (endSelection == PartOperationSelectionTypes.AllParts)
                     endMatches = true;
                 else if (endSelection == PartOperationSelectionTypes.PartsWithOperation)
                     endMatches |= hasEndOperation;
