@@ -20,7 +20,7 @@ namespace BranoTec
         {
             // Selects the part before its report properties are read.
             beam.Select();
-            this.asu = model;
+            this.model = model;
             // свойства детали
             ArrayList doubleAttList = new ArrayList();
             ArrayList stringAttList = new ArrayList();
@@ -30,7 +30,7 @@ namespace BranoTec
             endCuts = new List<DataCut>();
 
             // The order in which names are added does not matter, because each value is later
-            // fetched from ast by the same looked-up name.
+            // fetched from reportProperties by the same looked-up name.
             doubleAttList.Add(StringLookup.LookupString(25222));
             doubleAttList.Add(StringLookup.LookupString(25228));
             doubleAttList.Add(StringLookup.LookupString(25237));
@@ -55,33 +55,33 @@ namespace BranoTec
             stringAttList.Add(StringLookup.LookupString(27921));
             stringAttList.Add(StringLookup.LookupString(27924));
             
-            // All three calls write into the same ast table, so the double, string and integer
-            // names must not overlap.
-            beam.GetDoubleReportProperties(doubleAttList, ref ast);
-            beam.GetStringReportProperties(stringAttList, ref ast);
-            beam.GetIntegerReportProperties(intAttList, ref ast);
+            // All three calls write into the same reportProperties table, so the double, string
+            // and integer names must not overlap.
+            beam.GetDoubleReportProperties(doubleAttList, ref reportProperties);
+            beam.GetStringReportProperties(stringAttList, ref reportProperties);
+            beam.GetIntegerReportProperties(intAttList, ref reportProperties);
 
             // Each unboxing cast throws if a name was not returned or the value is of another
             // type. A missing key yields null, and casting null to Double throws
             // NullReferenceException.
-            this.Width = (Double)ast[StringLookup.LookupString(25222)];
-            this.Height = (Double)ast[StringLookup.LookupString(25228)];
-            this.Length = (Double)ast[StringLookup.LookupString(25237)];
-            this.Profile = (String)ast[StringLookup.LookupString(25242)];
-            this.Assembly_pos = (String)ast[StringLookup.LookupString(25250)];
-            this.Part_pos = (String)ast[StringLookup.LookupString(25265)];
-            this.Weight = (Double)ast[StringLookup.LookupString(25272)];
-            this.Volume = (Double)ast[StringLookup.LookupString(27969)];
-            this.Surface = (Double)ast[StringLookup.LookupString(27974)];
-            this.Material = (String)ast[StringLookup.LookupString(27981)];
-            this.Finish = (String)ast[StringLookup.LookupString(27988)];
-            this.end1AngleY = (Double)ast[StringLookup.LookupString(27997)];
-            this.end1AngleZ = (Double)ast[StringLookup.LookupString(28008)];
-            this.end2AngleY = (Double)ast[StringLookup.LookupString(28023)];
-            this.end2AngleZ = (Double)ast[StringLookup.LookupString(27906)];
-            this.hasHoles = (int)ast[StringLookup.LookupString(20021)];
-            this.Name = (String)ast[StringLookup.LookupString(27921)];
-            this.Class_Attr = (String)ast[StringLookup.LookupString(27924)];
+            this.Width = (Double)reportProperties[StringLookup.LookupString(25222)];
+            this.Height = (Double)reportProperties[StringLookup.LookupString(25228)];
+            this.Length = (Double)reportProperties[StringLookup.LookupString(25237)];
+            this.Profile = (String)reportProperties[StringLookup.LookupString(25242)];
+            this.Assembly_pos = (String)reportProperties[StringLookup.LookupString(25250)];
+            this.Part_pos = (String)reportProperties[StringLookup.LookupString(25265)];
+            this.Weight = (Double)reportProperties[StringLookup.LookupString(25272)];
+            this.Volume = (Double)reportProperties[StringLookup.LookupString(27969)];
+            this.Surface = (Double)reportProperties[StringLookup.LookupString(27974)];
+            this.Material = (String)reportProperties[StringLookup.LookupString(27981)];
+            this.Finish = (String)reportProperties[StringLookup.LookupString(27988)];
+            this.end1AngleY = (Double)reportProperties[StringLookup.LookupString(27997)];
+            this.end1AngleZ = (Double)reportProperties[StringLookup.LookupString(28008)];
+            this.end2AngleY = (Double)reportProperties[StringLookup.LookupString(28023)];
+            this.end2AngleZ = (Double)reportProperties[StringLookup.LookupString(27906)];
+            this.hasHoles = (int)reportProperties[StringLookup.LookupString(20021)];
+            this.Name = (String)reportProperties[StringLookup.LookupString(27921)];
+            this.Class_Attr = (String)reportProperties[StringLookup.LookupString(27924)];
 
             // The geometry is scanned before the cut checks can read its face lists.
             PartGeometry geometry = new PartGeometry();
@@ -91,198 +91,198 @@ namespace BranoTec
             if (geometry.CutPlanesPartFaces.Count > 0)  { this.hasCuts = 1; return; }    // если есть сечения - без проверок сразу пишем что резано
             if (geometry.BooleanPartPartFaces.Count > 0) { this.hasCuts = 1; return; } // если есть сечения - без проверок сразу пишем что резано
         }
-        Model asu;
+        Model model;
         // properties
-        private String asv;
+        private String assemblyPos;
         public String Assembly_pos
         {
-            get { return this.asv; }
-            set { this.asv = value; }
+            get { return this.assemblyPos; }
+            set { this.assemblyPos = value; }
         }
-        private String asw;
+        private String classAttr;
 
         public String Class_Attr
         {
-            get { return this.asw; }
-            set { this.asw = value; }
+            get { return this.classAttr; }
+            set { this.classAttr = value; }
         }
 
         /// <summary>
-        /// ast is created once per instance and reused as the output table for all three
-        /// report-property calls.
+        /// reportProperties is created once per instance and reused as the output table for all
+        /// three report-property calls.
         /// </summary>
-        private Hashtable ast = new Hashtable();
-        private double asx;
+        private Hashtable reportProperties = new Hashtable();
+        private double end1AngleYValue;
 
 
         public double end1AngleY
         {
-            get { return this.asx; }
-            set { this.asx = value; }
+            get { return this.end1AngleYValue; }
+            set { this.end1AngleYValue = value; }
         }
-        private double asy;
+        private double end1AngleZValue;
 
         public double end1AngleZ
         {
-            get { return this.asy; }
-            set { this.asy = value; }
+            get { return this.end1AngleZValue; }
+            set { this.end1AngleZValue = value; }
         }
-        private double asz;
+        private double end2AngleYValue;
 
         public double end2AngleY
         {
-            get { return this.asz; }
-            set { this.asz = value; }
+            get { return this.end2AngleYValue; }
+            set { this.end2AngleYValue = value; }
         }
-        private double ata;
+        private double end2AngleZValue;
 
         public double end2AngleZ
         {
-            get { return this.ata; }
-            set { this.ata = value; }
+            get { return this.end2AngleZValue; }
+            set { this.end2AngleZValue = value; }
         }
-        private List<DataCut> atb;
+        private List<DataCut> endCutsValue;
 
         public List<DataCut> endCuts
         {
-            get { return this.atb; }
-            set { this.atb = value; }
+            get { return this.endCutsValue; }
+            set { this.endCutsValue = value; }
         }
-        private string atc;
+        private string finish;
 
         public string Finish
         {
-            get { return this.atc; }
-            set { this.atc = value; }
+            get { return this.finish; }
+            set { this.finish = value; }
         }
-        private int atd;
+        private int hasCutsValue;
 
         public int hasCuts
         {
-            get { return this.atd; }
-            set { this.atd = value; }
+            get { return this.hasCutsValue; }
+            set { this.hasCutsValue = value; }
         }
-        private int ate;
+        private int hasHolesValue;
 
         public int hasHoles
         {
-            get { return this.ate; }
-            set { this.ate = value; }
+            get { return this.hasHolesValue; }
+            set { this.hasHolesValue = value; }
         }
-        private int atf;
+        private int hasNotchesValue;
 
         public int hasNotches
         {
-            get { return this.atf; }
-            set { this.atf = value; }
+            get { return this.hasNotchesValue; }
+            set { this.hasNotchesValue = value; }
         }
-        private double atg;
+        private double height;
 
         public double Height
         {
-            get { return this.atg; }
-            set { this.atg = value; }
+            get { return this.height; }
+            set { this.height = value; }
         }
-        private double ath;
+        private double length;
 
         public double Length
         {
-            get { return this.ath; }
-            set { this.ath = value; }
+            get { return this.length; }
+            set { this.length = value; }
         }
-        private string ati;
+        private string material;
 
         public string Material
         {
-            get { return this.ati; }
-            set { this.ati = value; }
+            get { return this.material; }
+            set { this.material = value; }
         }
-        private string atj;
+        private string name;
 
         public string Name
         {
-            get { return this.atj; }
-            set { this.atj = value; }
+            get { return this.name; }
+            set { this.name = value; }
         }
-        private string atk;
+        private string partPos;
 
         public string Part_pos
         {
-            get { return this.atk; }
-            set { this.atk = value; }
+            get { return this.partPos; }
+            set { this.partPos = value; }
         }
-        private string atl;
+        private string profile;
 
         public string Profile
         {
-            get { return this.atl; }
-            set { this.atl = value; }
+            get { return this.profile; }
+            set { this.profile = value; }
         }
-        private List<DataCut> atm;
+        private List<DataCut> startCutsValue;
 
         public List<DataCut> startCuts
         {
-            get { return this.atm; }
-            set { this.atm = value; }
+            get { return this.startCutsValue; }
+            set { this.startCutsValue = value; }
         }
-        private double atn;
+        private double surface;
 
         public double Surface
         {
-            get { return this.atn; }
-            set { this.atn = value; }
+            get { return this.surface; }
+            set { this.surface = value; }
         }
-        private double ato;
+        private double volume;
 
         public double Volume
         {
-            get { return this.ato; }
-            set { this.ato = value; }
+            get { return this.volume; }
+            set { this.volume = value; }
         }
-        private double atp;
+        private double weight;
 
         public double Weight
         {
-            get { return this.atp; }
-            set { this.atp = value; }
+            get { return this.weight; }
+            set { this.weight = value; }
         }
-        private double atq;
+        private double width;
 
         public double Width
         {
-            get { return this.atq; }
-            set { this.atq = value; }
+            get { return this.width; }
+            set { this.width = value; }
         }
     }
 
     public class PropertyMainPart
     {
-        private String ats;
-        private String att;
-        private Hashtable atr = new Hashtable();
-        private double atu;
-        private double atv;
-        private double atw;
-        private double atx;
-        private double aty;
-        private double atz;
-        private string aua;
-        private int aub;
-        private int auc;
-        private double aud;
-        private bool aue;
-        private double auf;
-        private double aug;
-        private string auh;
-        private string aui;
-        private string auj;
-        private int auk;
-        private string aul;
-        private SawAndBevelProperties aum;
-        private double aun;
-        private double auo;
-        private double aup;
-        private double auq;
+        private String assemblyPos;
+        private String classAttr;
+        private Hashtable reportProperties = new Hashtable();
+        private double end1AngleYValue;
+        private double end1AngleZValue;
+        private double end2AngleYValue;
+        private double end2AngleZValue;
+        private double faceAreaGrossValue;
+        private double faceAreaNettValue;
+        private string finish;
+        private int hasCutsValue;
+        private int hasHolesValue;
+        private double height;
+        private bool isPlateValue;
+        private double lengthBruto;
+        private double lengthNetto;
+        private string material;
+        private string name;
+        private string partPos;
+        private int partPhase;
+        private string profile;
+        private SawAndBevelProperties sawAndBevelProperties;
+        private double surface;
+        private double volume;
+        private double weight;
+        private double width;
 
         // класс для записи всех параметров детали
         public PropertyMainPart(BeamParameters beam, bool isFiltrOn, bool isPlateProfile, bool plateExport)
@@ -320,33 +320,33 @@ namespace BranoTec
             writeFromStringPartProperties.Add(StringLookup.LookupString(27924));
             writeFromIntPartProperties.Add(StringLookup.LookupString(27937));
 
-            // All three calls fill the same atr table, so the names in the three lists must be
-            // distinct.
-            beam.part.GetDoubleReportProperties(writeFromDoublePartProperties, ref atr);
-            beam.part.GetStringReportProperties(writeFromStringPartProperties, ref atr);
-            beam.part.GetIntegerReportProperties(writeFromIntPartProperties, ref atr);
+            // All three calls fill the same reportProperties table, so the names in the three
+            // lists must be distinct.
+            beam.part.GetDoubleReportProperties(writeFromDoublePartProperties, ref reportProperties);
+            beam.part.GetStringReportProperties(writeFromStringPartProperties, ref reportProperties);
+            beam.part.GetIntegerReportProperties(writeFromIntPartProperties, ref reportProperties);
 
-            this.Width = (Double)atr[StringLookup.LookupString(25222)];
-            this.Height = (Double)atr[StringLookup.LookupString(25228)];
-            this.LengthNetto = (Double)atr[StringLookup.LookupString(25237)];
-            this.LengthBruto = (Double)atr[StringLookup.LookupString(17169)];
-            this.Profile = (String)atr[StringLookup.LookupString(25242)];
-            this.Assembly_pos = (String)atr[StringLookup.LookupString(25250)];
-            this.Part_pos = (String)atr[StringLookup.LookupString(25265)];
-            this.Weight = (Double)atr[StringLookup.LookupString(25272)];
-            this.Volume = (Double)atr[StringLookup.LookupString(27969)];
-            this.Surface = (Double)atr[StringLookup.LookupString(27974)];
-            this.Material = (String)atr[StringLookup.LookupString(27981)];
-            this.Finish = (String)atr[StringLookup.LookupString(27988)];
-            this.end1AngleY = (Double)atr[StringLookup.LookupString(27997)];
-            this.end1AngleZ = (Double)atr[StringLookup.LookupString(28008)];
-            this.end2AngleY = (Double)atr[StringLookup.LookupString(28023)];
-            this.end2AngleZ = (Double)atr[StringLookup.LookupString(27906)];
-            this.hasHoles = (int)atr[StringLookup.LookupString(20021)];
-            this.Name = (String)atr[StringLookup.LookupString(27921)];
-            this.Class_Attr = (String)atr[StringLookup.LookupString(27924)];
+            this.Width = (Double)reportProperties[StringLookup.LookupString(25222)];
+            this.Height = (Double)reportProperties[StringLookup.LookupString(25228)];
+            this.LengthNetto = (Double)reportProperties[StringLookup.LookupString(25237)];
+            this.LengthBruto = (Double)reportProperties[StringLookup.LookupString(17169)];
+            this.Profile = (String)reportProperties[StringLookup.LookupString(25242)];
+            this.Assembly_pos = (String)reportProperties[StringLookup.LookupString(25250)];
+            this.Part_pos = (String)reportProperties[StringLookup.LookupString(25265)];
+            this.Weight = (Double)reportProperties[StringLookup.LookupString(25272)];
+            this.Volume = (Double)reportProperties[StringLookup.LookupString(27969)];
+            this.Surface = (Double)reportProperties[StringLookup.LookupString(27974)];
+            this.Material = (String)reportProperties[StringLookup.LookupString(27981)];
+            this.Finish = (String)reportProperties[StringLookup.LookupString(27988)];
+            this.end1AngleY = (Double)reportProperties[StringLookup.LookupString(27997)];
+            this.end1AngleZ = (Double)reportProperties[StringLookup.LookupString(28008)];
+            this.end2AngleY = (Double)reportProperties[StringLookup.LookupString(28023)];
+            this.end2AngleZ = (Double)reportProperties[StringLookup.LookupString(27906)];
+            this.hasHoles = (int)reportProperties[StringLookup.LookupString(20021)];
+            this.Name = (String)reportProperties[StringLookup.LookupString(27921)];
+            this.Class_Attr = (String)reportProperties[StringLookup.LookupString(27924)];
             // PartPhase is cast to int, so the phase name must be in the integer list above.
-            this.PartPhase = (int)atr[StringLookup.LookupString(27937)];
+            this.PartPhase = (int)reportProperties[StringLookup.LookupString(27937)];
 
             beam.part.Select();
 
@@ -456,37 +456,37 @@ namespace BranoTec
 
         public String Assembly_pos
         {
-            get { return this.ats; }
-            set { this.ats = value; }
+            get { return this.assemblyPos; }
+            set { this.assemblyPos = value; }
         }
         public String Class_Attr
         {
-            get { return this.att; }
-            set { this.att = value; }
+            get { return this.classAttr; }
+            set { this.classAttr = value; }
         }
 
         public double end1AngleY
         {
-            get { return this.atu; }
-            set { this.atu = value; }
+            get { return this.end1AngleYValue; }
+            set { this.end1AngleYValue = value; }
         }
 
         public double end1AngleZ
         {
-            get { return this.atv; }
-            set { this.atv = value; }
+            get { return this.end1AngleZValue; }
+            set { this.end1AngleZValue = value; }
         }
 
         public double end2AngleY
         {
-            get { return this.atw; }
-            set { this.atw = value; }
+            get { return this.end2AngleYValue; }
+            set { this.end2AngleYValue = value; }
         }
 
         public double end2AngleZ
         {
-            get { return this.atx; }
-            set { this.atx = value; }
+            get { return this.end2AngleZValue; }
+            set { this.end2AngleZValue = value; }
         }
 
         /// <summary>
@@ -494,8 +494,8 @@ namespace BranoTec
         /// </summary>
         public double faceAreaGross      //только для плоских деталей
         {
-            get { return this.aty; }
-            set { this.aty = value; }
+            get { return this.faceAreaGrossValue; }
+            set { this.faceAreaGrossValue = value; }
         }
 
         /// <summary>
@@ -503,108 +503,108 @@ namespace BranoTec
         /// </summary>
         public double faceAreaNett       //только для плоских деталей по производству
         {
-            get { return this.atz; }
-            set { this.atz = value; }
+            get { return this.faceAreaNettValue; }
+            set { this.faceAreaNettValue = value; }
         }
 
         public string Finish
         {
-            get { return this.aua; }
-            set { this.aua = value; }
+            get { return this.finish; }
+            set { this.finish = value; }
         }
         
 
         public int hasCuts
         {
-            get { return this.aub; }
-            set { this.aub = value; }
+            get { return this.hasCutsValue; }
+            set { this.hasCutsValue = value; }
         }
 
         public int hasHoles
         {
-            get { return this.auc; }
-            set { this.auc = value; }
+            get { return this.hasHolesValue; }
+            set { this.hasHolesValue = value; }
         }
 
         public double Height
         {
-            get { return this.aud; }
-            set { this.aud = value; }
+            get { return this.height; }
+            set { this.height = value; }
         }
         public bool isPlate
         {
-            get { return this.aue; }
-            set { this.aue = value; }
+            get { return this.isPlateValue; }
+            set { this.isPlateValue = value; }
         }
 
         public double LengthBruto
         {
-            get { return this.auf; }
-            set { this.auf = value; }
+            get { return this.lengthBruto; }
+            set { this.lengthBruto = value; }
         }
 
         public double LengthNetto
         {
-            get { return this.aug; }
-            set { this.aug = value; }
+            get { return this.lengthNetto; }
+            set { this.lengthNetto = value; }
         }
 
         public string Material
         {
-            get { return this.auh; }
-            set { this.auh = value; }
+            get { return this.material; }
+            set { this.material = value; }
         }
 
         public string Name
         {
-            get { return this.aui; }
-            set { this.aui = value; }
+            get { return this.name; }
+            set { this.name = value; }
         }
 
         public string Part_pos
         {
-            get { return this.auj; }
-            set { this.auj = value; }
+            get { return this.partPos; }
+            set { this.partPos = value; }
         }
 
         public int PartPhase
         {
-            get { return this.auk; }
-            set { this.auk = value; }
+            get { return this.partPhase; }
+            set { this.partPhase = value; }
         }
         public string Profile
         {
-            get { return this.aul; }
-            set { this.aul = value; }
+            get { return this.profile; }
+            set { this.profile = value; }
         }
         public SawAndBevelProperties SawAndBevelProperties
         {
-            get { return this.aum; }
-            set { this.aum = value; }
+            get { return this.sawAndBevelProperties; }
+            set { this.sawAndBevelProperties = value; }
         }
 
         public double Surface
         {
-            get { return this.aun; }
-            set { this.aun = value; } 
+            get { return this.surface; }
+            set { this.surface = value; } 
         }
 
         public double Volume
         {
-            get { return this.auo; }
-            set { this.auo = value; }
+            get { return this.volume; }
+            set { this.volume = value; }
         }
 
         public double Weight
         {
-            get { return this.aup; }
-            set { this.aup = value; }
+            get { return this.weight; }
+            set { this.weight = value; }
         }
 
         public double Width
         {
-            get { return this.auq; }
-            set { this.auq = value; }
+            get { return this.width; }
+            set { this.width = value; }
         }
         // ненулевой угол пересчитывается в угол смены плоскости (90 - |угол|)
         private double roundTo90(double beta)
@@ -679,7 +679,7 @@ namespace BranoTec
             // by it gives a face area. For example, 40,000,000 mm³ / 20 mm = 2,000,000 mm², and
             // the 1000000 divisor turns that into 2 m². A zero thickness gives infinity or NaN,
             // not an exception.
-            double width = Math.Min(Width, Height);
+            double thickness = Math.Min(Width, Height);
 
             if (isFiltrOn)
             {
@@ -692,8 +692,8 @@ namespace BranoTec
 
                 // The gross area comes from the report property read into cutLength, and the net
                 // area from the part's Volume. Both use the same thickness and unit divisor.
-                faceAreaGross = (cutLength / width) / 1000000;
-                faceAreaNett = (Volume / width) / 1000000;
+                faceAreaGross = (cutLength / thickness) / 1000000;
+                faceAreaNett = (Volume / thickness) / 1000000;
                 return true;
             }
             else
@@ -709,8 +709,8 @@ namespace BranoTec
                         double cutLength = 0;
                         beam.GetReportProperty(StringLookup.LookupString(27945), ref cutLength);
 
-                        faceAreaGross = (cutLength / width) / 1000000;
-                        faceAreaNett = (Volume / width) / 1000000;
+                        faceAreaGross = (cutLength / thickness) / 1000000;
+                        faceAreaNett = (Volume / thickness) / 1000000;
                         return true;
                     }
                 return false;
