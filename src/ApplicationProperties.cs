@@ -5,7 +5,6 @@ using Tekla.Structures.Model;
 using System.Collections;
 using pelnovel;
 using Model = Tekla.Structures.Model.Model;
-using StringLookup = ResourceStringTable;
 
 namespace BranoTec
 {
@@ -31,29 +30,29 @@ namespace BranoTec
 
             // The order in which names are added does not matter, because each value is later
             // fetched from reportProperties by the same looked-up name.
-            doubleAttList.Add(StringLookup.LookupString(25222));
-            doubleAttList.Add(StringLookup.LookupString(25228));
-            doubleAttList.Add(StringLookup.LookupString(25237));
+            doubleAttList.Add(ResourceStringTable.LookupString(25222));
+            doubleAttList.Add(ResourceStringTable.LookupString(25228));
+            doubleAttList.Add(ResourceStringTable.LookupString(25237));
 
-            stringAttList.Add(StringLookup.LookupString(25242));
-            stringAttList.Add(StringLookup.LookupString(25250));
-            stringAttList.Add(StringLookup.LookupString(25265));
-            doubleAttList.Add(StringLookup.LookupString(25272));
+            stringAttList.Add(ResourceStringTable.LookupString(25242));
+            stringAttList.Add(ResourceStringTable.LookupString(25250));
+            stringAttList.Add(ResourceStringTable.LookupString(25265));
+            doubleAttList.Add(ResourceStringTable.LookupString(25272));
 
-            doubleAttList.Add(StringLookup.LookupString(27969));
-            doubleAttList.Add(StringLookup.LookupString(27974));
+            doubleAttList.Add(ResourceStringTable.LookupString(27969));
+            doubleAttList.Add(ResourceStringTable.LookupString(27974));
 
-            stringAttList.Add(StringLookup.LookupString(27981));
-            stringAttList.Add(StringLookup.LookupString(27988));
+            stringAttList.Add(ResourceStringTable.LookupString(27981));
+            stringAttList.Add(ResourceStringTable.LookupString(27988));
 
-            doubleAttList.Add(StringLookup.LookupString(27997));
-            doubleAttList.Add(StringLookup.LookupString(28008));
-            doubleAttList.Add(StringLookup.LookupString(28023));
-            doubleAttList.Add(StringLookup.LookupString(27906));
+            doubleAttList.Add(ResourceStringTable.LookupString(27997));
+            doubleAttList.Add(ResourceStringTable.LookupString(28008));
+            doubleAttList.Add(ResourceStringTable.LookupString(28023));
+            doubleAttList.Add(ResourceStringTable.LookupString(27906));
 
-            intAttList.Add(StringLookup.LookupString(20021));
-            stringAttList.Add(StringLookup.LookupString(27921));
-            stringAttList.Add(StringLookup.LookupString(27924));
+            intAttList.Add(ResourceStringTable.LookupString(20021));
+            stringAttList.Add(ResourceStringTable.LookupString(27921));
+            stringAttList.Add(ResourceStringTable.LookupString(27924));
             
             // All three calls write into the same reportProperties table, so the double, string
             // and integer names must not overlap.
@@ -64,24 +63,24 @@ namespace BranoTec
             // Each unboxing cast throws if a name was not returned or the value is of another
             // type. A missing key yields null, and casting null to Double throws
             // NullReferenceException.
-            this.Width = (Double)reportProperties[StringLookup.LookupString(25222)];
-            this.Height = (Double)reportProperties[StringLookup.LookupString(25228)];
-            this.Length = (Double)reportProperties[StringLookup.LookupString(25237)];
-            this.Profile = (String)reportProperties[StringLookup.LookupString(25242)];
-            this.Assembly_pos = (String)reportProperties[StringLookup.LookupString(25250)];
-            this.Part_pos = (String)reportProperties[StringLookup.LookupString(25265)];
-            this.Weight = (Double)reportProperties[StringLookup.LookupString(25272)];
-            this.Volume = (Double)reportProperties[StringLookup.LookupString(27969)];
-            this.Surface = (Double)reportProperties[StringLookup.LookupString(27974)];
-            this.Material = (String)reportProperties[StringLookup.LookupString(27981)];
-            this.Finish = (String)reportProperties[StringLookup.LookupString(27988)];
-            this.end1AngleY = (Double)reportProperties[StringLookup.LookupString(27997)];
-            this.end1AngleZ = (Double)reportProperties[StringLookup.LookupString(28008)];
-            this.end2AngleY = (Double)reportProperties[StringLookup.LookupString(28023)];
-            this.end2AngleZ = (Double)reportProperties[StringLookup.LookupString(27906)];
-            this.hasHoles = (int)reportProperties[StringLookup.LookupString(20021)];
-            this.Name = (String)reportProperties[StringLookup.LookupString(27921)];
-            this.Class_Attr = (String)reportProperties[StringLookup.LookupString(27924)];
+            this.Width = (Double)reportProperties[ResourceStringTable.LookupString(25222)];
+            this.Height = (Double)reportProperties[ResourceStringTable.LookupString(25228)];
+            this.Length = (Double)reportProperties[ResourceStringTable.LookupString(25237)];
+            this.Profile = (String)reportProperties[ResourceStringTable.LookupString(25242)];
+            this.Assembly_pos = (String)reportProperties[ResourceStringTable.LookupString(25250)];
+            this.Part_pos = (String)reportProperties[ResourceStringTable.LookupString(25265)];
+            this.Weight = (Double)reportProperties[ResourceStringTable.LookupString(25272)];
+            this.Volume = (Double)reportProperties[ResourceStringTable.LookupString(27969)];
+            this.Surface = (Double)reportProperties[ResourceStringTable.LookupString(27974)];
+            this.Material = (String)reportProperties[ResourceStringTable.LookupString(27981)];
+            this.Finish = (String)reportProperties[ResourceStringTable.LookupString(27988)];
+            this.end1AngleY = (Double)reportProperties[ResourceStringTable.LookupString(27997)];
+            this.end1AngleZ = (Double)reportProperties[ResourceStringTable.LookupString(28008)];
+            this.end2AngleY = (Double)reportProperties[ResourceStringTable.LookupString(28023)];
+            this.end2AngleZ = (Double)reportProperties[ResourceStringTable.LookupString(27906)];
+            this.hasHoles = (int)reportProperties[ResourceStringTable.LookupString(20021)];
+            this.Name = (String)reportProperties[ResourceStringTable.LookupString(27921)];
+            this.Class_Attr = (String)reportProperties[ResourceStringTable.LookupString(27924)];
 
             // The geometry is scanned before the cut checks can read its face lists.
             PartGeometry geometry = new PartGeometry();
@@ -293,32 +292,32 @@ namespace BranoTec
             ArrayList writeFromStringPartProperties = new ArrayList();
             ArrayList writeFromIntPartProperties = new ArrayList();
 
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(25222));
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(25228));
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(25237));            // length netto
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(25222));
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(25228));
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(25237));            // length netto
             // The gross length is read next to the net length so that both can be reported.
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(17169));          // length bruto
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(17169));          // length bruto
 
-            writeFromStringPartProperties.Add(StringLookup.LookupString(25242));
-            writeFromStringPartProperties.Add(StringLookup.LookupString(25250));
-            writeFromStringPartProperties.Add(StringLookup.LookupString(25265));
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(25272));
+            writeFromStringPartProperties.Add(ResourceStringTable.LookupString(25242));
+            writeFromStringPartProperties.Add(ResourceStringTable.LookupString(25250));
+            writeFromStringPartProperties.Add(ResourceStringTable.LookupString(25265));
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(25272));
 
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(27969));
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(27974));
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(27969));
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(27974));
 
-            writeFromStringPartProperties.Add(StringLookup.LookupString(27981));
-            writeFromStringPartProperties.Add(StringLookup.LookupString(27988));
+            writeFromStringPartProperties.Add(ResourceStringTable.LookupString(27981));
+            writeFromStringPartProperties.Add(ResourceStringTable.LookupString(27988));
 
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(27997));
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(28008));
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(28023));
-            writeFromDoublePartProperties.Add(StringLookup.LookupString(27906));
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(27997));
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(28008));
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(28023));
+            writeFromDoublePartProperties.Add(ResourceStringTable.LookupString(27906));
 
-            writeFromIntPartProperties.Add(StringLookup.LookupString(20021));
-            writeFromStringPartProperties.Add(StringLookup.LookupString(27921));
-            writeFromStringPartProperties.Add(StringLookup.LookupString(27924));
-            writeFromIntPartProperties.Add(StringLookup.LookupString(27937));
+            writeFromIntPartProperties.Add(ResourceStringTable.LookupString(20021));
+            writeFromStringPartProperties.Add(ResourceStringTable.LookupString(27921));
+            writeFromStringPartProperties.Add(ResourceStringTable.LookupString(27924));
+            writeFromIntPartProperties.Add(ResourceStringTable.LookupString(27937));
 
             // All three calls fill the same reportProperties table, so the names in the three
             // lists must be distinct.
@@ -326,27 +325,27 @@ namespace BranoTec
             beam.part.GetStringReportProperties(writeFromStringPartProperties, ref reportProperties);
             beam.part.GetIntegerReportProperties(writeFromIntPartProperties, ref reportProperties);
 
-            this.Width = (Double)reportProperties[StringLookup.LookupString(25222)];
-            this.Height = (Double)reportProperties[StringLookup.LookupString(25228)];
-            this.LengthNetto = (Double)reportProperties[StringLookup.LookupString(25237)];
-            this.LengthBruto = (Double)reportProperties[StringLookup.LookupString(17169)];
-            this.Profile = (String)reportProperties[StringLookup.LookupString(25242)];
-            this.Assembly_pos = (String)reportProperties[StringLookup.LookupString(25250)];
-            this.Part_pos = (String)reportProperties[StringLookup.LookupString(25265)];
-            this.Weight = (Double)reportProperties[StringLookup.LookupString(25272)];
-            this.Volume = (Double)reportProperties[StringLookup.LookupString(27969)];
-            this.Surface = (Double)reportProperties[StringLookup.LookupString(27974)];
-            this.Material = (String)reportProperties[StringLookup.LookupString(27981)];
-            this.Finish = (String)reportProperties[StringLookup.LookupString(27988)];
-            this.end1AngleY = (Double)reportProperties[StringLookup.LookupString(27997)];
-            this.end1AngleZ = (Double)reportProperties[StringLookup.LookupString(28008)];
-            this.end2AngleY = (Double)reportProperties[StringLookup.LookupString(28023)];
-            this.end2AngleZ = (Double)reportProperties[StringLookup.LookupString(27906)];
-            this.hasHoles = (int)reportProperties[StringLookup.LookupString(20021)];
-            this.Name = (String)reportProperties[StringLookup.LookupString(27921)];
-            this.Class_Attr = (String)reportProperties[StringLookup.LookupString(27924)];
+            this.Width = (Double)reportProperties[ResourceStringTable.LookupString(25222)];
+            this.Height = (Double)reportProperties[ResourceStringTable.LookupString(25228)];
+            this.LengthNetto = (Double)reportProperties[ResourceStringTable.LookupString(25237)];
+            this.LengthBruto = (Double)reportProperties[ResourceStringTable.LookupString(17169)];
+            this.Profile = (String)reportProperties[ResourceStringTable.LookupString(25242)];
+            this.Assembly_pos = (String)reportProperties[ResourceStringTable.LookupString(25250)];
+            this.Part_pos = (String)reportProperties[ResourceStringTable.LookupString(25265)];
+            this.Weight = (Double)reportProperties[ResourceStringTable.LookupString(25272)];
+            this.Volume = (Double)reportProperties[ResourceStringTable.LookupString(27969)];
+            this.Surface = (Double)reportProperties[ResourceStringTable.LookupString(27974)];
+            this.Material = (String)reportProperties[ResourceStringTable.LookupString(27981)];
+            this.Finish = (String)reportProperties[ResourceStringTable.LookupString(27988)];
+            this.end1AngleY = (Double)reportProperties[ResourceStringTable.LookupString(27997)];
+            this.end1AngleZ = (Double)reportProperties[ResourceStringTable.LookupString(28008)];
+            this.end2AngleY = (Double)reportProperties[ResourceStringTable.LookupString(28023)];
+            this.end2AngleZ = (Double)reportProperties[ResourceStringTable.LookupString(27906)];
+            this.hasHoles = (int)reportProperties[ResourceStringTable.LookupString(20021)];
+            this.Name = (String)reportProperties[ResourceStringTable.LookupString(27921)];
+            this.Class_Attr = (String)reportProperties[ResourceStringTable.LookupString(27924)];
             // PartPhase is cast to int, so the phase name must be in the integer list above.
-            this.PartPhase = (int)reportProperties[StringLookup.LookupString(27937)];
+            this.PartPhase = (int)reportProperties[ResourceStringTable.LookupString(27937)];
 
             beam.part.Select();
 
@@ -622,7 +621,7 @@ namespace BranoTec
             // contains one of them. The loop stops only when the character's string equals the
             // looked-up string. That string must therefore be a single character reached after
             // 'A', or the loop keeps running through every char value.
-            for (char dopSimbol = 'A'; dopSimbol.ToString() != StringLookup.LookupString(27943); dopSimbol++)
+            for (char dopSimbol = 'A'; dopSimbol.ToString() != ResourceStringTable.LookupString(27943); dopSimbol++)
                 if (profile.Contains(dopSimbol.ToString())) return true;
 
             // Only profiles that contain none of those characters reach the size check.
@@ -688,7 +687,7 @@ namespace BranoTec
                 if (!isPlateProfile) return false;
 
                 double cutLength = 0;
-                beam.GetReportProperty(StringLookup.LookupString(27945), ref cutLength);
+                beam.GetReportProperty(ResourceStringTable.LookupString(27945), ref cutLength);
 
                 // The gross area comes from the report property read into cutLength, and the net
                 // area from the part's Volume. Both use the same thickness and unit divisor.
@@ -699,15 +698,15 @@ namespace BranoTec
             else
             {
                 string profileType = "";
-                beam.GetReportProperty(StringLookup.LookupString(27956), ref profileType);
+                beam.GetReportProperty(ResourceStringTable.LookupString(27956), ref profileType);
 
                 // Without the filter, the part counts as flat only if the profile type matches
                 // this string and getIsTSCanCalculteGross accepts the profile.
-                if (profileType == StringLookup.LookupString(28099))
+                if (profileType == ResourceStringTable.LookupString(28099))
                     if (getIsTSCanCalculteGross(beam.Profile.ProfileString))
                     {
                         double cutLength = 0;
-                        beam.GetReportProperty(StringLookup.LookupString(27945), ref cutLength);
+                        beam.GetReportProperty(ResourceStringTable.LookupString(27945), ref cutLength);
 
                         faceAreaGross = (cutLength / thickness) / 1000000;
                         faceAreaNett = (Volume / thickness) / 1000000;

@@ -5,7 +5,6 @@ using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Datatype;
 using Tekla.Structures.Filtering;
 using Tekla.Structures.Filtering.Categories;
-using StringLookup = ResourceStringTable;
 
 
 namespace BranoTec
@@ -29,42 +28,42 @@ namespace BranoTec
         public double EndBottomBevel1
         { get; set; }
         public string EndBottomBevel1NameUDA
-        { get { return StringLookup.LookupString(17497); } }
+        { get { return ResourceStringTable.LookupString(17497); } }
 
         public double EndBottomBevel2
         { get; set; }
         public string EndBottomBevel2NameUDA
-        { get { return StringLookup.LookupString(17500); } }
+        { get { return ResourceStringTable.LookupString(17500); } }
 
         public double EndBottomSaw1
         { get; set; }
         public string EndBottomSaw1NameUDA
-        { get { return StringLookup.LookupString(17507); } }
+        { get { return ResourceStringTable.LookupString(17507); } }
 
         public double EndBottomSaw2
         { get; set; }
         public string EndBottomSaw2NameUDA
-        { get { return StringLookup.LookupString(17510); } }
+        { get { return ResourceStringTable.LookupString(17510); } }
 
         public double EndTopBevel1
         { get; set; }
         public string EndTopBevel1NameUDA
-        { get { return StringLookup.LookupString(17517); } }
+        { get { return ResourceStringTable.LookupString(17517); } }
 
         public double EndTopBevel2
         { get; set; }
         public string EndTopBevel2NameUDA
-        { get { return StringLookup.LookupString(17520); } }
+        { get { return ResourceStringTable.LookupString(17520); } }
 
         public double EndTopSaw1
         { get; set; }
         public string EndTopSaw1NameUDA
-        { get { return StringLookup.LookupString(17527); } }
+        { get { return ResourceStringTable.LookupString(17527); } }
 
         public double EndTopSaw2
         { get; set; }
         public string EndTopSaw2NameUDA
-        { get { return StringLookup.LookupString(17530); } }
+        { get { return ResourceStringTable.LookupString(17530); } }
 
 
         /// <summary>
@@ -74,43 +73,43 @@ namespace BranoTec
         public double StartBottomBevel1
         { get; set; }
         public string StartBottomBevel1NameUDA
-        { get { return StringLookup.LookupString(17409); } }
+        { get { return ResourceStringTable.LookupString(17409); } }
 
         public double StartBottomBevel2
         { get; set; }
         public string StartBottomBevel2NameUDA
-        { get { return StringLookup.LookupString(17412); } }
+        { get { return ResourceStringTable.LookupString(17412); } }
 
         public double StartBottomSaw1
         { get; set; }
         public string StartBottomSaw1NameUDA
-        { get { return StringLookup.LookupString(17419); } }
+        { get { return ResourceStringTable.LookupString(17419); } }
 
         public double StartBottomSaw2
         { get; set; }
         public string StartBottomSaw2NameUDA
-        { get { return StringLookup.LookupString(17422); } }
+        { get { return ResourceStringTable.LookupString(17422); } }
 
 
         public double StartTopBevel1
         { get; set; }
         public string StartTopBevel1NameUDA
-        { get { return StringLookup.LookupString(17429); } }
+        { get { return ResourceStringTable.LookupString(17429); } }
 
         public double StartTopBevel2
         { get; set; }
         public string StartTopBevel2NameUDA
-        { get { return StringLookup.LookupString(17432); } }
+        { get { return ResourceStringTable.LookupString(17432); } }
 
         public double StartTopSaw1
         { get; set; }
         public string StartTopSaw1NameUDA
-        { get { return StringLookup.LookupString(17439); } }
+        { get { return ResourceStringTable.LookupString(17439); } }
 
         public double StartTopSaw2
         { get; set; }
         public string StartTopSaw2NameUDA
-        { get { return StringLookup.LookupString(17442); } }
+        { get { return ResourceStringTable.LookupString(17442); } }
 
 
 
