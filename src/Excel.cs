@@ -553,22 +553,22 @@ namespace BranoTec
                 // so that each run starts from a fresh state.
                 GraphicExporter.GetInstance().Initialize();
                 GraphicExporter.GetInstance().ExportDirectory = ExportPathImages;
-                PartGeometryInterpreterManager manager2 = new PartGeometryInterpreterManager();
+                PartGeometryInterpreterManager interpreterManager = new PartGeometryInterpreterManager();
                 // Margins are in drawing units: a 120 dimension band, a 3 border and a 300 extra
                 // width are added around each part.
-                manager2.DimensionAreaThickness = 120.0;
-                manager2.BorderAreThickness = 3.0;
-                manager2.ExtraAreaWidth = 300.0;
-                manager2.FontSize = ViewFontSize;
+                interpreterManager.DimensionAreaThickness = 120.0;
+                interpreterManager.BorderAreThickness = 3.0;
+                interpreterManager.ExtraAreaWidth = 300.0;
+                interpreterManager.FontSize = ViewFontSize;
                 List<ViewScanType> items = new List<ViewScanType>();
-                List<ViewScanType> list3 = new List<ViewScanType>();
-                List<ViewScanType> list4 = new List<ViewScanType>();
+                List<ViewScanType> profileScanTypes = new List<ViewScanType>();
+                List<ViewScanType> allScanTypes = new List<ViewScanType>();
                 items.AddRange(this.ViewScanTypes);
                 // Cross-section images are only requested when that report item is selected;
-                // otherwise list3 stays empty and the second export has nothing to do.
+                // otherwise profileScanTypes stays empty and the second export has nothing to do.
                 if (selectedItems.Contains(ListItem.ItemType.CROSS_SECTION_IMAGES))
                 {
-                    list3.Add(ViewScanType.Profile);
+                    profileScanTypes.Add(ViewScanType.Profile);
                 }
                 // This fills BeamParametersByGroup, which the loop below reads; a group with a
                 // null list is skipped.
@@ -579,30 +579,29 @@ namespace BranoTec
                     {
                         foreach (BeamParameters parameters in pair.Value)
                         {
-                            manager2.AddPart(parameters.part, parameters.properties.SawAndBevelProperties, parameters.properties.Part_pos, parameters.properties.Width, parameters.properties.Height);
+                            interpreterManager.AddPart(parameters.part, parameters.properties.SawAndBevelProperties, parameters.properties.Part_pos, parameters.properties.Width, parameters.properties.Height);
                         }
                     }
                 }
-                RepresentationParameter o = new RepresentationParameter();
-                o.RepresentationType = PictureContentPurposeType.VIEW_PICTURE;
-                o.OptimizeCrossSection = true;
-                // The views come first and the profile goes last, so list4 holds every
+                RepresentationParameter viewRepresentation = new RepresentationParameter();
+                viewRepresentation.RepresentationType = PictureContentPurposeType.VIEW_PICTURE;
+                viewRepresentation.OptimizeCrossSection = true;
+                // The views come first and the profile goes last, so allScanTypes holds every
                 // interpretation requested for each part.
-                list4.AddRange(items);
-                list4.AddRange(list3);
-                manager2.AddRequestedInterpretations(list4, o);
+                allScanTypes.AddRange(items);
+                allScanTypes.AddRange(profileScanTypes);
+                interpreterManager.AddRequestedInterpretations(allScanTypes, viewRepresentation);
                 // The progress total is one step per part and view type, for example 10 parts × 3
                 // view types = 30 steps.
-                int num = manager2.PartGeometryInterpretersSize * list4.Count;
-                ProgressBarHandler.GetInstance().Reset(0, num, 1, ResourceStringTable.LookupString(17322));
+                int stepCount = interpreterManager.PartGeometryInterpretersSize * allScanTypes.Count;
+                ProgressBarHandler.GetInstance().Reset(0, stepCount, 1, ResourceStringTable.LookupString(17322));
                 this.geometryStopwatch.Start();
-                manager2.PrepareGeometries();
-                manager2.CountGoverningArea();
-                AreaSize goveringningArea = manager2.GoverningArea;
+                interpreterManager.PrepareGeometries();
+                interpreterManager.CountGoverningArea();
                 this.geometryStopwatch.Stop();
                 TimeMonitorManager.GetInstance().GetTimeMonitor(ResourceStringTable.LookupString(17895)).AddTimeToMonitoredIssue(ResourceStringTable.LookupString(16966), this.geometryStopwatch.Elapsed);
                 this.imageStopwatch.Start();
-                manager2.GenerateImages(GraphicExporter.GetInstance(), ofCut);
+                interpreterManager.GenerateImages(GraphicExporter.GetInstance(), ofCut);
                 this.imageStopwatch.Stop();
                 TimeMonitorManager.GetInstance().GetTimeMonitor(ResourceStringTable.LookupString(17895)).AddTimeToMonitoredIssue(ResourceStringTable.LookupString(16980), this.imageStopwatch.Elapsed);
                 this.exportStopwatch.Start();
@@ -612,7 +611,7 @@ namespace BranoTec
                 // View images are written at 800×600 and cross-section images at 600×600, each in
                 // its own call because the sizes differ.
                 GraphicExporter.GetInstance().ExportImages(items, PictureContentPurposeType.VIEW_PICTURE, PicturePlacingPartinenceType.PNGS, 800, 600, string.Empty);
-                GraphicExporter.GetInstance().ExportImages(list3, PictureContentPurposeType.VIEW_PICTURE, PicturePlacingPartinenceType.PNGS, 600, 600, string.Empty);
+                GraphicExporter.GetInstance().ExportImages(profileScanTypes, PictureContentPurposeType.VIEW_PICTURE, PicturePlacingPartinenceType.PNGS, 600, 600, string.Empty);
                 this.exportStopwatch.Stop();
                 TimeMonitorManager.GetInstance().GetActiveTimeMonitor().AddTimeToMonitoredIssue(ResourceStringTable.LookupString(17021), this.exportStopwatch.Elapsed);
             }
