@@ -89,7 +89,7 @@ namespace BranoTec
                 List<ListItem.ItemType> itemTypes = new List<ListItem.ItemType>();
                 List<ListItem.ItemType> itemTypesWithoutProfile = new List<ListItem.ItemType>();
                 AngleType angleType = AngleType.AngleOfCut;
-                if (angleCut == 1)
+                if (angleCut == ANGLE_OF_BEAM)
                 {
                     angleType = AngleType.AngleOfBeam;
                 }
@@ -323,8 +323,7 @@ namespace BranoTec
                     mainForm.SetProgressBarLabel(ResourceStringTable.LookupString(17051));
                     MessageBox.Show(ex.ToString());
                 }
-                Exception exportException = new Exception(ResourceStringTable.LookupString(17051));
-                throw exportException;
+                throw new Exception(ResourceStringTable.LookupString(17051));
             }
             finally
             {
@@ -420,10 +419,10 @@ namespace BranoTec
         private bool AreBeamsEquivalent(BeamParameters first, BeamParameters second, bool compareUserProperty)
         {
             bool result = true;
-            string text = string.Empty;
-            string text2 = string.Empty;
-            first.part.GetUserProperty(ResourceStringTable.LookupString(19776), ref text);
-            second.part.GetUserProperty(ResourceStringTable.LookupString(19776), ref text2);
+            string firstUserValue = string.Empty;
+            string secondUserValue = string.Empty;
+            first.part.GetUserProperty(ResourceStringTable.LookupString(19776), ref firstUserValue);
+            second.part.GetUserProperty(ResourceStringTable.LookupString(19776), ref secondUserValue);
             result = (result && first.properties.Part_pos == second.properties.Part_pos);
             if (groupByFirst && considerAssemblies)
             {
@@ -437,7 +436,7 @@ namespace BranoTec
             result = (result && first.properties.PartPhase == second.properties.PartPhase);
             if (compareUserProperty)
             {
-                result = (result && text == text2);
+                result = (result && firstUserValue == secondUserValue);
             }
             return result;
         }

@@ -569,10 +569,8 @@ namespace BranoTec
 			xlWorkSheet.Cells[address.RowNumber + 2, 9] = DateTime.Now.Date.ToShortDateString();
 			// This is a second read of the clock. Around midnight, the time written below can
 			// belong to a later day than the date above.
-			DateTime dateTime = DateTime.Now;
-			string format = ResourceStringTable.LookupString(19596);
 			// The time is formatted with a pattern string taken from the resource table.
-			xlWorkSheet.Cells[address.RowNumber + 3, 9] = dateTime.ToString(format);
+			xlWorkSheet.Cells[address.RowNumber + 3, 9] = DateTime.Now.ToString(ResourceStringTable.LookupString(19596));
 			// The image column width is derived from ViewHeight. The 0.48 factor scales the
 			// fraction returned by GetImageWidthFraction into the width value assigned below.
 			double imageColumnWidth = GetImageWidthFraction(ViewHeight) * 0.48;

@@ -542,12 +542,12 @@ namespace BranoTec
                 // The companion tool runs before geometry is read, so whatever it changes is
                 // included in the images.
                 if (RunML069Tool) this.LaunchToolFromAppFolder();
-                AngleType ofCut = AngleType.AngleOfCut;
+                AngleType angleType = AngleType.AngleOfCut;
                 // Only 1 (ANGLE_OF_BEAM) switches to beam angles; every other value falls back to
                 // the angle of cut.
-                if (angleCut == 1)
+                if (angleCut == ANGLE_OF_BEAM)
                 {
-                    ofCut = AngleType.AngleOfBeam;
+                    angleType = AngleType.AngleOfBeam;
                 }
                 // The exporter is a shared singleton; Initialize comes before the directory is set
                 // so that each run starts from a fresh state.
@@ -601,7 +601,7 @@ namespace BranoTec
                 this.geometryStopwatch.Stop();
                 TimeMonitorManager.GetInstance().GetTimeMonitor(ResourceStringTable.LookupString(17895)).AddTimeToMonitoredIssue(ResourceStringTable.LookupString(16966), this.geometryStopwatch.Elapsed);
                 this.imageStopwatch.Start();
-                interpreterManager.GenerateImages(GraphicExporter.GetInstance(), ofCut);
+                interpreterManager.GenerateImages(GraphicExporter.GetInstance(), angleType);
                 this.imageStopwatch.Stop();
                 TimeMonitorManager.GetInstance().GetTimeMonitor(ResourceStringTable.LookupString(17895)).AddTimeToMonitoredIssue(ResourceStringTable.LookupString(16980), this.imageStopwatch.Elapsed);
                 this.exportStopwatch.Start();
