@@ -222,7 +222,7 @@ namespace BranoTec
                 if (shiftAfterColumn < position)
                     offset = 3;
                 int column = position + offset;
-                xlWorkSheet.Cells[row, column] = Precision.GetRoundedValueString(value, PrecisionTypes.Lenght);
+                xlWorkSheet.Cells[row, column] = Precision.GetRoundedValueString(value, PrecisionTypes.Length);
                 object cell = xlWorkSheet.Cells[row, column];
                 SetComMember(cell, ResourceStringTable.LookupString(19835), Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignLeft);
                 if (drawTopBorder)

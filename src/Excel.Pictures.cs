@@ -557,7 +557,7 @@ namespace BranoTec
       Precision.Reset();
 
       Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Angle, decAngle));
-      Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Lenght, decLength));
+      Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Length, decLength));
       Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Surface, decSurface));
       Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Weight, decWeight));
     }

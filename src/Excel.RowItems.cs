@@ -393,7 +393,7 @@ namespace BranoTec
                         case ListItem.ItemType.LENGTH_GROSS:
                             {
                                 xlWorkSheet.Cells[row, currentColumn] =
-                                Precision.GetRoundedValueString(actPart.properties.LengthBruto, PrecisionTypes.Lenght);
+                                Precision.GetRoundedValueString(actPart.properties.LengthBruto, PrecisionTypes.Length);
                                 xlWorkSheet.Cells[row, currentColumn].VerticalAlignment = XlVAlign.xlVAlignTop;
                                 xlWorkSheet.Cells[row, currentColumn++].HorizontalAlignment = XlHAlign.xlHAlignLeft;
                                 sumBrutLength = sumBrutLength + actPart.properties.LengthBruto;
@@ -404,7 +404,7 @@ namespace BranoTec
                         case ListItem.ItemType.LENGTH_GROSS_SUM:
                             {
                                 xlWorkSheet.Cells[row, currentColumn] =
-                                Precision.GetRoundedValueString(actPart.properties.LengthBruto * actPart.Number, PrecisionTypes.Lenght);
+                                Precision.GetRoundedValueString(actPart.properties.LengthBruto * actPart.Number, PrecisionTypes.Length);
                                 xlWorkSheet.Cells[row, currentColumn].VerticalAlignment = XlVAlign.xlVAlignTop;
                                 xlWorkSheet.Cells[row, currentColumn++].HorizontalAlignment = XlHAlign.xlHAlignLeft;
                                 sumBrutLength1 = sumBrutLength1 + actPart.properties.LengthBruto * quantity;
@@ -414,7 +414,7 @@ namespace BranoTec
                         case ListItem.ItemType.LENGTH_NETTO:
                             {
                                 xlWorkSheet.Cells[row, currentColumn] =
-                                Precision.GetRoundedValueString(actPart.properties.LengthNetto, PrecisionTypes.Lenght);
+                                Precision.GetRoundedValueString(actPart.properties.LengthNetto, PrecisionTypes.Length);
                                 xlWorkSheet.Cells[row, currentColumn].VerticalAlignment = XlVAlign.xlVAlignTop;
                                 xlWorkSheet.Cells[row, currentColumn++].HorizontalAlignment = XlHAlign.xlHAlignLeft;
                                 sumNetLength = sumNetLength + actPart.properties.LengthNetto;
@@ -425,7 +425,7 @@ namespace BranoTec
                         case ListItem.ItemType.LENGTH_NETTO_SUM:
                             {
                                 xlWorkSheet.Cells[row, currentColumn] =
-                                Precision.GetRoundedValueString(actPart.properties.LengthNetto * actPart.Number, PrecisionTypes.Lenght);
+                                Precision.GetRoundedValueString(actPart.properties.LengthNetto * actPart.Number, PrecisionTypes.Length);
                                 xlWorkSheet.Cells[row, currentColumn].VerticalAlignment = XlVAlign.xlVAlignTop;
                                 xlWorkSheet.Cells[row, currentColumn++].HorizontalAlignment = XlHAlign.xlHAlignLeft;
                                 sumNetLength1 = sumNetLength1 + actPart.properties.LengthNetto * quantity;

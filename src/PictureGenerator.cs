@@ -1274,7 +1274,7 @@ namespace BranoTec
 				ArrayList highestShape = Tools.GetHighestPolygon(shapes);
 				// The text is the profile size for the current view, either height or width. It is
 				// not the measured shape height.
-				DrawShapeWidthDimension(highestShape, partSide, 10, Precision.GetRoundedValueString(GetProfileWidthHeight, PrecisionTypes.Lenght));
+				DrawShapeWidthDimension(highestShape, partSide, 10, Precision.GetRoundedValueString(GetProfileWidthHeight, PrecisionTypes.Length));
 			}
 		}
 
@@ -2672,7 +2672,7 @@ namespace BranoTec
 
 		private void AddHorizontalNotchDimension(Point startPoint, Point endPoint, PartSideTypes partSide, DimlinePlacingType placing, double length, Vector correctionVector)
 		{
-			string dimensionString = Precision.GetRoundedValueString(length, PrecisionTypes.Lenght);
+			string dimensionString = Precision.GetRoundedValueString(length, PrecisionTypes.Length);
 			DimensionPresentation dimension = new DimensionPresentation();
 			dimension.HorizontalPlacing = partSide;
 			dimension.DimensionObject = DimensionObjectType.Notch;
@@ -2691,7 +2691,7 @@ namespace BranoTec
 		{
 			DimensionPresentation dimension = new DimensionPresentation();
 			dimension.DimensionObject = DimensionObjectType.Notch;
-			dimension.DimensionString = Precision.GetRoundedValueString(length, PrecisionTypes.Lenght);
+			dimension.DimensionString = Precision.GetRoundedValueString(length, PrecisionTypes.Length);
 			dimension.StartPoint = startPoint;
 			dimension.EndPoint = endPoint;
 			dimension.HorizontalPlacing = partSide;

@@ -5,7 +5,7 @@ namespace BranoTec
     /// </summary>
     public enum PrecisionTypes
     {
-        Lenght,
+        Length,
         Angle,
         Surface,
         Weight

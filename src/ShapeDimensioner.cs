@@ -350,7 +350,7 @@ namespace BranoTec
                             // Only the X difference is dimensioned. A slanted edge from (10,40) to
                             // (70,35) gives 60.
                             double distance = Math.Abs(lp[0].X - lp[1].X);
-                            this.DimensionString = Precision.GetRoundedValueString(distance, PrecisionTypes.Lenght);
+                            this.DimensionString = Precision.GetRoundedValueString(distance, PrecisionTypes.Length);
                             this.verticalPlacing = 1;
                             isDimensioned = true;
                         }

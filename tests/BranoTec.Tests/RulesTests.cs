@@ -38,13 +38,13 @@ namespace BranoTec.Tests
         public void RoundingUsesTheLastRegisteredPrecisionAndDecimalComma()
         {
             Precision.Reset();
-            Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Lenght, 3));
-            Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Lenght, 1));
+            Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Length, 3));
+            Precision.AddPrecision(new PrecisionItem(PrecisionTypes.Length, 1));
             try
             {
-                Assert.Equal("12,2", Precision.GetRoundedValueString(12.25, PrecisionTypes.Lenght));
+                Assert.Equal("12,2", Precision.GetRoundedValueString(12.25, PrecisionTypes.Length));
                 Assert.Equal("12", Precision.GetRoundedValueString((object)12.5, PrecisionTypes.Weight));
-                Assert.Equal("0", Precision.GetRoundedValueString((object)"12.5", PrecisionTypes.Lenght));
+                Assert.Equal("0", Precision.GetRoundedValueString((object)"12.5", PrecisionTypes.Length));
             }
             finally
             {
