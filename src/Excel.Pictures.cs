@@ -258,7 +258,7 @@ namespace BranoTec
       return tmp;
     }
 
-    private void AddSelectedItemValues(int row, int ammount, double length, double grossLength, double bigLength, double bigGrossLength, double surface, double weight, double bigSurface, double bigWeight, double volume, double bigVolume, double faceAreaNetto, double bigFaceAreaNetto, double faceAreaGross, double bigFaceAreaGross, bool fillPrecision)
+    private void AddSelectedItemValues(int row, int amount, double length, double grossLength, double bigLength, double bigGrossLength, double surface, double weight, double bigSurface, double bigWeight, double volume, double bigVolume, double faceAreaNetto, double bigFaceAreaNetto, double faceAreaGross, double bigFaceAreaGross, bool drawTopBorder)
     {
       // If the ANGLES column is not selected, int.MaxValue is passed in place of its index, so
       // WriteFormattedCell gets a value no real column index can reach.
@@ -271,66 +271,66 @@ namespace BranoTec
 
       if (selectedItems.Contains(ListItem.ItemType.AMOUNT))
       {
-        WriteFormattedCell(ListItem.ItemType.AMOUNT, ammount, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.AMOUNT, amount, row, angles, drawTopBorder);
       }
       // The per-piece column is written only when its _SUM counterpart is not selected. When both
       // are selected, only the summed value is written. The same rule applies to length, surface,
       // volume and weight.
       if (selectedItems.Contains(ListItem.ItemType.FACE_AREA_NETTO) && !selectedItems.Contains(ListItem.ItemType.FACE_AREA_NETTO_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.FACE_AREA_NETTO, faceAreaNetto, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.FACE_AREA_NETTO, faceAreaNetto, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.FACE_AREA_NETTO_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.FACE_AREA_NETTO_SUM, bigFaceAreaNetto, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.FACE_AREA_NETTO_SUM, bigFaceAreaNetto, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.FACE_AREA_GROSS) && !selectedItems.Contains(ListItem.ItemType.FACE_AREA_GROSS_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.FACE_AREA_GROSS, faceAreaGross, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.FACE_AREA_GROSS, faceAreaGross, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.FACE_AREA_GROSS_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.FACE_AREA_GROSS_SUM, bigFaceAreaGross, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.FACE_AREA_GROSS_SUM, bigFaceAreaGross, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.LENGTH_NETTO) && !selectedItems.Contains(ListItem.ItemType.LENGTH_NETTO_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.LENGTH_NETTO, length, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.LENGTH_NETTO, length, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.LENGTH_NETTO_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.LENGTH_NETTO_SUM, bigLength, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.LENGTH_NETTO_SUM, bigLength, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.LENGTH_GROSS) && !selectedItems.Contains(ListItem.ItemType.LENGTH_GROSS_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.LENGTH_GROSS, grossLength, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.LENGTH_GROSS, grossLength, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.LENGTH_GROSS_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.LENGTH_GROSS_SUM, bigGrossLength, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.LENGTH_GROSS_SUM, bigGrossLength, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.SURFACE) && !selectedItems.Contains(ListItem.ItemType.SURFACE_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.SURFACE, surface, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.SURFACE, surface, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.SURFACE_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.SURFACE_SUM, bigSurface, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.SURFACE_SUM, bigSurface, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.VOLUME) && !selectedItems.Contains(ListItem.ItemType.VOLUME_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.VOLUME, volume, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.VOLUME, volume, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.VOLUME_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.VOLUME_SUM, bigVolume, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.VOLUME_SUM, bigVolume, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.WEIGHT) && !selectedItems.Contains(ListItem.ItemType.WEIGHT_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.WEIGHT, weight, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.WEIGHT, weight, row, angles, drawTopBorder);
       }
       if (selectedItems.Contains(ListItem.ItemType.WEIGHT_SUM))
       {
-        WriteFormattedCell(ListItem.ItemType.WEIGHT_SUM, bigWeight, row, angles, fillPrecision);
+        WriteFormattedCell(ListItem.ItemType.WEIGHT_SUM, bigWeight, row, angles, drawTopBorder);
       }
     }
 
