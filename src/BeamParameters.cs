@@ -53,11 +53,11 @@ namespace BranoTec
             }
 
             // Only creates the holder; the part's UDA angles are read later, when
-            // LoadBeamUDAAnglesParamaters is called.
+            // LoadBeamUDAAnglesParameters is called.
             partOperationUDAParameters = new PartOperationUDAParameters(inputBeam);
         }
 
-        public void LoadBeamUDAAnglesParamaters()
+        public void LoadBeamUDAAnglesParameters()
         {
             if (partOperationUDAParameters != null)
             {

@@ -136,7 +136,7 @@ namespace BranoTec
 
                 // Angles must be loaded before PartOperationUDAParameters is read, or the
                 // interpreters below see the previous state.
-                beam.LoadBeamUDAAnglesParamaters();
+                beam.LoadBeamUDAAnglesParameters();
                 PartOperationUDAParameters operationParameters = beam.PartOperationUDAParameters;
 
                 PartSawingUDAParametersInterpreter sawing = new PartSawingUDAParametersInterpreter(operationParameters.SawBevelCutAngleParameters);

@@ -35,7 +35,7 @@ namespace BranoTec
         /// </summary>
         public PartNotchingUDAParameters()
         {
-            Initilize();
+            Initialize();
         }
         #endregion
 
@@ -196,7 +196,7 @@ namespace BranoTec
         /// Resets every dimension to zero; a public method, so a reused instance can be cleared
         /// before a new read.
         /// </summary>
-        public void Initilize()
+        public void Initialize()
         {
             StartTopWidth1 = StartTopHeight1 = 0;
             StartTopHeight2 = StartTopWidth2 = 0;

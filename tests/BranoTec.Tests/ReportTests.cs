@@ -74,7 +74,7 @@ namespace BranoTec.Tests
             Assert.Empty(Reported(2).properties.SawAndBevelProperties.EndSawLengthsY);
 
             // The part's notch attributes: the one it holds is read, a missing one stays 0.
-            Reported(1).LoadBeamUDAAnglesParamaters();
+            Reported(1).LoadBeamUDAAnglesParameters();
             PartNotchingUDAParameters notch = Reported(1).PartOperationUDAParameters.NotchDimensionParamaters;
             Assert.Equal(20.5, notch.StartTopHeight1);
             Assert.Equal(0.0, notch.StartTopWidth1);
