@@ -136,7 +136,7 @@ namespace BranoTec
 
                 // Angles must be loaded before PartOperationUDAParameters is read, or the
                 // interpreters below see the previous state.
-                beam.LoadBeamUDAAnglesParamaters();
+                beam.LoadBeamUDAAnglesParameters();
                 PartOperationUDAParameters operationParameters = beam.PartOperationUDAParameters;
 
                 PartSawingUDAParametersInterpreter sawing = new PartSawingUDAParametersInterpreter(operationParameters.SawBevelCutAngleParameters);
@@ -155,14 +155,14 @@ namespace BranoTec
                 hasEndOperation |= notchAtEnd;
 
 
-                if (beginSelection == PartOperationSelectionTypes.All)
+                if (beginSelection == PartOperationSelectionTypes.AllParts)
                     beginMatches = true;
                 else if (beginSelection == PartOperationSelectionTypes.PartsWithOperation)
                     beginMatches |= hasBeginOperation;
                 else if (beginSelection == PartOperationSelectionTypes.PartsWithoutOperation)
                     beginMatches |= !hasBeginOperation;
 
-                if (endSelection == PartOperationSelectionTypes.All)
+                if (endSelection == PartOperationSelectionTypes.AllParts)
                     endMatches = true;
                 else if (endSelection == PartOperationSelectionTypes.PartsWithOperation)
                     endMatches |= hasEndOperation;
@@ -222,7 +222,7 @@ namespace BranoTec
                 if (shiftAfterColumn < position)
                     offset = 3;
                 int column = position + offset;
-                xlWorkSheet.Cells[row, column] = Precision.GetRoundedValueString(value, PrecisionTypes.Lenght);
+                xlWorkSheet.Cells[row, column] = Precision.GetRoundedValueString(value, PrecisionTypes.Length);
                 object cell = xlWorkSheet.Cells[row, column];
                 SetComMember(cell, ResourceStringTable.LookupString(19835), Microsoft.Office.Interop.Excel.XlHAlign.xlHAlignLeft);
                 if (drawTopBorder)
