@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Collections.Generic;
 using System.IO;
+using Microsoft.Office.Interop;
 using Excel = Microsoft.Office.Interop.Excel;
 using XlVAlign = Microsoft.Office.Interop.Excel.XlVAlign;
 using XlHAlign = Microsoft.Office.Interop.Excel.XlHAlign;
