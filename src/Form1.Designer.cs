@@ -1,750 +1,437 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Windows.Forms;
-using Tekla.Structures.Model;
+using Tekla.Structures.Dialog;
+using Tekla.Structures.Dialog.UIControls;
 
 namespace BranoTec
 {
-    public partial class Form1 : Tekla.Structures.Dialog.ApplicationFormBase
+    /// <summary>
+    /// The designer part of the form: creates the controls, lays them out on the five tabs, names
+    /// the attribute controls and wires the handlers.
+    /// </summary>
+    public partial class Form1 : ApplicationFormBase
     {
+        StructuresExtender structuresExtender;
+
+        #region SECOND NAMES
         /// <summary>
-        /// Removes a specified list item.
+        /// The localization under the name the Excel export uses.
         /// </summary>
-        /// <param name="itemType">Type of the list item to be removed.</param>
-        private ListItem RemoveItemOfType(ListItem.ItemType itemType)
+        public pelnovel.CSLocalization PrivoRix
         {
-            ListItem removedItem = null;
-
-            int idx = availableItems.IndexOf(itemType);
-
-            if (idx < 0)
-            {
-                idx = selectedItems.IndexOf(itemType);
-                removedItem = selectedItems[idx] as ListItem;
-                selectedItems.RemoveAt(idx);
-                selectedItemsList.Items.RemoveAt(idx);
-            }
-            else
-            {
-                removedItem = availableItems[idx] as ListItem;
-                availableItems.RemoveAt(idx);
-                availableItemsList.Items.RemoveAt(idx);
-            }
-
-            return removedItem;
+            get { return localization; }
         }
 
-        private void SyncEnabledWithCheckbox(object sender, System.EventArgs e)
+        /// <summary>
+        /// The report format box under the name OnReportTypeChanged uses.
+        /// </summary>
+        ComboBox reportTypeBox
         {
-            this.criteriumSourceAll.Enabled = this.exportBeamsAndColsCheck.Checked;
+            get { return reportFormatBox; }
         }
 
-        private void UpdateComboEnabledState(object sender, System.EventArgs e)
+        /// <summary>
+        /// The fourth decimals box (angles) under the name LoadDefaultValues uses.
+        /// </summary>
+        NumericUpDown secondaryFormatBox
         {
-            this.criteriumSource.Enabled = this.exportPlatesCheck.Checked;
-
-            this.SetViewMode(this.exportPlatesCheck.Checked);
-
-            this.RemoveDuplicateCriteria();
+            get { return angleDecimalsBox; }
         }
+        #endregion
 
-        private void UnregisterTeklaEvents(object sender, FormClosedEventArgs e)
+        /// <summary>
+        /// The template files matching the pattern, by file name, from the model folder and then the
+        /// system folders (advanced option XS_SYSTEM, separated by ';'), each name once.
+        /// </summary>
+        public static List<string> GetAttributeFilesByWildcard(Tekla.Structures.Model.Model model, string pattern)
         {
-            try
+            string systemFolders = "";
+            Tekla.Structures.TeklaStructuresSettings.GetAdvancedOption("XS_SYSTEM", ref systemFolders);
+            List<string> folders = new List<string>();
+            folders.Add(model.GetInfo().ModelPath);
+            folders.AddRange(systemFolders.Split(';'));
+            List<string> files = new List<string>();
+            foreach (string folder in folders)
             {
-                if (_TSEvents != null)
-                {
-                    _TSEvents.UnRegister();
-                }
-            }
-            catch (Exception)
-            {
-            }
-        }
-
-        private void StopWorkerThread(object sender, FormClosingEventArgs e)
-        {
-            if (this.exportThread != null && this.exportThread.IsAlive)
-            {
-                this.exportThread.Abort();
-                ReportBuilder.ReleaseComObject(this.exportThread);
-            }
-        }
-
-        private void LoadDefaultValues(object sender, System.EventArgs e)
-        {
-            Tekla.Structures.Dialog.Dialogs.SetSettings("");
-
-            this.SetAttributeValue(this.groupingBox, 0);
-            this.SetAttributeValue(this.shapeSortBox, 0);
-            this.SetAttributeValue(this.materialSourceBox, 0);
-            this.SetAttributeValue(this.angleShapesBox, 0);
-            this.SetAttributeValue(this.rectangleExceptBox, 0);
-            this.SetAttributeValue(this.angleCutBox, 0);
-
-            this.SetAttributeValue(this.viewFontSizeBox, 30);
-            this.SetAttributeValue(this.viewImagesOfBox, 0);
-
-            this.SetAttributeValue(this.runMl069Box, 0);
-            this.SetAttributeValue(this.layoutBox, 0);
-
-            this.statusLabel.Text = "";
-            this.exportPathBox.Text = "";
-
-            this.UpdateReportFormat();
-            this.UpdateOutputPath();
-            this.LoadAttributeFiles();
-
-            this.SetAttributeValue(this.lengthDecimalsBox, ResourceStringTable.LookupString(20213));
-            this.SetAttributeValue(this.surfaceDecimalsBox, ResourceStringTable.LookupString(20213));
-            this.SetAttributeValue(this.weightDecimalsBox, ResourceStringTable.LookupString(20213));
-            this.SetAttributeValue(this.secondaryFormatBox, ResourceStringTable.LookupString(20215));
-
-            this.SetAttributeValue(this.showPartsCheck, true);
-            this.SetAttributeValue(this.showMarksCheck, true);
-            this.SetAttributeValue(this.showDimensionsCheck, true);
-            this.SetAttributeValue(this.showLabelsCheck, true);
-
-            this.SetAttributeValue(this.headerChoiceBox, 1);
-            this.SetAttributeValue(this.footerChoiceBox, 1);
-
-            this.SetAttributeValue(this.headerTextBox, ResourceStringTable.LookupString(20021));
-            this.SetAttributeValue(this.footerTextBox, ResourceStringTable.LookupString(20031));
-
-            string dataString = string.Empty;
-            Tekla.Structures.Dialog.Dialogs.SetSettings(string.Empty);
-            Tekla.Structures.TeklaStructuresSettings.GetAdvancedOption(ResourceStringTable.LookupString(20217), ref dataString);
-
-            this.criteriaTab.Show();
-            this.sortingTab.Show();
-            this.outputTab.Show();
-            this.generalTab.Show();
-            this.shapesTab.Show();
-
-            this.fontSizeLabel.Text = pelnovel.Constants.GetProtectedVersion();
-        }
-
-        private void SetControlsVisible(bool enabled)
-        {
-            this.amountBox.Visible = enabled;
-            this.anglesBox.Visible = enabled;
-            this.assemblyPosBox.Visible = enabled;
-
-            this.crossSectionImagesBox.Visible = enabled;
-            this.criteriaValueBox7.Visible = enabled;
-            this.criteriaValueBox9.Visible = enabled;
-            this.criteriaValueBox8.Visible = enabled;
-            this.criteriaValueBox6.Visible = enabled;
-            this.dimensionBox1.Visible = enabled;
-            this.hasCutsBox.Visible = enabled;
-            this.hasHolesBox.Visible = enabled;
-            this.labelTextBox14.Visible = enabled;
-            this.criteriaValueBox5.Visible = enabled;
-            this.labelTextBox9.Visible = enabled;
-            this.criteriaValueBox4.Visible = enabled;
-            this.labelTextBox6.Visible = enabled;
-            this.labelTextBox12.Visible = enabled;
-            this.labelTextBox13.Visible = enabled;
-            this.labelTextBox8.Visible = enabled;
-            this.criteriaValueBox3.Visible = enabled;
-            this.criteriaValueBox10.Visible = enabled;
-            this.criteriaValueBox2.Visible = enabled;
-            this.labelTextBox7.Visible = enabled;
-            this.criteriaValueBox1.Visible = enabled;
-            this.dimensionBox2.Visible = enabled;
-            this.classAttrBox.Visible = enabled;
-            this.detailTextBox.Visible = enabled;
-            this.labelTextBox5.Visible = enabled;
-            this.infoBox8.Visible = enabled;
-            this.infoBox7.Visible = enabled;
-            this.infoBox6.Visible = enabled;
-            this.infoBox5.Visible = enabled;
-            this.infoBox4.Visible = enabled;
-            this.infoBox3.Visible = enabled;
-            this.infoBox2.Visible = enabled;
-            this.infoBox1.Visible = enabled;
-
-            this.angleFirstBox.Visible = enabled;
-            this.angleSignBox.Visible = enabled;
-            this.angleThirdBox.Visible = enabled;
-            this.angleFourthBox.Visible = enabled;
-        }
-
-        private void LocalizeForm(object sender, System.EventArgs e)
-        {
-            this.localization.Localize(this);
-        }
-
-        private string NormalizeSelectedFilePath(string path)
-        {
-            string imageName = System.IO.Path.GetFileName(path);
-            string imageDirecotry = System.IO.Path.GetDirectoryName(path);
-
-            if (imageName.Contains(ResourceStringTable.LookupString(16491)))
-            {
-                if (System.Windows.Forms.MessageBox.Show(imageName + ResourceStringTable.LookupString(16491) +
-                    this.localization.GetText(ResourceStringTable.LookupString(20101)), this.localization.GetText(ResourceStringTable.LookupString(20133)),
-                    MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
-                {
-                    imageName = imageName.Replace(ResourceStringTable.LookupString(16491), ResourceStringTable.LookupString(16541));
-                }
-            }
-
-            return imageDirecotry + System.IO.Path.DirectorySeparatorChar + imageName;
-        }
-
-        private List<string> CollectUniqueModelNames(List<string> availableTemplates)
-        {
-            List<string> merges = new List<string>();
-            List<string> onlyFileName = new List<string>();
-
-            List<string> paths = availableTemplates;
-            paths.Sort();
-
-            // Look for duplicates and remove.
-            int index = 0;
-
-            for (int i = 0; i < availableTemplates.Count; i++)
-            {
-                index = i + 1;
-
-                if (index == availableTemplates.Count)
-                {
-                    index = 0;
-                }
-
-                if (availableTemplates[i] == availableTemplates[index] && i != index)
-                {
-                    availableTemplates.RemoveAt(i);
-                    i--;
-                }
-            }
-
-            // Only the file name is displayed.
-            foreach (string path in paths)
-            {
-                try
-                {
-                    onlyFileName.AddRange(Directory.GetFiles(path));
-                    foreach (string name in onlyFileName)
-                    {
-                        List<string> removeDirectory = new List<string>(name.Split('\\'));
-
-                        if (removeDirectory.Count > 0 && removeDirectory[removeDirectory.Count - 1] != "")
-                        {
-                            List<string> removeFileType = new List<string>(removeDirectory[removeDirectory.Count - 1].Split('.'));
-
-                            if (removeFileType.Count == 2 && removeFileType[1].ToUpper() == ResourceStringTable.LookupString(20158))
-                            {
-                                merges.Add(removeFileType[0]);
-                            }
-                        }
-                    }
-
-                    onlyFileName.Clear();
-                }
-                catch
-                {
-                    // failed to read files in directory 'paths'
-                }
-            }
-
-            // Read the files from the folder of the current model.
-            try
-            {
-                onlyFileName.AddRange(Directory.GetFiles(exporter.Model.GetInfo().ModelPath + ResourceStringTable.LookupString(18758)));
-                foreach (string s in onlyFileName)
-                {
-                    List<string> remove = new List<string>(s.Split('\\'));
-
-                    if (remove.Count > 0 && remove[remove.Count - 1] != "")
-                    {
-                        List<string> removeFileType = new List<string>(remove[remove.Count - 1].Split('.'));
-
-                        if (removeFileType.Count == 2 && removeFileType[1].ToUpper() == ResourceStringTable.LookupString(20158))
-                        {
-                            merges.Add(removeFileType[0]);
-                        }
-                    }
-                }
-            }
-            catch
-            {
-                // Folder reading not possible.	
-            }
-
-            merges.Sort();
-
-            // Cleanup.
-            index = 0;
-
-            for (int i = 0; i < merges.Count; i++)
-            {
-                index = i + 1;
-
-                if (index == merges.Count)
-                {
-                    index = 0; // Reset it for controll and avoiding outofbounds exception.
-                }
-
-                if (merges[i] == merges[index] && i != index)
-                {
-                    merges.RemoveAt(i);
-                    i--;
+                if (folder.Trim() == "" || !Directory.Exists(folder.Trim()))
                     continue;
-                }
-            }
-
-            return merges;
-        }
-
-        private int FindListBoxItemIndex(string name)
-        {
-            int index = 0;
-
-            for (int i = 0; i < ListItem.ListBoxAlblItems.Length; i++)
-            {
-                if (name.Equals(ListItem.ListBoxAlblItems[i]))
+                foreach (string file in Directory.GetFiles(folder.Trim(), pattern))
                 {
-                    index = i;
+                    if (!files.Contains(Path.GetFileName(file)))
+                        files.Add(Path.GetFileName(file));
                 }
             }
-
-            return index;
+            return files;
         }
 
-        private string GetItemNameAt(int crit, ArrayList ComboBoxVals)
+        protected override void Dispose(bool disposing)
         {
-            string name = string.Empty;
-
-            if (crit > 0 && crit < ComboBoxVals.Count)
+            if (disposing && components != null)
             {
-                ListItem crititem = allItems[crit] as ListItem;
-
-                if (crititem != null)
-                {
-                    name = crititem.name;
-                }
+                components.Dispose();
             }
-
-            return name;
+            base.Dispose(disposing);
         }
 
-        private ArrayList GetCriteriumIndices()
+        #region DESIGNER
+        /// <summary>
+        /// Gives a control its name and text and puts it at a fixed place on its parent.
+        /// </summary>
+        static T Put<T>(T control, Control parent, string name, string text, int x, int y, int width, int height) where T : Control
         {
-            return new ArrayList() {   FirstCriteriumIndex,
-                                       SecondCriteriumIndex,
-                                       ThirdCriteriumIndex,
-                                       FourthCriteriumIndex,
-                                       FifthCriteriumIndex,
-                                       SixthCriteriumIndex,
-                                       SeventhCriteriumIndex,
-                                       EightCriteriumIndex };
+            control.Name = name;
+            control.Text = text;
+            control.SetBounds(x, y, width, height);
+            parent.Controls.Add(control);
+            return control;
+        }
+
+        static Label Caption(Label label, Control parent, string name, string text, int x, int y, int width)
+        {
+            return Put(label, parent, name, text, x, y + 3, width, 18);
         }
 
         /// <summary>
-        /// Returns an array list containing selected list items sorting options.
+        /// A drop-down list holding the given choices, the first one chosen.
         /// </summary>
-        private ArrayList GetCriteriumItems()
+        static ComboBox Choice(Control parent, string name, int x, int y, int width, params string[] items)
         {
-            return new ArrayList() {   FirstCriteriumItem,
-                                       SecondCriteriumItem,
-                                       ThirdCriteriumItem,
-                                       FourthCriteriumItem,
-                                       FifthCriteriumItem,
-                                       SixthCriteriumItem,
-                                       SeventhCriteriumItem,
-                                       eighthCriteriumItem };
+            ComboBox box = Put(new ComboBox(), parent, name, "", x, y, width, 21);
+            box.DropDownStyle = ComboBoxStyle.DropDownList;
+            box.Items.AddRange(items);
+            if (items.Length > 0)
+                box.SelectedIndex = 0;
+            return box;
         }
 
         /// <summary>
-        /// Gets ListItem instances used for sorting from the Sort criteria controls.
+        /// A hidden box holding one item's state (or a row of user-defined items); the i-th one.
         /// </summary>
-        /// <returns>Ordered ListItem instances representing sorting criteria.</returns>
-        private List<ListItem> BuildSortCriteriaList()
+        TextBox State(string name, int i)
         {
-            List<ListItem> items = new List<ListItem>();
-
-            if (FirstCriteriumIndex > 0)
-            {
-                int ascFirst = this.criteriaSourceBox8.SelectedIndex != 0 ? 1 : 0;
-
-                ListItem item = FirstCriteriumItem;
-                item.ascending = ascFirst == 0;
-                items.Add(item);
-            }
-
-            if (SecondCriteriumIndex > 0)
-            {
-                int ascSecond = this.criteriaSourceBox7.SelectedIndex == 0 ? 0 : 1;
-
-                ListItem item = SecondCriteriumItem;
-                item.ascending = ascSecond == 0;
-                items.Add(item);
-            }
-
-            if (ThirdCriteriumIndex > 0)
-            {
-                int ascThird = this.criteriaSourceBox6.SelectedIndex == 0 ? 0 : 1;
-
-                ListItem item = ThirdCriteriumItem;
-                item.ascending = ascThird == 0;
-                items.Add(item);
-            }
-
-            if (FourthCriteriumIndex > 0)
-            {
-                int ascFourth = this.criteriaSourceBox5.SelectedIndex == 0 ? 0 : 1;
-
-                ListItem item = FourthCriteriumItem;
-                item.ascending = ascFourth == 0;
-                items.Add(item);
-            }
-
-            if (FifthCriteriumIndex > 0)
-            {
-                int ascFifth = this.criteriaSourceBox4.SelectedIndex == 0 ? 0 : 1;
-
-                ListItem item = FifthCriteriumItem;
-                item.ascending = ascFifth == 0;
-                items.Add(item);
-            }
-
-            if (SixthCriteriumIndex > 0)
-            {
-                int ascSixth = this.criteriaSourceBox3.SelectedIndex == 0 ? 0 : 1;
-
-                ListItem item = SixthCriteriumItem;
-                item.ascending = ascSixth == 0;
-                items.Add(item);
-            }
-
-            if (SeventhCriteriumIndex > 0)
-            {
-                int ascSeventh = this.criteriaSourceBox2.SelectedIndex == 0 ? 0 : 1;
-
-                ListItem item = SeventhCriteriumItem;
-                item.ascending = ascSeventh == 0;
-                items.Add(item);
-            }
-
-            if (EightCriteriumIndex > 0)
-            {
-                ListItem item = eighthCriteriumItem;
-                int ascEight = this.criteriaSourceBox1.SelectedIndex == 0 ? 0 : 1;
-                item.ascending = ascEight == 0;
-                items.Add(item);
-            }
-
-            return items;
+            TextBox box = Put(new TextBox(), generalTab, name, "", 8 + (i % 10) * 62, 344 + (i / 10) * 22, 58, 20);
+            box.Visible = false;
+            return box;
         }
 
-        private void ParseUserDefinedItems(ref ArrayList comboBoxVals)
+        static NumericUpDown Number(Control parent, string name, int x, int y)
         {
-            bool enableCustoms = this.angleFirstBox.Text != "";
-
-            if (enableCustoms)
-            { // The first box is filled.
-                for (int i = 0; i < 4; i++)
-                {
-                    string tmpCustom;
-
-                    switch (i)
-                    {
-                        case 0:
-                            {
-                                tmpCustom = this.angleFirstBox.Text;
-                                break;
-                            }
-                        case 1:
-                            {
-                                tmpCustom = this.angleSignBox.Text;
-                                break;
-                            }
-                        case 2:
-                            {
-                                tmpCustom = this.angleThirdBox.Text;
-                                break;
-                            }
-                        default:
-                            {
-                                tmpCustom = this.angleFourthBox.Text;
-                                break;
-                            }
-                    }
-
-                    int indexPosTmpCustom;
-
-                    while ((indexPosTmpCustom = tmpCustom.IndexOf(ResourceStringTable.LookupString(18770))) >= 0)
-                    {
-                        // An empty entry (a leading or doubled separator) is skipped, and the
-                        // entries after it are still read.
-                        if (indexPosTmpCustom > 0)
-                            comboBoxVals.Add(
-                                new ListItem(
-                                    ListItem.ItemType.USER_DEFINED,
-                                    tmpCustom.Substring(0, indexPosTmpCustom),
-                                    this));
-
-                        tmpCustom = tmpCustom.Substring(indexPosTmpCustom + ResourceStringTable.LookupString(18770).Length);
-                    }
-                }
-            }
+            NumericUpDown box = new NumericUpDown();
+            box.Name = name;
+            box.SetBounds(x, y, 60, 20);
+            parent.Controls.Add(box);
+            return box;
         }
 
-        private void UpdateCheckboxStates(object sender, System.EventArgs e)
+        private void InitializeComponent()
         {
-            SetAttributeValue(this.groupByFirstCheck, this.groupByFirstCheck.Checked);
+            this.components = new System.ComponentModel.Container();
+            this.structuresExtender = new StructuresExtender();
+            this.components.Add(this.structuresExtender);
+            this.helpProvider = new HelpProvider();
+            this.exportSaveDialog = new SaveFileDialog();
+            this.exportOpenDialog = new OpenFileDialog();
+            this.SuspendLayout();
 
-            if (this.groupByFirstCheck.Checked == true)
+            this.Name = "Form1";
+            this.Text = ReportTitle;
+            this.ClientSize = new System.Drawing.Size(660, 600);
+
+            this.settingsSaveLoad = Put(new SaveLoad(), this, "settingsSaveLoad", "", 8, 4, 644, 32);
+            this.mainTabs = Put(new TabControl(), this, "mainTabs", "", 8, 40, 644, 450);
+            this.generalTab = new TabPage();
+            this.criteriaTab = new TabPage();
+            this.sortingTab = new TabPage();
+            this.outputTab = new TabPage();
+            this.shapesTab = new TabPage();
+            foreach (TabPage page in new TabPage[] { generalTab, criteriaTab, sortingTab, outputTab, shapesTab })
+                this.mainTabs.TabPages.Add(page);
+            this.generalTab.Name = "generalTab";
+            this.generalTab.Text = "General";
+            this.criteriaTab.Name = "criteriaTab";
+            this.criteriaTab.Text = "Criteria";
+            this.sortingTab.Name = "sortingTab";
+            this.sortingTab.Text = "Sorting";
+            this.outputTab.Name = "outputTab";
+            this.outputTab.Text = "Output";
+            this.shapesTab.Name = "shapesTab";
+            this.shapesTab.Text = "Shapes";
+
+            this.exportProgressBar = Put(new ProgressBar(), this, "exportProgressBar", "", 8, 496, 644, 18);
+            this.statusLabel = Put(new Label(), this, "statusLabel", "", 8, 518, 520, 18);
+            this.fontSizeLabel = Put(new Label(), this, "fontSizeLabel", "", 8, 572, 300, 18);
+            this.browseExportButton = Put(new Button(), this, "browseExportButton", "Report", 8, 542, 100, 26);
+            this.cancelButton = Put(new Button(), this, "cancelButton", "Close", 552, 542, 100, 26);
+            this.logoBox = Put(new PictureBox(), this, "logoBox", "", 540, 518, 112, 20);
+
+            #region general: report items
+            this.prefixLabel = Caption(new Label(), generalTab, "prefixLabel", "Available items", 8, 4, 240);
+            this.suffixLabel = Caption(new Label(), generalTab, "suffixLabel", "Selected items", 296, 4, 240);
+            this.availableItemsList = Put(new ListBox(), generalTab, "availableItemsList", "", 8, 28, 240, 300);
+            this.moveRightButton = Put(new Button(), generalTab, "moveRightButton", ">", 256, 120, 32, 26);
+            this.moveLeftButton = Put(new Button(), generalTab, "moveLeftButton", "<", 256, 160, 32, 26);
+            this.selectedItemsList = Put(new ListBox(), generalTab, "selectedItemsList", "", 296, 28, 240, 300);
+            this.moveAllRightButton = Put(new Button(), generalTab, "moveAllRightButton", "Up", 544, 120, 80, 26);
+            this.moveAllLeftButton = Put(new Button(), generalTab, "moveAllLeftButton", "Down", 544, 160, 80, 26);
+
+            int n = 0;
+            this.amountBox = State("amountBox", n++);
+            this.assemblyPosBox = State("assemblyPosBox", n++);
+            this.crossSectionImagesBox = State("crossSectionImagesBox", n++);
+            this.hasCutsBox = State("hasCutsBox", n++);
+            this.hasHolesBox = State("hasHolesBox", n++);
+            this.labelTextBox5 = State("labelTextBox5", n++);
+            this.labelTextBox6 = State("labelTextBox6", n++);
+            this.labelTextBox7 = State("labelTextBox7", n++);
+            this.labelTextBox8 = State("labelTextBox8", n++);
+            this.labelTextBox9 = State("labelTextBox9", n++);
+            this.labelTextBox12 = State("labelTextBox12", n++);
+            this.labelTextBox13 = State("labelTextBox13", n++);
+            this.labelTextBox14 = State("labelTextBox14", n++);
+            this.criteriaValueBox1 = State("criteriaValueBox1", n++);
+            this.criteriaValueBox2 = State("criteriaValueBox2", n++);
+            this.criteriaValueBox3 = State("criteriaValueBox3", n++);
+            this.criteriaValueBox4 = State("criteriaValueBox4", n++);
+            this.criteriaValueBox5 = State("criteriaValueBox5", n++);
+            this.criteriaValueBox6 = State("criteriaValueBox6", n++);
+            this.criteriaValueBox7 = State("criteriaValueBox7", n++);
+            this.criteriaValueBox8 = State("criteriaValueBox8", n++);
+            this.criteriaValueBox9 = State("criteriaValueBox9", n++);
+            this.criteriaValueBox10 = State("criteriaValueBox10", n++);
+            this.dimensionBox1 = State("dimensionBox1", n++);
+            this.dimensionBox2 = State("dimensionBox2", n++);
+            this.classAttrBox = State("classAttrBox", n++);
+            this.anglesBox = State("anglesBox", n++);
+            this.detailTextBox = State("detailTextBox", n++);
+            this.infoBox1 = State("infoBox1", n++);
+            this.infoBox2 = State("infoBox2", n++);
+            this.infoBox3 = State("infoBox3", n++);
+            this.infoBox4 = State("infoBox4", n++);
+            this.infoBox5 = State("infoBox5", n++);
+            this.infoBox6 = State("infoBox6", n++);
+            this.infoBox7 = State("infoBox7", n++);
+            this.infoBox8 = State("infoBox8", n++);
+            this.angleFirstBox = State("angleFirstBox", n++);
+            this.angleSignBox = State("angleSignBox", n++);
+            this.angleThirdBox = State("angleThirdBox", n++);
+            this.angleFourthBox = State("angleFourthBox", n++);
+            #endregion
+
+            #region criteria: which parts, default material
+            this.exportBeamsAndColsCheck = Put(new CheckBox(), criteriaTab, "exportBeamsAndColsCheck", "Beams and columns", 8, 8, 160, 22);
+            this.criteriumSourceAll = Put(new ComboBox(), criteriaTab, "criteriumSourceAll", "", 176, 8, 200, 21);
+            this.exportPlatesCheck = Put(new CheckBox(), criteriaTab, "exportPlatesCheck", "Plates", 8, 36, 160, 22);
+            this.criteriumSource = Put(new ComboBox(), criteriaTab, "criteriumSource", "", 176, 36, 200, 21);
+            this.exportBeamsAndColsCheck.Checked = true;
+            this.criteriumSource.Enabled = false;
+            this.detailLevelLabel = Caption(new Label(), criteriaTab, "detailLevelLabel", "Plate detection", 8, 64, 160);
+            this.detailLevelBox = Choice(criteriaTab, "detailLevelBox", 176, 64, 200, "Metric", "Imperial");
+            this.detailTextLabel = Caption(new Label(), criteriaTab, "detailTextLabel", "Parts", 8, 92, 160);
+            this.layoutBox = Choice(criteriaTab, "layoutBox", 176, 92, 200, "All parts", "Selected parts");
+            this.unitLabel = Caption(new Label(), criteriaTab, "unitLabel", "Units", 8, 120, 160);
+            this.unitSystemBox = Choice(criteriaTab, "unitSystemBox", 176, 120, 200, "Metric", "Imperial");
+            this.groupingLabel = Caption(new Label(), criteriaTab, "groupingLabel", "Holes", 8, 148, 160);
+            this.groupingBox = Choice(criteriaTab, "groupingBox", 176, 148, 200, "All parts", "Parts with holes", "Parts without holes");
+            this.shapeSortLabel = Caption(new Label(), criteriaTab, "shapeSortLabel", "Operations", 8, 176, 160);
+            this.shapeSortBox = Choice(criteriaTab, "shapeSortBox", 176, 176, 200, "All parts", "Parts with operations", "Parts without operations");
+            this.includeSecondaryCheck = Put(new CheckBox(), criteriaTab, "includeSecondaryCheck", "Minimum length", 8, 204, 160, 22);
+            this.lengthScaleBox = Put(new TextBox(), criteriaTab, "lengthScaleBox", "0", 176, 204, 80, 20);
+            this.scaleLabel = Caption(new Label(), criteriaTab, "scaleLabel", "mm", 262, 204, 40);
+            this.optionsGroup = Put(new GroupBox(), criteriaTab, "optionsGroup", "Part classes", 392, 8, 232, 136);
+            this.showPartsCheck = Put(new CheckBox(), optionsGroup, "showPartsCheck", "Class filter 1", 12, 20, 200, 22);
+            this.showMarksCheck = Put(new CheckBox(), optionsGroup, "showMarksCheck", "Class filter 2", 12, 48, 200, 22);
+            this.showDimensionsCheck = Put(new CheckBox(), optionsGroup, "showDimensionsCheck", "Class filter 3", 12, 76, 200, 22);
+            this.showLabelsCheck = Put(new CheckBox(), optionsGroup, "showLabelsCheck", "Class filter 4", 12, 104, 200, 22);
+
+            this.materialSourceLabel = Caption(new Label(), criteriaTab, "materialSourceLabel", "Default material", 8, 248, 160);
+            this.materialSourceBox = Choice(criteriaTab, "materialSourceBox", 176, 248, 448, "None", "Material 1", "Material 2", "Material 3");
+            this.materialCatalog3 = Put(new MaterialCatalog(), criteriaTab, "materialCatalog3", "", 8, 280, 90, 24);
+            this.firstMaterialBox = Put(new TextBox(), criteriaTab, "firstMaterialBox", "", 104, 280, 200, 20);
+            this.columnMaterialCatalog = Put(new MaterialCatalog(), criteriaTab, "columnMaterialCatalog", "", 8, 310, 90, 24);
+            this.material2Box = Put(new TextBox(), criteriaTab, "material2Box", "", 104, 310, 200, 20);
+            this.beamMaterialCatalog = Put(new MaterialCatalog(), criteriaTab, "beamMaterialCatalog", "", 8, 340, 90, 24);
+            this.material1Box = Put(new TextBox(), criteriaTab, "material1Box", "", 104, 340, 200, 20);
+            #endregion
+
+            #region sorting: eight levels, grouping and totals
+            string[] order = { "Ascending", "Descending" };
+            this.criteriaSectionLabel9 = Caption(new Label(), sortingTab, "criteriaSectionLabel9", "Criterion", 70, 4, 250);
+            this.criteriaSectionLabel10 = Caption(new Label(), sortingTab, "criteriaSectionLabel10", "Order", 330, 4, 110);
+            this.criteriaSectionLabel1 = Caption(new Label(), sortingTab, "criteriaSectionLabel1", "1.", 8, 28, 56);
+            this.criteriaSectionLabel2 = Caption(new Label(), sortingTab, "criteriaSectionLabel2", "2.", 8, 56, 56);
+            this.criteriaSectionLabel3 = Caption(new Label(), sortingTab, "criteriaSectionLabel3", "3.", 8, 84, 56);
+            this.criteriaSectionLabel4 = Caption(new Label(), sortingTab, "criteriaSectionLabel4", "4.", 8, 112, 56);
+            this.criteriaSectionLabel5 = Caption(new Label(), sortingTab, "criteriaSectionLabel5", "5.", 8, 140, 56);
+            this.criteriaSectionLabel6 = Caption(new Label(), sortingTab, "criteriaSectionLabel6", "6.", 8, 168, 56);
+            this.criteriaSectionLabel7 = Caption(new Label(), sortingTab, "criteriaSectionLabel7", "7.", 8, 196, 56);
+            this.criteriaSectionLabel8 = Caption(new Label(), sortingTab, "criteriaSectionLabel8", "8.", 8, 224, 56);
+            this.firstCriteriumBeamBox = Choice(sortingTab, "firstCriteriumBeamBox", 70, 28, 250);
+            this.criteriumBox7 = Choice(sortingTab, "criteriumBox7", 70, 56, 250);
+            this.criteriumBox6 = Choice(sortingTab, "criteriumBox6", 70, 84, 250);
+            this.criteriumBox5 = Choice(sortingTab, "criteriumBox5", 70, 112, 250);
+            this.criteriumBox4 = Choice(sortingTab, "criteriumBox4", 70, 140, 250);
+            this.criteriumBox3 = Choice(sortingTab, "criteriumBox3", 70, 168, 250);
+            this.criteriumBox2 = Choice(sortingTab, "criteriumBox2", 70, 196, 250);
+            this.criteriumBox1 = Choice(sortingTab, "criteriumBox1", 70, 224, 250);
+            this.firstCriteriumPlateBox = Choice(sortingTab, "firstCriteriumPlateBox", 70, 28, 250);
+            this.secondCriteriumPlateBox = Choice(sortingTab, "secondCriteriumPlateBox", 70, 56, 250);
+            this.sortKeyBox3 = Choice(sortingTab, "sortKeyBox3", 70, 84, 250);
+            this.fourthCriteriumPlateBox = Choice(sortingTab, "fourthCriteriumPlateBox", 70, 112, 250);
+            this.fifthCriteriumPlateBox = Choice(sortingTab, "fifthCriteriumPlateBox", 70, 140, 250);
+            this.sixthCriteriumPlateBox = Choice(sortingTab, "sixthCriteriumPlateBox", 70, 168, 250);
+            this.seventhCriteriumPlateBox = Choice(sortingTab, "seventhCriteriumPlateBox", 70, 196, 250);
+            this.eighthCriteriumPlateBox = Choice(sortingTab, "eighthCriteriumPlateBox", 70, 224, 250);
+            this.criteriaSourceBox8 = Choice(sortingTab, "criteriaSourceBox8", 330, 28, 110, order);
+            this.criteriaSourceBox7 = Choice(sortingTab, "criteriaSourceBox7", 330, 56, 110, order);
+            this.criteriaSourceBox6 = Choice(sortingTab, "criteriaSourceBox6", 330, 84, 110, order);
+            this.criteriaSourceBox5 = Choice(sortingTab, "criteriaSourceBox5", 330, 112, 110, order);
+            this.criteriaSourceBox4 = Choice(sortingTab, "criteriaSourceBox4", 330, 140, 110, order);
+            this.criteriaSourceBox3 = Choice(sortingTab, "criteriaSourceBox3", 330, 168, 110, order);
+            this.criteriaSourceBox2 = Choice(sortingTab, "criteriaSourceBox2", 330, 196, 110, order);
+            this.criteriaSourceBox1 = Choice(sortingTab, "criteriaSourceBox1", 330, 224, 110, order);
+            // SetPictureVisible finds the warning icon of level n by the name "pictureBox" + n + "_".
+            this.criteriumIconBox1 = Put(new PictureBox(), sortingTab, "pictureBox1_", "", 448, 30, 16, 16);
+            this.criteriumIconBox2 = Put(new PictureBox(), sortingTab, "pictureBox2_", "", 448, 58, 16, 16);
+            this.criteriumIconBox3 = Put(new PictureBox(), sortingTab, "pictureBox3_", "", 448, 86, 16, 16);
+            this.criteriumIconBox4 = Put(new PictureBox(), sortingTab, "pictureBox4_", "", 448, 114, 16, 16);
+            this.criteriumIconBox5 = Put(new PictureBox(), sortingTab, "pictureBox5_", "", 448, 142, 16, 16);
+            this.criteriumIconBox6 = Put(new PictureBox(), sortingTab, "pictureBox6_", "", 448, 170, 16, 16);
+            this.criteriumIconBox7 = Put(new PictureBox(), sortingTab, "pictureBox7_", "", 448, 198, 16, 16);
+            this.criteriumIconBox8 = Put(new PictureBox(), sortingTab, "pictureBox8_", "", 448, 226, 16, 16);
+            foreach (PictureBox icon in new PictureBox[] { criteriumIconBox1, criteriumIconBox2, criteriumIconBox3, criteriumIconBox4, criteriumIconBox5, criteriumIconBox6, criteriumIconBox7, criteriumIconBox8 })
+                icon.Visible = false;
+            foreach (ComboBox plate in new ComboBox[] { firstCriteriumPlateBox, secondCriteriumPlateBox, sortKeyBox3, fourthCriteriumPlateBox, fifthCriteriumPlateBox, sixthCriteriumPlateBox, seventhCriteriumPlateBox, eighthCriteriumPlateBox })
+                plate.Visible = false;
+            this.groupByFirstLabel = Caption(new Label(), sortingTab, "groupByFirstLabel", "Groups", 8, 264, 56);
+            this.groupByFirstCheck = Put(new CheckBox(), sortingTab, "groupByFirstCheck", "Group by the first criterion", 70, 264, 250, 22);
+            this.showSubTotalsCheck = Put(new CheckBox(), sortingTab, "showSubTotalsCheck", "Subtotals", 90, 290, 230, 22);
+            this.considerAssembliesCheck = Put(new CheckBox(), sortingTab, "considerAssembliesCheck", "Consider assemblies", 90, 316, 230, 22);
+            this.showTotalsCheck = Put(new CheckBox(), sortingTab, "showTotalsCheck", "Totals", 70, 342, 250, 22);
+            this.showSubTotalsCheck.Enabled = false;
+            this.considerAssembliesCheck.Enabled = false;
+            #endregion
+
+            #region output: format, template, target file, part attributes
+            this.outputGroup = Put(new GroupBox(), outputTab, "outputGroup", "Report", 8, 8, 616, 184);
+            this.fileNameLabel = Caption(new Label(), outputGroup, "fileNameLabel", "Format", 12, 20, 120);
+            this.reportFormatBox = Choice(outputGroup, "reportFormatBox", 140, 20, 200, "Excel", "Template report");
+            this.templateLabel = Caption(new Label(), outputGroup, "templateLabel", "Template", 12, 48, 120);
+            this.templateBox = Choice(outputGroup, "templateBox", 140, 48, 200);
+            this.templateHintLabel = Caption(new Label(), outputGroup, "templateHintLabel", "(template report only)", 348, 48, 200);
+            this.templateBox.Enabled = false;
+            this.templateLabel.Enabled = false;
+            this.exportPathLabel = Caption(new Label(), outputGroup, "exportPathLabel", "Target file", 12, 76, 120);
+            this.exportPathBox = Put(new TextBox(), outputGroup, "exportPathBox", "", 140, 76, 420, 20);
+            this.runButton = Put(new Button(), outputGroup, "runButton", "...", 566, 74, 36, 24);
+            this.autoNumberCheck = Put(new CheckBox(), outputGroup, "autoNumberCheck", "Open after export", 140, 104, 300, 22);
+            this.runMl069Label = Caption(new Label(), outputGroup, "runMl069Label", "Run ML069 first", 12, 132, 120);
+            this.runMl069Box = Choice(outputGroup, "runMl069Box", 140, 132, 200, "Yes", "No");
+            this.headerChoiceLabel = Caption(new Label(), outputTab, "headerChoiceLabel", "Write has-holes attribute", 8, 204, 180);
+            this.headerChoiceBox = Choice(outputTab, "headerChoiceBox", 196, 204, 80, "Yes", "No");
+            this.headerLabel = Caption(new Label(), outputTab, "headerLabel", "Attribute", 288, 204, 80);
+            this.headerTextBox = Put(new TextBox(), outputTab, "headerTextBox", "", 372, 204, 200, 20);
+            this.footerChoiceLabel = Caption(new Label(), outputTab, "footerChoiceLabel", "Write has-cuts attribute", 8, 232, 180);
+            this.footerChoiceBox = Choice(outputTab, "footerChoiceBox", 196, 232, 80, "Yes", "No");
+            this.footerLabel = Caption(new Label(), outputTab, "footerLabel", "Attribute", 288, 232, 80);
+            this.footerTextBox = Put(new TextBox(), outputTab, "footerTextBox", "", 372, 232, 200, 20);
+            #endregion
+
+            #region shapes: decimals, angles, pictures
+            this.dimensionsGroup = Put(new GroupBox(), shapesTab, "dimensionsGroup", "Decimals", 8, 8, 300, 136);
+            this.lengthDecimalsLabel = Caption(new Label(), dimensionsGroup, "lengthDecimalsLabel", "Length", 12, 20, 120);
+            this.lengthDecimalsBox = Number(dimensionsGroup, "lengthDecimalsBox", 140, 20);
+            this.surfaceDecimalsLabel = Caption(new Label(), dimensionsGroup, "surfaceDecimalsLabel", "Surface", 12, 48, 120);
+            this.surfaceDecimalsBox = Number(dimensionsGroup, "surfaceDecimalsBox", 140, 48);
+            this.weightDecimalsLabel = Caption(new Label(), dimensionsGroup, "weightDecimalsLabel", "Weight", 12, 76, 120);
+            this.weightDecimalsBox = Number(dimensionsGroup, "weightDecimalsBox", 140, 76);
+            this.angleDecimalsLabel = Caption(new Label(), dimensionsGroup, "angleDecimalsLabel", "Angle", 12, 104, 120);
+            this.angleDecimalsBox = Number(dimensionsGroup, "angleDecimalsBox", 140, 104);
+            this.cutGroup = Put(new GroupBox(), shapesTab, "cutGroup", "Angles", 316, 8, 308, 136);
+            this.angleCutLabel = Caption(new Label(), cutGroup, "angleCutLabel", "Angle shown", 12, 20, 110);
+            this.angleCutBox = Choice(cutGroup, "angleCutBox", 128, 20, 168, "Angle of cut", "Angle of beam");
+            this.angleShapesLabel = Caption(new Label(), cutGroup, "angleShapesLabel", "Square ends", 12, 48, 110);
+            this.angleShapesBox = Choice(cutGroup, "angleShapesBox", 128, 48, 168, "Show", "Hide");
+            this.rectangleExceptLabel = Caption(new Label(), cutGroup, "rectangleExceptLabel", "Except rectangles", 12, 76, 110);
+            this.rectangleExceptBox = Choice(cutGroup, "rectangleExceptBox", 128, 76, 168, "No", "Yes");
+            this.shapeGroup = Put(new GroupBox(), shapesTab, "shapeGroup", "Pictures", 8, 152, 300, 84);
+            this.imageCountLabel = Caption(new Label(), shapeGroup, "imageCountLabel", "Height (rows)", 12, 20, 120);
+            this.viewHeightBox = Choice(shapeGroup, "viewHeightBox", 140, 20, 148, "3", "4", "5", "6", "7", "8");
+            this.viewImagesOfLabel = Caption(new Label(), shapeGroup, "viewImagesOfLabel", "Views of", 12, 48, 120);
+            this.viewImagesOfBox = Choice(shapeGroup, "viewImagesOfBox", 140, 48, 148, "Parts with operations", "All parts");
+            this.fontGroup = Put(new GroupBox(), shapesTab, "fontGroup", "Font size", 316, 152, 308, 84);
+            this.viewFontSizeBox = Number(fontGroup, "viewFontSizeBox", 128, 20);
+            #endregion
+
+            // The attribute controls: saved and loaded by settingsSaveLoad, read and written through
+            // GetAttributeValue and SetAttributeValue.
+            foreach (Control control in new Control[] {
+                amountBox, assemblyPosBox, crossSectionImagesBox, hasCutsBox, hasHolesBox,
+                labelTextBox5, labelTextBox6, labelTextBox7, labelTextBox8, labelTextBox9,
+                labelTextBox12, labelTextBox13, labelTextBox14,
+                criteriaValueBox1, criteriaValueBox2, criteriaValueBox3, criteriaValueBox4, criteriaValueBox5,
+                criteriaValueBox6, criteriaValueBox7, criteriaValueBox8, criteriaValueBox9, criteriaValueBox10,
+                dimensionBox1, dimensionBox2, classAttrBox, anglesBox, detailTextBox,
+                infoBox1, infoBox2, infoBox3, infoBox4, infoBox5, infoBox6, infoBox7, infoBox8,
+                angleFirstBox, angleSignBox, angleThirdBox, angleFourthBox,
+                firstCriteriumBeamBox, criteriumBox7, criteriumBox6, criteriumBox5,
+                criteriumBox4, criteriumBox3, criteriumBox2, criteriumBox1,
+                firstCriteriumPlateBox, secondCriteriumPlateBox, sortKeyBox3, fourthCriteriumPlateBox,
+                fifthCriteriumPlateBox, sixthCriteriumPlateBox, seventhCriteriumPlateBox, eighthCriteriumPlateBox,
+                criteriaSourceBox1, criteriaSourceBox2, criteriaSourceBox3, criteriaSourceBox4,
+                criteriaSourceBox5, criteriaSourceBox6, criteriaSourceBox7, criteriaSourceBox8,
+                groupByFirstCheck, showSubTotalsCheck, considerAssembliesCheck, showTotalsCheck,
+                exportBeamsAndColsCheck, exportPlatesCheck, criteriumSourceAll, criteriumSource,
+                layoutBox, unitSystemBox, groupingBox, shapeSortBox, includeSecondaryCheck, lengthScaleBox,
+                showPartsCheck, showMarksCheck, showDimensionsCheck, showLabelsCheck,
+                materialSourceBox, firstMaterialBox, material2Box, material1Box,
+                reportFormatBox, autoNumberCheck, runMl069Box,
+                headerChoiceBox, headerTextBox, footerChoiceBox, footerTextBox,
+                lengthDecimalsBox, surfaceDecimalsBox, weightDecimalsBox, angleDecimalsBox,
+                angleCutBox, angleShapesBox, rectangleExceptBox, viewHeightBox, viewImagesOfBox, viewFontSizeBox })
             {
-                this.showSubTotalsCheck.Enabled = true;
-                this.considerAssembliesCheck.Enabled = true;
+                this.structuresExtender.SetAttributeName(control, control.Name);
             }
-            else
-            {
-                this.showSubTotalsCheck.Checked = false;
-                this.considerAssembliesCheck.Checked = false;
 
-                SetAttributeValue(this.showSubTotalsCheck, false);
-                SetAttributeValue(this.considerAssembliesCheck, false);
+            // Handlers.
+            this.Load += new EventHandler(this.LoadDefaultValues);
+            this.FormClosing += new FormClosingEventHandler(this.StopWorkerThread);
+            this.FormClosed += new FormClosedEventHandler(this.UnregisterTeklaEvents);
+            this.mainTabs.SelectedIndexChanged += new EventHandler(this.UpdateSummaryItems);
+            this.settingsSaveLoad.SaveClicked += new EventHandler(this.RenumberSelectedItems);
+            this.settingsSaveLoad.SaveClicked += new EventHandler(this.OnSettingsSaveClick);
+            this.settingsSaveLoad.AttributesSaved += new EventHandler(this.OnNoOpEvent);
+            this.settingsSaveLoad.LoadClicked += new EventHandler(this.OnNoOp);
+            this.settingsSaveLoad.AttributesLoaded += new EventHandler(this.OnApplyClick);
+            this.settingsSaveLoad.AttributesLoaded += new EventHandler(this.LocalizeForm);
+            this.availableItemsList.DoubleClick += new EventHandler(this.HandleRefreshRequest);
+            this.selectedItemsList.DoubleClick += new EventHandler(this.OnRemoveClick);
+            this.moveRightButton.Click += new EventHandler(this.OnAddItemClick);
+            this.moveLeftButton.Click += new EventHandler(this.RemoveSelected);
+            this.moveAllRightButton.Click += new EventHandler(this.MoveSelectedUp);
+            this.moveAllLeftButton.Click += new EventHandler(this.MoveSelectedDown);
+            this.exportBeamsAndColsCheck.CheckedChanged += new EventHandler(this.SyncEnabledWithCheckbox);
+            this.exportPlatesCheck.CheckedChanged += new EventHandler(this.UpdateComboEnabledState);
+            this.criteriumSourceAll.TextChanged += new EventHandler(this.OnFilterTextChanged);
+            this.criteriumSource.TextChanged += new EventHandler(this.OnFilterTextChanged);
+            this.criteriumSourceAll.SelectedIndexChanged += new EventHandler(this.OnFilterSelectionChanged);
+            this.criteriumSource.SelectedIndexChanged += new EventHandler(this.OnFilterSelectionChanged);
+            this.detailLevelBox.SelectedIndexChanged += new EventHandler(this.OnDetailIndexChanged);
+            this.materialCatalog3.SelectionDone += new EventHandler(this.CopyMaterial3ToBox);
+            this.columnMaterialCatalog.SelectionDone += new EventHandler(this.CopyMaterial2ToBox);
+            this.beamMaterialCatalog.SelectionDone += new EventHandler(this.CopyMaterial1ToBox);
+            this.groupByFirstCheck.CheckedChanged += new EventHandler(this.UpdateCheckboxStates);
+            this.reportFormatBox.SelectedIndexChanged += new EventHandler(this.OnReportTypeChanged);
+            this.runButton.Click += new EventHandler(this.BrowseExportPath);
+            this.headerChoiceBox.SelectedIndexChanged += new EventHandler(this.UpdateHeaderTextEnabled);
+            this.footerChoiceBox.SelectedIndexChanged += new EventHandler(this.UpdateFooterTextEnabled);
+            // setButtonText switches this button between its run and cancel captions.
+            this.browseExportButton.Click += new EventHandler(this.OnRunExportClick);
+            this.cancelButton.Click += new EventHandler(this.OnCloseClick);
 
-                this.showSubTotalsCheck.Enabled = false;
-                this.considerAssembliesCheck.Enabled = false;
-            }
+            this.ResumeLayout(false);
         }
-
-        private void SetRelatedControlsEnabled(ListItem.ItemType itemType, bool enabled)
-        {
-            if (itemType == ListItem.ItemType.MATERIAL)
-            {
-                this.materialSourceBox.Enabled = enabled;
-            }
-
-            if (itemType == ListItem.ItemType.ANGLES)
-            {
-                this.angleShapesBox.Enabled = enabled;
-                this.angleCutBox.Enabled = enabled;
-            }
-
-            if (itemType == ListItem.ItemType.CROSS_SECTION_IMAGES)
-            {
-                this.rectangleExceptBox.Enabled = enabled;
-            }
-
-            if (itemType == ListItem.ItemType.LENGTH_GROSS || itemType == ListItem.ItemType.LENGTH_NETTO)
-            {   // Check length checkboxes.
-                foreach (ListItem element in selectedItems)
-                {
-                    if (element.type == ListItem.ItemType.LENGTH_GROSS || element.type == ListItem.ItemType.LENGTH_NETTO)
-                    {
-                        enabled = true;
-
-                        break;
-                    }
-                }
-
-                this.lengthDecimalsBox.Enabled = enabled;
-            }
-
-            if (itemType == ListItem.ItemType.SURFACE)
-            {
-                this.surfaceDecimalsBox.Enabled = enabled;
-            }
-
-            if (itemType == ListItem.ItemType.WEIGHT)
-            {
-                this.weightDecimalsBox.Enabled = enabled;
-            }
-        }
-
-        private void RemoveDuplicateCriteria()
-        {
-            ArrayList items = GetCriteriumItems();
-
-            for (int i = 0; i < items.Count; i++)
-            {
-                SetPictureVisible(i + 1, false);
-            }
-
-            for (int i = 0; i < items.Count; i++)
-            {
-                for (int j = 0; j < items.Count; j++)
-                {
-                    if (items[i] != null && items[j] != null && i != j && (items[i] as ListItem).name != "")
-                    {
-                        if ((items[i] as ListItem).userDefined && (items[j] as ListItem).userDefined)
-                        { // Compare user defined items.
-                            if ((items[i] as ListItem).name == (items[j] as ListItem).name)
-                            { // Compare names, else do nothing.
-                                SetPictureVisible(j + 1, true);
-                            }
-                        }
-                        else
-                        {
-                            if ((items[i] as ListItem).type == (items[j] as ListItem).type)
-                            { // Compare types, else do nothing.
-                                SetPictureVisible(j + 1, true);
-                            }
-                        }
-                    }
-                }
-            }
-        }
-
-        private void ApplyValidationMessages()
-        {
-            if (this.amountBox.Text == "" || this.anglesBox.Text == "" || this.assemblyPosBox.Text == "" ||
-                this.crossSectionImagesBox.Text == "" || this.hasCutsBox.Text == "" || this.hasHolesBox.Text == "" ||
-                this.labelTextBox9.Text == "" || this.labelTextBox6.Text == "" || this.labelTextBox12.Text == "" ||
-                this.labelTextBox13.Text == "" || this.labelTextBox8.Text == "" || this.labelTextBox7.Text == "" ||
-                this.criteriaValueBox3.Text == "" || this.criteriaValueBox1.Text == "" || this.labelTextBox14.Text == "" ||
-                this.criteriaValueBox5.Text == "" || this.criteriaValueBox4.Text == "" || this.criteriaValueBox8.Text == "" ||
-                this.criteriaValueBox6.Text == "" || this.criteriaValueBox7.Text == "" || this.criteriaValueBox9.Text == "" ||
-                this.criteriaValueBox10.Text == "" || this.criteriaValueBox2.Text == "" || this.dimensionBox1.Text == "" ||
-                this.dimensionBox2.Text == "" || this.classAttrBox.Text == "" || this.detailTextBox.Text == "" ||
-                this.labelTextBox5.Text == "" || this.infoBox8.Text == "" || this.infoBox7.Text == "" ||
-                this.infoBox6.Text == "" || this.infoBox5.Text == "" || this.infoBox4.Text == "" ||
-                this.infoBox3.Text == "" || this.infoBox2.Text == "" || this.infoBox1.Text == "")
-            {
-                this.SetAttributeValue(this.labelTextBox13, ResourceStringTable.LookupString(18775));
-                this.SetAttributeValue(this.labelTextBox12, ResourceStringTable.LookupString(18784));
-                this.SetAttributeValue(this.assemblyPosBox, ResourceStringTable.LookupString(18797));
-                this.SetAttributeValue(this.amountBox, ResourceStringTable.LookupString(18806));
-                this.SetAttributeValue(this.labelTextBox9, ResourceStringTable.LookupString(18691));
-                this.SetAttributeValue(this.criteriaValueBox4, ResourceStringTable.LookupString(18700));
-                this.SetAttributeValue(this.labelTextBox14, ResourceStringTable.LookupString(18713));
-                this.SetAttributeValue(this.criteriaValueBox5, ResourceStringTable.LookupString(18722));
-                this.SetAttributeValue(this.labelTextBox8, ResourceStringTable.LookupString(18735));
-                this.SetAttributeValue(this.criteriaValueBox3, ResourceStringTable.LookupString(18744));
-                this.SetAttributeValue(this.labelTextBox7, ResourceStringTable.LookupString(18885));
-                this.SetAttributeValue(this.criteriaValueBox1, ResourceStringTable.LookupString(18894));
-                this.SetAttributeValue(this.labelTextBox6, ResourceStringTable.LookupString(18907));
-                this.SetAttributeValue(this.dimensionBox1, ResourceStringTable.LookupString(18916));
-                this.SetAttributeValue(this.crossSectionImagesBox, ResourceStringTable.LookupString(18929));
-                this.SetAttributeValue(this.hasHolesBox, ResourceStringTable.LookupString(18938));
-                this.SetAttributeValue(this.hasCutsBox, ResourceStringTable.LookupString(18823));
-                this.SetAttributeValue(this.criteriaValueBox7, ResourceStringTable.LookupString(18832));
-                this.SetAttributeValue(this.criteriaValueBox9, ResourceStringTable.LookupString(18845));
-                this.SetAttributeValue(this.criteriaValueBox8, ResourceStringTable.LookupString(18854));
-                this.SetAttributeValue(this.criteriaValueBox6, ResourceStringTable.LookupString(18867));
-                this.SetAttributeValue(this.criteriaValueBox10, ResourceStringTable.LookupString(18876));
-                this.SetAttributeValue(this.criteriaValueBox2, ResourceStringTable.LookupString(18505));
-                this.SetAttributeValue(this.dimensionBox2, ResourceStringTable.LookupString(18514));
-                this.SetAttributeValue(this.classAttrBox, ResourceStringTable.LookupString(18527));
-                this.SetAttributeValue(this.detailTextBox, ResourceStringTable.LookupString(18536));
-                this.SetAttributeValue(this.anglesBox, ResourceStringTable.LookupString(18549));
-                this.SetAttributeValue(this.labelTextBox5, ResourceStringTable.LookupString(18558));
-                this.SetAttributeValue(this.infoBox8, ResourceStringTable.LookupString(18443));
-                this.SetAttributeValue(this.infoBox7, ResourceStringTable.LookupString(18452));
-                this.SetAttributeValue(this.infoBox6, ResourceStringTable.LookupString(18465));
-                this.SetAttributeValue(this.infoBox5, ResourceStringTable.LookupString(18474));
-                this.SetAttributeValue(this.infoBox4, ResourceStringTable.LookupString(18487));
-                this.SetAttributeValue(this.infoBox3, ResourceStringTable.LookupString(18624));
-                this.SetAttributeValue(this.infoBox2, ResourceStringTable.LookupString(18637));
-                this.SetAttributeValue(this.infoBox1, ResourceStringTable.LookupString(18646));
-            }
-        }
-
-        private void SetupOnLoad()
-        {
-            this.model = new Model();
-            this.exportDirectory = "";
-
-            if (model.GetConnectionStatus() == false)
-            {
-                MessageBox.Show(ResourceStringTable.LookupString(18659), ResourceStringTable.LookupString(18588), MessageBoxButtons.OK, MessageBoxIcon.Hand);
-                System.Environment.Exit(-1);
-            }
-
-            this.InitializeComponent();
-            this.InitializeForm();
-
-            for (int i = this.mainTabs.TabPages.Count - 2; i >= 0; i--)
-            {
-                this.mainTabs.SelectedIndex = i;
-            }
-
-            new pelnovel.UIHelp((Form)this, this.helpProvider, this.settingsSaveLoad, ResourceStringTable.LookupString(18607));
-            new pelnovel.UIPosition((Form)this, true);
-
-            this.LoadCriteriaLists();
-
-            // Event Handling
-            _TSEvents = new Events();
-            _TSEvents.TeklaStructuresExit += new Events.TeklaStructuresExitDelegate(CloseForm);
-            _TSEvents.Register();
-
-            this.secondaryFilterText = this.criteriumSourceAll.Text;
-            this.primaryFilterText = this.criteriumSource.Text;
-
-            if (this.criteriumSource.Text == ResourceStringTable.LookupString(20202))
-            {
-                if (this.criteriumSourceAll.Text == ResourceStringTable.LookupString(20202))
-                {
-                    this.detailLevelBox.Enabled = false;
-                }
-            }
-
-            this.detailLevelIndex = this.detailLevelBox.SelectedIndex;
-            savePlane = this.model.GetWorkPlaneHandler().GetCurrentTransformationPlane();
-        }
-
-        private void PlaceholderHandler()
-        {
-        }
-
-        private void BindComboItems(ComboBox comboBox, ArrayList ComboBoxVals, bool keepAll)
-        {
-            if (comboBox == null)
-            {
-                return;
-            }
-
-            if (keepAll)
-            {
-                comboBox.DataSource = new ArrayList(ComboBoxVals);
-
-                return;
-            }
-
-            ArrayList filtered = new ArrayList(ComboBoxVals);
-
-            if (filtered.Contains(ListItem.ItemType.FACE_AREA_NETTO))
-            {
-                this.faceAreaNettoIndex = filtered.IndexOf(ListItem.ItemType.FACE_AREA_NETTO);
-                filtered.RemoveRange(this.faceAreaNettoIndex, 4);
-
-                comboBox.DataSource = new ArrayList(filtered);
-            }
-        }
-
-        private void BindAllCombos(ArrayList ComboBoxVals)
-        {
-            this.BindComboItems(this.firstCriteriumBeamBox, ComboBoxVals, false);
-            this.BindComboItems(this.criteriumBox7, ComboBoxVals, false);
-            this.BindComboItems(this.criteriumBox6, ComboBoxVals, false);
-            this.BindComboItems(this.criteriumBox5, ComboBoxVals, false);
-            this.BindComboItems(this.criteriumBox4, ComboBoxVals, false);
-            this.BindComboItems(this.criteriumBox3, ComboBoxVals, false);
-            this.BindComboItems(this.criteriumBox2, ComboBoxVals, false);
-            this.BindComboItems(this.criteriumBox1, ComboBoxVals, false);
-
-            this.BindComboItems(this.firstCriteriumPlateBox, ComboBoxVals, true);
-            this.BindComboItems(this.secondCriteriumPlateBox, ComboBoxVals, true);
-            this.BindComboItems(this.sortKeyBox3, ComboBoxVals, true);
-            this.BindComboItems(this.fourthCriteriumPlateBox, ComboBoxVals, true);
-            this.BindComboItems(this.fifthCriteriumPlateBox, ComboBoxVals, true);
-            this.BindComboItems(this.sixthCriteriumPlateBox, ComboBoxVals, true);
-            this.BindComboItems(this.seventhCriteriumPlateBox, ComboBoxVals, true);
-            this.BindComboItems(this.eighthCriteriumPlateBox, ComboBoxVals, true);
-        }
-
-        private void HandleRefreshRequest(object sender, EventArgs e)
-        {
-            this.OnAddItemClick(sender, e);
-        }
+        #endregion
     }
 }
