@@ -23,22 +23,6 @@ namespace BranoTec
         {
             get { return localization; }
         }
-
-        /// <summary>
-        /// The report format box under the name OnReportTypeChanged uses.
-        /// </summary>
-        ComboBox reportTypeBox
-        {
-            get { return reportFormatBox; }
-        }
-
-        /// <summary>
-        /// The fourth decimals box (angles) under the name LoadDefaultValues uses.
-        /// </summary>
-        NumericUpDown secondaryFormatBox
-        {
-            get { return angleDecimalsBox; }
-        }
         #endregion
 
         /// <summary>

@@ -847,7 +847,7 @@ namespace BranoTec
 		/// </summary>
 		private void OnReportTypeChanged(object sender, EventArgs e)
 		{
-			int selectedIndex = this.reportTypeBox.SelectedIndex;
+			int selectedIndex = this.reportFormatBox.SelectedIndex;
 			this.UpdateReportFormat();
 			if (selectedIndex != 0)
 			{

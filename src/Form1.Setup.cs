@@ -100,7 +100,7 @@ namespace BranoTec
             this.SetAttributeValue(this.lengthDecimalsBox, ResourceStringTable.LookupString(20213));
             this.SetAttributeValue(this.surfaceDecimalsBox, ResourceStringTable.LookupString(20213));
             this.SetAttributeValue(this.weightDecimalsBox, ResourceStringTable.LookupString(20213));
-            this.SetAttributeValue(this.secondaryFormatBox, ResourceStringTable.LookupString(20215));
+            this.SetAttributeValue(this.angleDecimalsBox, ResourceStringTable.LookupString(20215));
 
             this.SetAttributeValue(this.showPartsCheck, true);
             this.SetAttributeValue(this.showMarksCheck, true);

@@ -20,7 +20,7 @@ namespace BranoTec
             }
         }
 
-        public enum ExportedReportFormats { Excel, WebBrowser, PDF = WebBrowser };
+        public enum ExportedReportFormats { Excel, WebBrowser };
 
         /// <summary>
         /// Delegate types for marshalling getters and progress updates onto the UI thread.

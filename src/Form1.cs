@@ -517,8 +517,8 @@ namespace BranoTec
 		#endregion
 
 		void UpdateReportFormat() {
-			// Index 0 means Excel; every other index means PDF.
-			reportFormat = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.PDF);
+			// Index 0 means Excel; every other index means the web report.
+			reportFormat = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.WebBrowser);
 		}
 
 		/// <summary>
@@ -532,13 +532,13 @@ namespace BranoTec
 		}
 
 		/// <summary>
-		/// Templates apply only to PDF output, so the template controls are disabled for Excel.
+		/// Templates apply only to the web report, so the template controls are disabled for Excel.
 		/// </summary>
 		void UpdateTemplateEnabled() {
-			bool IsPDFSelected = (reportFormat == ExportedReportFormats.PDF);
+			bool isWebReportSelected = (reportFormat == ExportedReportFormats.WebBrowser);
 
-			templateBox.Enabled = IsPDFSelected;
-			templateLabel.Enabled = IsPDFSelected;
+			templateBox.Enabled = isWebReportSelected;
+			templateLabel.Enabled = isWebReportSelected;
 		}
 
 		void OnAddItemClick(Object sender, EventArgs e)
@@ -660,7 +660,7 @@ namespace BranoTec
 			if(exportSaveDialog.ShowDialog(this) == DialogResult.OK)
 			{
 				exportPathBox.Text = exportSaveDialog.FileName;
-				// Excel and PDF targets are kept in separate fields, so switching format does not
+				// Excel and web report targets are kept in separate fields, so switching format does not
 				// overwrite the other format's path.
 				if (reportFormat == ExportedReportFormats.Excel)
 					exportFilePath = exportSaveDialog.FileName;
@@ -800,7 +800,7 @@ namespace BranoTec
 			request.Form = this;
 			// The format is read again from the combo box, not from reportFormat, so the thread
 			// uses what is shown even if UpdateReportFormat has not run since the last change.
-			request.Format = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.PDF);
+			request.Format = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.WebBrowser);
 			ProgressBarHandler.GetInstance().SetParrentForm(this);
 			exportThread = new Thread(new ThreadStart(request.RunExport));
 			// The export thread runs in a single-threaded apartment, which COM automation such as
