@@ -2,14 +2,13 @@ using System;
 using System.IO;
 using Tekla.Structures.Model.Operations;
 using Tekla.Structures;
-using StringLookup = ResourceStringTable;
 
 namespace BranoTec
 {
     public class Script
     {
          #region Variables
-        string templateText;
+        string macroText;
         string templateName;
         string fileName;
 
@@ -29,26 +28,26 @@ namespace BranoTec
         {
             bool success = false;
             this.fullTempPath = string.Empty;
-            this.templateText = "";
+            this.macroText = "";
             this.pathTempFile = string.Empty;
             this.templateName = templateName;
             this.fileName = exportPathFileName;
             // The advanced option can hold several folders separated by ';', and only the first
             // one is used as the base of the macro folder.
-            TeklaStructuresSettings.GetAdvancedOption(StringLookup.LookupString(17455), ref this.fullTempPath);
+            TeklaStructuresSettings.GetAdvancedOption(ResourceStringTable.LookupString(17455), ref this.fullTempPath);
             this.fullTempPath = RemoveDelimiter(this.fullTempPath);
-            this.fullTempPath = Path.Combine(this.fullTempPath, StringLookup.LookupString(17600));
+            this.fullTempPath = Path.Combine(this.fullTempPath, ResourceStringTable.LookupString(17600));
             // Must run after templateName and fileName are set, because the macro property reads
             // them while building the text.
-            SetMacroText(_RunMacro_);
+            SetMacroText(RunTemplateMacroBody);
 
-            if (!string.IsNullOrEmpty(this.templateText) && SaveRunTempFile())
+            if (!string.IsNullOrEmpty(this.macroText) && SaveRunTempFile())
             {
                 try
                 {
                     // The file name passed here must match the one SaveRunTempFile writes, since
                     // the macro is run by that name.
-                    success = Operation.RunMacro(StringLookup.LookupString(17611));
+                    success = Operation.RunMacro(ResourceStringTable.LookupString(17611));
                 }
                 catch (Exception e)
                 {
@@ -85,23 +84,23 @@ namespace BranoTec
         }
 
         /// <summary>
-        /// The export file name goes through convertString so that its backslashes are written in
+        /// The export file name goes through EscapeBackslashes so that its backslashes are written in
         /// the form the generated source needs.
         /// </summary>
-        private string _RunMacro_
+        private string RunTemplateMacroBody
         {
             get
             {
                 return string.Empty +
-                    StringLookup.LookupString(17631) +
-                    StringLookup.LookupString(17579) +
+                    ResourceStringTable.LookupString(17631) +
+                    ResourceStringTable.LookupString(17579) +
                     this.templateName +
-                    StringLookup.LookupString(18289) +
-                    StringLookup.LookupString(18179) +
-                    convertString(fileName) + StringLookup.LookupString(18198) +
-                    StringLookup.LookupString(18217) +
-                    StringLookup.LookupString(18413) +
-                    StringLookup.LookupString(18319);
+                    ResourceStringTable.LookupString(18289) +
+                    ResourceStringTable.LookupString(18179) +
+                    EscapeBackslashes(fileName) + ResourceStringTable.LookupString(18198) +
+                    ResourceStringTable.LookupString(18217) +
+                    ResourceStringTable.LookupString(18413) +
+                    ResourceStringTable.LookupString(18319);
             }
         }
 
@@ -109,40 +108,40 @@ namespace BranoTec
         /// Splits on '\' and joins the pieces with the looked-up separator. For example
         /// "C:\a\b.xml" becomes three pieces joined by two separators. A null source throws.
         /// </summary>
-        private string convertString(string source)
+        private string EscapeBackslashes(string source)
         {
             string str = string.Empty;
-            string[] strarr = source.Split('\\');
-            for (int i = 0; i < strarr.Length; i++)
+            string[] pieces = source.Split('\\');
+            for (int i = 0; i < pieces.Length; i++)
             {
-                str += strarr[i];
-                if (i != strarr.Length - 1)
+                str += pieces[i];
+                if (i != pieces.Length - 1)
                 {
-                    str += StringLookup.LookupString(17992);
+                    str += ResourceStringTable.LookupString(17992);
                 }
             }
             return str;
         }
 
         /// <summary>
-        /// Appends to templateText, so RunScript must clear it first or text from an earlier run
+        /// Appends to macroText, so RunScript must clear it first or text from an earlier run
         /// would be repeated.
         /// </summary>
-        private void SetMacroText(string macroname)
+        private void SetMacroText(string macroBody)
         {
-            this.templateText += StringLookup.LookupString(17997);
-            this.templateText += StringLookup.LookupString(17933);
-            this.templateText += StringLookup.LookupString(17970);
-            this.templateText += StringLookup.LookupString(18140);
-            this.templateText += StringLookup.LookupString(18079);
-            this.templateText += StringLookup.LookupString(18107);
-            this.templateText += StringLookup.LookupString(16734);
-            this.templateText += StringLookup.LookupString(16667);
-            this.templateText += StringLookup.LookupString(16877);
-            this.templateText = this.templateText + macroname + StringLookup.LookupString(16469);
-            this.templateText += StringLookup.LookupString(16479);
-            this.templateText += StringLookup.LookupString(16484);
-            this.templateText += StringLookup.LookupString(16484);
+            this.macroText += ResourceStringTable.LookupString(17997);
+            this.macroText += ResourceStringTable.LookupString(17933);
+            this.macroText += ResourceStringTable.LookupString(17970);
+            this.macroText += ResourceStringTable.LookupString(18140);
+            this.macroText += ResourceStringTable.LookupString(18079);
+            this.macroText += ResourceStringTable.LookupString(18107);
+            this.macroText += ResourceStringTable.LookupString(16734);
+            this.macroText += ResourceStringTable.LookupString(16667);
+            this.macroText += ResourceStringTable.LookupString(16877);
+            this.macroText = this.macroText + macroBody + ResourceStringTable.LookupString(16469);
+            this.macroText += ResourceStringTable.LookupString(16479);
+            this.macroText += ResourceStringTable.LookupString(16484);
+            this.macroText += ResourceStringTable.LookupString(16484);
         }
 
         private bool SaveRunTempFile()
@@ -150,11 +149,11 @@ namespace BranoTec
             bool result = false;
             try
             {
-                this.pathTempFile = Path.Combine(this.fullTempPath, StringLookup.LookupString(17611));
+                this.pathTempFile = Path.Combine(this.fullTempPath, ResourceStringTable.LookupString(17611));
                 // Overwrites any existing file of the same name. The writer is not closed if Write
                 // throws.
                 StreamWriter writer = new StreamWriter(this.pathTempFile, false);
-                writer.Write(this.templateText);
+                writer.Write(this.macroText);
                 writer.Close();
                 result = true;
             }
