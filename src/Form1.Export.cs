@@ -552,14 +552,14 @@ namespace BranoTec
 		public Form1 getForm()
 		{
 			Form1.FormGetter method = new Form1.FormGetter(this.GetThisForm);
-			if (((Form1) this.GetThisForm()).InvokeRequired)
+			if (this.GetThisForm().InvokeRequired)
 			{
 				return (Form1) base.Invoke(method);
 			}
 			return this;
 		}
 
-		public string getLabel1()
+		public string getStatusText()
 		{
 			Form1.TextGetter method = new Form1.TextGetter(this.GetProgressLabel);
 			string result;
@@ -589,9 +589,9 @@ namespace BranoTec
 			return result;
 		}
 
-		public void invalidate()
+		public void invalidateProgress()
 		{
-			Form1.StepAction method = new Form1.StepAction(this.InvalidateProgressBar);
+			MethodInvoker method = new MethodInvoker(this.InvalidateProgressBar);
 			if (this.exportProgressBar.InvokeRequired)
 			{
 				this.exportProgressBar.Invoke(method);
@@ -602,7 +602,7 @@ namespace BranoTec
 			}
 			if (this.statusLabel.InvokeRequired)
 			{
-				this.statusLabel.Invoke(new Form1.ResetAction(this.InvalidateProgressLabel));
+				this.statusLabel.Invoke(new MethodInvoker(this.InvalidateProgressLabel));
 				return;
 			}
 			this.statusLabel.Invalidate();
@@ -612,9 +612,9 @@ namespace BranoTec
 		/// Invoke blocks until the UI thread has done the step, so the progress steps stay in call
 		/// order.
 		/// </summary>
-		public void PogressPerformStep()
+		public void ProgressPerformStep()
 		{
-			Form1.FinishAction method = new Form1.FinishAction(this.PerformProgressBarStep);
+			MethodInvoker method = new MethodInvoker(this.PerformProgressBarStep);
 			if (this.exportProgressBar.InvokeRequired)
 			{
 				this.exportProgressBar.Invoke(method);
@@ -625,7 +625,7 @@ namespace BranoTec
 
 		public void setButtonText(string text)
 		{
-			Form1.MessageAction method = new Form1.MessageAction(this.SetButtonLabel);
+			Form1.TextSetter method = new Form1.TextSetter(this.SetButtonLabel);
 			if (this.browseExportButton.InvokeRequired)
 			{
 				this.browseExportButton.Invoke(method, new object[]{ text});
@@ -636,7 +636,7 @@ namespace BranoTec
 
 		public void SetProgressBarLabel(string text)
 		{
-			Form1.LabelAction method = new Form1.LabelAction(this.SetProgressLabel);
+			Form1.TextSetter method = new Form1.TextSetter(this.SetProgressLabel);
 			if (this.statusLabel.InvokeRequired)
 			{
 				this.statusLabel.Invoke(method, new object[]{ text});
@@ -647,7 +647,7 @@ namespace BranoTec
 
 		public void ProgressSetProgress(int value)
 		{
-			Form1.MaximumAction method = new Form1.MaximumAction(this.SetProgressValue);
+			Form1.ValueSetter method = new Form1.ValueSetter(this.SetProgressValue);
 			if (this.exportProgressBar.InvokeRequired)
 			{
 				this.exportProgressBar.Invoke(method, new object[]{ value});
@@ -658,7 +658,7 @@ namespace BranoTec
 
 		public void ProgressSetMax(int value)
 		{
-			Form1.MinimumAction method = new Form1.MinimumAction(this.SetProgressMaximum);
+			Form1.ValueSetter method = new Form1.ValueSetter(this.SetProgressMaximum);
 			if (this.exportProgressBar.InvokeRequired)
 			{
 				this.exportProgressBar.Invoke(method, new object[]{ value});
@@ -669,7 +669,7 @@ namespace BranoTec
 
 		public void ProgressSetMin(int value)
 		{
-			Form1.MinimumAction method = new Form1.MinimumAction(this.SetProgressMinimum);
+			Form1.ValueSetter method = new Form1.ValueSetter(this.SetProgressMinimum);
 			if (this.exportProgressBar.InvokeRequired)
 			{
 				this.exportProgressBar.Invoke(method, new object[]{ value});
@@ -680,7 +680,7 @@ namespace BranoTec
 
 		public void ProgressSetStep(int value)
 		{
-			Form1.ProgressAction method = new Form1.ProgressAction(this.SetProgressStep);
+			Form1.ValueSetter method = new Form1.ValueSetter(this.SetProgressStep);
 			if (this.exportProgressBar.InvokeRequired)
 			{
 				this.exportProgressBar.Invoke(method, new object[]{ value});

@@ -27,16 +27,9 @@ namespace BranoTec
         /// </summary>
         delegate Form1 FormGetter();
         delegate string TextGetter();
-        delegate int CountGetter();
         delegate int ValueGetter();
-        delegate void ResetAction();
-        delegate void StepAction();
-        delegate void FinishAction();
-        delegate void MessageAction(string text);
-        delegate void LabelAction(string text);
-        delegate void MaximumAction(int value);
-        delegate void MinimumAction(int value);
-        delegate void ProgressAction(int value);
+        delegate void TextSetter(string text);
+        delegate void ValueSetter(int value);
 
 
         /// <summary>

@@ -801,7 +801,7 @@ namespace BranoTec
 			// The format is read again from the combo box, not from reportFormat, so the thread
 			// uses what is shown even if UpdateReportFormat has not run since the last change.
 			request.Format = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.WebBrowser);
-			ProgressBarHandler.GetInstance().SetParrentForm(this);
+			ProgressBarHandler.GetInstance().SetParentForm(this);
 			exportThread = new Thread(new ThreadStart(request.RunExport));
 			// The export thread runs in a single-threaded apartment, which COM automation such as
 			// Excel and the file dialogs requires. It must be set before Start.

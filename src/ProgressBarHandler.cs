@@ -6,7 +6,7 @@ namespace BranoTec
     /// </summary>
     public class ProgressBarHandler
     {
-        static ProgressBarHandler pbh = null;
+        static ProgressBarHandler instance = null;
         Form1 parent = null;
         private double actualValue;
         private double step;
@@ -14,13 +14,13 @@ namespace BranoTec
         private string text;
         public static ProgressBarHandler GetInstance()
         {
-            if (pbh == null)
+            if (instance == null)
             {
-                pbh = new ProgressBarHandler();
+                instance = new ProgressBarHandler();
             }
-            return pbh;
+            return instance;
         }
-        public void SetParrentForm(Form1 form)
+        public void SetParentForm(Form1 form)
         {
             parent = form;
         }
@@ -117,7 +117,7 @@ namespace BranoTec
             {
                 SetActualValue();
                 SetLabel(GetLabel());
-                parent.PogressPerformStep();
+                parent.ProgressPerformStep();
             }
         }
 
