@@ -89,7 +89,7 @@ partial class ReportBuilder
     /// A part is reported only when its class is enabled, it passes the hole filter and it passes
     /// the length check, in that order.
     /// </summary>
-    private void IterateOverObjects1(Part part, ref int amountItems, bool isAdd, bool isCheck, bool isMain)
+    private void AddPartIfReported(Part part, ref int amountItems, bool isAdd, bool isCheck, bool isMain)
     {
         string result = "";
         part.GetReportProperty("CLASS", ref result);
@@ -101,9 +101,9 @@ partial class ReportBuilder
             (result.Equals(ResourceStringTable.LookupString(24801)) && (IncludeAssemblies == true)))
         {
             BranoTec.BeamParameters bp = new BranoTec.BeamParameters(part, Model, (int)BeamWidth, isAdd, isCheck, isMain);
-            if (isNeededParameters(bp.properties.hasHoles ))
+            if (PassesHoleFilter(bp.properties.hasHoles ))
             {
-                if (IgnoreBeams(part))
+                if (PassesLengthCheck(part))
                 {
                     amountItems += 1;
                     ReportBuilder.BeamList.Add(bp);//to list for report in global
@@ -116,7 +116,7 @@ partial class ReportBuilder
     /// Returns false only when the length check is on and the part is shorter than MinimumLength; a
     /// null part gives length 0.
     /// </summary>
-    private bool IgnoreBeams(Part part)
+    private bool PassesLengthCheck(Part part)
     {
         double length = 0.0;
         bool result = true;
@@ -144,7 +144,7 @@ partial class ReportBuilder
     /// HoleFilter 0 accepts all parts, 1 accepts only parts with holes, and 2 accepts only parts
     /// without holes; any other value rejects everything.
     /// </summary>
-    private bool isNeededParameters(int hasHoles)
+    private bool PassesHoleFilter(int hasHoles)
     {
         bool result = true;
         if (HoleFilter == 0)
@@ -187,20 +187,20 @@ partial class ReportBuilder
     #region calculate_intersection
 
     /// <summary>
-    /// Removes from one list every object whose ID appears in the other: from list2 when isAdd is
-    /// set, otherwise from list1. Duplicates are all removed.
+    /// Removes from one list every object whose ID appears in the other: from beams when isAdd is
+    /// set, otherwise from plates. Duplicates are all removed.
     /// </summary>
-    private void GetIntersection(List<ModelObject> list1, List<ModelObject> list2, bool isAdd)
+    private void RemoveIntersection(List<ModelObject> plates, List<ModelObject> beams, bool isAdd)
     {
         if (isAdd)
         {
-            foreach (ModelObject itemInListCommon in list1)
+            foreach (ModelObject plate in plates)
             {
-                for (int i = 0; i < list2.Count; i++)
+                for (int i = 0; i < beams.Count; i++)
                 {
-                    if (list2[i].Identifier.ID == itemInListCommon.Identifier.ID)
+                    if (beams[i].Identifier.ID == plate.Identifier.ID)
                     {
-                        list2.RemoveAt(i);
+                        beams.RemoveAt(i);
                         // The index steps back after RemoveAt so that the element shifted into
                         // slot i is not skipped.
                         i--;
@@ -210,13 +210,13 @@ partial class ReportBuilder
         }
         else
         {
-            foreach (ModelObject itemInListVertical in list2)
+            foreach (ModelObject beam in beams)
             {
-                for (int i = 0; i < list1.Count; i++)
+                for (int i = 0; i < plates.Count; i++)
                 {
-                    if (list1[i].Identifier.ID == itemInListVertical.Identifier.ID)
+                    if (plates[i].Identifier.ID == beam.Identifier.ID)
                     {
-                        list1.RemoveAt(i);
+                        plates.RemoveAt(i);
                         i--;
                     }
                 }
@@ -250,7 +250,7 @@ partial class ReportBuilder
     /// <param name="partFragment">List which consist of beamFragments ModelObjects</param>
     /// <param name="partFragmentCurrent">current beamFragment ModelObject</param>
     /// <returns></returns>
-    private bool CheckAdding(List<ModelObject> partFragment, ModelObject partFragmentCurrent)
+    private bool ContainsObject(List<ModelObject> partFragment, ModelObject partFragmentCurrent)
     {
         // The comparison is by model identifier, so different instances of the same object count
         // as already present.

@@ -33,14 +33,14 @@ partial class ReportBuilder
         bool beamsByFilter = IsFilterName(option);
         List<ModelObject> plates = isAdd ? GetFilteredFragment(parts, selectedObjects) : new List<ModelObject>();
         List<ModelObject> beams = isChecker ? GetFilteredFragment(parts, option) : new List<ModelObject>();
-        GetIntersection(plates, beams, platesByFilter || !beamsByFilter);
+        RemoveIntersection(plates, beams, platesByFilter || !beamsByFilter);
 
         foreach (ModelObject obj in plates)
         {
             Part part = obj as Part;
             if (part != null)
             {
-                IterateOverObjects1(part, ref amountItems, platesByFilter, true, isMain);
+                AddPartIfReported(part, ref amountItems, platesByFilter, true, isMain);
             }
         }
         foreach (ModelObject obj in beams)
@@ -48,7 +48,7 @@ partial class ReportBuilder
             Part part = obj as Part;
             if (part != null)
             {
-                IterateOverObjects1(part, ref amountItems, beamsByFilter, false, isMain);
+                AddPartIfReported(part, ref amountItems, beamsByFilter, false, isMain);
             }
         }
 
@@ -83,7 +83,7 @@ partial class ReportBuilder
         List<ModelObject> result = new List<ModelObject>();
         foreach (ModelObject obj in GetPartFragment(Model.GetModelObjectSelector().GetObjectsByFilterName(filterName)))
         {
-            if (CheckAdding(parts, obj) && !CheckAdding(result, obj))
+            if (ContainsObject(parts, obj) && !ContainsObject(result, obj))
             {
                 result.Add(obj);
             }
