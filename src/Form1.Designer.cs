@@ -387,10 +387,10 @@ namespace BranoTec
             this.settingsSaveLoad.SaveClicked += new EventHandler(this.OnSettingsSaveClick);
             this.settingsSaveLoad.AttributesSaved += new EventHandler(this.OnNoOpEvent);
             this.settingsSaveLoad.LoadClicked += new EventHandler(this.OnNoOp);
-            this.settingsSaveLoad.AttributesLoaded += new EventHandler(this.OnApplyClick);
+            this.settingsSaveLoad.AttributesLoaded += new EventHandler(this.OnAttributesLoaded);
             this.settingsSaveLoad.AttributesLoaded += new EventHandler(this.LocalizeForm);
-            this.availableItemsList.DoubleClick += new EventHandler(this.HandleRefreshRequest);
-            this.selectedItemsList.DoubleClick += new EventHandler(this.OnRemoveClick);
+            this.availableItemsList.DoubleClick += new EventHandler(this.OnAvailableItemsDoubleClick);
+            this.selectedItemsList.DoubleClick += new EventHandler(this.OnSelectedItemsDoubleClick);
             this.moveRightButton.Click += new EventHandler(this.OnAddItemClick);
             this.moveLeftButton.Click += new EventHandler(this.RemoveSelected);
             this.moveAllRightButton.Click += new EventHandler(this.MoveSelectedUp);

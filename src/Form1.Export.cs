@@ -211,7 +211,7 @@ namespace BranoTec
 		/// </summary>
 		private void EnsureOutputDirectory()
 		{
-			this.exportDirectory = Path.Combine((string) this.model.GetInfo().ModelPath,"Documents");
+			this.exportDirectory = Path.Combine(this.model.GetInfo().ModelPath,"Documents");
 			string path = Path.Combine(this.exportDirectory, this.reportFileName);
 			try
 			{
@@ -234,7 +234,7 @@ namespace BranoTec
 			{
 				return;
 			}
-			this.exportDirectory = Path.Combine((string) this.model.GetInfo().ModelPath,"Documents");
+			this.exportDirectory = Path.Combine(this.model.GetInfo().ModelPath,"Documents");
 			string text = Path.Combine(this.exportDirectory, this.reportFileName);
 			try
 			{

@@ -234,13 +234,13 @@ namespace BranoTec {
             l_attributes.AddRange(l_materialFileName.Split(';'));
             this.criteriumSourceAll.Items.Clear();
             ComboBox.ObjectCollection l_criteriumSourceAllItems = this.criteriumSourceAll.Items;
-            // CollectUniqueModelNames is called separately for each combo, so each gets its own
+            // CollectFilterNames is called separately for each combo, so each gets its own
             // array.
-            object[] l_font = this.CollectUniqueModelNames(l_attributes).ToArray();
+            object[] l_font = this.CollectFilterNames(l_attributes).ToArray();
             l_criteriumSourceAllItems.AddRange(l_font);
             this.criteriumSource.Items.Clear();
             ComboBox.ObjectCollection l_objCollection = this.criteriumSource.Items;
-            l_font = this.CollectUniqueModelNames(l_attributes).ToArray();
+            l_font = this.CollectFilterNames(l_attributes).ToArray();
             l_objCollection.AddRange(l_font);
             this.ResetSelections();
         }
@@ -260,7 +260,7 @@ namespace BranoTec {
             }
             ArrayList l_criteriumItems = null;
             bool l_hasCriterium = false;
-            if (this.FirstCriteriumIndex >= 0 || this.SecondCriteriumIndex >= 0 || this.ThirdCriteriumIndex >= 0 || this.FourthCriteriumIndex >= 0 || this.FifthCriteriumIndex >= 0 || this.SixthCriteriumIndex >= 0 || this.SeventhCriteriumIndex >= 0 || this.EightCriteriumIndex >= 0) {
+            if (this.FirstCriteriumIndex >= 0 || this.SecondCriteriumIndex >= 0 || this.ThirdCriteriumIndex >= 0 || this.FourthCriteriumIndex >= 0 || this.FifthCriteriumIndex >= 0 || this.SixthCriteriumIndex >= 0 || this.SeventhCriteriumIndex >= 0 || this.EighthCriteriumIndex >= 0) {
                 l_criteriumItems = this.GetCriteriumItems();
                 l_hasCriterium = true;
             }
@@ -717,7 +717,7 @@ namespace BranoTec {
             base.SetAttributeValue(this.eighthCriteriumPlateBox, l_data);
         }
 
-        private void OnRemoveClick(object sender, System.EventArgs e) {
+        private void OnSelectedItemsDoubleClick(object sender, System.EventArgs e) {
             this.RemoveSelected(sender, e);
         }
 
@@ -725,7 +725,7 @@ namespace BranoTec {
         /// Controls are made visible only while validation messages are applied. The items are then
         /// reloaded from the updated boxes.
         /// </summary>
-        private void OnApplyClick(object sender, System.EventArgs e) {
+        private void OnAttributesLoaded(object sender, System.EventArgs e) {
             this.SetControlsVisible(true);
             this.ApplyValidationMessages();
             this.SetControlsVisible(false);

@@ -179,45 +179,45 @@ namespace BranoTec
 
         private string NormalizeSelectedFilePath(string path)
         {
-            string imageName = System.IO.Path.GetFileName(path);
-            string imageDirecotry = System.IO.Path.GetDirectoryName(path);
+            string fileName = System.IO.Path.GetFileName(path);
+            string directory = System.IO.Path.GetDirectoryName(path);
 
-            if (imageName.Contains(ResourceStringTable.LookupString(16491)))
+            if (fileName.Contains(ResourceStringTable.LookupString(16491)))
             {
-                if (System.Windows.Forms.MessageBox.Show(imageName + ResourceStringTable.LookupString(16491) +
+                if (System.Windows.Forms.MessageBox.Show(fileName + ResourceStringTable.LookupString(16491) +
                     this.localization.GetText(ResourceStringTable.LookupString(20101)), this.localization.GetText(ResourceStringTable.LookupString(20133)),
                     MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == DialogResult.Yes)
                 {
-                    imageName = imageName.Replace(ResourceStringTable.LookupString(16491), ResourceStringTable.LookupString(16541));
+                    fileName = fileName.Replace(ResourceStringTable.LookupString(16491), ResourceStringTable.LookupString(16541));
                 }
             }
 
-            return imageDirecotry + System.IO.Path.DirectorySeparatorChar + imageName;
+            return directory + System.IO.Path.DirectorySeparatorChar + fileName;
         }
 
-        private List<string> CollectUniqueModelNames(List<string> availableTemplates)
+        private List<string> CollectFilterNames(List<string> folders)
         {
             List<string> merges = new List<string>();
             List<string> onlyFileName = new List<string>();
 
-            List<string> paths = availableTemplates;
+            List<string> paths = folders;
             paths.Sort();
 
             // Look for duplicates and remove.
             int index = 0;
 
-            for (int i = 0; i < availableTemplates.Count; i++)
+            for (int i = 0; i < folders.Count; i++)
             {
                 index = i + 1;
 
-                if (index == availableTemplates.Count)
+                if (index == folders.Count)
                 {
                     index = 0;
                 }
 
-                if (availableTemplates[i] == availableTemplates[index] && i != index)
+                if (folders[i] == folders[index] && i != index)
                 {
-                    availableTemplates.RemoveAt(i);
+                    folders.RemoveAt(i);
                     i--;
                 }
             }
@@ -341,7 +341,7 @@ namespace BranoTec
                                        FifthCriteriumIndex,
                                        SixthCriteriumIndex,
                                        SeventhCriteriumIndex,
-                                       EightCriteriumIndex };
+                                       EighthCriteriumIndex };
         }
 
         /// <summary>
@@ -356,7 +356,7 @@ namespace BranoTec
                                        FifthCriteriumItem,
                                        SixthCriteriumItem,
                                        SeventhCriteriumItem,
-                                       eighthCriteriumItem };
+                                       EighthCriteriumItem };
         }
 
         /// <summary>
@@ -430,9 +430,9 @@ namespace BranoTec
                 items.Add(item);
             }
 
-            if (EightCriteriumIndex > 0)
+            if (EighthCriteriumIndex > 0)
             {
-                ListItem item = eighthCriteriumItem;
+                ListItem item = EighthCriteriumItem;
                 int ascEight = this.criteriaSourceBox1.SelectedIndex == 0 ? 0 : 1;
                 item.ascending = ascEight == 0;
                 items.Add(item);
@@ -667,8 +667,8 @@ namespace BranoTec
                 this.mainTabs.SelectedIndex = i;
             }
 
-            new pelnovel.UIHelp((Form)this, this.helpProvider, this.settingsSaveLoad, ResourceStringTable.LookupString(18607));
-            new pelnovel.UIPosition((Form)this, true);
+            new pelnovel.UIHelp(this, this.helpProvider, this.settingsSaveLoad, ResourceStringTable.LookupString(18607));
+            new pelnovel.UIPosition(this, true);
 
             this.LoadCriteriaLists();
 
@@ -742,7 +742,7 @@ namespace BranoTec
             this.BindComboItems(this.eighthCriteriumPlateBox, ComboBoxVals, true);
         }
 
-        private void HandleRefreshRequest(object sender, EventArgs e)
+        private void OnAvailableItemsDoubleClick(object sender, EventArgs e)
         {
             this.OnAddItemClick(sender, e);
         }

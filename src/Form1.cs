@@ -278,7 +278,7 @@ namespace BranoTec
 		/// combo otherwise. The beam-side mapping is not in numeric order: the eighth criterium is
 		/// criteriumBox1 and the second is criteriumBox7.
 		/// </summary>
-		public int EightCriteriumIndex
+		public int EighthCriteriumIndex
 		{
 			get { return (exportPlatesCheck.Checked ? eighthCriteriumPlateBox.SelectedIndex : criteriumBox1.SelectedIndex); }
 		}
@@ -288,7 +288,7 @@ namespace BranoTec
 			get { return (exportPlatesCheck.Checked ? eighthCriteriumPlateBox : criteriumBox1); }
 		}
 
-		public ListItem eighthCriteriumItem
+		public ListItem EighthCriteriumItem
 		{
 			get
 			{
@@ -620,7 +620,7 @@ namespace BranoTec
 			int fifth = FifthCriteriumIndex;
 			int sixth = SixthCriteriumIndex;
 			int seventh = SeventhCriteriumIndex;
-			int eighth = EightCriteriumIndex;
+			int eighth = EighthCriteriumIndex;
 
 			RefreshAll();
 
@@ -892,9 +892,9 @@ namespace BranoTec
 		private bool HasUserDefinedItem()
 		{
 			bool have = false;
-			foreach (ListItem obj in selectedItems)
+			foreach (ListItem item in selectedItems)
 			{
-				if (obj.name == ResourceStringTable.LookupString(19776))
+				if (item.name == ResourceStringTable.LookupString(19776))
 				{
 					have = true;
 				}

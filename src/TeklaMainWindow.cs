@@ -6,7 +6,7 @@ namespace BranoTec
     // Proxy pattern
     public class TeklaMainWindow : System.Windows.Forms.IWin32Window
     {
-        private System.IntPtr MyHandle = System.IntPtr.Zero;
+        private System.IntPtr handle = System.IntPtr.Zero;
         /// <summary>
         /// The lookup runs again on every read, so the handle follows the current Tekla Structures
         /// process, or is zero when none is running.
@@ -15,7 +15,7 @@ namespace BranoTec
         {
             get
             {
-                if (GetTeklaHandle()) return MyHandle;
+                if (GetTeklaHandle()) return handle;
                 return System.IntPtr.Zero;
             }
         }
@@ -23,19 +23,19 @@ namespace BranoTec
         {
             bool result = false;
             // Tekla Structures processes
-            Process[] tsProcces = Process.GetProcessesByName("TeklaStructures");
-            if (tsProcces.Length > 0)
+            Process[] tsProcesses = Process.GetProcessesByName("TeklaStructures");
+            if (tsProcesses.Length > 0)
             {
                 // This runs at most once because of the break; only the first matching process is
                 // used.
-                while ((tsProcces[0] != null))
+                while ((tsProcesses[0] != null))
                 {
-                    MyHandle = tsProcces[0].MainWindowHandle;
+                    handle = tsProcesses[0].MainWindowHandle;
                     result = true;
                     break;
                 }
             }
-            if (!result) MyHandle = System.IntPtr.Zero;
+            if (!result) handle = System.IntPtr.Zero;
             return result;
         }
     }
