@@ -28,8 +28,7 @@ namespace BranoTec {
                         TextBox l_tb = infoBox8;
                         if (string.IsNullOrEmpty(l_tb.Text)) {
                             l_tb.Text = "21";
-                            ListItem l_objViewTopStart = new ListItem(l_item.type, l_tb.Text, this);
-                            a_arrayList[i] = l_objViewTopStart;
+                            a_arrayList[i] = new ListItem(l_item.type, l_tb.Text, this);
                         }
                         break;
 
@@ -37,8 +36,7 @@ namespace BranoTec {
                         l_tb = infoBox7;
                         if (string.IsNullOrEmpty(l_tb.Text)) {
                             l_tb.Text = "22";
-                            ListItem l_objViewTopEnd = new ListItem(l_item.type, l_tb.Text, this);
-                            a_arrayList[i] = l_objViewTopEnd;
+                            a_arrayList[i] = new ListItem(l_item.type, l_tb.Text, this);
                         }
                         break;
 
@@ -46,8 +44,7 @@ namespace BranoTec {
                         l_tb = infoBox6;
                         if (string.IsNullOrEmpty(l_tb.Text)) {
                             l_tb.Text = "23";
-                            ListItem l_objViewFrontStart = new ListItem(l_item.type, l_tb.Text, this);
-                            a_arrayList[i] = l_objViewFrontStart;
+                            a_arrayList[i] = new ListItem(l_item.type, l_tb.Text, this);
                         }
                         break;
 
@@ -55,8 +52,7 @@ namespace BranoTec {
                         l_tb = infoBox5;
                         if (string.IsNullOrEmpty(l_tb.Text)) {
                             l_tb.Text = "24";
-                            ListItem l_objViewFrontEnd = new ListItem(l_item.type, l_tb.Text, this);
-                            a_arrayList[i] = l_objViewFrontEnd;
+                            a_arrayList[i] = new ListItem(l_item.type, l_tb.Text, this);
                         }
                         break;
 
@@ -64,8 +60,7 @@ namespace BranoTec {
                         l_tb = infoBox4;
                         if (string.IsNullOrEmpty(l_tb.Text)) {
                             l_tb.Text = "25";
-                            ListItem l_objViewBottomStart = new ListItem(l_item.type, l_tb.Text, this);
-                            a_arrayList[i] = l_objViewBottomStart;
+                            a_arrayList[i] = new ListItem(l_item.type, l_tb.Text, this);
                         }
                         break;
 
@@ -73,8 +68,7 @@ namespace BranoTec {
                         l_tb = infoBox3;
                         if (string.IsNullOrEmpty(l_tb.Text)) {
                             l_tb.Text = "26";
-                            ListItem l_objViewBottomEnd = new ListItem(l_item.type, l_tb.Text, this);
-                            a_arrayList[i] = l_objViewBottomEnd;
+                            a_arrayList[i] = new ListItem(l_item.type, l_tb.Text, this);
                         }
                         break;
 
@@ -82,8 +76,7 @@ namespace BranoTec {
                         l_tb = infoBox2;
                         if (string.IsNullOrEmpty(l_tb.Text)) {
                             l_tb.Text = "27";
-                            ListItem l_objViewBackStart = new ListItem(l_item.type, l_tb.Text, this);
-                            a_arrayList[i] = l_objViewBackStart;
+                            a_arrayList[i] = new ListItem(l_item.type, l_tb.Text, this);
                         }
                         break;
 
@@ -91,8 +84,7 @@ namespace BranoTec {
                         l_tb = infoBox1;
                         if (string.IsNullOrEmpty(l_tb.Text)) {
                             l_tb.Text = "28";
-                            ListItem l_objViewBackEnd = new ListItem(l_item.type, l_tb.Text, this);
-                            a_arrayList[i] = l_objViewBackEnd;
+                            a_arrayList[i] = new ListItem(l_item.type, l_tb.Text, this);
                         }
                         break;
                 }
@@ -107,10 +99,8 @@ namespace BranoTec {
         /// </summary>
         private bool TryLoadItems() {
             ArrayList l_arrayList = new ArrayList();
-            ListBox.ObjectCollection l_nonSelectedItems = this.availableItemsList.Items;
-            l_nonSelectedItems.Clear();
-            ListBox.ObjectCollection l_selectedItems = this.selectedItemsList.Items;
-            l_selectedItems.Clear();
+            this.availableItemsList.Items.Clear();
+            this.selectedItemsList.Items.Clear();
             try {
                 // The order of these Add calls is the default column order. It is also the index
                 // base the criterion combos and RemoveFaceAreaNetto rely on.
@@ -171,8 +161,7 @@ namespace BranoTec {
                     this.availableItems.Add(l_item);
                 }
             }
-            ListItemComparer l_comparer = new ListItemComparer();
-            l_sortedSelectedListItems.Sort(l_comparer);
+            l_sortedSelectedListItems.Sort(new ListItemComparer());
             foreach (ListItem notSelectedItem in this.availableItems) {
                 // A failure for one available item skips only that item, so the rest of the list
                 // still loads.
@@ -192,8 +181,7 @@ namespace BranoTec {
             // The combos get copies, so changes made to the list box items do not alter the sort
             // sources.
             foreach (ListItem l_item in l_arrayList) {
-                ListItem l_newAttribute = new ListItem(l_item);
-                this.allItems.Add(l_newAttribute);
+                this.allItems.Add(new ListItem(l_item));
             }
             this.allItems.Remove(ListItem.ItemType.CROSS_SECTION_IMAGES);
             this.allItems.Remove(ListItem.ItemType.USER_DEFINED);
@@ -233,15 +221,11 @@ namespace BranoTec {
             l_attributes.AddRange(l_metalFileName.Split(';'));
             l_attributes.AddRange(l_materialFileName.Split(';'));
             this.criteriumSourceAll.Items.Clear();
-            ComboBox.ObjectCollection l_criteriumSourceAllItems = this.criteriumSourceAll.Items;
             // CollectFilterNames is called separately for each combo, so each gets its own
             // array.
-            object[] l_font = this.CollectFilterNames(l_attributes).ToArray();
-            l_criteriumSourceAllItems.AddRange(l_font);
+            this.criteriumSourceAll.Items.AddRange(this.CollectFilterNames(l_attributes).ToArray());
             this.criteriumSource.Items.Clear();
-            ComboBox.ObjectCollection l_objCollection = this.criteriumSource.Items;
-            l_font = this.CollectFilterNames(l_attributes).ToArray();
-            l_objCollection.AddRange(l_font);
+            this.criteriumSource.Items.AddRange(this.CollectFilterNames(l_attributes).ToArray());
             this.ResetSelections();
         }
 
@@ -297,13 +281,9 @@ namespace BranoTec {
         /// than two entries.
         /// </summary>
         private void MoveSelectedDown(object sender, EventArgs e) {
-            int l_count = this.selectedItemsList.Items.Count;
-            if (l_count > 1) {
-                int l_selectedCount = this.selectedItemsList.SelectedItems.Count;
-                if (l_selectedCount > 0) {
-                    int l_index = this.selectedItemsList.SelectedIndex;
-                    int l_count1 = this.selectedItemsList.Items.Count - 1;
-                    if (l_index < l_count1) {
+            if (this.selectedItemsList.Items.Count > 1) {
+                if (this.selectedItemsList.SelectedItems.Count > 0) {
+                    if (this.selectedItemsList.SelectedIndex < this.selectedItemsList.Items.Count - 1) {
                         ListItem oldItem = (ListItem)this.selectedItems[this.selectedItemsList.SelectedIndex];
                         ListItem newItem = (ListItem)this.selectedItems[this.selectedItemsList.SelectedIndex + 1];
                         // SwapItemPositions exchanges the position data of the two items before
@@ -326,13 +306,9 @@ namespace BranoTec {
         /// decremented only after both swaps.
         /// </summary>
         private void MoveSelectedUp(object sender, EventArgs e) {
-            int l_count = this.selectedItemsList.Items.Count;
-            if (l_count > 1) {
-                int l_selectedCount = this.selectedItemsList.SelectedItems.Count;
-                if (l_selectedCount > 0) {
-                    int l_index = this.selectedItemsList.SelectedIndex;
-                    int l_count1 = 0;
-                    if (l_index > l_count1) {
+            if (this.selectedItemsList.Items.Count > 1) {
+                if (this.selectedItemsList.SelectedItems.Count > 0) {
+                    if (this.selectedItemsList.SelectedIndex > 0) {
                         ListItem oldItem = (ListItem)this.selectedItems[this.selectedItemsList.SelectedIndex];
                         ListItem newItem = (ListItem)this.selectedItems[this.selectedItemsList.SelectedIndex - 1];
                         this.SwapItemPositions(ref oldItem, ref newItem);
@@ -352,16 +328,16 @@ namespace BranoTec {
         /// Split the Input String with a seperator into pieces that are inserted into
         /// a list.
         /// </summary>
-        /// <param name="a_comboBox"></param>
+        /// <param name="a_textBox"></param>
         /// <returns></returns>
-        private List<string> SplitWords(TextBox a_comboBox) {
+        private List<string> SplitWords(TextBox a_textBox) {
             // Runs of whitespace act as a single separator, and leading or trailing whitespace
             // produces no empty pieces. For example, "  A  B " gives ["A", "B"]. Empty input gives
             // an empty list.
-            List<string> l_fontList = new List<string>();
-            string l_font = a_comboBox.Text;
+            List<string> l_words = new List<string>();
+            string l_text = a_textBox.Text;
             string l_temp = "";
-            char[] l_characters = l_font.ToCharArray();
+            char[] l_characters = l_text.ToCharArray();
             int l_i = 0;
             while (l_i < l_characters.Length) {
                 char l_c = l_characters[l_i];
@@ -369,15 +345,15 @@ namespace BranoTec {
                 if (!l_isDevider) {
                     l_temp += l_c.ToString();
                 } else if (l_temp.Length > 0) {
-                    l_fontList.Add(l_temp);
+                    l_words.Add(l_temp);
                     l_temp = "";
                 }
                 l_i++;
             }
             if (l_temp.Length > 0) {
-                l_fontList.Add(l_temp);
+                l_words.Add(l_temp);
             }
-            return l_fontList;
+            return l_words;
         }
 
         /// <summary>
@@ -392,13 +368,10 @@ namespace BranoTec {
             CultureInfo l_oldCulture = this.excelExport != null ? this.excelExport.Oldci : Thread.CurrentThread.CurrentCulture;
             try {
                 Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
-                Microsoft.Office.Interop.Excel.Worksheet l_workSheet = this.excelExport.xlWorkSheet;
-                if (l_workSheet != null) {
-                    Microsoft.Office.Interop.Excel.Worksheet l_xlWorkSheet = this.excelExport.xlWorkSheet;
-                    ReportBuilder.ReleaseComObject(l_xlWorkSheet);
+                if (this.excelExport.xlWorkSheet != null) {
+                    ReportBuilder.ReleaseComObject(this.excelExport.xlWorkSheet);
                 }
-                Microsoft.Office.Interop.Excel.Workbook l_workBook = this.excelExport.xlWorkBook;
-                if (l_workBook != null) {
+                if (this.excelExport.xlWorkBook != null) {
                     ((Microsoft.Office.Interop.Excel._Workbook)this.excelExport.xlWorkBook).Close(false, Type.Missing, Type.Missing);
                     ReportBuilder.ReleaseComObject(this.excelExport.xlWorkBook);
                 }
@@ -428,12 +401,10 @@ namespace BranoTec {
         /// sorted order.
         /// </summary>
         private void RemoveSelected(object sender, EventArgs e) {
-            int l_count = this.selectedItemsList.Items.Count;
-            if (l_count == 0) {
+            if (this.selectedItemsList.Items.Count == 0) {
                 return;
             }
-            int l_selectedCount = this.selectedItemsList.SelectedItems.Count;
-            if (l_selectedCount <= 0) {
+            if (this.selectedItemsList.SelectedItems.Count <= 0) {
                 return;
             }
             int l_selectedIndex = this.selectedItemsList.SelectedIndex;
@@ -441,7 +412,6 @@ namespace BranoTec {
             if (l_objSelectedItemFromCollection.userDefined) {
                 this.selectedItemsList.Items.RemoveAt(l_selectedIndex);
                 this.selectedItems.RemoveAt(l_selectedIndex);
-                this.allItems.IndexOf(l_objSelectedItemFromCollection);
                 this.RemoveValueFromTextBoxes(l_objSelectedItemFromCollection);
                 this.ReindexCriteria(l_objSelectedItemFromCollection);
             } else {
@@ -496,24 +466,24 @@ namespace BranoTec {
         /// text.
         /// </summary>
         private void RemoveValueFromTextBoxes(ListItem a_deleteObject) {
-            string l_macro = a_deleteObject.GetAllValues();
-            if (this.angleFirstBox.Text.IndexOf(l_macro) >= 0) {
-                this.angleFirstBox.Text = this.angleFirstBox.Text.Remove(this.angleFirstBox.Text.IndexOf(l_macro), l_macro.Length);
+            string l_values = a_deleteObject.GetAllValues();
+            if (this.angleFirstBox.Text.IndexOf(l_values) >= 0) {
+                this.angleFirstBox.Text = this.angleFirstBox.Text.Remove(this.angleFirstBox.Text.IndexOf(l_values), l_values.Length);
                 base.SetAttributeValue(this.angleFirstBox, this.angleFirstBox.Text);
                 return;
             }
-            if (this.angleSignBox.Text.IndexOf(l_macro) >= 0) {
-                this.angleSignBox.Text = this.angleSignBox.Text.Remove(this.angleSignBox.Text.IndexOf(l_macro), l_macro.Length);
+            if (this.angleSignBox.Text.IndexOf(l_values) >= 0) {
+                this.angleSignBox.Text = this.angleSignBox.Text.Remove(this.angleSignBox.Text.IndexOf(l_values), l_values.Length);
                 base.SetAttributeValue(this.angleSignBox, this.angleSignBox.Text);
                 return;
             }
-            if (this.angleThirdBox.Text.IndexOf(l_macro) >= 0) {
-                this.angleThirdBox.Text = this.angleThirdBox.Text.Remove(this.angleThirdBox.Text.IndexOf(l_macro), l_macro.Length);
+            if (this.angleThirdBox.Text.IndexOf(l_values) >= 0) {
+                this.angleThirdBox.Text = this.angleThirdBox.Text.Remove(this.angleThirdBox.Text.IndexOf(l_values), l_values.Length);
                 base.SetAttributeValue(this.angleThirdBox, this.angleThirdBox.Text);
                 return;
             }
-            if (this.angleFourthBox.Text.IndexOf(l_macro) >= 0) {
-                this.angleFourthBox.Text = this.angleFourthBox.Text.Remove(this.angleFourthBox.Text.IndexOf(l_macro), l_macro.Length);
+            if (this.angleFourthBox.Text.IndexOf(l_values) >= 0) {
+                this.angleFourthBox.Text = this.angleFourthBox.Text.Remove(this.angleFourthBox.Text.IndexOf(l_values), l_values.Length);
                 base.SetAttributeValue(this.angleFourthBox, this.angleFourthBox.Text);
             }
         }
