@@ -369,72 +369,57 @@ namespace BranoTec
 
             if (FirstCriteriumIndex > 0)
             {
-                int ascFirst = this.criteriaSourceBox8.SelectedIndex != 0 ? 1 : 0;
-
                 ListItem item = FirstCriteriumItem;
-                item.ascending = ascFirst == 0;
+                item.ascending = this.criteriaSourceBox8.SelectedIndex == 0;
                 items.Add(item);
             }
 
             if (SecondCriteriumIndex > 0)
             {
-                int ascSecond = this.criteriaSourceBox7.SelectedIndex == 0 ? 0 : 1;
-
                 ListItem item = SecondCriteriumItem;
-                item.ascending = ascSecond == 0;
+                item.ascending = this.criteriaSourceBox7.SelectedIndex == 0;
                 items.Add(item);
             }
 
             if (ThirdCriteriumIndex > 0)
             {
-                int ascThird = this.criteriaSourceBox6.SelectedIndex == 0 ? 0 : 1;
-
                 ListItem item = ThirdCriteriumItem;
-                item.ascending = ascThird == 0;
+                item.ascending = this.criteriaSourceBox6.SelectedIndex == 0;
                 items.Add(item);
             }
 
             if (FourthCriteriumIndex > 0)
             {
-                int ascFourth = this.criteriaSourceBox5.SelectedIndex == 0 ? 0 : 1;
-
                 ListItem item = FourthCriteriumItem;
-                item.ascending = ascFourth == 0;
+                item.ascending = this.criteriaSourceBox5.SelectedIndex == 0;
                 items.Add(item);
             }
 
             if (FifthCriteriumIndex > 0)
             {
-                int ascFifth = this.criteriaSourceBox4.SelectedIndex == 0 ? 0 : 1;
-
                 ListItem item = FifthCriteriumItem;
-                item.ascending = ascFifth == 0;
+                item.ascending = this.criteriaSourceBox4.SelectedIndex == 0;
                 items.Add(item);
             }
 
             if (SixthCriteriumIndex > 0)
             {
-                int ascSixth = this.criteriaSourceBox3.SelectedIndex == 0 ? 0 : 1;
-
                 ListItem item = SixthCriteriumItem;
-                item.ascending = ascSixth == 0;
+                item.ascending = this.criteriaSourceBox3.SelectedIndex == 0;
                 items.Add(item);
             }
 
             if (SeventhCriteriumIndex > 0)
             {
-                int ascSeventh = this.criteriaSourceBox2.SelectedIndex == 0 ? 0 : 1;
-
                 ListItem item = SeventhCriteriumItem;
-                item.ascending = ascSeventh == 0;
+                item.ascending = this.criteriaSourceBox2.SelectedIndex == 0;
                 items.Add(item);
             }
 
             if (EighthCriteriumIndex > 0)
             {
                 ListItem item = EighthCriteriumItem;
-                int ascEight = this.criteriaSourceBox1.SelectedIndex == 0 ? 0 : 1;
-                item.ascending = ascEight == 0;
+                item.ascending = this.criteriaSourceBox1.SelectedIndex == 0;
                 items.Add(item);
             }
 
