@@ -115,18 +115,18 @@ namespace BranoTec
         {
             if (parent != null)
             {
-                SetActualValue();
+                AdvanceActualValue();
                 SetLabel(GetLabel());
                 parent.ProgressPerformStep();
             }
         }
 
-        private void SetLabel(string anotherLabel)
+        private void SetLabel(string labelText)
         {
-            parent.SetProgressBarLabel(anotherLabel);
+            parent.SetProgressBarLabel(labelText);
         }
 
-        private void SetActualValue()
+        private void AdvanceActualValue()
         {
             actualValue = actualValue + step;
         }
