@@ -278,7 +278,7 @@ namespace BranoTec
 		/// combo otherwise. The beam-side mapping is not in numeric order: the eighth criterium is
 		/// criteriumBox1 and the second is criteriumBox7.
 		/// </summary>
-		public int EightCriteriumIndex
+		public int EighthCriteriumIndex
 		{
 			get { return (exportPlatesCheck.Checked ? eighthCriteriumPlateBox.SelectedIndex : criteriumBox1.SelectedIndex); }
 		}
@@ -288,7 +288,7 @@ namespace BranoTec
 			get { return (exportPlatesCheck.Checked ? eighthCriteriumPlateBox : criteriumBox1); }
 		}
 
-		public ListItem eighthCriteriumItem
+		public ListItem EighthCriteriumItem
 		{
 			get
 			{
@@ -517,8 +517,8 @@ namespace BranoTec
 		#endregion
 
 		void UpdateReportFormat() {
-			// Index 0 means Excel; every other index means PDF.
-			reportFormat = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.PDF);
+			// Index 0 means Excel; every other index means the web report.
+			reportFormat = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.WebBrowser);
 		}
 
 		/// <summary>
@@ -532,13 +532,13 @@ namespace BranoTec
 		}
 
 		/// <summary>
-		/// Templates apply only to PDF output, so the template controls are disabled for Excel.
+		/// Templates apply only to the web report, so the template controls are disabled for Excel.
 		/// </summary>
 		void UpdateTemplateEnabled() {
-			bool IsPDFSelected = (reportFormat == ExportedReportFormats.PDF);
+			bool isWebReportSelected = (reportFormat == ExportedReportFormats.WebBrowser);
 
-			templateBox.Enabled = IsPDFSelected;
-			templateLabel.Enabled = IsPDFSelected;
+			templateBox.Enabled = isWebReportSelected;
+			templateLabel.Enabled = isWebReportSelected;
 		}
 
 		void OnAddItemClick(Object sender, EventArgs e)
@@ -620,7 +620,7 @@ namespace BranoTec
 			int fifth = FifthCriteriumIndex;
 			int sixth = SixthCriteriumIndex;
 			int seventh = SeventhCriteriumIndex;
-			int eighth = EightCriteriumIndex;
+			int eighth = EighthCriteriumIndex;
 
 			RefreshAll();
 
@@ -660,7 +660,7 @@ namespace BranoTec
 			if(exportSaveDialog.ShowDialog(this) == DialogResult.OK)
 			{
 				exportPathBox.Text = exportSaveDialog.FileName;
-				// Excel and PDF targets are kept in separate fields, so switching format does not
+				// Excel and web report targets are kept in separate fields, so switching format does not
 				// overwrite the other format's path.
 				if (reportFormat == ExportedReportFormats.Excel)
 					exportFilePath = exportSaveDialog.FileName;
@@ -800,8 +800,8 @@ namespace BranoTec
 			request.Form = this;
 			// The format is read again from the combo box, not from reportFormat, so the thread
 			// uses what is shown even if UpdateReportFormat has not run since the last change.
-			request.Format = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.PDF);
-			ProgressBarHandler.GetInstance().SetParrentForm(this);
+			request.Format = (reportFormatBox.SelectedIndex == 0 ? ExportedReportFormats.Excel : ExportedReportFormats.WebBrowser);
+			ProgressBarHandler.GetInstance().SetParentForm(this);
 			exportThread = new Thread(new ThreadStart(request.RunExport));
 			// The export thread runs in a single-threaded apartment, which COM automation such as
 			// Excel and the file dialogs requires. It must be set before Start.
@@ -892,9 +892,9 @@ namespace BranoTec
 		private bool HasUserDefinedItem()
 		{
 			bool have = false;
-			foreach (ListItem obj in selectedItems)
+			foreach (ListItem item in selectedItems)
 			{
-				if (obj.name == ResourceStringTable.LookupString(19776))
+				if (item.name == ResourceStringTable.LookupString(19776))
 				{
 					have = true;
 				}

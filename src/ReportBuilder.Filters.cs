@@ -21,191 +21,6 @@ using Tekla.Structures.Datatype;
 using ModelObjectSelector = Tekla.Structures.Model.UI.ModelObjectSelector;
 using Model = Tekla.Structures.Model.Model;
 
-namespace BranoTec
-{
-    public partial class Form1 : ApplicationFormBase
-    {
-        /// <summary>
-        /// Carries the chosen format and the form so an export can run through a parameterless call
-        /// such as a thread start.
-        /// </summary>
-        private sealed class ExportRequest
-        {
-            public Form1.ExportedReportFormats Format;
-            public Form1 Form;
-
-            internal void RunExport()
-            {
-                Form.RunExport(Format);
-            }
-        }
-
-        public enum ExportedReportFormats { Excel, WebBrowser, PDF = WebBrowser };
-
-        /// <summary>
-        /// Delegate types for marshalling getters and progress updates onto the UI thread.
-        /// </summary>
-        delegate Form1 FormGetter();
-        delegate string TextGetter();
-        delegate int CountGetter();
-        delegate int ValueGetter();
-        delegate void ResetAction();
-        delegate void StepAction();
-        delegate void FinishAction();
-        delegate void MessageAction(string text);
-        delegate void LabelAction(string text);
-        delegate void MaximumAction(int value);
-        delegate void MinimumAction(int value);
-        delegate void ProgressAction(int value);
-
-
-        /// <summary>
-        /// Close must run on the thread that owns the form, so it goes through Invoke; calling it
-        /// directly from a worker thread would fail.
-        /// </summary>
-        private void CloseForm()
-        {
-            this.Invoke(new MethodInvoker(this.Close));
-        }
-
-
-
-    }
-
-
-    /// <summary>
-    /// Lazily created singleton; it does nothing until a parent form is set, because every public
-    /// setter checks for a null parent.
-    /// </summary>
-    public class ProgressBarHandler
-    {
-        static ProgressBarHandler pbh = null;
-        Form1 parent = null;
-        private double actualValue;
-        private double step;
-        private int maximalValue;
-        private string text;
-        public static ProgressBarHandler GetInstance()
-        {
-            if (pbh == null)
-            {
-                pbh = new ProgressBarHandler();
-            }
-            return pbh;
-        }
-        public void SetParrentForm(Form1 form)
-        {
-            parent = form;
-        }
-
-        public void SetMaximalValue(int value)
-        {
-            if (parent != null)
-            {
-                // The maximum is cached only when a form is attached, so GetLabel divides by the
-                // last maximum the form also received.
-                maximalValue = value;
-                parent.ProgressSetMax(value);
-
-            }
-        }
-
-        public void SetMinimalValue(int value)
-        {
-            if (parent != null)
-            {
-                parent.ProgressSetMin(value);
-            }
-        }
-
-        public void Reset(int minValue, int maxValue, int step)
-        {
-            SetMinimalValue(minValue);
-            SetMaximalValue(maxValue);
-            SetStep(step);
-            SetProgressValue(minValue);
-            // actualValue is tracked here as a double so the percentage label can be computed
-            // without reading back the control.
-            actualValue = minValue;
-        }
-
-        public void Reset(int minValue, int maxValue, int step, string labelText)
-        {
-            SetMinimalValue(minValue);
-            SetMaximalValue(maxValue);
-            SetStep(step);
-            SetProgressValue(minValue);
-            SetLabelText(labelText);
-            actualValue = minValue;
-        }
-
-        public void SetLabelText(string labelText)
-        {
-
-            if (parent != null)
-            {
-                this.text = parent.CSLocalization.GetText(labelText);
-                parent.SetProgressBarLabel(this.text);
-
-            }
-        }
-        /// <summary>
-        /// Called only from PerformStep, which has already checked parent. With a maximum of zero
-        /// the division yields infinity or NaN rather than throwing.
-        /// </summary>
-        private string GetLabel()
-        {
-            string result = parent.CSLocalization.GetText(this.text);
-            // For example, actualValue 25 with maximalValue 200 gives 12.5, shown as "12.50 %".
-            double percentage = ((double)actualValue / maximalValue) * 100.0;
-            return result + "(" + string.Format("{0:00.00}", percentage) + " %)";
-        }
-
-        public void SetStep(int value)
-        {
-            if (parent != null)
-            {
-                parent.ProgressSetStep(value);
-                step = value;
-
-            }
-        }
-
-        public void SetProgressValue(int value)
-        {
-            if (parent != null)
-            {
-                parent.ProgressSetProgress(value);
-
-            }
-        }
-
-        /// <summary>
-        /// The local counter is advanced before the label is built, so the label shows the value
-        /// after this step.
-        /// </summary>
-        public void PerformStep()
-        {
-            if (parent != null)
-            {
-                SetActualValue();
-                SetLabel(GetLabel());
-                parent.PogressPerformStep();
-            }
-        }
-
-        private void SetLabel(string anotherLabel)
-        {
-            parent.SetProgressBarLabel(anotherLabel);
-        }
-
-        private void SetActualValue()
-        {
-            actualValue = actualValue + step;
-        }
-
-    }
-}
 
 partial class ReportBuilder
 {
@@ -274,7 +89,7 @@ partial class ReportBuilder
     /// A part is reported only when its class is enabled, it passes the hole filter and it passes
     /// the length check, in that order.
     /// </summary>
-    private void IterateOverObjects1(Part part, ref int amountItems, bool isAdd, bool isCheck, bool isMain)
+    private void AddPartIfReported(Part part, ref int amountItems, bool isAdd, bool isCheck, bool isMain)
     {
         string result = "";
         part.GetReportProperty("CLASS", ref result);
@@ -286,9 +101,9 @@ partial class ReportBuilder
             (result.Equals(ResourceStringTable.LookupString(24801)) && (IncludeAssemblies == true)))
         {
             BranoTec.BeamParameters bp = new BranoTec.BeamParameters(part, Model, (int)BeamWidth, isAdd, isCheck, isMain);
-            if (isNeededParameters(bp.properties.hasHoles ))
+            if (PassesHoleFilter(bp.properties.hasHoles ))
             {
-                if (IgnoreBeams(part))
+                if (PassesLengthCheck(part))
                 {
                     amountItems += 1;
                     ReportBuilder.BeamList.Add(bp);//to list for report in global
@@ -301,7 +116,7 @@ partial class ReportBuilder
     /// Returns false only when the length check is on and the part is shorter than MinimumLength; a
     /// null part gives length 0.
     /// </summary>
-    private bool IgnoreBeams(Part part)
+    private bool PassesLengthCheck(Part part)
     {
         double length = 0.0;
         bool result = true;
@@ -329,7 +144,7 @@ partial class ReportBuilder
     /// HoleFilter 0 accepts all parts, 1 accepts only parts with holes, and 2 accepts only parts
     /// without holes; any other value rejects everything.
     /// </summary>
-    private bool isNeededParameters(int hasHoles)
+    private bool PassesHoleFilter(int hasHoles)
     {
         bool result = true;
         if (HoleFilter == 0)
@@ -372,20 +187,20 @@ partial class ReportBuilder
     #region calculate_intersection
 
     /// <summary>
-    /// Removes from one list every object whose ID appears in the other: from list2 when isAdd is
-    /// set, otherwise from list1. Duplicates are all removed.
+    /// Removes from one list every object whose ID appears in the other: from beams when isAdd is
+    /// set, otherwise from plates. Duplicates are all removed.
     /// </summary>
-    private void GetIntersection(List<ModelObject> list1, List<ModelObject> list2, bool isAdd)
+    private void RemoveIntersection(List<ModelObject> plates, List<ModelObject> beams, bool isAdd)
     {
         if (isAdd)
         {
-            foreach (ModelObject itemInListCommon in list1)
+            foreach (ModelObject plate in plates)
             {
-                for (int i = 0; i < list2.Count; i++)
+                for (int i = 0; i < beams.Count; i++)
                 {
-                    if (list2[i].Identifier.ID == itemInListCommon.Identifier.ID)
+                    if (beams[i].Identifier.ID == plate.Identifier.ID)
                     {
-                        list2.RemoveAt(i);
+                        beams.RemoveAt(i);
                         // The index steps back after RemoveAt so that the element shifted into
                         // slot i is not skipped.
                         i--;
@@ -395,13 +210,13 @@ partial class ReportBuilder
         }
         else
         {
-            foreach (ModelObject itemInListVertical in list2)
+            foreach (ModelObject beam in beams)
             {
-                for (int i = 0; i < list1.Count; i++)
+                for (int i = 0; i < plates.Count; i++)
                 {
-                    if (list1[i].Identifier.ID == itemInListVertical.Identifier.ID)
+                    if (plates[i].Identifier.ID == beam.Identifier.ID)
                     {
-                        list1.RemoveAt(i);
+                        plates.RemoveAt(i);
                         i--;
                     }
                 }
@@ -435,7 +250,7 @@ partial class ReportBuilder
     /// <param name="partFragment">List which consist of beamFragments ModelObjects</param>
     /// <param name="partFragmentCurrent">current beamFragment ModelObject</param>
     /// <returns></returns>
-    private bool CheckAdding(List<ModelObject> partFragment, ModelObject partFragmentCurrent)
+    private bool ContainsObject(List<ModelObject> partFragment, ModelObject partFragmentCurrent)
     {
         // The comparison is by model identifier, so different instances of the same object count
         // as already present.
