@@ -1,13 +1,12 @@
 namespace BranoTec
 {
     /// <summary>
-    /// Which end of a part a picture or dimension belongs to; Start is a second name of Begin.
+    /// Which end of a part a picture or dimension belongs to.
     /// </summary>
     public enum PartSideTypes
     {
         Begin,
         End,
-        BeginAndEnd,
-        Start = Begin
+        BeginAndEnd
     }
 }

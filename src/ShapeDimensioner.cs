@@ -503,10 +503,10 @@ namespace BranoTec
             if (angleCutRepresentationAttribute != null)
             {
                 Vector angle = new Vector(this.SawCutStartPoint - this.SawCutEndPoint);
-                // For a side other than Start or End, this stays a zero vector. The guide line
+                // For a side other than Begin or End, this stays a zero vector. The guide line
                 // then collapses to a point.
                 Vector exstensionLineVector = new Vector();
-                if (this.EdgeAtPartSide == PartSideTypes.Start)
+                if (this.EdgeAtPartSide == PartSideTypes.Begin)
                 {
                     exstensionLineVector = new Vector(1, 0, 0);
                 }
@@ -550,7 +550,7 @@ namespace BranoTec
                 sf.Alignment = StringAlignment.Center;
                 int verticalAngleValueStringPoint = 0;
                 int horisontalAngleValueStringPoint = 0;
-                if (this.EdgeAtPartSide == PartSideTypes.Start)
+                if (this.EdgeAtPartSide == PartSideTypes.Begin)
                 {
                     // The text goes past the guide line tip by HorizontalTextOffset. Near or Far
                     // alignment makes it grow away from the part.
@@ -609,7 +609,7 @@ namespace BranoTec
                     // Fixed offset of 7 between the arrow tip and the angle text. It does not come
                     // from DimensionParameters.
                     int horisontalOffsetDistance = 7;
-                    if (this.EdgeAtPartSide == PartSideTypes.Start)
+                    if (this.EdgeAtPartSide == PartSideTypes.Begin)
                     {
                         horisontalAngleValueStringPoint = Tools.ConvertDoubleToAccurateInteger(insertPoint.X) + horisontalOffsetDistance;
                         sf.Alignment = StringAlignment.Near;
@@ -681,7 +681,7 @@ namespace BranoTec
                     sf.Alignment = StringAlignment.Center;
                     int verticalAngleValueStringPoint = 0;
                     int horisontalAngleValueStringPoint = 0;
-                    if (this.EdgeAtPartSide == PartSideTypes.Start)
+                    if (this.EdgeAtPartSide == PartSideTypes.Begin)
                     {
                         horisontalAngleValueStringPoint = Tools.ConvertDoubleToAccurateInteger((this.SawCutStartPoint + this.correctionVector).X) + DimensionParameters.HorizontalTextOffset;
                         sf.Alignment = StringAlignment.Near;
