@@ -11,13 +11,13 @@ namespace BranoTec
     {
         public DimensionedSegment()
         {
-            ConcidentalPartViewSides = new List<ViewScanType>();
+            CoincidentalPartViewSides = new List<ViewScanType>();
             Placing = DimlinePlacingType.Auto;
         }
 
         public LineSegment EdgeSegment { get; set; }
 
-        public List<ViewScanType> ConcidentalPartViewSides { get; private set; }
+        public List<ViewScanType> CoincidentalPartViewSides { get; private set; }
 
         public DimlinePlacingType Placing { get; internal set; }
 

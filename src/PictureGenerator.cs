@@ -26,9 +26,9 @@ namespace BranoTec
 		/// </summary>
 		List<KeyValuePair<ViewScanType, List<ArrayList>>> beamEndShapeLocation;
 
-		List<KeyValuePair<ViewScanType, List<ArrayList>>> trimmingsExportShapes;
+		List<KeyValuePair<ViewScanType, List<ArrayList>>> beginTrimmingsExportShapes;
 
-		List<KeyValuePair<ViewScanType, List<ArrayList>>> trimmingsExportShapes2;
+		List<KeyValuePair<ViewScanType, List<ArrayList>>> endTrimmingsExportShapes;
 
 		// Pens
 		Pen sawAngleLinePen;
@@ -60,7 +60,7 @@ namespace BranoTec
 		double maxHeightOfPartArea;
 		double minHeightOfPartArea;
 
-		List<KeyValuePair<ViewScanType, List<Notch>>> beggingNotches;
+		List<KeyValuePair<ViewScanType, List<Notch>>> beginNotches;
 		List<KeyValuePair<ViewScanType, List<Notch>>> endNotches;
 		List<KeyValuePair<ViewScanType, List<Notch>>> insideNotches;
 
@@ -93,8 +93,8 @@ namespace BranoTec
 		string savedImageFileName;
 
 		SawAndBevelProperties sawAndBevelProperties;
-		List<double> zCoords;
-		List<double> zCoords2;
+		List<double> beginZCoords;
+		List<double> endZCoords;
 		double longestOperationAtStartPart;
 		double longestOperationAtEndPart;
 		List<LineSegment> separateLines;
@@ -134,17 +134,17 @@ namespace BranoTec
 		/// </summary>
 		int pictureHeight, pictureWidth;
 
-		double propertionFactor;
+		double proportionFactor;
 		#endregion
 
 		#region //constructor	
 		public PictureGenerator(Part mainPart, SawAndBevelProperties sawBevelProperties)
 		{
-			trimmingsExportShapes = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
-			trimmingsExportShapes2 = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
+			beginTrimmingsExportShapes = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
+			endTrimmingsExportShapes = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
 			beamBeginShapeLocation = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
 			beamEndShapeLocation = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
-			beggingNotches = new List<KeyValuePair<ViewScanType, List<Notch>>>();
+			beginNotches = new List<KeyValuePair<ViewScanType, List<Notch>>>();
 			endNotches = new List<KeyValuePair<ViewScanType, List<Notch>>>();
 			insideNotches = new List<KeyValuePair<ViewScanType, List<Notch>>>();
 			shapeDimensions = new List<KeyValuePair<ViewScanType, List<EdgeDimension>>>();
@@ -157,12 +157,12 @@ namespace BranoTec
 			PictureHeight = 100;
 			NumberOfDecimals = 2;
 			DistanceBetweenBeginEndShapes = 10;
-			propertionFactorY = 1;
+			ProportionFactorY = 1;
 
 			pictureRequests = new List<PictureProperty>();
 
-			zCoords = new List<double>();
-			zCoords2 = new List<double>();
+			beginZCoords = new List<double>();
+			endZCoords = new List<double>();
 
 			exportPointsRectangle = new AABB();
 			limbAreaAbove = new AABB();
@@ -271,10 +271,10 @@ namespace BranoTec
 		/// <summary>
 		/// Proportion between two organization of shapes, when they stack above other around X axis.
 		/// </summary>		
-		public double propertionFactorY
+		public double ProportionFactorY
 		{
-			get { return propertionFactor; }
-			set { propertionFactor = value; }
+			get { return proportionFactor; }
+			set { proportionFactor = value; }
 		}
 
 		/// <summary>
@@ -298,7 +298,7 @@ namespace BranoTec
 		public int TextFontSize
 		{
 			// Setting the size replaces textFont. Pens keep their settings.
-			set { CheckPenAndFontNessesity(value); }
+			set { SetTextFontHeight(value); }
 		}
 		#endregion
 
@@ -373,7 +373,7 @@ namespace BranoTec
 			pictureRequests.Add(request);
 		}
 
-		public Solid GetActuallSolidMainPart(Solid.SolidCreationTypeEnum solidType = Solid.SolidCreationTypeEnum.FITTED)
+		public Solid GetActualSolidMainPart(Solid.SolidCreationTypeEnum solidType = Solid.SolidCreationTypeEnum.FITTED)
 		{
 			this.sw.Restart();
 			mainPartActualSolid = mainPart.GetSolid(solidType);
@@ -408,7 +408,7 @@ namespace BranoTec
 				this.viewScanType = viewScanType;
 				this.sidesToRepresent = sidesToRepresent;
 
-				this.CheckPenAndFontNessesity(textFontHeight);
+				this.SetTextFontHeight(textFontHeight);
 
 				// Reset runs after the new GraphicInterpreter is created, because it calls Reset
 				// on it.
@@ -443,7 +443,7 @@ namespace BranoTec
 				sp.End();
 				// The height limits must be known before the angle attributes, which read them in
 				// the bottom view.
-				AdjourDifferentHeightAreasToMatchExportHeight();
+				AdjustDifferentHeightAreasToMatchExportHeight();
 				AssignAngleAttributes(this.viewScanType);
 				DrawNotches(sidesToRepresent);
 				DrawExportShape(this.sidesToRepresent);
@@ -467,13 +467,13 @@ namespace BranoTec
 		/// </summary>
 		public void Reset()
 		{
-			trimmingsExportShapes.Clear();
-			trimmingsExportShapes2.Clear();
+			beginTrimmingsExportShapes.Clear();
+			endTrimmingsExportShapes.Clear();
 			beamBeginShapeLocation.Clear();
 			beamEndShapeLocation.Clear();
 			shapeDimensions.Clear();
 			separateLines.Clear();
-			beggingNotches.Clear();
+			beginNotches.Clear();
 			endNotches.Clear();
 			insideNotches.Clear();
 			this.imageFilePath = string.Empty;
@@ -665,19 +665,19 @@ namespace BranoTec
 				double sectionZ = 0;
 				double firstZ = 0;
 				double lastZ = 0;
-				// zCoords is filled by CalculateTrimmingShape for the begin side.
+				// beginZCoords is filled by CalculateTrimmingShape for the begin side.
 				// CreateTrimmingsShapes must therefore run before this method, as CreateBeamShape
 				// does. Fewer than two values means there is no top and bottom section to compare,
 				// so no notches are recorded.
-				if (zCoords.Count < 2)
+				if (beginZCoords.Count < 2)
 				{
 					sp.End();
 					return;
 				}
-				// zCoords is sorted descending, so firstZ is the highest section and lastZ the
+				// beginZCoords is sorted descending, so firstZ is the highest section and lastZ the
 				// lowest.
-				firstZ = zCoords[0];
-				lastZ = zCoords[zCoords.Count - 1];
+				firstZ = beginZCoords[0];
+				lastZ = beginZCoords[beginZCoords.Count - 1];
 				firstBeginPoint = new Point(0, 0, firstZ);
 				firstMidPoint = new Point(1, 0, firstZ);
 				firstEndPoint = new Point(0, 1, firstZ);
@@ -875,12 +875,12 @@ namespace BranoTec
 																// At the begin side the part below the cut line is
 																// kept, and at the end side the part above it. This
 																// follows the flag passed to
-																// ResetPolygonValuesUntillMostLeftBoundary.
-																shapeBool = ResetPolygonValuesUntillMostLeftBoundary(shapeBool, new LineSegment(collidingLine[0], collidingLine[1]), true);
+																// ResetPolygonValuesUntilMostLeftBoundary.
+																shapeBool = ResetPolygonValuesUntilMostLeftBoundary(shapeBool, new LineSegment(collidingLine[0], collidingLine[1]), true);
 															}
 															else if (boolOnAxisPosition == ObjectAxialPositionInPartType.AtEnd)
 															{
-																shapeBool = ResetPolygonValuesUntillMostLeftBoundary(shapeBool, new LineSegment(collidingLine[0], collidingLine[1]), false);
+																shapeBool = ResetPolygonValuesUntilMostLeftBoundary(shapeBool, new LineSegment(collidingLine[0], collidingLine[1]), false);
 															}
 														}
 													}
@@ -943,7 +943,7 @@ namespace BranoTec
 
 				// Reset clears the lists before each picture, so each call adds the one entry of
 				// its scan type, and lookups use Find or FindAll on the key.
-				beggingNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, forBegin));
+				beginNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, forBegin));
 				endNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, forEnd));
 				insideNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, inside));
 			}
@@ -978,8 +978,8 @@ namespace BranoTec
 				}
 				KeyValuePair<ViewScanType, List<ArrayList>> beginPair = new KeyValuePair<ViewScanType, List<ArrayList>>(scanType, beginShapes);
 				KeyValuePair<ViewScanType, List<ArrayList>> endPair = new KeyValuePair<ViewScanType, List<ArrayList>>(scanType, endShapes);
-				trimmingsExportShapes.Add(beginPair);
-				trimmingsExportShapes2.Add(endPair);
+				beginTrimmingsExportShapes.Add(beginPair);
+				endTrimmingsExportShapes.Add(endPair);
 			}
 		}
 
@@ -1013,7 +1013,7 @@ namespace BranoTec
 
 			//get shape loops as a the first step of angled shape calculation
 			ArrayList extractedShapes = new ArrayList();
-			Tools.GetShapesWithoutOpenings(Tools.IntersectAllFaces(GetActuallSolidMainPart(), beginPoint, midPoint, endPoint), ref extractedShapes);
+			Tools.GetShapesWithoutOpenings(Tools.IntersectAllFaces(GetActualSolidMainPart(), beginPoint, midPoint, endPoint), ref extractedShapes);
 
 			foreach (Object shape in extractedShapes)
 			{
@@ -1144,7 +1144,7 @@ namespace BranoTec
 			List<KeyValuePair<ViewScanType, List<Notch>>> notchesOfView = null;
 			if (partSide == PartSideTypes.Begin)
 			{
-				notchesOfView = beggingNotches.FindAll(delegate(KeyValuePair<ViewScanType, List<Notch>> notches) { return notches.Key == this.viewScanType; });
+				notchesOfView = beginNotches.FindAll(delegate(KeyValuePair<ViewScanType, List<Notch>> notches) { return notches.Key == this.viewScanType; });
 			}
 			else if (partSide == PartSideTypes.End)
 			{
@@ -1401,7 +1401,7 @@ namespace BranoTec
 		/// <summary>
 		/// Draws the sloped edges between shapes.
 		/// </summary>
-		private void DrawTheDividersOfshapes(List<ArrayList> shapes, PartSideTypes sidesToRepresent, ViewScanType viewScanTypeTemp, int width, int height, Pen pen, Vector correctionVector)
+		private void DrawTheDividersOfShapes(List<ArrayList> shapes, PartSideTypes sidesToRepresent, ViewScanType viewScanTypeTemp, int width, int height, Pen pen, Vector correctionVector)
 		{
 			double limitX = double.MaxValue;
 			if (sidesToRepresent == PartSideTypes.End)
@@ -1461,7 +1461,7 @@ namespace BranoTec
 		{
 			if (partSideType == PartSideTypes.Begin || partSideType == PartSideTypes.BeginAndEnd)
 			{
-				DrawNotchShapes(beggingNotches, partSideType, viewScanType, new Vector());
+				DrawNotchShapes(beginNotches, partSideType, viewScanType, new Vector());
 			}
 			if (partSideType == PartSideTypes.End || partSideType == PartSideTypes.BeginAndEnd)
 			{
@@ -1587,7 +1587,7 @@ namespace BranoTec
 				DrawPolygonFilledShape(shapePairs.Value[0], PictureWidth, PictureHeight, downPen, correctionVector);
 				DrawAPolygon(shapePairs.Value[0], PictureWidth, PictureHeight, hiddenLinePenShape, correctionVector);
 
-				DrawTheDividersOfshapes(shapePairs.Value, sidesToRepresent, viewScanTypeTemp, PictureWidth, PictureHeight, hatchFillShape, correctionVector);
+				DrawTheDividersOfShapes(shapePairs.Value, sidesToRepresent, viewScanTypeTemp, PictureWidth, PictureHeight, hatchFillShape, correctionVector);
 			}
 		}
 
@@ -1715,7 +1715,7 @@ namespace BranoTec
 		/// </summary>
 		/// <param name="representationAngle"></param>
 		/// <returns></returns>
-		private double GetAngleDependingOnAngleRepresntation(double representationAngle)
+		private double GetAngleDependingOnAngleRepresentation(double representationAngle)
 		{
 			//angle depending on current view 
 			double returnValue = representationAngle;
@@ -1759,7 +1759,7 @@ namespace BranoTec
 					continue;
 				DimensionedSegment dimensionedSegment = new DimensionedSegment();
 				dimensionedSegment.EdgeSegment = edge;
-				dimensionedSegment.ConcidentalPartViewSides.Add(ViewScanType.Top);
+				dimensionedSegment.CoincidentalPartViewSides.Add(ViewScanType.Top);
 				Tools.SetCoincidentalSidesAttributesToEdge(edge, mainPart, ref dimensionedSegment);
 				Tools.CorrectEdgePointsOrder(ref dimensionedSegment, partSide);
 				EdgeDimension edgeDimension = new EdgeDimension(partSide, NumberOfDecimals);
@@ -1812,16 +1812,16 @@ namespace BranoTec
 			List<double> zValues = GetZCoordsOfOuterShape(scanType, partSide);
 			if (partSide == PartSideTypes.Begin)
 			{
-				zCoords = zValues;
+				beginZCoords = zValues;
 			}
 			else if (partSide == PartSideTypes.End)
 			{
-				zCoords2 = zValues;
+				endZCoords = zValues;
 			}
 			Point beginPoint = null;
 			Point midPoint = null;
 			Point endPoint = null;
-			GetActuallSolidMainPart();
+			GetActualSolidMainPart();
 
 			foreach (double zValuesTemp in zValues)
 			{
@@ -1845,7 +1845,7 @@ namespace BranoTec
 			return listOfShapes;
 		}
 
-		private ArrayList ResetPolygonValuesUntillMostLeftBoundary(ArrayList shape, LineSegment edgeLine, bool measureBegin)
+		private ArrayList ResetPolygonValuesUntilMostLeftBoundary(ArrayList shape, LineSegment edgeLine, bool measureBegin)
 		{
 			ArrayList ret = new ArrayList();
 			if (shape != null && edgeLine != null)
@@ -1915,7 +1915,7 @@ namespace BranoTec
 			CoordinateSystem profileCoordSystem = PartGeometry.GetViewCoordSystem(ViewScanType.Profile, mainPart, out isNegativeMirroring);
 			SetPlane sp = new SetPlane(new Model());
 			sp.Begin(profileCoordSystem);
-			GetActuallSolidMainPart();
+			GetActualSolidMainPart();
 			double sectionZ = 0;
 			if (partSide == PartSideTypes.Begin)
 			{
@@ -2255,10 +2255,10 @@ namespace BranoTec
 		}
 
 		/// <summary>
-		/// Adjournes this.maxHeightOfPartArea, this.minHeightOfPartArea
+		/// Adjusts this.maxHeightOfPartArea, this.minHeightOfPartArea
 		/// to match the heights of shapes.
 		/// </summary>
-		private void AdjourDifferentHeightAreasToMatchExportHeight()
+		private void AdjustDifferentHeightAreasToMatchExportHeight()
 		{
 			if (viewScanType == ViewScanType.Profile)
 			{
@@ -2416,14 +2416,14 @@ namespace BranoTec
 				return;
 			}
 			SawAndBevelProperties.SawAndBevelPropertiesOnSide sideProperties = sawAndBevelProperties.GetPropertiesFromSide(edgeDimension.EdgeAtPartSide);
-			GeometryCutTypes cutType = Tools.GetGeometryCutTypes(Tools.GetSidesCoincidentialWithCutXXX(viewScanType, minHeightOfPartArea, maxHeightOfPartArea, edgeDimension.PartEdge.EdgeSegment), viewScanType);
+			GeometryCutTypes cutType = Tools.GetGeometryCutTypes(Tools.GetSidesCoincidentalWithCut(viewScanType, minHeightOfPartArea, maxHeightOfPartArea, edgeDimension.PartEdge.EdgeSegment), viewScanType);
 			AngleCutRepresentationAttribute attribute;
 			if (sideProperties.HasSawCutToForegroundSide())
 			{
 				if (cutType == GeometryCutTypes.CutThrough || cutType == GeometryCutTypes.CutToUpSide)
 				{
 					attribute = new AngleCutRepresentationAttribute();
-					attribute.AngleValue = GetAngleDependingOnAngleRepresntation(sideProperties.TopSaw1);
+					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw1);
 					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
@@ -2433,7 +2433,7 @@ namespace BranoTec
 				if (cutType == GeometryCutTypes.CutThrough || cutType == GeometryCutTypes.CutToDownSide)
 				{
 					attribute = new AngleCutRepresentationAttribute();
-					attribute.AngleValue = GetAngleDependingOnAngleRepresntation(sideProperties.TopSaw2);
+					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw2);
 					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
@@ -2502,7 +2502,7 @@ namespace BranoTec
 			}
 			if (edgeDimension.EdgeAtPartSide == PartSideTypes.Begin)
 			{
-				KeyValuePair<ViewScanType, List<Notch>> notches = beggingNotches.Find(delegate(KeyValuePair<ViewScanType, List<Notch>> pair) { return pair.Key == this.viewScanType; });
+				KeyValuePair<ViewScanType, List<Notch>> notches = beginNotches.Find(delegate(KeyValuePair<ViewScanType, List<Notch>> pair) { return pair.Key == this.viewScanType; });
 				if (notches.Value == null)
 				{
 					return;
@@ -2540,14 +2540,14 @@ namespace BranoTec
 				return;
 			}
 			SawAndBevelProperties.SawAndBevelPropertiesOnSide sideProperties = sawAndBevelProperties.GetPropertiesFromSide(edgeDimension.EdgeAtPartSide);
-			GeometryCutTypes cutType = Tools.GetGeometryCutTypes(edgeDimension.PartEdge.ConcidentalPartViewSides, viewScanType);
+			GeometryCutTypes cutType = Tools.GetGeometryCutTypes(edgeDimension.PartEdge.CoincidentalPartViewSides, viewScanType);
 			AngleCutRepresentationAttribute attribute;
 			if (sideProperties.HasSawCutToBackgroundSide())
 			{
 				if (cutType == GeometryCutTypes.CutThrough || cutType == GeometryCutTypes.CutToUpSide)
 				{
 					attribute = new AngleCutRepresentationAttribute();
-					attribute.AngleValue = GetAngleDependingOnAngleRepresntation(sideProperties.TopSaw2);
+					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw2);
 					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
@@ -2557,7 +2557,7 @@ namespace BranoTec
 				if (cutType == GeometryCutTypes.CutThrough || cutType == GeometryCutTypes.CutToDownSide)
 				{
 					attribute = new AngleCutRepresentationAttribute();
-					attribute.AngleValue = GetAngleDependingOnAngleRepresntation(sideProperties.TopSaw1);
+					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw1);
 					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
@@ -2723,11 +2723,11 @@ namespace BranoTec
 
 		private void CreateBeamShapeOnSide(PartSideTypes partSide)
 		{
-			GetActuallSolidMainPart();
-			List<KeyValuePair<ViewScanType, List<ArrayList>>> sourceShapes = trimmingsExportShapes;
+			GetActualSolidMainPart();
+			List<KeyValuePair<ViewScanType, List<ArrayList>>> sourceShapes = beginTrimmingsExportShapes;
 			if (partSide == PartSideTypes.End)
 			{
-				sourceShapes = trimmingsExportShapes2;
+				sourceShapes = endTrimmingsExportShapes;
 			}
 			foreach (KeyValuePair<ViewScanType, List<ArrayList>> shapePairs in sourceShapes)
 			{
@@ -2836,7 +2836,7 @@ namespace BranoTec
 			double scale = 1;
 			double targetHeight = currentHeight;
 			List<KeyValuePair<ViewScanType, List<ArrayList>>> shapeLocation = beamBeginShapeLocation;
-			List<KeyValuePair<ViewScanType, List<Notch>>> notchesLocation = beggingNotches;
+			List<KeyValuePair<ViewScanType, List<Notch>>> notchesLocation = beginNotches;
 			if (partSide == PartSideTypes.End)
 			{
 				shapeLocation = beamEndShapeLocation;
@@ -2896,7 +2896,7 @@ namespace BranoTec
 			{
 				return;
 			}
-			// The order matters. Trimming shapes fill zCoords, trace reads them, beam shapes clip
+			// The order matters. Trimming shapes fill beginZCoords, trace reads them, beam shapes clip
 			// the trimming shapes, and the area polygons need the beam shapes.
 			CreateTrimmingsShapes(viewScanType);
 			trace(viewScanType);
@@ -2926,11 +2926,10 @@ namespace BranoTec
 		/// Changes the size of the font used to draw texts.
 		/// </summary>
 		/// <param name="textFontHeight"></param>
-		private void CheckPenAndFontNessesity(int textFontHeight)
+		private void SetTextFontHeight(int textFontHeight)
 		{
 			// The font is replaced with the given size, keeping its family and style.
-			float count = textFontHeight;
-			textFont = new Font(textFont.FontFamily, count, textFont.Style);
+			textFont = new Font(textFont.FontFamily, textFontHeight, textFont.Style);
 		}
 		#endregion
 	}

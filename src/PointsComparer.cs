@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Tek = Tekla.Structures;
 using Tekla.Structures.Geometry3d;
 using Tekla.Structures.Filtering;
 
