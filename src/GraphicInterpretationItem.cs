@@ -76,8 +76,8 @@ namespace BranoTec
         protected Point TransformPointToDrawCoordSystem(Point point, Vector vectorToCoordSystemOrigin)
         {
             Point pointTemp = new Point(point.X, -point.Y, 0);
-            Vector vectorTemp = new Vector(((Point)vectorToCoordSystemOrigin).X, -((Point)vectorToCoordSystemOrigin).Y, 0);
-            return pointTemp + (Point)vectorTemp;
+            Vector vectorTemp = new Vector(vectorToCoordSystemOrigin.X, -vectorToCoordSystemOrigin.Y, 0);
+            return pointTemp + vectorTemp;
         }
     }
     public class GraphicInterpretationItemArc : GraphicInterpretationItem
@@ -124,10 +124,9 @@ namespace BranoTec
             // A null Graphics skips drawing and timing without an error.
             if (graphics != null)
             {
-                GraphicInterpretationItemArc graphicInterpretationItemArc = this;
                 // The Graphics is stored even when the purpose does not match and nothing is
                 // drawn.
-                graphicInterpretationItemArc.graphics = graphics;
+                this.graphics = graphics;
                 if (this.purposes.Contains(purpose))
                 {
                     // Only drawing for a listed purpose is timed, and the time is added under the
@@ -157,11 +156,11 @@ namespace BranoTec
             // Rectangle takes (x, y, width, height), so the third argument is the scaled width
             // and the fourth the scaled height. For example, Left 10, Right 30 and factorX 2 give
             // x 20 and width 40.
-            int resizedBottow = Tools.ConvertDoubleToAccurateInteger(right - left);
-            int resizedRight = Tools.ConvertDoubleToAccurateInteger(left);
-            int resizedWidth = Tools.ConvertDoubleToAccurateInteger(bottom - top);
-            int resizedHeight = Tools.ConvertDoubleToAccurateInteger(top);
-            Rectangle = new Rectangle(resizedRight, resizedHeight, resizedBottow, resizedWidth);
+            int resizedWidth = Tools.ConvertDoubleToAccurateInteger(right - left);
+            int resizedLeft = Tools.ConvertDoubleToAccurateInteger(left);
+            int resizedHeight = Tools.ConvertDoubleToAccurateInteger(bottom - top);
+            int resizedTop = Tools.ConvertDoubleToAccurateInteger(top);
+            Rectangle = new Rectangle(resizedLeft, resizedTop, resizedWidth, resizedHeight);
         }
     }
 }

@@ -87,9 +87,9 @@ namespace BranoTec
                     // The head base sits ArrowHeadLength back from the tip along the arrow; P5 and
                     // P6 lie ArrowHeadWidth to either side of it. For a tip at (100,0) from (0,0)
                     // with length 10 and width 4, P5 is (90,4) and P6 is (90,-4).
-                    Point pointAStart = point2 - (Point)(vecA.GetNormal() * ArrowHeadLength);
-                    pointP5 = new Point(pointAStart + (Point)(vecN.GetNormal() * ArrowHeadWidth));
-                    pointP6 = new Point(pointAStart - (Point)(vecN.GetNormal() * ArrowHeadWidth));
+                    Point pointAStart = point2 - (vecA.GetNormal() * ArrowHeadLength);
+                    pointP5 = new Point(pointAStart + (vecN.GetNormal() * ArrowHeadWidth));
+                    pointP6 = new Point(pointAStart - (vecN.GetNormal() * ArrowHeadWidth));
 
                     // If start and end coincide, vecA is zero and its normal has no direction, so
                     // the head points cannot be placed.
@@ -97,10 +97,10 @@ namespace BranoTec
                     {
                         // The filled shaft is a quad half the line width to either side of the
                         // axis, running from start to tip.
-                        pointP1 = new Point(point + (Point)(vecN.GetNormal() * ArrowLineWidth * 0.5));
-                        pointP2 = new Point(point - (Point)(vecN.GetNormal() * ArrowLineWidth * 0.5));
-                        pointP3 = new Point(point2 + (Point)(vecN.GetNormal() * ArrowLineWidth * 0.5));
-                        pointP4 = new Point(point2 - (Point)(vecN.GetNormal() * ArrowLineWidth * 0.5));
+                        pointP1 = new Point(point + (vecN.GetNormal() * ArrowLineWidth * 0.5));
+                        pointP2 = new Point(point - (vecN.GetNormal() * ArrowLineWidth * 0.5));
+                        pointP3 = new Point(point2 + (vecN.GetNormal() * ArrowLineWidth * 0.5));
+                        pointP4 = new Point(point2 - (vecN.GetNormal() * ArrowLineWidth * 0.5));
 
                         System.Drawing.Point[] graphicPoints = Tools.ConvertTSPointListToSystemDrawingPointArray(new List<Point>() { pointP5, pointP6, point2 });
                         this.graphics.FillPolygon(Brush, graphicPoints);

@@ -39,7 +39,7 @@ namespace BranoTec
 
             foreach (System.Drawing.Point point in PolygonPoints)
             {
-                Point tsPoint = new Point((double)point.X, (double)point.Y);
+                Point tsPoint = new Point(point.X, point.Y);
                 points.Add(tsPoint);
             }
 

@@ -351,8 +351,8 @@ namespace BranoTec
                 {
                     // Each line is placed one gap plus 30 % of the spacing away from the running
                     // position, in the direction of verticalVector.
-                    modifiedYPos = ((double)(yPos + verticalVector.GetNormal().Y * (dimensionLength + (double)(spacing * 0.3))));
-                    yPos = ((double)(modifiedYPos + (spacing * 0.5)));
+                    modifiedYPos = yPos + verticalVector.GetNormal().Y * (dimensionLength + (spacing * 0.3));
+                    yPos = modifiedYPos + (spacing * 0.5);
                     DimensionPresentation dimension = itemList[index];
                     // A dimension that prefers the opposite side but is drawn here gets its start
                     // and end Y mirrored about zero. This changes the stored object itself, so the

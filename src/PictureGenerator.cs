@@ -576,7 +576,7 @@ namespace BranoTec
 		private void RefreshResources()
 		{
 			int fontSize = 8;
-			textFont = new Font(ResourceStringTable.LookupString(17449), (float)fontSize);
+			textFont = new Font(ResourceStringTable.LookupString(17449), fontSize);
 			hiddenLinePenShape = new Pen(Color.Black, 1.5f);
 			float[] dashValues = { 5, 2 };
 			hatchFillShape = new Pen(Color.Tan, 1.5f);

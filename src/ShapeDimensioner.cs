@@ -515,15 +515,15 @@ namespace BranoTec
                     exstensionLineVector = new Vector(-1, 0, 0);
                 }
                 Point groundPoint = this.sawCutEndPoint + (exstensionLineVector.GetNormal() * DimensionParameters.AngleLineExtraLength);
-                this.graphic.DrawLine(this.sawAnglePen, this.sawCutEndPoint + this.correctionVector, (Point) (groundPoint + this.correctionVector), this.picturePurposes);
+                this.graphic.DrawLine(this.sawAnglePen, this.sawCutEndPoint + this.correctionVector, groundPoint + this.correctionVector, this.picturePurposes);
                 if (DimensionParameters.DrawAngleDot)
                 {
                     Point pointOnX = this.sawCutEndPoint + (angle.GetNormal() * DimensionParameters.AngleLineExtraLength);
                     // Midpoint between the guide line tip and a point the same distance along the
                     // cut. The dot is then moved 30% of the way from there toward the vertex,
                     // which keeps it inside the arc.
-                    Point middleOfAuxiliaryArcLine = (Point) (pointOnX + (new Vector(groundPoint - pointOnX).GetNormal() * (Distance.PointToPoint(groundPoint, pointOnX) * 0.5)));
-                    Point dotCenterPosition = (Point) ((Point) (middleOfAuxiliaryArcLine + (new Vector(this.SawCutEndPoint - middleOfAuxiliaryArcLine).GetNormal() * (Distance.PointToPoint(this.SawCutEndPoint, middleOfAuxiliaryArcLine) * 0.3))) + this.correctionVector);
+                    Point middleOfAuxiliaryArcLine = pointOnX + (new Vector(groundPoint - pointOnX).GetNormal() * (Distance.PointToPoint(groundPoint, pointOnX) * 0.5));
+                    Point dotCenterPosition = middleOfAuxiliaryArcLine + (new Vector(this.SawCutEndPoint - middleOfAuxiliaryArcLine).GetNormal() * (Distance.PointToPoint(this.SawCutEndPoint, middleOfAuxiliaryArcLine) * 0.3)) + this.correctionVector;
                     // The dot diameter is clamped to at least 1 so a zero or negative setting
                     // still leaves a visible dot.
                     int minimalDotDiameterWithPenWidth = 1;
@@ -650,15 +650,15 @@ namespace BranoTec
                     // The guide line points away from the side given by verticalPlacing, toward -Y
                     // when the placing is 1.
                     Point groundPoint2 = this.sawCutStartPoint + (new Vector(0, -1, 0).GetNormal() * this.verticalPlacing * DimensionParameters.AngleLineExtraLength);
-                    this.graphic.DrawLine(this.linePen, this.sawCutStartPoint + this.correctionVector, (Point) (groundPoint2 + this.correctionVector), Tools.PicturePurposeUsageOnlyView);
+                    this.graphic.DrawLine(this.linePen, this.sawCutStartPoint + this.correctionVector, groundPoint2 + this.correctionVector, Tools.PicturePurposeUsageOnlyView);
                     if (DimensionParameters.DrawAngleDot)
                     {
                         Point pointOnX = this.sawCutStartPoint + (new Vector(this.sawCutEndPoint - this.sawCutStartPoint).GetNormal() * DimensionParameters.AngleLineExtraLength);
-                        Point middleOfAuxiliaryArcLine = (Point) (pointOnX + (new Vector(groundPoint2 - pointOnX).GetNormal() * (Distance.PointToPoint(groundPoint2, pointOnX) * 0.5)));
+                        Point middleOfAuxiliaryArcLine = pointOnX + (new Vector(groundPoint2 - pointOnX).GetNormal() * (Distance.PointToPoint(groundPoint2, pointOnX) * 0.5));
                         // This uses the same midpoint construction as the absolute schema, but
                         // moves only 20% toward the vertex, because the guide line here is
                         // vertical.
-                        Point dotCenterPosition = (Point) ((Point) (middleOfAuxiliaryArcLine + (new Vector(this.SawCutStartPoint - middleOfAuxiliaryArcLine).GetNormal() * (Distance.PointToPoint(this.SawCutStartPoint, middleOfAuxiliaryArcLine) * 0.2))) + this.correctionVector);
+                        Point dotCenterPosition = middleOfAuxiliaryArcLine + (new Vector(this.SawCutStartPoint - middleOfAuxiliaryArcLine).GetNormal() * (Distance.PointToPoint(this.SawCutStartPoint, middleOfAuxiliaryArcLine) * 0.2)) + this.correctionVector;
                         int minimalDotDiameterWithPenWidth = 1;
                         int dotDiameter = DimensionParameters.DotDiameter;
                         if (dotDiameter < minimalDotDiameterWithPenWidth)
