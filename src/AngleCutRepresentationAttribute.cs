@@ -8,7 +8,7 @@ namespace BranoTec
     {
         public double AngleValue { get; set; }
 
-        public SawCutRepresentationType AngleRepresentaionType { get; set; }
+        public SawCutRepresentationType AngleRepresentationType { get; set; }
 
         public BevelInclinationMarkType BevelInclinationMarkType { get; set; }
 

@@ -184,7 +184,7 @@ namespace BranoTec
             Point minP = new Point(sol.MinimumPoint);
             #endregion
 
-            #region Get Geomtry using PartGeometry Class
+            #region Get Geometry using PartGeometry Class
             mPartGeometry = new PartGeometry();
             mPartGeometry.Initialize(selectedPart);
             mPartGeometry.Scan();

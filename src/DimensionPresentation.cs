@@ -15,7 +15,7 @@ namespace BranoTec
 
         public DimlinePlacingType VerticalPlacing { get; set; }
 
-        public DimlinePlacingType VerticalAutoPreferdPlacing { get; set; }
+        public DimlinePlacingType VerticalAutoPreferredPlacing { get; set; }
 
         public Point StartPoint { get; set; }
 

@@ -15,8 +15,8 @@ namespace BranoTec
     {
         #region private fields
         private static  PartDimensions instance = null;
-        private AABB dimensinAreaAbove;
-        private AABB dimensinAreaBelow;
+        private AABB dimensionAreaAbove;
+        private AABB dimensionAreaBelow;
         private DimensionShapeParameters parameters;
         private List<DimensionPresentation> dimensionList;
         private GraphicInterpreter graphicInterpreter;
@@ -35,13 +35,13 @@ namespace BranoTec
         #endregion
         #region public methods
 
-        public AABB DimensinAreaAbove
+        public AABB DimensionAreaAbove
         {
-            set { dimensinAreaAbove = value; }
+            set { dimensionAreaAbove = value; }
         }
-        public AABB DimensinAreaBelow
+        public AABB DimensionAreaBelow
         {
-            set { dimensinAreaBelow = value; }
+            set { dimensionAreaBelow = value; }
         }
         public AABB PartBoundingBox
         {
@@ -54,7 +54,7 @@ namespace BranoTec
         /// <summary>
         /// An single instance cal be created.
         /// </summary>
-        /// <returns>Singelton instance of this class.</returns>
+        /// <returns>Singleton instance of this class.</returns>
         public static PartDimensions GetInstance()
         {
             // Created lazily on first use and shared afterwards. Because state carries over
@@ -109,10 +109,10 @@ namespace BranoTec
             // above and below lists.
             List<DimensionPresentation> dimensionAboveFinalList = dimensionAboveList;
             List<DimensionPresentation> dimensionBelowFinalList = dimensionBelowList;
-            DividDimensionAuto(dimensionAutoList, ref dimensionAboveFinalList, ref dimensionBelowFinalList);
+            DivideDimensionAuto(dimensionAutoList, ref dimensionAboveFinalList, ref dimensionBelowFinalList);
 
-            DrawAllHorizontalDimensions(DimlinePlacingType.Top, dimensionAboveFinalList, this.dimensinAreaAbove, this.textHeight);
-            DrawAllHorizontalDimensions(DimlinePlacingType.Bottom, dimensionBelowFinalList, this.dimensinAreaBelow, this.textHeight);
+            DrawAllHorizontalDimensions(DimlinePlacingType.Top, dimensionAboveFinalList, this.dimensionAreaAbove, this.textHeight);
+            DrawAllHorizontalDimensions(DimlinePlacingType.Bottom, dimensionBelowFinalList, this.dimensionAreaBelow, this.textHeight);
         }
 
         /// <summary>
@@ -120,13 +120,13 @@ namespace BranoTec
         /// </summary>
         /// <param name="dimension">Container with all information about the new dimension.</param>
         /// <param name="upVector">Vector in direction of where the function expects above.</param>
-        /// <param name="verticalPosDimesnionLine">Y Value of the horizontal dimension line.</param>
+        /// <param name="verticalPosDimensionLine">Y Value of the horizontal dimension line.</param>
         /// <param name="area">Area where the picture part should be.</param>
-        public void DrawHorizontalDimension(DimensionPresentation dimension, Vector upVector, double verticalPosDimesnionLine, AABB area)
+        public void DrawHorizontalDimension(DimensionPresentation dimension, Vector upVector, double verticalPosDimensionLine, AABB area)
         {
           
-            Point dimensionLineStart = new Point(dimension.StartPoint.X, verticalPosDimesnionLine);
-            Point dimensionLineEnd = new Point(dimension.EndPoint.X, verticalPosDimesnionLine);
+            Point dimensionLineStart = new Point(dimension.StartPoint.X, verticalPosDimensionLine);
+            Point dimensionLineEnd = new Point(dimension.EndPoint.X, verticalPosDimensionLine);
 
             // The extension lines reach past the dimension line by the configured extra length, on
             // the side given by upVector.Y.
@@ -234,7 +234,7 @@ namespace BranoTec
                 if (element.VerticalPlacing == DimlinePlacingType.Auto)
                 {
                     // sort for top, bottom or auto
-                    if (element.VerticalAutoPreferdPlacing == placing)
+                    if (element.VerticalAutoPreferredPlacing == placing)
                     {
                         lineupList.Add(elementIndex);
                     }
@@ -255,7 +255,7 @@ namespace BranoTec
                 bottomList.Add(value);
             }
         }
-        private void DividDimensionAuto(List<DimensionPresentation> dimensionAutoList, ref List<DimensionPresentation> dimensionAboveList, ref List<DimensionPresentation> dimensionBelowList)
+        private void DivideDimensionAuto(List<DimensionPresentation> dimensionAutoList, ref List<DimensionPresentation> dimensionAboveList, ref List<DimensionPresentation> dimensionBelowList)
         {
             // Every branch removes exactly one element from dimensionAutoList, so the loop ends
             // after as many passes as there were auto dimensions.
@@ -269,7 +269,7 @@ namespace BranoTec
                 {
                     // both sides hold the same number, take the first on its preferred side
                     DimensionPresentation element = dimensionAutoList[0];
-                    SortBottomOrTop(element, ref dimensionAboveList, ref dimensionBelowList, element.VerticalAutoPreferdPlacing);
+                    SortBottomOrTop(element, ref dimensionAboveList, ref dimensionBelowList, element.VerticalAutoPreferredPlacing);
                     dimensionAutoList.RemoveAt(0);
                 }
                 else if (fewerAbove)
@@ -286,26 +286,26 @@ namespace BranoTec
         }
 
         /// <summary>
-        /// The soll list receives Top items and combinedDimlines receives Bottom items, because
+        /// dimensionAboveList receives Top items and dimensionBelowList receives Bottom items, because
         /// SortBottomOrTop sends Top to its first list.
         /// </summary>
-        private void AddDimensionToDimlineList(ref List<DimensionPresentation> ist, ref List<DimensionPresentation> soll, ref List<DimensionPresentation> combinedDimlines, DimlinePlacingType mode)
+        private void AddDimensionToDimlineList(ref List<DimensionPresentation> dimensionAutoList, ref List<DimensionPresentation> dimensionAboveList, ref List<DimensionPresentation> dimensionBelowList, DimlinePlacingType mode)
         {
 
-            List<int> indexListPrio0 = GetIndexListOfDimensionsForAutoSorting(ist, mode);
+            List<int> indexListPrio0 = GetIndexListOfDimensionsForAutoSorting(dimensionAutoList, mode);
             // Prefer the first auto dimension whose preferred side is the side being filled. For
             // example, when filling Top, the first element preferring Top wins over earlier ones.
             if (indexListPrio0.Count > 0)
             {
-                DimensionPresentation element = ist[indexListPrio0[0]];
-                SortBottomOrTop(element, ref soll, ref combinedDimlines, mode);
-                ist.RemoveAt(indexListPrio0[0]);
+                DimensionPresentation element = dimensionAutoList[indexListPrio0[0]];
+                SortBottomOrTop(element, ref dimensionAboveList, ref dimensionBelowList, mode);
+                dimensionAutoList.RemoveAt(indexListPrio0[0]);
                 return ;
             }
             // if there is no element with a high priority then take the first
-            DimensionPresentation element1 = ist[0];
-            SortBottomOrTop(element1, ref soll, ref combinedDimlines, mode);
-            ist.RemoveAt(0);
+            DimensionPresentation element1 = dimensionAutoList[0];
+            SortBottomOrTop(element1, ref dimensionAboveList, ref dimensionBelowList, mode);
+            dimensionAutoList.RemoveAt(0);
         }
         private void DrawAllHorizontalDimensions(DimlinePlacingType placing, List<DimensionPresentation> itemList, AABB area, int textHeight)
         {
@@ -357,7 +357,7 @@ namespace BranoTec
                     // A dimension that prefers the opposite side but is drawn here gets its start
                     // and end Y mirrored about zero. This changes the stored object itself, so the
                     // mirrored values stay in dimensionList.
-                    if (dimension.VerticalAutoPreferdPlacing != DimlinePlacingType.Auto && dimension.VerticalAutoPreferdPlacing != placing)
+                    if (dimension.VerticalAutoPreferredPlacing != DimlinePlacingType.Auto && dimension.VerticalAutoPreferredPlacing != placing)
                     { 
                         // the dimension position must be in the opposite side of the part.
                         if (placing == DimlinePlacingType.Top)

@@ -919,7 +919,7 @@ namespace BranoTec
             return retVal;
         }
 
-        private List<List<Point>> GetMeaningfullFitting(Tekla.Structures.Model.Fitting fitting, List<List<Point>> collection)
+        private List<List<Point>> GetMeaningfulFitting(Tekla.Structures.Model.Fitting fitting, List<List<Point>> collection)
         {
             List<List<Point>> result = new List<List<Point>>();
 
@@ -945,7 +945,7 @@ namespace BranoTec
         /// <summary>
         /// Keeps only the part faces whose every point lies within CS_EPSILON of the cut plane.
         /// </summary>
-        private List<List<Point>> GetMeaningfullCutPlane(CutPlane cutPlane, List<List<Point>> collection)
+        private List<List<Point>> GetMeaningfulCutPlane(CutPlane cutPlane, List<List<Point>> collection)
         {
             List<List<Point>> result = new List<List<Point>>();
 
@@ -1050,12 +1050,12 @@ namespace BranoTec
                 {
                     if (booleans.Current.GetType().Equals(typeof(CutPlane)))
                     {
-                        partCPlaneFaces.AddRange(GetMeaningfullCutPlane(booleans.Current as CutPlane,
+                        partCPlaneFaces.AddRange(GetMeaningfulCutPlane(booleans.Current as CutPlane,
                             partFaces));
                     }
                     else if (booleans.Current.GetType().Equals(typeof(Tekla.Structures.Model.Fitting)))
                     {
-                        partCPlaneFaces.AddRange(GetMeaningfullFitting(booleans.Current as Tekla.Structures.Model.Fitting,
+                        partCPlaneFaces.AddRange(GetMeaningfulFitting(booleans.Current as Tekla.Structures.Model.Fitting,
                             partFaces));
                     }
                     else if (booleans.Current.GetType().Equals(typeof(BooleanPart)))

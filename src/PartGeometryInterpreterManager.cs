@@ -140,7 +140,7 @@ namespace BranoTec
 
         public void PrepareGeometries()
         {
-            CreatePartGesometries();
+            CreatePartGeometries();
         }
         #endregion
 
@@ -174,7 +174,7 @@ namespace BranoTec
             return new AreaSize(governingWidth,governingHeight);
         }
 
-        private void CreatePartGesometries()
+        private void CreatePartGeometries()
         {
             foreach(PartGeometryInterpreter partGeometryInterpreter in mPartGeometryInterpreters)
                 partGeometryInterpreter.Prepare();

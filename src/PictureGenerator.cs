@@ -437,8 +437,8 @@ namespace BranoTec
 				sp.Begin(view1);
 				PartDimensions.GetInstance().Initialize(new AABB(this.mainPartActualSolid.MinimumPoint, this.mainPartActualSolid.MaximumPoint), this.graphicInterpreter, this.dimensionShapeParameters);
 				CreateShapeDimensions(viewScanType);
-				PartDimensions.GetInstance().DimensinAreaAbove = limbAreaAbove;
-				PartDimensions.GetInstance().DimensinAreaBelow = limbAreaBelow;
+				PartDimensions.GetInstance().DimensionAreaAbove = limbAreaAbove;
+				PartDimensions.GetInstance().DimensionAreaBelow = limbAreaBelow;
 				PartDimensions.GetInstance().TextHeight = textFontHeight;
 				sp.End();
 				// The height limits must be known before the angle attributes, which read them in
@@ -2424,7 +2424,7 @@ namespace BranoTec
 				{
 					attribute = new AngleCutRepresentationAttribute();
 					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw1);
-					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
+					attribute.AngleRepresentationType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
 			}
@@ -2434,7 +2434,7 @@ namespace BranoTec
 				{
 					attribute = new AngleCutRepresentationAttribute();
 					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw2);
-					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
+					attribute.AngleRepresentationType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
 			}
@@ -2477,7 +2477,7 @@ namespace BranoTec
 					inclinationMark = BevelInclinationMarkType.Up;
 				}
 			}
-			attribute.AngleRepresentaionType = SawCutRepresentationType.BevelCut;
+			attribute.AngleRepresentationType = SawCutRepresentationType.BevelCut;
 			attribute.AngleValue = bevelAngle;
 			attribute.BevelInclinationMarkType = inclinationMark;
 			edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
@@ -2548,7 +2548,7 @@ namespace BranoTec
 				{
 					attribute = new AngleCutRepresentationAttribute();
 					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw2);
-					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
+					attribute.AngleRepresentationType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
 			}
@@ -2558,7 +2558,7 @@ namespace BranoTec
 				{
 					attribute = new AngleCutRepresentationAttribute();
 					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw1);
-					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
+					attribute.AngleRepresentationType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
 			}
@@ -2603,7 +2603,7 @@ namespace BranoTec
 					inclinationMark = BevelInclinationMarkType.Down;
 				}
 			}
-			attribute.AngleRepresentaionType = SawCutRepresentationType.BevelCut;
+			attribute.AngleRepresentationType = SawCutRepresentationType.BevelCut;
 			attribute.AngleValue = bevelAngle;
 			attribute.BevelInclinationMarkType = inclinationMark;
 			edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
@@ -2683,7 +2683,7 @@ namespace BranoTec
 			dimension.TextFont = textFont;
 			dimension.TextPen = textPen;
 			dimension.VerticalPlacing = DimlinePlacingType.Auto;
-			dimension.VerticalAutoPreferdPlacing = placing;
+			dimension.VerticalAutoPreferredPlacing = placing;
 			PartDimensions.GetInstance().AddHorizontalDimension(dimension);
 		}
 

@@ -334,14 +334,14 @@ namespace BranoTec
                         // Gage line along the top of the bounding box. With min (0,0) and max
                         // (100,40) it runs from (0,40) to (100,40).
                         Line gageLine = new Line(new Point(box.MinPoint.X, box.MaxPoint.Y), new Point(box.MaxPoint.X, box.MaxPoint.Y));
-                        LineSegment nearestedLine = Tools.GelLineSegmentNearestToTheLine2D(Tools.ConvertShapePointsIntoEdgeLines(new ArrayList(this.cutFace)), gageLine);
+                        LineSegment nearestLine = Tools.GetLineSegmentNearestToTheLine2D(Tools.ConvertShapePointsIntoEdgeLines(new ArrayList(this.cutFace)), gageLine);
                         // When no nearest edge is found, nothing is dimensioned, but angle marks
                         // are still drawn for top and bottom views.
-                        if (nearestedLine != null)
+                        if (nearestLine != null)
                         {
                             List<Point> lp = new List<Point>();
-                            lp.Add(nearestedLine.Point1);
-                            lp.Add(nearestedLine.Point2);
+                            lp.Add(nearestLine.Point1);
+                            lp.Add(nearestLine.Point2);
                             PointsComparer pointsComparer = new PointsComparer(axis);
                             lp.Sort(pointsComparer);
                             lp.Reverse();
@@ -380,7 +380,7 @@ namespace BranoTec
         {
             foreach (AngleCutRepresentationAttribute angleCutRepresentationAttribute in this.AngleCutRepresentationAttributes)
             {
-                switch (angleCutRepresentationAttribute.AngleRepresentaionType)
+                switch (angleCutRepresentationAttribute.AngleRepresentationType)
                 {
                     case (SawCutRepresentationType.SawCut):
                         switch (this.AngleTypeRepresentation)
@@ -432,12 +432,12 @@ namespace BranoTec
                 // edge above Y 0 with the dimension placed on top, the dimension is mirrored below
                 // the X axis. Placement is left to Auto with Bottom preferred, so it does not
                 // clash with the bevel arrows drawn on top.
-                if (((((this.AngleCutRepresentationAttributes != null) && (this.AngleCutRepresentationAttributes.Count > 0)) && (this.AngleCutRepresentationAttributes[0].AngleRepresentaionType == SawCutRepresentationType.BevelCut)) && Compare.GT(this.VirtualSawCutEndPoint.Y, 0)) && (this.verticalPlacing >= 0) && Compare.EQ(this.VirtualSawCutStartPoint.Y, this.VirtualSawCutEndPoint.Y) && (viewType == ViewScanType.Top))
+                if (((((this.AngleCutRepresentationAttributes != null) && (this.AngleCutRepresentationAttributes.Count > 0)) && (this.AngleCutRepresentationAttributes[0].AngleRepresentationType == SawCutRepresentationType.BevelCut)) && Compare.GT(this.VirtualSawCutEndPoint.Y, 0)) && (this.verticalPlacing >= 0) && Compare.EQ(this.VirtualSawCutStartPoint.Y, this.VirtualSawCutEndPoint.Y) && (viewType == ViewScanType.Top))
                 {
                     presentation.StartPoint.Y *= -1;
                     presentation.EndPoint.Y *= -1;
                     presentation.VerticalPlacing = DimlinePlacingType.Auto;
-                    presentation.VerticalAutoPreferdPlacing = DimlinePlacingType.Bottom;
+                    presentation.VerticalAutoPreferredPlacing = DimlinePlacingType.Bottom;
                 }
                 PartDimensions.GetInstance().AddHorizontalDimension(presentation);
             }
@@ -505,16 +505,16 @@ namespace BranoTec
                 Vector angle = new Vector(this.SawCutStartPoint - this.SawCutEndPoint);
                 // For a side other than Begin or End, this stays a zero vector. The guide line
                 // then collapses to a point.
-                Vector exstensionLineVector = new Vector();
+                Vector extensionLineVector = new Vector();
                 if (this.EdgeAtPartSide == PartSideTypes.Begin)
                 {
-                    exstensionLineVector = new Vector(1, 0, 0);
+                    extensionLineVector = new Vector(1, 0, 0);
                 }
                 else if (this.EdgeAtPartSide == PartSideTypes.End)
                 {
-                    exstensionLineVector = new Vector(-1, 0, 0);
+                    extensionLineVector = new Vector(-1, 0, 0);
                 }
-                Point groundPoint = this.sawCutEndPoint + (exstensionLineVector.GetNormal() * DimensionParameters.AngleLineExtraLength);
+                Point groundPoint = this.sawCutEndPoint + (extensionLineVector.GetNormal() * DimensionParameters.AngleLineExtraLength);
                 this.graphic.DrawLine(this.sawAnglePen, this.sawCutEndPoint + this.correctionVector, groundPoint + this.correctionVector, this.picturePurposes);
                 if (DimensionParameters.DrawAngleDot)
                 {
@@ -539,7 +539,7 @@ namespace BranoTec
                 }
                 if (DimensionParameters.DrawAngleArc)
                 {
-                    Point edgePoint = this.sawCutEndPoint + (exstensionLineVector * DimensionParameters.AngleLineExtraLength);
+                    Point edgePoint = this.sawCutEndPoint + (extensionLineVector * DimensionParameters.AngleLineExtraLength);
                     // The arc radius is 90% of the guide line length. With a guide line of 20, the
                     // radius is 18, so the arc stays inside the guide line.
                     double radius = DimensionParameters.AngleLineExtraLength * 0.9;
