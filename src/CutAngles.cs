@@ -817,12 +817,12 @@ namespace BranoTec
         /// </summary>
         private int GetPlane(CoordinateSystem mycs)
         {
-            int flag = 1;
+            int planeSide = 1;
             foreach (List<Point> facept in mPartGeometry.CutPlanesPartFacesAtBegin)
             {
                 if (Tools.IsFaceOnPlane(facept, new GeometricPlane(mycs)))
                 {
-                    flag = 2;
+                    planeSide = 2;
                     break;
                 }
             }
@@ -830,11 +830,11 @@ namespace BranoTec
             {
                 if (Tools.IsFaceOnPlane(facept, new GeometricPlane(mycs)))
                 {
-                    flag = 1;
+                    planeSide = 1;
                     break;
                 }
             }
-            return flag;
+            return planeSide;
         }
         #endregion
     }

@@ -1954,7 +1954,7 @@ namespace BranoTec
 			// exactly on a boundary face would give no loop or a degenerate one. For example, with
 			// a solid running from Z -500 to 500, the outer sections are taken at -499.74 and
 			// 499.74.
-			double h1 = 0.26;
+			double sectionInset = 0.26;
 			List<List<Point>> notchFaces = GetAllPartFacesWithNotchesCutByBooleans(partSide);
 			List<Notch> listOfBooleans = ListBooleanParts(partSide, this.mainPart, partGeometry.Solid);
 			List<Point> sortedPoints = Tools.GetSortedPointsFromFacesWithUniqueCoordZ(notchFaces);
@@ -1967,9 +1967,9 @@ namespace BranoTec
 				// A point on the top or bottom face of the bounding box is pulled inward by the
 				// same 0.26. Its section then cuts through material instead of grazing the face.
 				if (Compare.EQ(zCoord, lastPointZ))
-					zCoord -= h1;
+					zCoord -= sectionInset;
 				if (Compare.EQ(zCoord, firstPointZ))
-					zCoord += h1;
+					zCoord += sectionInset;
 
 				foreach (Notch booleanPart in listOfBooleans)
 				{
@@ -1996,11 +1996,11 @@ namespace BranoTec
 										// above it, which moves the section 0.26 down.
 										if (Compare.LT(tempSolid.MinimumPoint.Z, p.Z) && Compare.EQ(tempSolid.MaximumPoint.Z, p.Z))
 										{
-											zCoord += h1;
+											zCoord += sectionInset;
 										}
 										if (Compare.GT(tempSolid.MaximumPoint.Z, p.Z) && Compare.EQ(tempSolid.MinimumPoint.Z, p.Z))
 										{
-											zCoord -= h1;
+											zCoord -= sectionInset;
 										}
 									}
 								}
@@ -2012,10 +2012,10 @@ namespace BranoTec
 			}
 			// Both near-boundary sections are always added once, even when no face point produced
 			// them. This guarantees at least two Z values, which trace needs.
-			if (!ret.Contains(lastPointZ - h1))
-				ret.Add(lastPointZ - h1);
-			if (!ret.Contains(firstPointZ + h1))
-				ret.Add(firstPointZ + h1);
+			if (!ret.Contains(lastPointZ - sectionInset))
+				ret.Add(lastPointZ - sectionInset);
+			if (!ret.Contains(firstPointZ + sectionInset))
+				ret.Add(firstPointZ + sectionInset);
 			// The list ends up in descending Z, so the first element is the top section and the
 			// last is the bottom one. Both trace and the begin/end shape stacking depend on this
 			// order.

@@ -449,7 +449,7 @@ namespace BranoTec
         /// spans 2 * diameter each way. edgePoint2 is not used; the sweep comes only from the
         /// basePoint to edgePoint1 direction.
         /// </summary>
-        private void DrawAuxiliaryArg(Point basePoint, Point edgePoint1, Point edgePoint2, double diameter)
+        private void DrawAuxiliaryArc(Point basePoint, Point edgePoint1, Point edgePoint2, double diameter)
         {
             Vector baseToEdgeVectorSaw = new Vector(edgePoint1 - basePoint);
             Vector horisontalVector = new Vector(1, 0, 0);
@@ -464,7 +464,7 @@ namespace BranoTec
             double angleFromReverseHorisontal = Tools.GetAngleBetween2Vectors(baseToEdgeVectorSaw, new Vector(-1, 0, 0));
             LineSegment firstLineSegment = new LineSegment(basePoint, edgePoint1);
             double startAngle = 0;
-            double temp = 0;
+            double sweepAngle = 0;
             // A segment that is exactly vertical satisfies both tests; the first branch wins. If
             // neither holds, the sweep stays 0 and no arc is visible.
             if (Compare.LE(angleFromReverseHorisontal, 90))
@@ -477,7 +477,7 @@ namespace BranoTec
                 {
                     startAngle = angleFromHorisontal;
                 }
-                temp = angleFromReverseHorisontal;
+                sweepAngle = angleFromReverseHorisontal;
             }
             else if (Compare.LE(angleFromHorisontal, 90))
             {
@@ -489,9 +489,9 @@ namespace BranoTec
                 {
                     startAngle = 0;
                 }
-                temp = angleFromHorisontal;
+                sweepAngle = angleFromHorisontal;
             }
-            this.graphic.DrawArc(this.sawAnglePen, arcRect, startAngle, temp, this.picturePurposes);
+            this.graphic.DrawArc(this.sawAnglePen, arcRect, startAngle, sweepAngle, this.picturePurposes);
         }
         
         /// <summary>
@@ -543,7 +543,7 @@ namespace BranoTec
                     // The arc radius is 90% of the guide line length. With a guide line of 20, the
                     // radius is 18, so the arc stays inside the guide line.
                     double radius = DimensionParameters.AngleLineExtraLength * 0.9;
-                    this.DrawAuxiliaryArg(this.sawCutEndPoint + this.correctionVector, this.SawCutStartPoint + this.correctionVector, edgePoint + this.correctionVector, radius);
+                    this.DrawAuxiliaryArc(this.sawCutEndPoint + this.correctionVector, this.SawCutStartPoint + this.correctionVector, edgePoint + this.correctionVector, radius);
                 }
                 System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
                 sf.LineAlignment = StringAlignment.Center;
@@ -674,7 +674,7 @@ namespace BranoTec
                         // edgePoint2 is passed to the arc call but is not used there.
                         Point edgePoint2 = this.sawCutStartPoint + (new Vector(0, -1, 0).GetNormal() * this.verticalPlacing * (DimensionParameters.AngleLineExtraLength * 0.9));
                         double radius = DimensionParameters.AngleLineExtraLength * 0.9;
-                        this.DrawAuxiliaryArg(this.sawCutStartPoint + this.correctionVector, this.sawCutEndPoint + this.correctionVector, edgePoint2 + this.correctionVector, radius);
+                        this.DrawAuxiliaryArc(this.sawCutStartPoint + this.correctionVector, this.sawCutEndPoint + this.correctionVector, edgePoint2 + this.correctionVector, radius);
                     }
                     System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
                     sf.LineAlignment = StringAlignment.Center;
