@@ -99,7 +99,7 @@ namespace BranoTec
                 GraphicExporter.GetInstance().ExportDirectory = ExportPathImages;
                 PartGeometryInterpreterManager interpreterManager = new PartGeometryInterpreterManager();
                 interpreterManager.DimensionAreaThickness = 120.0;
-                interpreterManager.BorderAreThickness = 3.0;
+                interpreterManager.BorderAreaThickness = 3.0;
                 interpreterManager.ExtraAreaWidth = 300.0;
                 interpreterManager.FontSize = ViewFontSize;
                 List<ViewScanType> viewScanTypes = new List<ViewScanType>();

@@ -557,7 +557,7 @@ namespace BranoTec
                 // Margins are in drawing units: a 120 dimension band, a 3 border and a 300 extra
                 // width are added around each part.
                 manager2.DimensionAreaThickness = 120.0;
-                manager2.BorderAreThickness = 3.0;
+                manager2.BorderAreaThickness = 3.0;
                 manager2.ExtraAreaWidth = 300.0;
                 manager2.FontSize = ViewFontSize;
                 List<ViewScanType> items = new List<ViewScanType>();

@@ -33,7 +33,7 @@ namespace BranoTec
 
         #region Properties
 
-        public double BorderAreThickness
+        public double BorderAreaThickness
         {
             set { mBorderAreaThickness = value; }
         }
@@ -97,7 +97,7 @@ namespace BranoTec
         public void CountGoverningArea()
         {
             mGoverningArea = GetGoverningArea();
-            RecalculateFonts(mExtraAreaWidth);
+            WidenGoverningArea(mExtraAreaWidth);
         }
 
         /// <summary>
@@ -148,7 +148,7 @@ namespace BranoTec
         /// <summary>
         /// Only widens the area by the given amount; fonts are not touched.
         /// </summary>
-        private void RecalculateFonts(double width)
+        private void WidenGoverningArea(double width)
         {
             mGoverningArea.Width += width;   
         }

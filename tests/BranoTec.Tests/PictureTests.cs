@@ -50,7 +50,7 @@ namespace BranoTec.Tests
             }
             PartGeometryInterpreterManager manager = new PartGeometryInterpreterManager();
             manager.DimensionAreaThickness = 120.0;
-            manager.BorderAreThickness = 3.0;
+            manager.BorderAreaThickness = 3.0;
             manager.ExtraAreaWidth = 300.0;
             manager.FontSize = 10;
             foreach (BeamParameters beam in beams)
