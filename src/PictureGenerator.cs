@@ -515,15 +515,15 @@ namespace BranoTec
 				double lenghtDifference = 0;
 				double deltaX = 0;
 
-				foreach (KeyValuePair<ViewScanType, List<ArrayList>> tempShapes in beamBeginShapeLocation)
+				foreach (KeyValuePair<ViewScanType, List<ArrayList>> viewShapes in beamBeginShapeLocation)
 				{
-					if (tempShapes.Key == whichToMove && tempShapes.Value.Count > 0)
+					if (viewShapes.Key == whichToMove && viewShapes.Value.Count > 0)
 					{
-						AABB actualShapeBBox = Tools.GetBoundingBoxOfShapes(tempShapes.Value);
+						AABB actualShapeBBox = Tools.GetBoundingBoxOfShapes(viewShapes.Value);
 						//calculate temp correction vector
 						Vector correctionVector = new Vector(-actualShapeBBox.MinPoint.X, 0, 0);
 
-						foreach (ArrayList shape in tempShapes.Value)
+						foreach (ArrayList shape in viewShapes.Value)
 						{
 							Tools.MovePointsByVector(shape, correctionVector);
 						}
@@ -542,16 +542,16 @@ namespace BranoTec
 				// The end shapes start the separating distance after the begin shapes' right edge.
 				deltaX += distanceBetweenShapes;
 
-				foreach (KeyValuePair<ViewScanType, List<ArrayList>> tempShapes in beamEndShapeLocation)
+				foreach (KeyValuePair<ViewScanType, List<ArrayList>> viewShapes in beamEndShapeLocation)
 				{
-					if (tempShapes.Key == whichToMove && tempShapes.Value.Count > 0)
+					if (viewShapes.Key == whichToMove && viewShapes.Value.Count > 0)
 					{
-						AABB actualShapeBBox = Tools.GetBoundingBoxOfShapes(tempShapes.Value);
+						AABB actualShapeBBox = Tools.GetBoundingBoxOfShapes(viewShapes.Value);
 
 						//calculate temp correction vector
 						Vector correctionVector = new Vector(deltaX - actualShapeBBox.MinPoint.X, 0, 0);
 
-						foreach (ArrayList shape in tempShapes.Value)
+						foreach (ArrayList shape in viewShapes.Value)
 						{
 							Tools.MovePointsByVector(shape, correctionVector);
 						}
@@ -629,14 +629,14 @@ namespace BranoTec
 			}
 			// Find returns a default pair when no shape list matches the scan type. Its Value is
 			// then null.
-			KeyValuePair<ViewScanType, List<ArrayList>> tempShapes = shapeLocation.Find(delegate(KeyValuePair<ViewScanType, List<ArrayList>> shape) { return shape.Key == viewScanType; });
-			exportPointsRectangle = Tools.GetBoundingBoxOfShapes(tempShapes.Value);
+			KeyValuePair<ViewScanType, List<ArrayList>> viewShapes = shapeLocation.Find(delegate(KeyValuePair<ViewScanType, List<ArrayList>> shape) { return shape.Key == viewScanType; });
+			exportPointsRectangle = Tools.GetBoundingBoxOfShapes(viewShapes.Value);
 		}
 
 		/// <summary>
 		/// Finds the notches of the part at begin and end in the given scan direction.
 		/// </summary>
-		private void trace(ViewScanType viewScanType)
+		private void FindNotches(ViewScanType viewScanType)
 		{
 			if (mainPart != null)
 			{
@@ -1050,10 +1050,10 @@ namespace BranoTec
 			foreach (KeyValuePair<ViewScanType, List<EdgeDimension>> value in keyPairList)
 			{
 				List<EdgeDimension> edgeList = new List<EdgeDimension>();
-				foreach (EdgeDimension dimansion in value.Value)
+				foreach (EdgeDimension edgeDimension in value.Value)
 				{
-					if (dimansion.EdgeAtPartSide == sideToMove)
-						edgeList.Add(dimansion);
+					if (edgeDimension.EdgeAtPartSide == sideToMove)
+						edgeList.Add(edgeDimension);
 				}
 
 				List<EdgeDimension> highestEdges = new List<EdgeDimension>();
@@ -1061,12 +1061,12 @@ namespace BranoTec
 				// level are dimensioned.
 				double minX = double.MinValue;
 
-				foreach (EdgeDimension dimansion in edgeList)
+				foreach (EdgeDimension edgeDimension in edgeList)
 				{
-					if (dimansion.PartEdge != null && dimansion.PartEdge.EdgeSegment != null)
+					if (edgeDimension.PartEdge != null && edgeDimension.PartEdge.EdgeSegment != null)
 					{
-						double edgePoint1 = dimansion.PartEdge.EdgeSegment.Point1.Z;
-						double edgePoint2 = dimansion.PartEdge.EdgeSegment.Point2.Z;
+						double edgePoint1 = edgeDimension.PartEdge.EdgeSegment.Point1.Z;
+						double edgePoint2 = edgeDimension.PartEdge.EdgeSegment.Point2.Z;
 						if (Compare.GT(edgePoint1, minX))
 							minX = edgePoint1;
 						if (Compare.GT(edgePoint2, minX))
@@ -1074,37 +1074,37 @@ namespace BranoTec
 					}
 				}
 
-				foreach (EdgeDimension dimansion in edgeList)
+				foreach (EdgeDimension edgeDimension in edgeList)
 				{
-					if (dimansion.PartEdge != null && dimansion.PartEdge.EdgeSegment != null)
+					if (edgeDimension.PartEdge != null && edgeDimension.PartEdge.EdgeSegment != null)
 					{
-						double edgePoint1 = dimansion.PartEdge.EdgeSegment.Point1.Z;
-						double edgePoint2 = dimansion.PartEdge.EdgeSegment.Point2.Z;
+						double edgePoint1 = edgeDimension.PartEdge.EdgeSegment.Point1.Z;
+						double edgePoint2 = edgeDimension.PartEdge.EdgeSegment.Point2.Z;
 						// Edges whose higher end equals the maximum are all kept. Several edges on
 						// the same top level each get a dimension.
 						if (Compare.EQ(Math.Max(edgePoint1, edgePoint2), minX))
 						{
-							highestEdges.Add(dimansion);
+							highestEdges.Add(edgeDimension);
 						}
 					}
 				}
 
-				foreach (EdgeDimension dimansion in highestEdges)
+				foreach (EdgeDimension edgeDimension in highestEdges)
 				{
 					ShapeDimensioner dimensioner = new ShapeDimensioner(
 						this.graphicInterpreter)
 					{
 						DimensionParameters = this.dimensionShapeParameters,
-						EdgeAtPartSide = dimansion.EdgeAtPartSide,
-						SawCutStartPoint = dimansion.PartEdge.EdgeSegment.Point2,
-						SawCutEndPoint = dimansion.PartEdge.EdgeSegment.Point1,
-						CutFace = dimansion.EdgeFace,
-						VirtualSawCutStartPoint = dimansion.SawEdge.EdgeSegment.Point2,
-						VirtualSawCutEndPoint = dimansion.SawEdge.EdgeSegment.Point1,
-						DimensionLinePlacing = dimansion.PartEdge.Placing,
+						EdgeAtPartSide = edgeDimension.EdgeAtPartSide,
+						SawCutStartPoint = edgeDimension.PartEdge.EdgeSegment.Point2,
+						SawCutEndPoint = edgeDimension.PartEdge.EdgeSegment.Point1,
+						CutFace = edgeDimension.EdgeFace,
+						VirtualSawCutStartPoint = edgeDimension.SawEdge.EdgeSegment.Point2,
+						VirtualSawCutEndPoint = edgeDimension.SawEdge.EdgeSegment.Point1,
+						DimensionLinePlacing = edgeDimension.PartEdge.Placing,
 						AngleTypeRepresentation = AngleRepresentation,
-						AngleCutRepresentationAttributes = dimansion.AngleCutRepresentationAttributes,
-						DimensionString = dimansion.CutLengthString,
+						AngleCutRepresentationAttributes = edgeDimension.AngleCutRepresentationAttributes,
+						DimensionString = edgeDimension.CutLengthString,
 						PlaceDimensionOnLeftSide = true,
 						Font = textFont,
 						LinePen = dimensionLinePen,
@@ -2011,13 +2011,13 @@ namespace BranoTec
 				ret.Add(zCoord);
 			}
 			// Both near-boundary sections are always added once, even when no face point produced
-			// them. This guarantees at least two Z values, which trace needs.
+			// them. This guarantees at least two Z values, which FindNotches needs.
 			if (!ret.Contains(lastPointZ - sectionInset))
 				ret.Add(lastPointZ - sectionInset);
 			if (!ret.Contains(firstPointZ + sectionInset))
 				ret.Add(firstPointZ + sectionInset);
 			// The list ends up in descending Z, so the first element is the top section and the
-			// last is the bottom one. Both trace and the begin/end shape stacking depend on this
+			// last is the bottom one. Both FindNotches and the begin/end shape stacking depend on this
 			// order.
 			ret.Sort();
 			ret.Reverse();
@@ -2896,10 +2896,10 @@ namespace BranoTec
 			{
 				return;
 			}
-			// The order matters. Trimming shapes fill beginZCoords, trace reads them, beam shapes clip
+			// The order matters. Trimming shapes fill beginZCoords, FindNotches reads them, beam shapes clip
 			// the trimming shapes, and the area polygons need the beam shapes.
 			CreateTrimmingsShapes(viewScanType);
-			trace(viewScanType);
+			FindNotches(viewScanType);
 			CreateBeamShapes();
 			AddShapeAreaPolygons(viewScanType, sidesToRepresent);
 		}
