@@ -337,7 +337,7 @@ namespace BranoTec
 		/// <summary>
 		/// Gets the profile width/height depending on current scan direction.
 		/// </summary>
-		double GetProfileWidthHeight
+		double ProfileWidthOrHeight
 		{
 			get
 			{
@@ -512,7 +512,7 @@ namespace BranoTec
 				LineSegment theLine = new LineSegment();
 				Point theBeginLinePoint = new Point();
 				Point theEndLinePoint = new Point();
-				double lenghtDifference = 0;
+				double lengthDifference = 0;
 				double deltaX = 0;
 
 				foreach (KeyValuePair<ViewScanType, List<ArrayList>> viewShapes in beamBeginShapeLocation)
@@ -531,9 +531,9 @@ namespace BranoTec
 						// is their right edge, where the first separating line goes.
 						deltaX = actualShapeBBox.MaxPoint.X + correctionVector.X;
 
-						theBeginLinePoint = new Point(deltaX + lenghtDifference, actualShapeBBox.MaxPoint.Y, 0);
-						theEndLinePoint = new Point(deltaX + lenghtDifference, actualShapeBBox.MinPoint.Y, 0);
-						deltaX += lenghtDifference;
+						theBeginLinePoint = new Point(deltaX + lengthDifference, actualShapeBBox.MaxPoint.Y, 0);
+						theEndLinePoint = new Point(deltaX + lengthDifference, actualShapeBBox.MinPoint.Y, 0);
+						deltaX += lengthDifference;
 					}
 				}
 
@@ -562,8 +562,8 @@ namespace BranoTec
 					LineSegment lineTemp = this.separateLines[0];
 					// The second separating line is a copy of the first, moved by the separating
 					// distance, so the gap has a line on each side.
-					theBeginLinePoint = new Point(lineTemp.Point1.X + distanceBetweenShapes - lenghtDifference, lineTemp.Point1.Y, 0);
-					theEndLinePoint = new Point(lineTemp.Point2.X + distanceBetweenShapes - lenghtDifference, lineTemp.Point2.Y, 0);
+					theBeginLinePoint = new Point(lineTemp.Point1.X + distanceBetweenShapes - lengthDifference, lineTemp.Point1.Y, 0);
+					theEndLinePoint = new Point(lineTemp.Point2.X + distanceBetweenShapes - lengthDifference, lineTemp.Point2.Y, 0);
 					theLine = new LineSegment(theEndLinePoint, theBeginLinePoint);
 					this.separateLines.Add(theLine);
 				}
@@ -1274,7 +1274,7 @@ namespace BranoTec
 				ArrayList highestShape = Tools.GetHighestPolygon(shapes);
 				// The text is the profile size for the current view, either height or width. It is
 				// not the measured shape height.
-				DrawShapeWidthDimension(highestShape, partSide, 10, Precision.GetRoundedValueString(GetProfileWidthHeight, PrecisionTypes.Lenght));
+				DrawShapeWidthDimension(highestShape, partSide, 10, Precision.GetRoundedValueString(ProfileWidthOrHeight, PrecisionTypes.Lenght));
 			}
 		}
 
@@ -1401,7 +1401,7 @@ namespace BranoTec
 		/// <summary>
 		/// Draws the sloped edges between shapes.
 		/// </summary>
-		private void DrawTheDividersOfShapes(List<ArrayList> shapes, PartSideTypes sidesToRepresent, ViewScanType viewScanTypeTemp, int width, int height, Pen pen, Vector correctionVector)
+		private void DrawTheDividersOfShapes(List<ArrayList> shapes, PartSideTypes sidesToRepresent, ViewScanType scanType, int width, int height, Pen pen, Vector correctionVector)
 		{
 			double limitX = double.MaxValue;
 			if (sidesToRepresent == PartSideTypes.End)
@@ -1539,7 +1539,7 @@ namespace BranoTec
 			}
 		}
 
-		void DrawAllShapes(List<KeyValuePair<ViewScanType, List<ArrayList>>> shapeAllList, PartSideTypes sidesToRepresent, ViewScanType viewScanTypeTemp, Vector correctionVector)
+		void DrawAllShapes(List<KeyValuePair<ViewScanType, List<ArrayList>>> shapeAllList, PartSideTypes sidesToRepresent, ViewScanType scanType, Vector correctionVector)
 		{
 			if (shapeAllList == null || shapeAllList.Count <= 0)
 			{
@@ -1547,7 +1547,7 @@ namespace BranoTec
 			}
 			foreach (KeyValuePair<ViewScanType, List<ArrayList>> shapePairs in shapeAllList)
 			{
-				if (shapePairs.Key != viewScanTypeTemp)
+				if (shapePairs.Key != scanType)
 					continue;
 				if (shapePairs.Value.Count <= 0)
 					continue;
@@ -1587,7 +1587,7 @@ namespace BranoTec
 				DrawPolygonFilledShape(shapePairs.Value[0], PictureWidth, PictureHeight, downPen, correctionVector);
 				DrawAPolygon(shapePairs.Value[0], PictureWidth, PictureHeight, hiddenLinePenShape, correctionVector);
 
-				DrawTheDividersOfShapes(shapePairs.Value, sidesToRepresent, viewScanTypeTemp, PictureWidth, PictureHeight, hatchFillShape, correctionVector);
+				DrawTheDividersOfShapes(shapePairs.Value, sidesToRepresent, scanType, PictureWidth, PictureHeight, hatchFillShape, correctionVector);
 			}
 		}
 
@@ -1823,13 +1823,13 @@ namespace BranoTec
 			Point endPoint = null;
 			GetActualSolidMainPart();
 
-			foreach (double zValuesTemp in zValues)
+			foreach (double zValue in zValues)
 			{
 				// Each section plane runs along X through the part's Y range at a fixed Z, so it
 				// is parallel to the view plane.
-				beginPoint = new Point(0, mainPartActualSolid.MinimumPoint.Y, zValuesTemp);
-				midPoint = new Point(100, mainPartActualSolid.MinimumPoint.Y, zValuesTemp);
-				endPoint = new Point(100, mainPartActualSolid.MaximumPoint.Y, zValuesTemp);
+				beginPoint = new Point(0, mainPartActualSolid.MinimumPoint.Y, zValue);
+				midPoint = new Point(100, mainPartActualSolid.MinimumPoint.Y, zValue);
+				endPoint = new Point(100, mainPartActualSolid.MaximumPoint.Y, zValue);
 
 				List<List<Point>> shapePart = TransformShapeToFaceLoops(beginPoint, midPoint, endPoint);
 				if (shapePart != null)

@@ -24,7 +24,7 @@ namespace BranoTec
         }
         private PartSideTypes side;
 
-        public PartSideTypes sideType
+        public PartSideTypes SideType
         {
             get { return side; }
             set { side = value; }

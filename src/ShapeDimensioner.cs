@@ -586,7 +586,7 @@ namespace BranoTec
                     Point distPoint = sourcePoint + (new Vector(0, 1, 0).GetNormal() * this.verticalPlacing * DimensionParameters.AngleOutsidePartHeight);
                     // GetAngleBetween returns radians, which is what Math.Cos expects.
                     double angle = cutVector.GetAngleBetween(new Vector(distPoint - sourcePoint));
-                    double verticalHeightLenght = 0;
+                    double verticalHeightLength = 0;
                     // The length along the cut is chosen so that its vertical rise equals
                     // AngleOutsidePartHeight. With height 20 and a 60 degree angle to the
                     // vertical, cos is 0.5 and the length is 40.
@@ -595,9 +595,9 @@ namespace BranoTec
                     // and the arrow collapses onto sourcePoint instead of dividing by zero.
                     if (!Compare.EQ(horisontalAngleCorrectionFactor, 0))
                     {
-                        verticalHeightLenght = DimensionParameters.AngleOutsidePartHeight / horisontalAngleCorrectionFactor;
+                        verticalHeightLength = DimensionParameters.AngleOutsidePartHeight / horisontalAngleCorrectionFactor;
                     }
-                    Point insertPoint = sourcePoint + (cutVector.GetNormal() * verticalHeightLenght);
+                    Point insertPoint = sourcePoint + (cutVector.GetNormal() * verticalHeightLength);
                     insertPoint += this.correctionVector;
                     sourcePoint += this.correctionVector;
                     this.graphic.DrawDoubleFillArrowedCutPlane(this.autoParallelAnglePen, insertPoint, sourcePoint, 2, angleCutRepresentationAttribute.BevelInclinationMarkType, this.picturePurposes);
