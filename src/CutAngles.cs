@@ -261,8 +261,7 @@ namespace BranoTec
             Point point2 = new Point(100, 0, 0);
             Point point3 = new Point(0, 100, 0);
 
-            pelnovel.SetPlane localPart = new pelnovel.SetPlane(new Model());
-            pelnovel.SetPlane param = localPart;
+            pelnovel.SetPlane param = new pelnovel.SetPlane(new Model());
             // Listing the points here makes Begin move them into the part's coordinate system, so
             // the plane and box planes below are measured in part-local coordinates, not in the
             // face system the caller set.
@@ -474,7 +473,7 @@ namespace BranoTec
             }
             #endregion
 
-            localPart.End();
+            param.End();
         }
         private GeometricPlane GetPlane(Polygon polygon)
         {
@@ -532,34 +531,31 @@ namespace BranoTec
         /// </summary>
         private double AngleBetweenVectorsOnPlane(Vector line1, Vector line2)
         {
-            double bev = 0;
             double buff = RadToDeg(line1.GetAngleBetween(line2));
 
             if (pelnovel.Compare.GT(line1.GetNormal().Cross(line2.GetNormal()).GetNormal().Y, 0))
             {
                 buff = 360 - buff;
             }
-            bev = buff;
-            return bev;
+            return buff;
         }
         private double RadToDeg(double xaa)
         {
             return xaa * (180 / Math.PI);
         }
         /// <summary>
-        /// Returns 2 when one of the box edges along local Y or Z from the minimum corner touches
-        /// or crosses the local XY plane, or when an endpoint has Z near zero, and returns 1
-        /// otherwise, matching the constant comment (bevel saw=1, saw saw=2).
+        /// Returns SawSaw when one of the box edges along local Y or Z from the minimum corner touches
+        /// or crosses the local XY plane, or when an endpoint has Z near zero, and returns BevelSaw
+        /// otherwise.
         /// </summary>
         private int Saw(Part selectedPart, CoordinateSystem cs)
         {
-            int fType = 1; // bevel saw=1 saw saw=2
+            int fType = BevelSaw;
 
             GeometricPlane gc = new GeometricPlane(new Point(), new Vector(100, 0, 0), new Vector(0, 100, 0));
 
 
-            pelnovel.SetPlane localPart = new pelnovel.SetPlane(new Model());
-            pelnovel.SetPlane param = localPart;
+            pelnovel.SetPlane param = new pelnovel.SetPlane(new Model());
             param.Begin(selectedPart.GetCoordinateSystem());
             #region Variable Initialization
             Point minPoint = selectedPart.GetSolid().MinimumPoint;
@@ -582,7 +578,7 @@ namespace BranoTec
                 pelnovel.Compare.ZR(l1.Point1.Z) || pelnovel.Compare.ZR(l1.Point2.Z) ||
                 pelnovel.Compare.ZR(l2.Point1.Z) || pelnovel.Compare.ZR(l2.Point2.Z))
             {
-                fType = 2;
+                fType = SawSaw;
             }
             #endregion
 
