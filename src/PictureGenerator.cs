@@ -31,16 +31,16 @@ namespace BranoTec
 		List<KeyValuePair<ViewScanType, List<ArrayList>>> endTrimmingsExportShapes;
 
 		// Pens
-		Pen sawAngleLinePen;
+		Pen bevelAnglePen;
 		Pen partShapePen;
 		Pen downPen;
-		Pen sawCutDimensionPen2;
+		Pen hatchedLinePen;
 		Pen dimensionLinePen;
 		Pen topFacePen;
-		Pen hatchFillShape;
+		Pen dashedLinePen;
 		Pen hiddenLinePenShape;
 		Pen upPen;
-		Pen readonlySawAnglePen;
+		Pen sawAnglePen;
 		Pen textPen;
 		Font textFont;
 
@@ -579,16 +579,16 @@ namespace BranoTec
 			textFont = new Font(ResourceStringTable.LookupString(17449), fontSize);
 			hiddenLinePenShape = new Pen(Color.Black, 1.5f);
 			float[] dashValues = { 5, 2 };
-			hatchFillShape = new Pen(Color.Tan, 1.5f);
-			hatchFillShape.DashPattern = dashValues;
+			dashedLinePen = new Pen(Color.Tan, 1.5f);
+			dashedLinePen.DashPattern = dashValues;
 			partShapePen = new Pen(Color.DimGray, 1.5f);
 			downPen = new Pen(Color.BlanchedAlmond);
 			upPen = new Pen(Color.PapayaWhip);
-			sawCutDimensionPen2 = new Pen(Color.SaddleBrown);
+			hatchedLinePen = new Pen(Color.SaddleBrown);
 			dimensionLinePen = new Pen(Color.CornflowerBlue);
 			topFacePen = new Pen(Color.ForestGreen);
-			readonlySawAnglePen = new Pen(Color.CornflowerBlue);
-			sawAngleLinePen = new Pen(Color.MediumPurple);
+			sawAnglePen = new Pen(Color.CornflowerBlue);
+			bevelAnglePen = new Pen(Color.MediumPurple);
 			textPen = new Pen(Color.Black);
 		}
 
@@ -1108,10 +1108,10 @@ namespace BranoTec
 						PlaceDimensionOnLeftSide = true,
 						Font = textFont,
 						LinePen = dimensionLinePen,
-						HiddenLinePen = hatchFillShape,
-						HatchedLinePen = sawCutDimensionPen2,
-						SawAnglePen = readonlySawAnglePen,
-						BevelAnglePen = sawAngleLinePen,
+						HiddenLinePen = dashedLinePen,
+						HatchedLinePen = hatchedLinePen,
+						SawAnglePen = sawAnglePen,
+						BevelAnglePen = bevelAnglePen,
 						TextPen = textPen,
 						CorrectionVector = correctionVector
 					};
@@ -1565,7 +1565,7 @@ namespace BranoTec
 							hatchStyCurr = HatchStyle.ForwardDiagonal;
 						}
 
-						DrawHatchFillPolygonShape(shapePairs.Value[0], PictureWidth, PictureHeight, downPen, sawCutDimensionPen2, hatchStyCurr, correctionVector);
+						DrawHatchFillPolygonShape(shapePairs.Value[0], PictureWidth, PictureHeight, downPen, hatchedLinePen, hatchStyCurr, correctionVector);
 					}
 					else
 					{
@@ -1587,7 +1587,7 @@ namespace BranoTec
 				DrawPolygonFilledShape(shapePairs.Value[0], PictureWidth, PictureHeight, downPen, correctionVector);
 				DrawAPolygon(shapePairs.Value[0], PictureWidth, PictureHeight, hiddenLinePenShape, correctionVector);
 
-				DrawTheDividersOfShapes(shapePairs.Value, sidesToRepresent, scanType, PictureWidth, PictureHeight, hatchFillShape, correctionVector);
+				DrawTheDividersOfShapes(shapePairs.Value, sidesToRepresent, scanType, PictureWidth, PictureHeight, dashedLinePen, correctionVector);
 			}
 		}
 

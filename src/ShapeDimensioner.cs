@@ -10,7 +10,7 @@ namespace BranoTec
     
     public class ShapeDimensioner
     {
-        private Pen autoParallelAnglePen;
+        private Pen bevelAnglePen;
         private Vector correctionVector;
         private List<Point> cutFace;
         private DimlinePlacingType dimensionLinePlacing;
@@ -76,7 +76,7 @@ namespace BranoTec
         {
             set
             {
-                this.autoParallelAnglePen = value;
+                this.bevelAnglePen = value;
             }
         }
         
@@ -600,7 +600,7 @@ namespace BranoTec
                     Point insertPoint = sourcePoint + (cutVector.GetNormal() * verticalHeightLength);
                     insertPoint += this.correctionVector;
                     sourcePoint += this.correctionVector;
-                    this.graphic.DrawDoubleFillArrowedCutPlane(this.autoParallelAnglePen, insertPoint, sourcePoint, 2, angleCutRepresentationAttribute.BevelInclinationMarkType, this.picturePurposes);
+                    this.graphic.DrawDoubleFillArrowedCutPlane(this.bevelAnglePen, insertPoint, sourcePoint, 2, angleCutRepresentationAttribute.BevelInclinationMarkType, this.picturePurposes);
                     System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
                     sf.LineAlignment = StringAlignment.Center;
                     sf.Alignment = StringAlignment.Center;
