@@ -282,16 +282,16 @@ namespace BranoTec
             Point pv33 = null;
             Point pv44 = null;
 
-            Vector v1;
-            Vector v2;
-            Vector v3;
+            Vector xDirection;
+            Vector yDirection;
+            Vector zDirection;
 
-            v1 = new Vector(100, 0, 0);
-            v2 = new Vector(0, 100, 0);
-            v3 = new Vector(0, 0, 100);
+            xDirection = new Vector(100, 0, 0);
+            yDirection = new Vector(0, 100, 0);
+            zDirection = new Vector(0, 0, 100);
 
-            GeometricPlane gp1200 = new GeometricPlane(maxPoint, v1, v3);
-            GeometricPlane gp1250 = new GeometricPlane(minPoint, v1, v3);
+            GeometricPlane gp1200 = new GeometricPlane(maxPoint, xDirection, zDirection);
+            GeometricPlane gp1250 = new GeometricPlane(minPoint, xDirection, zDirection);
 
             // These lines are where the local XY plane crosses the planes through the box's max
             // and min corners parallel to X and Z. If either is null the planes are parallel, and
@@ -308,10 +308,10 @@ namespace BranoTec
             {
                 try
                 {
-                    gp1210 = new GeometricPlane(maxPoint, v1, v2);
-                    gp1220 = new GeometricPlane(minPoint, v1, v2);
-                    gp1230 = new GeometricPlane(minPoint, v3, v2);
-                    gp1140 = new GeometricPlane(maxPoint, v3, v2);
+                    gp1210 = new GeometricPlane(maxPoint, xDirection, yDirection);
+                    gp1220 = new GeometricPlane(minPoint, xDirection, yDirection);
+                    gp1230 = new GeometricPlane(minPoint, zDirection, yDirection);
+                    gp1140 = new GeometricPlane(maxPoint, zDirection, yDirection);
                     pv11 = Intersection.LineToPlane(line0100, gp1210);
                     pv22 = Intersection.LineToPlane(line0100, gp1220);
                     pv33 = Intersection.LineToPlane(line0150, gp1220);
@@ -348,15 +348,15 @@ namespace BranoTec
 
             if ((pv11 != null) && (pv22 != null) && (pv44 != null))
             {
-                Vector abba0 = new Vector(pv22 - pv11);
+                Vector cutEdgeVector = new Vector(pv22 - pv11);
                 // This is a fixed reference direction; the in-plane normal built from it is
                 // flipped below so it points toward -X at the end and +X at the start, which keeps
                 // the bevel sign the same at both ends.
                 Vector xx111 = new Vector(100, 0, 100);
-                Vector xx110 = pelnovel.Geo.GetNormalVectorInPlane(abba0, xx111);
+                Vector xx110 = pelnovel.Geo.GetNormalVectorInPlane(cutEdgeVector, xx111);
                 
                 Vector vec10 = new Vector(pv44 - pv11).GetNormal();
-                Vector xx100 = pelnovel.Geo.GetNormalVectorInPlane(abba0, vec10);
+                Vector xx100 = pelnovel.Geo.GetNormalVectorInPlane(cutEdgeVector, vec10);
 
                 if (pelnovel.Compare.GT(xx110.X, 0) && fType == BevelSaw)
                 {
@@ -369,7 +369,7 @@ namespace BranoTec
                 // The saw angle is the angle between the part X axis and the cut edge in degrees,
                 // 0 to 180. At the end it is mirrored, so a square cut stays at 90 and 60 becomes
                 // 120.
-                double ang1 = RadToDeg(v1.GetAngleBetween(abba0));
+                double ang1 = RadToDeg(xDirection.GetAngleBetween(cutEdgeVector));
                 double bev = AngleBetweenVectorsOnPlane(xx100, xx110);
                 double buf1 = 0; double buf2 = 0;
                 if (fType == BevelSaw)
