@@ -910,12 +910,12 @@ namespace BranoTec
 
 									toRemove.Sort(forPointsComparison);//sort point by distance in a specific vector direction
 
-									AABB helperTemp = Tools.GetBoundingBoxOfShape(shapeBool);
+									AABB notchBox = Tools.GetBoundingBoxOfShape(shapeBool);
 									// Notch width and height come from the bounding box of the
 									// final, possibly clipped, shape. They do not come from the
 									// raw boolean section.
-									validatedBoolean.NotchWidth = Math.Abs(helperTemp.MaxPoint.X - helperTemp.MinPoint.X);
-									validatedBoolean.NotchHeight = Math.Abs(helperTemp.MaxPoint.Y - helperTemp.MinPoint.Y);
+									validatedBoolean.NotchWidth = Math.Abs(notchBox.MaxPoint.X - notchBox.MinPoint.X);
+									validatedBoolean.NotchHeight = Math.Abs(notchBox.MaxPoint.Y - notchBox.MinPoint.Y);
 
 									if (boolOnAxisPosition == ObjectAxialPositionInPartType.AtBegin)
 									{
