@@ -184,7 +184,7 @@ namespace BranoTec
             Point minP = new Point(sol.MinimumPoint);
             #endregion
 
-            #region Get Geomtry using PartGeometry Class
+            #region Get Geometry using PartGeometry Class
             mPartGeometry = new PartGeometry();
             mPartGeometry.Initialize(selectedPart);
             mPartGeometry.Scan();
@@ -261,8 +261,7 @@ namespace BranoTec
             Point point2 = new Point(100, 0, 0);
             Point point3 = new Point(0, 100, 0);
 
-            pelnovel.SetPlane localPart = new pelnovel.SetPlane(new Model());
-            pelnovel.SetPlane param = localPart;
+            pelnovel.SetPlane param = new pelnovel.SetPlane(new Model());
             // Listing the points here makes Begin move them into the part's coordinate system, so
             // the plane and box planes below are measured in part-local coordinates, not in the
             // face system the caller set.
@@ -283,16 +282,16 @@ namespace BranoTec
             Point pv33 = null;
             Point pv44 = null;
 
-            Vector v1;
-            Vector v2;
-            Vector v3;
+            Vector xDirection;
+            Vector yDirection;
+            Vector zDirection;
 
-            v1 = new Vector(100, 0, 0);
-            v2 = new Vector(0, 100, 0);
-            v3 = new Vector(0, 0, 100);
+            xDirection = new Vector(100, 0, 0);
+            yDirection = new Vector(0, 100, 0);
+            zDirection = new Vector(0, 0, 100);
 
-            GeometricPlane gp1200 = new GeometricPlane(maxPoint, v1, v3);
-            GeometricPlane gp1250 = new GeometricPlane(minPoint, v1, v3);
+            GeometricPlane gp1200 = new GeometricPlane(maxPoint, xDirection, zDirection);
+            GeometricPlane gp1250 = new GeometricPlane(minPoint, xDirection, zDirection);
 
             // These lines are where the local XY plane crosses the planes through the box's max
             // and min corners parallel to X and Z. If either is null the planes are parallel, and
@@ -309,10 +308,10 @@ namespace BranoTec
             {
                 try
                 {
-                    gp1210 = new GeometricPlane(maxPoint, v1, v2);
-                    gp1220 = new GeometricPlane(minPoint, v1, v2);
-                    gp1230 = new GeometricPlane(minPoint, v3, v2);
-                    gp1140 = new GeometricPlane(maxPoint, v3, v2);
+                    gp1210 = new GeometricPlane(maxPoint, xDirection, yDirection);
+                    gp1220 = new GeometricPlane(minPoint, xDirection, yDirection);
+                    gp1230 = new GeometricPlane(minPoint, zDirection, yDirection);
+                    gp1140 = new GeometricPlane(maxPoint, zDirection, yDirection);
                     pv11 = Intersection.LineToPlane(line0100, gp1210);
                     pv22 = Intersection.LineToPlane(line0100, gp1220);
                     pv33 = Intersection.LineToPlane(line0150, gp1220);
@@ -349,15 +348,15 @@ namespace BranoTec
 
             if ((pv11 != null) && (pv22 != null) && (pv44 != null))
             {
-                Vector abba0 = new Vector(pv22 - pv11);
+                Vector cutEdgeVector = new Vector(pv22 - pv11);
                 // This is a fixed reference direction; the in-plane normal built from it is
                 // flipped below so it points toward -X at the end and +X at the start, which keeps
                 // the bevel sign the same at both ends.
                 Vector xx111 = new Vector(100, 0, 100);
-                Vector xx110 = pelnovel.Geo.GetNormalVectorInPlane(abba0, xx111);
+                Vector xx110 = pelnovel.Geo.GetNormalVectorInPlane(cutEdgeVector, xx111);
                 
                 Vector vec10 = new Vector(pv44 - pv11).GetNormal();
-                Vector xx100 = pelnovel.Geo.GetNormalVectorInPlane(abba0, vec10);
+                Vector xx100 = pelnovel.Geo.GetNormalVectorInPlane(cutEdgeVector, vec10);
 
                 if (pelnovel.Compare.GT(xx110.X, 0) && fType == BevelSaw)
                 {
@@ -370,7 +369,7 @@ namespace BranoTec
                 // The saw angle is the angle between the part X axis and the cut edge in degrees,
                 // 0 to 180. At the end it is mirrored, so a square cut stays at 90 and 60 becomes
                 // 120.
-                double ang1 = RadToDeg(v1.GetAngleBetween(abba0));
+                double ang1 = RadToDeg(xDirection.GetAngleBetween(cutEdgeVector));
                 double bev = AngleBetweenVectorsOnPlane(xx100, xx110);
                 double buf1 = 0; double buf2 = 0;
                 if (fType == BevelSaw)
@@ -474,7 +473,7 @@ namespace BranoTec
             }
             #endregion
 
-            localPart.End();
+            param.End();
         }
         private GeometricPlane GetPlane(Polygon polygon)
         {
@@ -532,34 +531,31 @@ namespace BranoTec
         /// </summary>
         private double AngleBetweenVectorsOnPlane(Vector line1, Vector line2)
         {
-            double bev = 0;
             double buff = RadToDeg(line1.GetAngleBetween(line2));
 
             if (pelnovel.Compare.GT(line1.GetNormal().Cross(line2.GetNormal()).GetNormal().Y, 0))
             {
                 buff = 360 - buff;
             }
-            bev = buff;
-            return bev;
+            return buff;
         }
         private double RadToDeg(double xaa)
         {
             return xaa * (180 / Math.PI);
         }
         /// <summary>
-        /// Returns 2 when one of the box edges along local Y or Z from the minimum corner touches
-        /// or crosses the local XY plane, or when an endpoint has Z near zero, and returns 1
-        /// otherwise, matching the constant comment (bevel saw=1, saw saw=2).
+        /// Returns SawSaw when one of the box edges along local Y or Z from the minimum corner touches
+        /// or crosses the local XY plane, or when an endpoint has Z near zero, and returns BevelSaw
+        /// otherwise.
         /// </summary>
         private int Saw(Part selectedPart, CoordinateSystem cs)
         {
-            int fType = 1; // bevel saw=1 saw saw=2
+            int fType = BevelSaw;
 
             GeometricPlane gc = new GeometricPlane(new Point(), new Vector(100, 0, 0), new Vector(0, 100, 0));
 
 
-            pelnovel.SetPlane localPart = new pelnovel.SetPlane(new Model());
-            pelnovel.SetPlane param = localPart;
+            pelnovel.SetPlane param = new pelnovel.SetPlane(new Model());
             param.Begin(selectedPart.GetCoordinateSystem());
             #region Variable Initialization
             Point minPoint = selectedPart.GetSolid().MinimumPoint;
@@ -582,7 +578,7 @@ namespace BranoTec
                 pelnovel.Compare.ZR(l1.Point1.Z) || pelnovel.Compare.ZR(l1.Point2.Z) ||
                 pelnovel.Compare.ZR(l2.Point1.Z) || pelnovel.Compare.ZR(l2.Point2.Z))
             {
-                fType = 2;
+                fType = SawSaw;
             }
             #endregion
 
@@ -817,12 +813,12 @@ namespace BranoTec
         /// </summary>
         private int GetPlane(CoordinateSystem mycs)
         {
-            int flag = 1;
+            int planeSide = 1;
             foreach (List<Point> facept in mPartGeometry.CutPlanesPartFacesAtBegin)
             {
                 if (Tools.IsFaceOnPlane(facept, new GeometricPlane(mycs)))
                 {
-                    flag = 2;
+                    planeSide = 2;
                     break;
                 }
             }
@@ -830,11 +826,11 @@ namespace BranoTec
             {
                 if (Tools.IsFaceOnPlane(facept, new GeometricPlane(mycs)))
                 {
-                    flag = 1;
+                    planeSide = 1;
                     break;
                 }
             }
-            return flag;
+            return planeSide;
         }
         #endregion
     }

@@ -557,7 +557,7 @@ namespace BranoTec
                 // Margins are in drawing units: a 120 dimension band, a 3 border and a 300 extra
                 // width are added around each part.
                 interpreterManager.DimensionAreaThickness = 120.0;
-                interpreterManager.BorderAreThickness = 3.0;
+                interpreterManager.BorderAreaThickness = 3.0;
                 interpreterManager.ExtraAreaWidth = 300.0;
                 interpreterManager.FontSize = ViewFontSize;
                 List<ViewScanType> items = new List<ViewScanType>();

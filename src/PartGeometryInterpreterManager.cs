@@ -33,7 +33,7 @@ namespace BranoTec
 
         #region Properties
 
-        public double BorderAreThickness
+        public double BorderAreaThickness
         {
             set { mBorderAreaThickness = value; }
         }
@@ -97,7 +97,7 @@ namespace BranoTec
         public void CountGoverningArea()
         {
             mGoverningArea = GetGoverningArea();
-            RecalculateFonts(mExtraAreaWidth);
+            WidenGoverningArea(mExtraAreaWidth);
         }
 
         /// <summary>
@@ -140,7 +140,7 @@ namespace BranoTec
 
         public void PrepareGeometries()
         {
-            CreatePartGesometries();
+            CreatePartGeometries();
         }
         #endregion
 
@@ -148,7 +148,7 @@ namespace BranoTec
         /// <summary>
         /// Only widens the area by the given amount; fonts are not touched.
         /// </summary>
-        private void RecalculateFonts(double width)
+        private void WidenGoverningArea(double width)
         {
             mGoverningArea.Width += width;   
         }
@@ -174,7 +174,7 @@ namespace BranoTec
             return new AreaSize(governingWidth,governingHeight);
         }
 
-        private void CreatePartGesometries()
+        private void CreatePartGeometries()
         {
             foreach(PartGeometryInterpreter partGeometryInterpreter in mPartGeometryInterpreters)
                 partGeometryInterpreter.Prepare();

@@ -26,21 +26,21 @@ namespace BranoTec
 		/// </summary>
 		List<KeyValuePair<ViewScanType, List<ArrayList>>> beamEndShapeLocation;
 
-		List<KeyValuePair<ViewScanType, List<ArrayList>>> trimmingsExportShapes;
+		List<KeyValuePair<ViewScanType, List<ArrayList>>> beginTrimmingsExportShapes;
 
-		List<KeyValuePair<ViewScanType, List<ArrayList>>> trimmingsExportShapes2;
+		List<KeyValuePair<ViewScanType, List<ArrayList>>> endTrimmingsExportShapes;
 
 		// Pens
-		Pen sawAngleLinePen;
+		Pen bevelAnglePen;
 		Pen partShapePen;
 		Pen downPen;
-		Pen sawCutDimensionPen2;
+		Pen hatchedLinePen;
 		Pen dimensionLinePen;
 		Pen topFacePen;
-		Pen hatchFillShape;
+		Pen dashedLinePen;
 		Pen hiddenLinePenShape;
 		Pen upPen;
-		Pen readonlySawAnglePen;
+		Pen sawAnglePen;
 		Pen textPen;
 		Font textFont;
 
@@ -60,7 +60,7 @@ namespace BranoTec
 		double maxHeightOfPartArea;
 		double minHeightOfPartArea;
 
-		List<KeyValuePair<ViewScanType, List<Notch>>> beggingNotches;
+		List<KeyValuePair<ViewScanType, List<Notch>>> beginNotches;
 		List<KeyValuePair<ViewScanType, List<Notch>>> endNotches;
 		List<KeyValuePair<ViewScanType, List<Notch>>> insideNotches;
 
@@ -93,8 +93,8 @@ namespace BranoTec
 		string savedImageFileName;
 
 		SawAndBevelProperties sawAndBevelProperties;
-		List<double> zCoords;
-		List<double> zCoords2;
+		List<double> beginZCoords;
+		List<double> endZCoords;
 		double longestOperationAtStartPart;
 		double longestOperationAtEndPart;
 		List<LineSegment> separateLines;
@@ -134,17 +134,17 @@ namespace BranoTec
 		/// </summary>
 		int pictureHeight, pictureWidth;
 
-		double propertionFactor;
+		double proportionFactor;
 		#endregion
 
 		#region //constructor	
 		public PictureGenerator(Part mainPart, SawAndBevelProperties sawBevelProperties)
 		{
-			trimmingsExportShapes = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
-			trimmingsExportShapes2 = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
+			beginTrimmingsExportShapes = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
+			endTrimmingsExportShapes = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
 			beamBeginShapeLocation = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
 			beamEndShapeLocation = new List<KeyValuePair<ViewScanType, List<ArrayList>>>();
-			beggingNotches = new List<KeyValuePair<ViewScanType, List<Notch>>>();
+			beginNotches = new List<KeyValuePair<ViewScanType, List<Notch>>>();
 			endNotches = new List<KeyValuePair<ViewScanType, List<Notch>>>();
 			insideNotches = new List<KeyValuePair<ViewScanType, List<Notch>>>();
 			shapeDimensions = new List<KeyValuePair<ViewScanType, List<EdgeDimension>>>();
@@ -157,12 +157,12 @@ namespace BranoTec
 			PictureHeight = 100;
 			NumberOfDecimals = 2;
 			DistanceBetweenBeginEndShapes = 10;
-			propertionFactorY = 1;
+			ProportionFactorY = 1;
 
 			pictureRequests = new List<PictureProperty>();
 
-			zCoords = new List<double>();
-			zCoords2 = new List<double>();
+			beginZCoords = new List<double>();
+			endZCoords = new List<double>();
 
 			exportPointsRectangle = new AABB();
 			limbAreaAbove = new AABB();
@@ -271,10 +271,10 @@ namespace BranoTec
 		/// <summary>
 		/// Proportion between two organization of shapes, when they stack above other around X axis.
 		/// </summary>		
-		public double propertionFactorY
+		public double ProportionFactorY
 		{
-			get { return propertionFactor; }
-			set { propertionFactor = value; }
+			get { return proportionFactor; }
+			set { proportionFactor = value; }
 		}
 
 		/// <summary>
@@ -298,7 +298,7 @@ namespace BranoTec
 		public int TextFontSize
 		{
 			// Setting the size replaces textFont. Pens keep their settings.
-			set { CheckPenAndFontNessesity(value); }
+			set { SetTextFontHeight(value); }
 		}
 		#endregion
 
@@ -337,7 +337,7 @@ namespace BranoTec
 		/// <summary>
 		/// Gets the profile width/height depending on current scan direction.
 		/// </summary>
-		double GetProfileWidthHeight
+		double ProfileWidthOrHeight
 		{
 			get
 			{
@@ -373,7 +373,7 @@ namespace BranoTec
 			pictureRequests.Add(request);
 		}
 
-		public Solid GetActuallSolidMainPart(Solid.SolidCreationTypeEnum solidType = Solid.SolidCreationTypeEnum.FITTED)
+		public Solid GetActualSolidMainPart(Solid.SolidCreationTypeEnum solidType = Solid.SolidCreationTypeEnum.FITTED)
 		{
 			this.sw.Restart();
 			mainPartActualSolid = mainPart.GetSolid(solidType);
@@ -408,7 +408,7 @@ namespace BranoTec
 				this.viewScanType = viewScanType;
 				this.sidesToRepresent = sidesToRepresent;
 
-				this.CheckPenAndFontNessesity(textFontHeight);
+				this.SetTextFontHeight(textFontHeight);
 
 				// Reset runs after the new GraphicInterpreter is created, because it calls Reset
 				// on it.
@@ -437,13 +437,13 @@ namespace BranoTec
 				sp.Begin(view1);
 				PartDimensions.GetInstance().Initialize(new AABB(this.mainPartActualSolid.MinimumPoint, this.mainPartActualSolid.MaximumPoint), this.graphicInterpreter, this.dimensionShapeParameters);
 				CreateShapeDimensions(viewScanType);
-				PartDimensions.GetInstance().DimensinAreaAbove = limbAreaAbove;
-				PartDimensions.GetInstance().DimensinAreaBelow = limbAreaBelow;
+				PartDimensions.GetInstance().DimensionAreaAbove = limbAreaAbove;
+				PartDimensions.GetInstance().DimensionAreaBelow = limbAreaBelow;
 				PartDimensions.GetInstance().TextHeight = textFontHeight;
 				sp.End();
 				// The height limits must be known before the angle attributes, which read them in
 				// the bottom view.
-				AdjourDifferentHeightAreasToMatchExportHeight();
+				AdjustDifferentHeightAreasToMatchExportHeight();
 				AssignAngleAttributes(this.viewScanType);
 				DrawNotches(sidesToRepresent);
 				DrawExportShape(this.sidesToRepresent);
@@ -467,13 +467,13 @@ namespace BranoTec
 		/// </summary>
 		public void Reset()
 		{
-			trimmingsExportShapes.Clear();
-			trimmingsExportShapes2.Clear();
+			beginTrimmingsExportShapes.Clear();
+			endTrimmingsExportShapes.Clear();
 			beamBeginShapeLocation.Clear();
 			beamEndShapeLocation.Clear();
 			shapeDimensions.Clear();
 			separateLines.Clear();
-			beggingNotches.Clear();
+			beginNotches.Clear();
 			endNotches.Clear();
 			insideNotches.Clear();
 			this.imageFilePath = string.Empty;
@@ -512,18 +512,18 @@ namespace BranoTec
 				LineSegment theLine = new LineSegment();
 				Point theBeginLinePoint = new Point();
 				Point theEndLinePoint = new Point();
-				double lenghtDifference = 0;
+				double lengthDifference = 0;
 				double deltaX = 0;
 
-				foreach (KeyValuePair<ViewScanType, List<ArrayList>> tempShapes in beamBeginShapeLocation)
+				foreach (KeyValuePair<ViewScanType, List<ArrayList>> viewShapes in beamBeginShapeLocation)
 				{
-					if (tempShapes.Key == whichToMove && tempShapes.Value.Count > 0)
+					if (viewShapes.Key == whichToMove && viewShapes.Value.Count > 0)
 					{
-						AABB actualShapeBBox = Tools.GetBoundingBoxOfShapes(tempShapes.Value);
+						AABB actualShapeBBox = Tools.GetBoundingBoxOfShapes(viewShapes.Value);
 						//calculate temp correction vector
 						Vector correctionVector = new Vector(-actualShapeBBox.MinPoint.X, 0, 0);
 
-						foreach (ArrayList shape in tempShapes.Value)
+						foreach (ArrayList shape in viewShapes.Value)
 						{
 							Tools.MovePointsByVector(shape, correctionVector);
 						}
@@ -531,9 +531,9 @@ namespace BranoTec
 						// is their right edge, where the first separating line goes.
 						deltaX = actualShapeBBox.MaxPoint.X + correctionVector.X;
 
-						theBeginLinePoint = new Point(deltaX + lenghtDifference, actualShapeBBox.MaxPoint.Y, 0);
-						theEndLinePoint = new Point(deltaX + lenghtDifference, actualShapeBBox.MinPoint.Y, 0);
-						deltaX += lenghtDifference;
+						theBeginLinePoint = new Point(deltaX + lengthDifference, actualShapeBBox.MaxPoint.Y, 0);
+						theEndLinePoint = new Point(deltaX + lengthDifference, actualShapeBBox.MinPoint.Y, 0);
+						deltaX += lengthDifference;
 					}
 				}
 
@@ -542,16 +542,16 @@ namespace BranoTec
 				// The end shapes start the separating distance after the begin shapes' right edge.
 				deltaX += distanceBetweenShapes;
 
-				foreach (KeyValuePair<ViewScanType, List<ArrayList>> tempShapes in beamEndShapeLocation)
+				foreach (KeyValuePair<ViewScanType, List<ArrayList>> viewShapes in beamEndShapeLocation)
 				{
-					if (tempShapes.Key == whichToMove && tempShapes.Value.Count > 0)
+					if (viewShapes.Key == whichToMove && viewShapes.Value.Count > 0)
 					{
-						AABB actualShapeBBox = Tools.GetBoundingBoxOfShapes(tempShapes.Value);
+						AABB actualShapeBBox = Tools.GetBoundingBoxOfShapes(viewShapes.Value);
 
 						//calculate temp correction vector
 						Vector correctionVector = new Vector(deltaX - actualShapeBBox.MinPoint.X, 0, 0);
 
-						foreach (ArrayList shape in tempShapes.Value)
+						foreach (ArrayList shape in viewShapes.Value)
 						{
 							Tools.MovePointsByVector(shape, correctionVector);
 						}
@@ -562,8 +562,8 @@ namespace BranoTec
 					LineSegment lineTemp = this.separateLines[0];
 					// The second separating line is a copy of the first, moved by the separating
 					// distance, so the gap has a line on each side.
-					theBeginLinePoint = new Point(lineTemp.Point1.X + distanceBetweenShapes - lenghtDifference, lineTemp.Point1.Y, 0);
-					theEndLinePoint = new Point(lineTemp.Point2.X + distanceBetweenShapes - lenghtDifference, lineTemp.Point2.Y, 0);
+					theBeginLinePoint = new Point(lineTemp.Point1.X + distanceBetweenShapes - lengthDifference, lineTemp.Point1.Y, 0);
+					theEndLinePoint = new Point(lineTemp.Point2.X + distanceBetweenShapes - lengthDifference, lineTemp.Point2.Y, 0);
 					theLine = new LineSegment(theEndLinePoint, theBeginLinePoint);
 					this.separateLines.Add(theLine);
 				}
@@ -576,19 +576,19 @@ namespace BranoTec
 		private void RefreshResources()
 		{
 			int fontSize = 8;
-			textFont = new Font(ResourceStringTable.LookupString(17449), (float)fontSize);
+			textFont = new Font(ResourceStringTable.LookupString(17449), fontSize);
 			hiddenLinePenShape = new Pen(Color.Black, 1.5f);
 			float[] dashValues = { 5, 2 };
-			hatchFillShape = new Pen(Color.Tan, 1.5f);
-			hatchFillShape.DashPattern = dashValues;
+			dashedLinePen = new Pen(Color.Tan, 1.5f);
+			dashedLinePen.DashPattern = dashValues;
 			partShapePen = new Pen(Color.DimGray, 1.5f);
 			downPen = new Pen(Color.BlanchedAlmond);
 			upPen = new Pen(Color.PapayaWhip);
-			sawCutDimensionPen2 = new Pen(Color.SaddleBrown);
+			hatchedLinePen = new Pen(Color.SaddleBrown);
 			dimensionLinePen = new Pen(Color.CornflowerBlue);
 			topFacePen = new Pen(Color.ForestGreen);
-			readonlySawAnglePen = new Pen(Color.CornflowerBlue);
-			sawAngleLinePen = new Pen(Color.MediumPurple);
+			sawAnglePen = new Pen(Color.CornflowerBlue);
+			bevelAnglePen = new Pen(Color.MediumPurple);
 			textPen = new Pen(Color.Black);
 		}
 
@@ -629,14 +629,14 @@ namespace BranoTec
 			}
 			// Find returns a default pair when no shape list matches the scan type. Its Value is
 			// then null.
-			KeyValuePair<ViewScanType, List<ArrayList>> tempShapes = shapeLocation.Find(delegate(KeyValuePair<ViewScanType, List<ArrayList>> shape) { return shape.Key == viewScanType; });
-			exportPointsRectangle = Tools.GetBoundingBoxOfShapes(tempShapes.Value);
+			KeyValuePair<ViewScanType, List<ArrayList>> viewShapes = shapeLocation.Find(delegate(KeyValuePair<ViewScanType, List<ArrayList>> shape) { return shape.Key == viewScanType; });
+			exportPointsRectangle = Tools.GetBoundingBoxOfShapes(viewShapes.Value);
 		}
 
 		/// <summary>
 		/// Finds the notches of the part at begin and end in the given scan direction.
 		/// </summary>
-		private void trace(ViewScanType viewScanType)
+		private void FindNotches(ViewScanType viewScanType)
 		{
 			if (mainPart != null)
 			{
@@ -665,19 +665,19 @@ namespace BranoTec
 				double sectionZ = 0;
 				double firstZ = 0;
 				double lastZ = 0;
-				// zCoords is filled by CalculateTrimmingShape for the begin side.
+				// beginZCoords is filled by CalculateTrimmingShape for the begin side.
 				// CreateTrimmingsShapes must therefore run before this method, as CreateBeamShape
 				// does. Fewer than two values means there is no top and bottom section to compare,
 				// so no notches are recorded.
-				if (zCoords.Count < 2)
+				if (beginZCoords.Count < 2)
 				{
 					sp.End();
 					return;
 				}
-				// zCoords is sorted descending, so firstZ is the highest section and lastZ the
+				// beginZCoords is sorted descending, so firstZ is the highest section and lastZ the
 				// lowest.
-				firstZ = zCoords[0];
-				lastZ = zCoords[zCoords.Count - 1];
+				firstZ = beginZCoords[0];
+				lastZ = beginZCoords[beginZCoords.Count - 1];
 				firstBeginPoint = new Point(0, 0, firstZ);
 				firstMidPoint = new Point(1, 0, firstZ);
 				firstEndPoint = new Point(0, 1, firstZ);
@@ -875,12 +875,12 @@ namespace BranoTec
 																// At the begin side the part below the cut line is
 																// kept, and at the end side the part above it. This
 																// follows the flag passed to
-																// ResetPolygonValuesUntillMostLeftBoundary.
-																shapeBool = ResetPolygonValuesUntillMostLeftBoundary(shapeBool, new LineSegment(collidingLine[0], collidingLine[1]), true);
+																// ResetPolygonValuesUntilMostLeftBoundary.
+																shapeBool = ResetPolygonValuesUntilMostLeftBoundary(shapeBool, new LineSegment(collidingLine[0], collidingLine[1]), true);
 															}
 															else if (boolOnAxisPosition == ObjectAxialPositionInPartType.AtEnd)
 															{
-																shapeBool = ResetPolygonValuesUntillMostLeftBoundary(shapeBool, new LineSegment(collidingLine[0], collidingLine[1]), false);
+																shapeBool = ResetPolygonValuesUntilMostLeftBoundary(shapeBool, new LineSegment(collidingLine[0], collidingLine[1]), false);
 															}
 														}
 													}
@@ -910,12 +910,12 @@ namespace BranoTec
 
 									toRemove.Sort(forPointsComparison);//sort point by distance in a specific vector direction
 
-									AABB helperTemp = Tools.GetBoundingBoxOfShape(shapeBool);
+									AABB notchBox = Tools.GetBoundingBoxOfShape(shapeBool);
 									// Notch width and height come from the bounding box of the
 									// final, possibly clipped, shape. They do not come from the
 									// raw boolean section.
-									validatedBoolean.NotchWidth = Math.Abs(helperTemp.MaxPoint.X - helperTemp.MinPoint.X);
-									validatedBoolean.NotchHeight = Math.Abs(helperTemp.MaxPoint.Y - helperTemp.MinPoint.Y);
+									validatedBoolean.NotchWidth = Math.Abs(notchBox.MaxPoint.X - notchBox.MinPoint.X);
+									validatedBoolean.NotchHeight = Math.Abs(notchBox.MaxPoint.Y - notchBox.MinPoint.Y);
 
 									if (boolOnAxisPosition == ObjectAxialPositionInPartType.AtBegin)
 									{
@@ -943,7 +943,7 @@ namespace BranoTec
 
 				// Reset clears the lists before each picture, so each call adds the one entry of
 				// its scan type, and lookups use Find or FindAll on the key.
-				beggingNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, forBegin));
+				beginNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, forBegin));
 				endNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, forEnd));
 				insideNotches.Add(new KeyValuePair<ViewScanType, List<Notch>>(viewScanType, inside));
 			}
@@ -978,8 +978,8 @@ namespace BranoTec
 				}
 				KeyValuePair<ViewScanType, List<ArrayList>> beginPair = new KeyValuePair<ViewScanType, List<ArrayList>>(scanType, beginShapes);
 				KeyValuePair<ViewScanType, List<ArrayList>> endPair = new KeyValuePair<ViewScanType, List<ArrayList>>(scanType, endShapes);
-				trimmingsExportShapes.Add(beginPair);
-				trimmingsExportShapes2.Add(endPair);
+				beginTrimmingsExportShapes.Add(beginPair);
+				endTrimmingsExportShapes.Add(endPair);
 			}
 		}
 
@@ -1013,7 +1013,7 @@ namespace BranoTec
 
 			//get shape loops as a the first step of angled shape calculation
 			ArrayList extractedShapes = new ArrayList();
-			Tools.GetShapesWithoutOpenings(Tools.IntersectAllFaces(GetActuallSolidMainPart(), beginPoint, midPoint, endPoint), ref extractedShapes);
+			Tools.GetShapesWithoutOpenings(Tools.IntersectAllFaces(GetActualSolidMainPart(), beginPoint, midPoint, endPoint), ref extractedShapes);
 
 			foreach (Object shape in extractedShapes)
 			{
@@ -1050,10 +1050,10 @@ namespace BranoTec
 			foreach (KeyValuePair<ViewScanType, List<EdgeDimension>> value in keyPairList)
 			{
 				List<EdgeDimension> edgeList = new List<EdgeDimension>();
-				foreach (EdgeDimension dimansion in value.Value)
+				foreach (EdgeDimension edgeDimension in value.Value)
 				{
-					if (dimansion.EdgeAtPartSide == sideToMove)
-						edgeList.Add(dimansion);
+					if (edgeDimension.EdgeAtPartSide == sideToMove)
+						edgeList.Add(edgeDimension);
 				}
 
 				List<EdgeDimension> highestEdges = new List<EdgeDimension>();
@@ -1061,12 +1061,12 @@ namespace BranoTec
 				// level are dimensioned.
 				double minX = double.MinValue;
 
-				foreach (EdgeDimension dimansion in edgeList)
+				foreach (EdgeDimension edgeDimension in edgeList)
 				{
-					if (dimansion.PartEdge != null && dimansion.PartEdge.EdgeSegment != null)
+					if (edgeDimension.PartEdge != null && edgeDimension.PartEdge.EdgeSegment != null)
 					{
-						double edgePoint1 = dimansion.PartEdge.EdgeSegment.Point1.Z;
-						double edgePoint2 = dimansion.PartEdge.EdgeSegment.Point2.Z;
+						double edgePoint1 = edgeDimension.PartEdge.EdgeSegment.Point1.Z;
+						double edgePoint2 = edgeDimension.PartEdge.EdgeSegment.Point2.Z;
 						if (Compare.GT(edgePoint1, minX))
 							minX = edgePoint1;
 						if (Compare.GT(edgePoint2, minX))
@@ -1074,44 +1074,44 @@ namespace BranoTec
 					}
 				}
 
-				foreach (EdgeDimension dimansion in edgeList)
+				foreach (EdgeDimension edgeDimension in edgeList)
 				{
-					if (dimansion.PartEdge != null && dimansion.PartEdge.EdgeSegment != null)
+					if (edgeDimension.PartEdge != null && edgeDimension.PartEdge.EdgeSegment != null)
 					{
-						double edgePoint1 = dimansion.PartEdge.EdgeSegment.Point1.Z;
-						double edgePoint2 = dimansion.PartEdge.EdgeSegment.Point2.Z;
+						double edgePoint1 = edgeDimension.PartEdge.EdgeSegment.Point1.Z;
+						double edgePoint2 = edgeDimension.PartEdge.EdgeSegment.Point2.Z;
 						// Edges whose higher end equals the maximum are all kept. Several edges on
 						// the same top level each get a dimension.
 						if (Compare.EQ(Math.Max(edgePoint1, edgePoint2), minX))
 						{
-							highestEdges.Add(dimansion);
+							highestEdges.Add(edgeDimension);
 						}
 					}
 				}
 
-				foreach (EdgeDimension dimansion in highestEdges)
+				foreach (EdgeDimension edgeDimension in highestEdges)
 				{
 					ShapeDimensioner dimensioner = new ShapeDimensioner(
 						this.graphicInterpreter)
 					{
 						DimensionParameters = this.dimensionShapeParameters,
-						EdgeAtPartSide = dimansion.EdgeAtPartSide,
-						SawCutStartPoint = dimansion.PartEdge.EdgeSegment.Point2,
-						SawCutEndPoint = dimansion.PartEdge.EdgeSegment.Point1,
-						CutFace = dimansion.EdgeFace,
-						VirtualSawCutStartPoint = dimansion.SawEdge.EdgeSegment.Point2,
-						VirtualSawCutEndPoint = dimansion.SawEdge.EdgeSegment.Point1,
-						DimensionLinePlacing = dimansion.PartEdge.Placing,
+						EdgeAtPartSide = edgeDimension.EdgeAtPartSide,
+						SawCutStartPoint = edgeDimension.PartEdge.EdgeSegment.Point2,
+						SawCutEndPoint = edgeDimension.PartEdge.EdgeSegment.Point1,
+						CutFace = edgeDimension.EdgeFace,
+						VirtualSawCutStartPoint = edgeDimension.SawEdge.EdgeSegment.Point2,
+						VirtualSawCutEndPoint = edgeDimension.SawEdge.EdgeSegment.Point1,
+						DimensionLinePlacing = edgeDimension.PartEdge.Placing,
 						AngleTypeRepresentation = AngleRepresentation,
-						AngleCutRepresentationAttributes = dimansion.AngleCutRepresentationAttributes,
-						DimensionString = dimansion.CutLengthString,
+						AngleCutRepresentationAttributes = edgeDimension.AngleCutRepresentationAttributes,
+						DimensionString = edgeDimension.CutLengthString,
 						PlaceDimensionOnLeftSide = true,
 						Font = textFont,
 						LinePen = dimensionLinePen,
-						HiddenLinePen = hatchFillShape,
-						HatchedLinePen = sawCutDimensionPen2,
-						SawAnglePen = readonlySawAnglePen,
-						BevelAnglePen = sawAngleLinePen,
+						HiddenLinePen = dashedLinePen,
+						HatchedLinePen = hatchedLinePen,
+						SawAnglePen = sawAnglePen,
+						BevelAnglePen = bevelAnglePen,
 						TextPen = textPen,
 						CorrectionVector = correctionVector
 					};
@@ -1144,7 +1144,7 @@ namespace BranoTec
 			List<KeyValuePair<ViewScanType, List<Notch>>> notchesOfView = null;
 			if (partSide == PartSideTypes.Begin)
 			{
-				notchesOfView = beggingNotches.FindAll(delegate(KeyValuePair<ViewScanType, List<Notch>> notches) { return notches.Key == this.viewScanType; });
+				notchesOfView = beginNotches.FindAll(delegate(KeyValuePair<ViewScanType, List<Notch>> notches) { return notches.Key == this.viewScanType; });
 			}
 			else if (partSide == PartSideTypes.End)
 			{
@@ -1274,7 +1274,7 @@ namespace BranoTec
 				ArrayList highestShape = Tools.GetHighestPolygon(shapes);
 				// The text is the profile size for the current view, either height or width. It is
 				// not the measured shape height.
-				DrawShapeWidthDimension(highestShape, partSide, 10, Precision.GetRoundedValueString(GetProfileWidthHeight, PrecisionTypes.Length));
+				DrawShapeWidthDimension(highestShape, partSide, 10, Precision.GetRoundedValueString(ProfileWidthOrHeight, PrecisionTypes.Length));
 			}
 		}
 
@@ -1401,7 +1401,7 @@ namespace BranoTec
 		/// <summary>
 		/// Draws the sloped edges between shapes.
 		/// </summary>
-		private void DrawTheDividersOfshapes(List<ArrayList> shapes, PartSideTypes sidesToRepresent, ViewScanType viewScanTypeTemp, int width, int height, Pen pen, Vector correctionVector)
+		private void DrawTheDividersOfShapes(List<ArrayList> shapes, PartSideTypes sidesToRepresent, ViewScanType scanType, int width, int height, Pen pen, Vector correctionVector)
 		{
 			double limitX = double.MaxValue;
 			if (sidesToRepresent == PartSideTypes.End)
@@ -1461,7 +1461,7 @@ namespace BranoTec
 		{
 			if (partSideType == PartSideTypes.Begin || partSideType == PartSideTypes.BeginAndEnd)
 			{
-				DrawNotchShapes(beggingNotches, partSideType, viewScanType, new Vector());
+				DrawNotchShapes(beginNotches, partSideType, viewScanType, new Vector());
 			}
 			if (partSideType == PartSideTypes.End || partSideType == PartSideTypes.BeginAndEnd)
 			{
@@ -1539,7 +1539,7 @@ namespace BranoTec
 			}
 		}
 
-		void DrawAllShapes(List<KeyValuePair<ViewScanType, List<ArrayList>>> shapeAllList, PartSideTypes sidesToRepresent, ViewScanType viewScanTypeTemp, Vector correctionVector)
+		void DrawAllShapes(List<KeyValuePair<ViewScanType, List<ArrayList>>> shapeAllList, PartSideTypes sidesToRepresent, ViewScanType scanType, Vector correctionVector)
 		{
 			if (shapeAllList == null || shapeAllList.Count <= 0)
 			{
@@ -1547,7 +1547,7 @@ namespace BranoTec
 			}
 			foreach (KeyValuePair<ViewScanType, List<ArrayList>> shapePairs in shapeAllList)
 			{
-				if (shapePairs.Key != viewScanTypeTemp)
+				if (shapePairs.Key != scanType)
 					continue;
 				if (shapePairs.Value.Count <= 0)
 					continue;
@@ -1565,7 +1565,7 @@ namespace BranoTec
 							hatchStyCurr = HatchStyle.ForwardDiagonal;
 						}
 
-						DrawHatchFillPolygonShape(shapePairs.Value[0], PictureWidth, PictureHeight, downPen, sawCutDimensionPen2, hatchStyCurr, correctionVector);
+						DrawHatchFillPolygonShape(shapePairs.Value[0], PictureWidth, PictureHeight, downPen, hatchedLinePen, hatchStyCurr, correctionVector);
 					}
 					else
 					{
@@ -1587,7 +1587,7 @@ namespace BranoTec
 				DrawPolygonFilledShape(shapePairs.Value[0], PictureWidth, PictureHeight, downPen, correctionVector);
 				DrawAPolygon(shapePairs.Value[0], PictureWidth, PictureHeight, hiddenLinePenShape, correctionVector);
 
-				DrawTheDividersOfshapes(shapePairs.Value, sidesToRepresent, viewScanTypeTemp, PictureWidth, PictureHeight, hatchFillShape, correctionVector);
+				DrawTheDividersOfShapes(shapePairs.Value, sidesToRepresent, scanType, PictureWidth, PictureHeight, dashedLinePen, correctionVector);
 			}
 		}
 
@@ -1715,7 +1715,7 @@ namespace BranoTec
 		/// </summary>
 		/// <param name="representationAngle"></param>
 		/// <returns></returns>
-		private double GetAngleDependingOnAngleRepresntation(double representationAngle)
+		private double GetAngleDependingOnAngleRepresentation(double representationAngle)
 		{
 			//angle depending on current view 
 			double returnValue = representationAngle;
@@ -1759,7 +1759,7 @@ namespace BranoTec
 					continue;
 				DimensionedSegment dimensionedSegment = new DimensionedSegment();
 				dimensionedSegment.EdgeSegment = edge;
-				dimensionedSegment.ConcidentalPartViewSides.Add(ViewScanType.Top);
+				dimensionedSegment.CoincidentalPartViewSides.Add(ViewScanType.Top);
 				Tools.SetCoincidentalSidesAttributesToEdge(edge, mainPart, ref dimensionedSegment);
 				Tools.CorrectEdgePointsOrder(ref dimensionedSegment, partSide);
 				EdgeDimension edgeDimension = new EdgeDimension(partSide, NumberOfDecimals);
@@ -1812,24 +1812,24 @@ namespace BranoTec
 			List<double> zValues = GetZCoordsOfOuterShape(scanType, partSide);
 			if (partSide == PartSideTypes.Begin)
 			{
-				zCoords = zValues;
+				beginZCoords = zValues;
 			}
 			else if (partSide == PartSideTypes.End)
 			{
-				zCoords2 = zValues;
+				endZCoords = zValues;
 			}
 			Point beginPoint = null;
 			Point midPoint = null;
 			Point endPoint = null;
-			GetActuallSolidMainPart();
+			GetActualSolidMainPart();
 
-			foreach (double zValuesTemp in zValues)
+			foreach (double zValue in zValues)
 			{
 				// Each section plane runs along X through the part's Y range at a fixed Z, so it
 				// is parallel to the view plane.
-				beginPoint = new Point(0, mainPartActualSolid.MinimumPoint.Y, zValuesTemp);
-				midPoint = new Point(100, mainPartActualSolid.MinimumPoint.Y, zValuesTemp);
-				endPoint = new Point(100, mainPartActualSolid.MaximumPoint.Y, zValuesTemp);
+				beginPoint = new Point(0, mainPartActualSolid.MinimumPoint.Y, zValue);
+				midPoint = new Point(100, mainPartActualSolid.MinimumPoint.Y, zValue);
+				endPoint = new Point(100, mainPartActualSolid.MaximumPoint.Y, zValue);
 
 				List<List<Point>> shapePart = TransformShapeToFaceLoops(beginPoint, midPoint, endPoint);
 				if (shapePart != null)
@@ -1845,7 +1845,7 @@ namespace BranoTec
 			return listOfShapes;
 		}
 
-		private ArrayList ResetPolygonValuesUntillMostLeftBoundary(ArrayList shape, LineSegment edgeLine, bool measureBegin)
+		private ArrayList ResetPolygonValuesUntilMostLeftBoundary(ArrayList shape, LineSegment edgeLine, bool measureBegin)
 		{
 			ArrayList ret = new ArrayList();
 			if (shape != null && edgeLine != null)
@@ -1915,7 +1915,7 @@ namespace BranoTec
 			CoordinateSystem profileCoordSystem = PartGeometry.GetViewCoordSystem(ViewScanType.Profile, mainPart, out isNegativeMirroring);
 			SetPlane sp = new SetPlane(new Model());
 			sp.Begin(profileCoordSystem);
-			GetActuallSolidMainPart();
+			GetActualSolidMainPart();
 			double sectionZ = 0;
 			if (partSide == PartSideTypes.Begin)
 			{
@@ -1954,7 +1954,7 @@ namespace BranoTec
 			// exactly on a boundary face would give no loop or a degenerate one. For example, with
 			// a solid running from Z -500 to 500, the outer sections are taken at -499.74 and
 			// 499.74.
-			double h1 = 0.26;
+			double sectionInset = 0.26;
 			List<List<Point>> notchFaces = GetAllPartFacesWithNotchesCutByBooleans(partSide);
 			List<Notch> listOfBooleans = ListBooleanParts(partSide, this.mainPart, partGeometry.Solid);
 			List<Point> sortedPoints = Tools.GetSortedPointsFromFacesWithUniqueCoordZ(notchFaces);
@@ -1967,9 +1967,9 @@ namespace BranoTec
 				// A point on the top or bottom face of the bounding box is pulled inward by the
 				// same 0.26. Its section then cuts through material instead of grazing the face.
 				if (Compare.EQ(zCoord, lastPointZ))
-					zCoord -= h1;
+					zCoord -= sectionInset;
 				if (Compare.EQ(zCoord, firstPointZ))
-					zCoord += h1;
+					zCoord += sectionInset;
 
 				foreach (Notch booleanPart in listOfBooleans)
 				{
@@ -1996,11 +1996,11 @@ namespace BranoTec
 										// above it, which moves the section 0.26 down.
 										if (Compare.LT(tempSolid.MinimumPoint.Z, p.Z) && Compare.EQ(tempSolid.MaximumPoint.Z, p.Z))
 										{
-											zCoord += h1;
+											zCoord += sectionInset;
 										}
 										if (Compare.GT(tempSolid.MaximumPoint.Z, p.Z) && Compare.EQ(tempSolid.MinimumPoint.Z, p.Z))
 										{
-											zCoord -= h1;
+											zCoord -= sectionInset;
 										}
 									}
 								}
@@ -2011,13 +2011,13 @@ namespace BranoTec
 				ret.Add(zCoord);
 			}
 			// Both near-boundary sections are always added once, even when no face point produced
-			// them. This guarantees at least two Z values, which trace needs.
-			if (!ret.Contains(lastPointZ - h1))
-				ret.Add(lastPointZ - h1);
-			if (!ret.Contains(firstPointZ + h1))
-				ret.Add(firstPointZ + h1);
+			// them. This guarantees at least two Z values, which FindNotches needs.
+			if (!ret.Contains(lastPointZ - sectionInset))
+				ret.Add(lastPointZ - sectionInset);
+			if (!ret.Contains(firstPointZ + sectionInset))
+				ret.Add(firstPointZ + sectionInset);
 			// The list ends up in descending Z, so the first element is the top section and the
-			// last is the bottom one. Both trace and the begin/end shape stacking depend on this
+			// last is the bottom one. Both FindNotches and the begin/end shape stacking depend on this
 			// order.
 			ret.Sort();
 			ret.Reverse();
@@ -2255,10 +2255,10 @@ namespace BranoTec
 		}
 
 		/// <summary>
-		/// Adjournes this.maxHeightOfPartArea, this.minHeightOfPartArea
+		/// Adjusts this.maxHeightOfPartArea, this.minHeightOfPartArea
 		/// to match the heights of shapes.
 		/// </summary>
-		private void AdjourDifferentHeightAreasToMatchExportHeight()
+		private void AdjustDifferentHeightAreasToMatchExportHeight()
 		{
 			if (viewScanType == ViewScanType.Profile)
 			{
@@ -2416,15 +2416,15 @@ namespace BranoTec
 				return;
 			}
 			SawAndBevelProperties.SawAndBevelPropertiesOnSide sideProperties = sawAndBevelProperties.GetPropertiesFromSide(edgeDimension.EdgeAtPartSide);
-			GeometryCutTypes cutType = Tools.GetGeometryCutTypes(Tools.GetSidesCoincidentialWithCutXXX(viewScanType, minHeightOfPartArea, maxHeightOfPartArea, edgeDimension.PartEdge.EdgeSegment), viewScanType);
+			GeometryCutTypes cutType = Tools.GetGeometryCutTypes(Tools.GetSidesCoincidentalWithCut(viewScanType, minHeightOfPartArea, maxHeightOfPartArea, edgeDimension.PartEdge.EdgeSegment), viewScanType);
 			AngleCutRepresentationAttribute attribute;
 			if (sideProperties.HasSawCutToForegroundSide())
 			{
 				if (cutType == GeometryCutTypes.CutThrough || cutType == GeometryCutTypes.CutToUpSide)
 				{
 					attribute = new AngleCutRepresentationAttribute();
-					attribute.AngleValue = GetAngleDependingOnAngleRepresntation(sideProperties.TopSaw1);
-					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
+					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw1);
+					attribute.AngleRepresentationType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
 			}
@@ -2433,8 +2433,8 @@ namespace BranoTec
 				if (cutType == GeometryCutTypes.CutThrough || cutType == GeometryCutTypes.CutToDownSide)
 				{
 					attribute = new AngleCutRepresentationAttribute();
-					attribute.AngleValue = GetAngleDependingOnAngleRepresntation(sideProperties.TopSaw2);
-					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
+					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw2);
+					attribute.AngleRepresentationType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
 			}
@@ -2477,7 +2477,7 @@ namespace BranoTec
 					inclinationMark = BevelInclinationMarkType.Up;
 				}
 			}
-			attribute.AngleRepresentaionType = SawCutRepresentationType.BevelCut;
+			attribute.AngleRepresentationType = SawCutRepresentationType.BevelCut;
 			attribute.AngleValue = bevelAngle;
 			attribute.BevelInclinationMarkType = inclinationMark;
 			edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
@@ -2502,7 +2502,7 @@ namespace BranoTec
 			}
 			if (edgeDimension.EdgeAtPartSide == PartSideTypes.Begin)
 			{
-				KeyValuePair<ViewScanType, List<Notch>> notches = beggingNotches.Find(delegate(KeyValuePair<ViewScanType, List<Notch>> pair) { return pair.Key == this.viewScanType; });
+				KeyValuePair<ViewScanType, List<Notch>> notches = beginNotches.Find(delegate(KeyValuePair<ViewScanType, List<Notch>> pair) { return pair.Key == this.viewScanType; });
 				if (notches.Value == null)
 				{
 					return;
@@ -2540,15 +2540,15 @@ namespace BranoTec
 				return;
 			}
 			SawAndBevelProperties.SawAndBevelPropertiesOnSide sideProperties = sawAndBevelProperties.GetPropertiesFromSide(edgeDimension.EdgeAtPartSide);
-			GeometryCutTypes cutType = Tools.GetGeometryCutTypes(edgeDimension.PartEdge.ConcidentalPartViewSides, viewScanType);
+			GeometryCutTypes cutType = Tools.GetGeometryCutTypes(edgeDimension.PartEdge.CoincidentalPartViewSides, viewScanType);
 			AngleCutRepresentationAttribute attribute;
 			if (sideProperties.HasSawCutToBackgroundSide())
 			{
 				if (cutType == GeometryCutTypes.CutThrough || cutType == GeometryCutTypes.CutToUpSide)
 				{
 					attribute = new AngleCutRepresentationAttribute();
-					attribute.AngleValue = GetAngleDependingOnAngleRepresntation(sideProperties.TopSaw2);
-					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
+					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw2);
+					attribute.AngleRepresentationType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
 			}
@@ -2557,8 +2557,8 @@ namespace BranoTec
 				if (cutType == GeometryCutTypes.CutThrough || cutType == GeometryCutTypes.CutToDownSide)
 				{
 					attribute = new AngleCutRepresentationAttribute();
-					attribute.AngleValue = GetAngleDependingOnAngleRepresntation(sideProperties.TopSaw1);
-					attribute.AngleRepresentaionType = SawCutRepresentationType.SawCut;
+					attribute.AngleValue = GetAngleDependingOnAngleRepresentation(sideProperties.TopSaw1);
+					attribute.AngleRepresentationType = SawCutRepresentationType.SawCut;
 					edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
 				}
 			}
@@ -2603,7 +2603,7 @@ namespace BranoTec
 					inclinationMark = BevelInclinationMarkType.Down;
 				}
 			}
-			attribute.AngleRepresentaionType = SawCutRepresentationType.BevelCut;
+			attribute.AngleRepresentationType = SawCutRepresentationType.BevelCut;
 			attribute.AngleValue = bevelAngle;
 			attribute.BevelInclinationMarkType = inclinationMark;
 			edgeDimension.AngleCutRepresentationAttributes.Add(attribute);
@@ -2683,7 +2683,7 @@ namespace BranoTec
 			dimension.TextFont = textFont;
 			dimension.TextPen = textPen;
 			dimension.VerticalPlacing = DimlinePlacingType.Auto;
-			dimension.VerticalAutoPreferdPlacing = placing;
+			dimension.VerticalAutoPreferredPlacing = placing;
 			PartDimensions.GetInstance().AddHorizontalDimension(dimension);
 		}
 
@@ -2723,11 +2723,11 @@ namespace BranoTec
 
 		private void CreateBeamShapeOnSide(PartSideTypes partSide)
 		{
-			GetActuallSolidMainPart();
-			List<KeyValuePair<ViewScanType, List<ArrayList>>> sourceShapes = trimmingsExportShapes;
+			GetActualSolidMainPart();
+			List<KeyValuePair<ViewScanType, List<ArrayList>>> sourceShapes = beginTrimmingsExportShapes;
 			if (partSide == PartSideTypes.End)
 			{
-				sourceShapes = trimmingsExportShapes2;
+				sourceShapes = endTrimmingsExportShapes;
 			}
 			foreach (KeyValuePair<ViewScanType, List<ArrayList>> shapePairs in sourceShapes)
 			{
@@ -2836,7 +2836,7 @@ namespace BranoTec
 			double scale = 1;
 			double targetHeight = currentHeight;
 			List<KeyValuePair<ViewScanType, List<ArrayList>>> shapeLocation = beamBeginShapeLocation;
-			List<KeyValuePair<ViewScanType, List<Notch>>> notchesLocation = beggingNotches;
+			List<KeyValuePair<ViewScanType, List<Notch>>> notchesLocation = beginNotches;
 			if (partSide == PartSideTypes.End)
 			{
 				shapeLocation = beamEndShapeLocation;
@@ -2896,10 +2896,10 @@ namespace BranoTec
 			{
 				return;
 			}
-			// The order matters. Trimming shapes fill zCoords, trace reads them, beam shapes clip
+			// The order matters. Trimming shapes fill beginZCoords, FindNotches reads them, beam shapes clip
 			// the trimming shapes, and the area polygons need the beam shapes.
 			CreateTrimmingsShapes(viewScanType);
-			trace(viewScanType);
+			FindNotches(viewScanType);
 			CreateBeamShapes();
 			AddShapeAreaPolygons(viewScanType, sidesToRepresent);
 		}
@@ -2926,11 +2926,10 @@ namespace BranoTec
 		/// Changes the size of the font used to draw texts.
 		/// </summary>
 		/// <param name="textFontHeight"></param>
-		private void CheckPenAndFontNessesity(int textFontHeight)
+		private void SetTextFontHeight(int textFontHeight)
 		{
 			// The font is replaced with the given size, keeping its family and style.
-			float count = textFontHeight;
-			textFont = new Font(textFont.FontFamily, count, textFont.Style);
+			textFont = new Font(textFont.FontFamily, textFontHeight, textFont.Style);
 		}
 		#endregion
 	}

@@ -10,7 +10,7 @@ namespace BranoTec
     
     public class ShapeDimensioner
     {
-        private Pen autoParallelAnglePen;
+        private Pen bevelAnglePen;
         private Vector correctionVector;
         private List<Point> cutFace;
         private DimlinePlacingType dimensionLinePlacing;
@@ -76,7 +76,7 @@ namespace BranoTec
         {
             set
             {
-                this.autoParallelAnglePen = value;
+                this.bevelAnglePen = value;
             }
         }
         
@@ -334,14 +334,14 @@ namespace BranoTec
                         // Gage line along the top of the bounding box. With min (0,0) and max
                         // (100,40) it runs from (0,40) to (100,40).
                         Line gageLine = new Line(new Point(box.MinPoint.X, box.MaxPoint.Y), new Point(box.MaxPoint.X, box.MaxPoint.Y));
-                        LineSegment nearestedLine = Tools.GelLineSegmentNearestToTheLine2D(Tools.ConvertShapePointsIntoEdgeLines(new ArrayList(this.cutFace)), gageLine);
+                        LineSegment nearestLine = Tools.GetLineSegmentNearestToTheLine2D(Tools.ConvertShapePointsIntoEdgeLines(new ArrayList(this.cutFace)), gageLine);
                         // When no nearest edge is found, nothing is dimensioned, but angle marks
                         // are still drawn for top and bottom views.
-                        if (nearestedLine != null)
+                        if (nearestLine != null)
                         {
                             List<Point> lp = new List<Point>();
-                            lp.Add(nearestedLine.Point1);
-                            lp.Add(nearestedLine.Point2);
+                            lp.Add(nearestLine.Point1);
+                            lp.Add(nearestLine.Point2);
                             PointsComparer pointsComparer = new PointsComparer(axis);
                             lp.Sort(pointsComparer);
                             lp.Reverse();
@@ -380,7 +380,7 @@ namespace BranoTec
         {
             foreach (AngleCutRepresentationAttribute angleCutRepresentationAttribute in this.AngleCutRepresentationAttributes)
             {
-                switch (angleCutRepresentationAttribute.AngleRepresentaionType)
+                switch (angleCutRepresentationAttribute.AngleRepresentationType)
                 {
                     case (SawCutRepresentationType.SawCut):
                         switch (this.AngleTypeRepresentation)
@@ -432,12 +432,12 @@ namespace BranoTec
                 // edge above Y 0 with the dimension placed on top, the dimension is mirrored below
                 // the X axis. Placement is left to Auto with Bottom preferred, so it does not
                 // clash with the bevel arrows drawn on top.
-                if (((((this.AngleCutRepresentationAttributes != null) && (this.AngleCutRepresentationAttributes.Count > 0)) && (this.AngleCutRepresentationAttributes[0].AngleRepresentaionType == SawCutRepresentationType.BevelCut)) && Compare.GT(this.VirtualSawCutEndPoint.Y, 0)) && (this.verticalPlacing >= 0) && Compare.EQ(this.VirtualSawCutStartPoint.Y, this.VirtualSawCutEndPoint.Y) && (viewType == ViewScanType.Top))
+                if (((((this.AngleCutRepresentationAttributes != null) && (this.AngleCutRepresentationAttributes.Count > 0)) && (this.AngleCutRepresentationAttributes[0].AngleRepresentationType == SawCutRepresentationType.BevelCut)) && Compare.GT(this.VirtualSawCutEndPoint.Y, 0)) && (this.verticalPlacing >= 0) && Compare.EQ(this.VirtualSawCutStartPoint.Y, this.VirtualSawCutEndPoint.Y) && (viewType == ViewScanType.Top))
                 {
                     presentation.StartPoint.Y *= -1;
                     presentation.EndPoint.Y *= -1;
                     presentation.VerticalPlacing = DimlinePlacingType.Auto;
-                    presentation.VerticalAutoPreferdPlacing = DimlinePlacingType.Bottom;
+                    presentation.VerticalAutoPreferredPlacing = DimlinePlacingType.Bottom;
                 }
                 PartDimensions.GetInstance().AddHorizontalDimension(presentation);
             }
@@ -449,7 +449,7 @@ namespace BranoTec
         /// spans 2 * diameter each way. edgePoint2 is not used; the sweep comes only from the
         /// basePoint to edgePoint1 direction.
         /// </summary>
-        private void DrawAuxiliaryArg(Point basePoint, Point edgePoint1, Point edgePoint2, double diameter)
+        private void DrawAuxiliaryArc(Point basePoint, Point edgePoint1, Point edgePoint2, double diameter)
         {
             Vector baseToEdgeVectorSaw = new Vector(edgePoint1 - basePoint);
             Vector horisontalVector = new Vector(1, 0, 0);
@@ -464,7 +464,7 @@ namespace BranoTec
             double angleFromReverseHorisontal = Tools.GetAngleBetween2Vectors(baseToEdgeVectorSaw, new Vector(-1, 0, 0));
             LineSegment firstLineSegment = new LineSegment(basePoint, edgePoint1);
             double startAngle = 0;
-            double temp = 0;
+            double sweepAngle = 0;
             // A segment that is exactly vertical satisfies both tests; the first branch wins. If
             // neither holds, the sweep stays 0 and no arc is visible.
             if (Compare.LE(angleFromReverseHorisontal, 90))
@@ -477,7 +477,7 @@ namespace BranoTec
                 {
                     startAngle = angleFromHorisontal;
                 }
-                temp = angleFromReverseHorisontal;
+                sweepAngle = angleFromReverseHorisontal;
             }
             else if (Compare.LE(angleFromHorisontal, 90))
             {
@@ -489,9 +489,9 @@ namespace BranoTec
                 {
                     startAngle = 0;
                 }
-                temp = angleFromHorisontal;
+                sweepAngle = angleFromHorisontal;
             }
-            this.graphic.DrawArc(this.sawAnglePen, arcRect, startAngle, temp, this.picturePurposes);
+            this.graphic.DrawArc(this.sawAnglePen, arcRect, startAngle, sweepAngle, this.picturePurposes);
         }
         
         /// <summary>
@@ -503,27 +503,27 @@ namespace BranoTec
             if (angleCutRepresentationAttribute != null)
             {
                 Vector angle = new Vector(this.SawCutStartPoint - this.SawCutEndPoint);
-                // For a side other than Start or End, this stays a zero vector. The guide line
+                // For a side other than Begin or End, this stays a zero vector. The guide line
                 // then collapses to a point.
-                Vector exstensionLineVector = new Vector();
-                if (this.EdgeAtPartSide == PartSideTypes.Start)
+                Vector extensionLineVector = new Vector();
+                if (this.EdgeAtPartSide == PartSideTypes.Begin)
                 {
-                    exstensionLineVector = new Vector(1, 0, 0);
+                    extensionLineVector = new Vector(1, 0, 0);
                 }
                 else if (this.EdgeAtPartSide == PartSideTypes.End)
                 {
-                    exstensionLineVector = new Vector(-1, 0, 0);
+                    extensionLineVector = new Vector(-1, 0, 0);
                 }
-                Point groundPoint = this.sawCutEndPoint + (exstensionLineVector.GetNormal() * DimensionParameters.AngleLineExtraLength);
-                this.graphic.DrawLine(this.sawAnglePen, this.sawCutEndPoint + this.correctionVector, (Point) (groundPoint + this.correctionVector), this.picturePurposes);
+                Point groundPoint = this.sawCutEndPoint + (extensionLineVector.GetNormal() * DimensionParameters.AngleLineExtraLength);
+                this.graphic.DrawLine(this.sawAnglePen, this.sawCutEndPoint + this.correctionVector, groundPoint + this.correctionVector, this.picturePurposes);
                 if (DimensionParameters.DrawAngleDot)
                 {
                     Point pointOnX = this.sawCutEndPoint + (angle.GetNormal() * DimensionParameters.AngleLineExtraLength);
                     // Midpoint between the guide line tip and a point the same distance along the
                     // cut. The dot is then moved 30% of the way from there toward the vertex,
                     // which keeps it inside the arc.
-                    Point middleOfAuxiliaryArcLine = (Point) (pointOnX + (new Vector(groundPoint - pointOnX).GetNormal() * (Distance.PointToPoint(groundPoint, pointOnX) * 0.5)));
-                    Point dotCenterPosition = (Point) ((Point) (middleOfAuxiliaryArcLine + (new Vector(this.SawCutEndPoint - middleOfAuxiliaryArcLine).GetNormal() * (Distance.PointToPoint(this.SawCutEndPoint, middleOfAuxiliaryArcLine) * 0.3))) + this.correctionVector);
+                    Point middleOfAuxiliaryArcLine = pointOnX + (new Vector(groundPoint - pointOnX).GetNormal() * (Distance.PointToPoint(groundPoint, pointOnX) * 0.5));
+                    Point dotCenterPosition = middleOfAuxiliaryArcLine + (new Vector(this.SawCutEndPoint - middleOfAuxiliaryArcLine).GetNormal() * (Distance.PointToPoint(this.SawCutEndPoint, middleOfAuxiliaryArcLine) * 0.3)) + this.correctionVector;
                     // The dot diameter is clamped to at least 1 so a zero or negative setting
                     // still leaves a visible dot.
                     int minimalDotDiameterWithPenWidth = 1;
@@ -539,18 +539,18 @@ namespace BranoTec
                 }
                 if (DimensionParameters.DrawAngleArc)
                 {
-                    Point edgePoint = this.sawCutEndPoint + (exstensionLineVector * DimensionParameters.AngleLineExtraLength);
+                    Point edgePoint = this.sawCutEndPoint + (extensionLineVector * DimensionParameters.AngleLineExtraLength);
                     // The arc radius is 90% of the guide line length. With a guide line of 20, the
                     // radius is 18, so the arc stays inside the guide line.
                     double radius = DimensionParameters.AngleLineExtraLength * 0.9;
-                    this.DrawAuxiliaryArg(this.sawCutEndPoint + this.correctionVector, this.SawCutStartPoint + this.correctionVector, edgePoint + this.correctionVector, radius);
+                    this.DrawAuxiliaryArc(this.sawCutEndPoint + this.correctionVector, this.SawCutStartPoint + this.correctionVector, edgePoint + this.correctionVector, radius);
                 }
                 System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
                 sf.LineAlignment = StringAlignment.Center;
                 sf.Alignment = StringAlignment.Center;
                 int verticalAngleValueStringPoint = 0;
                 int horisontalAngleValueStringPoint = 0;
-                if (this.EdgeAtPartSide == PartSideTypes.Start)
+                if (this.EdgeAtPartSide == PartSideTypes.Begin)
                 {
                     // The text goes past the guide line tip by HorizontalTextOffset. Near or Far
                     // alignment makes it grow away from the part.
@@ -586,7 +586,7 @@ namespace BranoTec
                     Point distPoint = sourcePoint + (new Vector(0, 1, 0).GetNormal() * this.verticalPlacing * DimensionParameters.AngleOutsidePartHeight);
                     // GetAngleBetween returns radians, which is what Math.Cos expects.
                     double angle = cutVector.GetAngleBetween(new Vector(distPoint - sourcePoint));
-                    double verticalHeightLenght = 0;
+                    double verticalHeightLength = 0;
                     // The length along the cut is chosen so that its vertical rise equals
                     // AngleOutsidePartHeight. With height 20 and a 60 degree angle to the
                     // vertical, cos is 0.5 and the length is 40.
@@ -595,12 +595,12 @@ namespace BranoTec
                     // and the arrow collapses onto sourcePoint instead of dividing by zero.
                     if (!Compare.EQ(horisontalAngleCorrectionFactor, 0))
                     {
-                        verticalHeightLenght = DimensionParameters.AngleOutsidePartHeight / horisontalAngleCorrectionFactor;
+                        verticalHeightLength = DimensionParameters.AngleOutsidePartHeight / horisontalAngleCorrectionFactor;
                     }
-                    Point insertPoint = sourcePoint + (cutVector.GetNormal() * verticalHeightLenght);
+                    Point insertPoint = sourcePoint + (cutVector.GetNormal() * verticalHeightLength);
                     insertPoint += this.correctionVector;
                     sourcePoint += this.correctionVector;
-                    this.graphic.DrawDoubleFillArrowedCutPlane(this.autoParallelAnglePen, insertPoint, sourcePoint, 2, angleCutRepresentationAttribute.BevelInclinationMarkType, this.picturePurposes);
+                    this.graphic.DrawDoubleFillArrowedCutPlane(this.bevelAnglePen, insertPoint, sourcePoint, 2, angleCutRepresentationAttribute.BevelInclinationMarkType, this.picturePurposes);
                     System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
                     sf.LineAlignment = StringAlignment.Center;
                     sf.Alignment = StringAlignment.Center;
@@ -609,7 +609,7 @@ namespace BranoTec
                     // Fixed offset of 7 between the arrow tip and the angle text. It does not come
                     // from DimensionParameters.
                     int horisontalOffsetDistance = 7;
-                    if (this.EdgeAtPartSide == PartSideTypes.Start)
+                    if (this.EdgeAtPartSide == PartSideTypes.Begin)
                     {
                         horisontalAngleValueStringPoint = Tools.ConvertDoubleToAccurateInteger(insertPoint.X) + horisontalOffsetDistance;
                         sf.Alignment = StringAlignment.Near;
@@ -650,15 +650,15 @@ namespace BranoTec
                     // The guide line points away from the side given by verticalPlacing, toward -Y
                     // when the placing is 1.
                     Point groundPoint2 = this.sawCutStartPoint + (new Vector(0, -1, 0).GetNormal() * this.verticalPlacing * DimensionParameters.AngleLineExtraLength);
-                    this.graphic.DrawLine(this.linePen, this.sawCutStartPoint + this.correctionVector, (Point) (groundPoint2 + this.correctionVector), Tools.PicturePurposeUsageOnlyView);
+                    this.graphic.DrawLine(this.linePen, this.sawCutStartPoint + this.correctionVector, groundPoint2 + this.correctionVector, Tools.PicturePurposeUsageOnlyView);
                     if (DimensionParameters.DrawAngleDot)
                     {
                         Point pointOnX = this.sawCutStartPoint + (new Vector(this.sawCutEndPoint - this.sawCutStartPoint).GetNormal() * DimensionParameters.AngleLineExtraLength);
-                        Point middleOfAuxiliaryArcLine = (Point) (pointOnX + (new Vector(groundPoint2 - pointOnX).GetNormal() * (Distance.PointToPoint(groundPoint2, pointOnX) * 0.5)));
+                        Point middleOfAuxiliaryArcLine = pointOnX + (new Vector(groundPoint2 - pointOnX).GetNormal() * (Distance.PointToPoint(groundPoint2, pointOnX) * 0.5));
                         // This uses the same midpoint construction as the absolute schema, but
                         // moves only 20% toward the vertex, because the guide line here is
                         // vertical.
-                        Point dotCenterPosition = (Point) ((Point) (middleOfAuxiliaryArcLine + (new Vector(this.SawCutStartPoint - middleOfAuxiliaryArcLine).GetNormal() * (Distance.PointToPoint(this.SawCutStartPoint, middleOfAuxiliaryArcLine) * 0.2))) + this.correctionVector);
+                        Point dotCenterPosition = middleOfAuxiliaryArcLine + (new Vector(this.SawCutStartPoint - middleOfAuxiliaryArcLine).GetNormal() * (Distance.PointToPoint(this.SawCutStartPoint, middleOfAuxiliaryArcLine) * 0.2)) + this.correctionVector;
                         int minimalDotDiameterWithPenWidth = 1;
                         int dotDiameter = DimensionParameters.DotDiameter;
                         if (dotDiameter < minimalDotDiameterWithPenWidth)
@@ -674,14 +674,14 @@ namespace BranoTec
                         // edgePoint2 is passed to the arc call but is not used there.
                         Point edgePoint2 = this.sawCutStartPoint + (new Vector(0, -1, 0).GetNormal() * this.verticalPlacing * (DimensionParameters.AngleLineExtraLength * 0.9));
                         double radius = DimensionParameters.AngleLineExtraLength * 0.9;
-                        this.DrawAuxiliaryArg(this.sawCutStartPoint + this.correctionVector, this.sawCutEndPoint + this.correctionVector, edgePoint2 + this.correctionVector, radius);
+                        this.DrawAuxiliaryArc(this.sawCutStartPoint + this.correctionVector, this.sawCutEndPoint + this.correctionVector, edgePoint2 + this.correctionVector, radius);
                     }
                     System.Drawing.StringFormat sf = new System.Drawing.StringFormat();
                     sf.LineAlignment = StringAlignment.Center;
                     sf.Alignment = StringAlignment.Center;
                     int verticalAngleValueStringPoint = 0;
                     int horisontalAngleValueStringPoint = 0;
-                    if (this.EdgeAtPartSide == PartSideTypes.Start)
+                    if (this.EdgeAtPartSide == PartSideTypes.Begin)
                     {
                         horisontalAngleValueStringPoint = Tools.ConvertDoubleToAccurateInteger((this.SawCutStartPoint + this.correctionVector).X) + DimensionParameters.HorizontalTextOffset;
                         sf.Alignment = StringAlignment.Near;
