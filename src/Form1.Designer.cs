@@ -15,16 +15,6 @@ namespace BranoTec
     {
         StructuresExtender structuresExtender;
 
-        #region SECOND NAMES
-        /// <summary>
-        /// The localization under the name the Excel export uses.
-        /// </summary>
-        public pelnovel.CSLocalization PrivoRix
-        {
-            get { return localization; }
-        }
-        #endregion
-
         /// <summary>
         /// The template files matching the pattern, by file name, from the model folder and then the
         /// system folders (advanced option XS_SYSTEM, separated by ';'), each name once.
