@@ -29,12 +29,12 @@ namespace pelnovel
             return CompareTwoPoints2D(p1, p2) && Compare.EQ(p1.Z, p2.Z);
         }
 
-        public static double GetDistanceBeetveenTwoPoints2D(Point p1, Point p2)
+        public static double GetDistanceBetweenTwoPoints2D(Point p1, Point p2)
         {
             return GetVectorLength2D(p2.X - p1.X, p2.Y - p1.Y);
         }
 
-        public static double GetDistanceBeetveenTwoPoints3D(Point p1, Point p2)
+        public static double GetDistanceBetweenTwoPoints3D(Point p1, Point p2)
         {
             return Distance.PointToPoint(p1, p2);
         }
@@ -81,7 +81,7 @@ namespace pelnovel
         /// </summary>
         public static Point GetPointByAngleDistance2D(Point p1, Point p2, double angle)
         {
-            return GetPointByAngleDistance2D(p1, p2, angle, GetDistanceBeetveenTwoPoints2D(p1, p2));
+            return GetPointByAngleDistance2D(p1, p2, angle, GetDistanceBetweenTwoPoints2D(p1, p2));
         }
 
         /// <summary>

@@ -78,7 +78,7 @@ namespace pelnovel
             // The foot of the perpendicular from the centre, and its distance from the centre.
             double t = (center.X - p1.X) * dx + (center.Y - p1.Y) * dy;
             Point foot = new Point(p1.X + dx * t, p1.Y + dy * t, center.Z);
-            double distance = Geo.GetDistanceBeetveenTwoPoints2D(foot, center);
+            double distance = Geo.GetDistanceBetweenTwoPoints2D(foot, center);
             if (Compare.EQ(distance, radius))
             {
                 hits.Add(foot);

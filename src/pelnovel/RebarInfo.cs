@@ -293,7 +293,7 @@ namespace pelnovel
             Vector dirZNormalized = new Vector(centerNormalizedmZ - centerNormalized);
             dirZNormalized.Normalize();
 
-            double XLength = Geo.GetDistanceBeetveenTwoPoints3D(min2D, max2D);
+            double XLength = Geo.GetDistanceBetweenTwoPoints3D(min2D, max2D);
             Point centerLine = Geo.GetCenterPoint3D(min2D, max2D);
             // The first axis guess is a line through the bounding-box centre, spanning the box
             // diagonal both ways. It is then clipped to the planes through the first and last
@@ -307,7 +307,7 @@ namespace pelnovel
             if (interZ1 != null) XZLine.Point1 = interZ1;
             if (interZ2 != null) XZLine.Point2 = interZ2;
 
-            double newXLength = Geo.GetDistanceBeetveenTwoPoints3D(XZLine.Point2, XZLine.Point1);
+            double newXLength = Geo.GetDistanceBetweenTwoPoints3D(XZLine.Point2, XZLine.Point1);
             // The direction is recomputed from the clipped segment only when it kept a length.
             // Otherwise the averaged normal direction stays.
             if (Compare.GT(newXLength, 0))
@@ -471,7 +471,7 @@ namespace pelnovel
                 pointList.Add(point);
             }
 
-            if(Compare.LT(Geo.GetDistanceBeetveenTwoPoints2D(pointList[4],p1),Geo.GetDistanceBeetveenTwoPoints2D(pointList[1],p1)))
+            if(Compare.LT(Geo.GetDistanceBetweenTwoPoints2D(pointList[4],p1),Geo.GetDistanceBetweenTwoPoints2D(pointList[1],p1)))
             {
                 pointList[1] = new Point(pointList[4]);
                 pointList[2] = new Point(pointList[5]);
@@ -530,9 +530,9 @@ namespace pelnovel
                 Point i0 = QPs[0];
                 Point limit = p2;
 
-                while (originalpt == null && Compare.NZ(Geo.GetDistanceBeetveenTwoPoints3D(i0, limit)))
+                while (originalpt == null && Compare.NZ(Geo.GetDistanceBetweenTwoPoints3D(i0, limit)))
                 {
-                    Point pointMiddle = Geo.MovePointOnLine(i0, limit, Geo.GetDistanceBeetveenTwoPoints3D(i0, limit) / 2);
+                    Point pointMiddle = Geo.MovePointOnLine(i0, limit, Geo.GetDistanceBetweenTwoPoints3D(i0, limit) / 2);
                     Point outp = Geo.GetPointByAngleDistance2D(pointMiddle, limit, angle, 1000);
 
                     Intersect.IntersectLineToCircle2D(pointMiddle, outp, result.Point1, r + diameter, ref QPs);
@@ -544,7 +544,7 @@ namespace pelnovel
                     else if (QPs.Count > 0)
                     {
                         i0 = pointMiddle;
-                        if (Compare.LE(Geo.GetDistanceBeetveenTwoPoints3D(QPs[0], QPs[QPs.Count - 1]), 5))
+                        if (Compare.LE(Geo.GetDistanceBetweenTwoPoints3D(QPs[0], QPs[QPs.Count - 1]), 5))
                         {
                             originalpt = i0;
                         }
@@ -612,8 +612,8 @@ namespace pelnovel
 
                     // The axis is oriented to start at the end nearer the model origin, so the
                     // result does not depend on the polygon direction.
-                    if (Compare.LT(Geo.GetDistanceBeetveenTwoPoints3D(zeroPoint, auxSegment.Point2),
-                                   Geo.GetDistanceBeetveenTwoPoints3D(zeroPoint, auxSegment.Point1)))
+                    if (Compare.LT(Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, auxSegment.Point2),
+                                   Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, auxSegment.Point1)))
                     {
                         geomData = new Tuple<Point, Vector, Vector, double>(auxSegment.Point2, geomData.Item2 * -1, geomData.Item3, geomData.Item4);
                         auxSegment = new LineSegment(geomData.Item1, geomData.Item1 + (geomData.Item2 * geomData.Item4));
@@ -643,7 +643,7 @@ namespace pelnovel
                     Point p1m = geomData.Item1 - (Point)(ori * (double)circleRebarGroup.RadiusValues[0]);
                     Vector cross = geomData.Item2.Cross(ori); cross.Normalize();
                     Point p2m = p1m + (Point)cross;
-                    if (Compare.LT(Geo.GetDistanceBeetveenTwoPoints3D(zeroPoint, p2m), Geo.GetDistanceBeetveenTwoPoints3D(zeroPoint, p1m)))
+                    if (Compare.LT(Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, p2m), Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, p1m)))
                     {
                         Point temp = p1m; p1m = p2m; p2m = temp;
                         sortPoints = true;
@@ -738,7 +738,7 @@ namespace pelnovel
                         //Get minimun distance between point2 to point1
                         Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[1], point1_2D, point2_2D, true);
                         Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[2], point1_2D, point2_2D, true);
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(pc11, aux_points[1]), Geo.GetDistanceBeetveenTwoPoints3D(pc12, aux_points[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, aux_points[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, aux_points[2])))
                         {
                             point2_2D = pc11;
                         }
@@ -757,7 +757,7 @@ namespace pelnovel
                         //Get minimun distance between point1 to point2
                         Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[1], point2_2D, point1_2D, true);
                         Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[2], point2_2D, point1_2D, true);
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(pc11, aux_points[1]), Geo.GetDistanceBeetveenTwoPoints3D(pc12, aux_points[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, aux_points[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, aux_points[2])))
                         {
                             point1_2D = pc11;
                         }
@@ -768,7 +768,7 @@ namespace pelnovel
                     }
 
                     double length = Distance.PointToPoint(point1_2D, point2_2D);
-                    double length2d = Geo.GetDistanceBeetveenTwoPoints2D(point1_2D, point2_2D);
+                    double length2d = Geo.GetDistanceBetweenTwoPoints2D(point1_2D, point2_2D);
 
                     // Segments that have a bend radius keep full precision. Only a trailing
                     // segment without a radius is rounded to 2 decimals here.
@@ -838,7 +838,7 @@ namespace pelnovel
                     //Get minimun distance between point2 to point1
                     Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[1], p0, p1, true);
                     Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[2], p0, p1, true);
-                    if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(pc11, pts30[1]), Geo.GetDistanceBeetveenTwoPoints3D(pc12, pts30[2])))
+                    if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, pts30[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, pts30[2])))
                     {
                         p1 = pc11;
                     }
@@ -875,7 +875,7 @@ namespace pelnovel
                     //Get minimun distance between point1 to point2
                     Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[1], p1, p0, true);
                     Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[2], p1, p0, true);
-                    if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(pc11, pts30[1]), Geo.GetDistanceBeetveenTwoPoints3D(pc12, pts30[2])))
+                    if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, pts30[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, pts30[2])))
                     {
                         p0 = pc11;
                     }
@@ -958,8 +958,8 @@ namespace pelnovel
                         Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rondedpoints[1], originalLine, true);
                         Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rondedpoints[2], originalLine, true);
 
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpoint2, rondedpoints[1]),
-                                       Geo.GetDistanceBeetveenTwoPoints3D(cpoint3, rondedpoints[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint2, rondedpoints[1]),
+                                       Geo.GetDistanceBetweenTwoPoints3D(cpoint3, rondedpoints[2])))
                         {
                             p2_p2 = cpoint2;
                         }
@@ -988,23 +988,23 @@ namespace pelnovel
                         Point cpoint213 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints201[2], ci.Point1, p2_p2, true);
 
                         Segment seg1;
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpoint210, rounedpoints201[1]), Geo.GetDistanceBeetveenTwoPoints3D(cpoint211, rounedpoints201[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint210, rounedpoints201[1]), Geo.GetDistanceBetweenTwoPoints3D(cpoint211, rounedpoints201[2])))
                         {
-                            seg1 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p1, cpoint210), nearPoints.ToArray());
+                            seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p1, cpoint210), nearPoints.ToArray());
                         }
                         else
                         {
-                            seg1 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p1, cpoint211), nearPoints.ToArray());
+                            seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p1, cpoint211), nearPoints.ToArray());
                         }
 
                         Segment seg2;
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpoint212, rounedpoints201[1]), Geo.GetDistanceBeetveenTwoPoints3D(cpoint213, rounedpoints201[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint212, rounedpoints201[1]), Geo.GetDistanceBetweenTwoPoints3D(cpoint213, rounedpoints201[2])))
                         {
-                            seg2 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p2, cpoint212), nearPoints.ToArray());
+                            seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p2, cpoint212), nearPoints.ToArray());
                         }
                         else
                         {
-                            seg2 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p2, cpoint213), nearPoints.ToArray());
+                            seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p2, cpoint213), nearPoints.ToArray());
                         }
 
                         this[Count - 1] = seg1;
@@ -1012,8 +1012,8 @@ namespace pelnovel
                     }
                     else
                     {
-                        this[Count - 1] = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p1, ci.Point1), nearPoints.ToArray());
-                        this[Count - 2] = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p2, ci.Point1), nearPoints.ToArray());
+                        this[Count - 1] = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p1, ci.Point1), nearPoints.ToArray());
+                        this[Count - 2] = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p2, ci.Point1), nearPoints.ToArray());
                     }
 
                     auxEndPoint = new Point(GetRoundedCenter(p2_p2, ci.Point1, p1_p1, Geometry, Geometry.BendingRadiuses.Count - 1));
@@ -1055,7 +1055,7 @@ namespace pelnovel
             {
                 if (auxStartPoint != null && auxEndPoint != null)
                 {
-                    this[1].Length = Geo.GetDistanceBeetveenTwoPoints3D(auxStartPoint, auxEndPoint);
+                    this[1].Length = Geo.GetDistanceBetweenTwoPoints3D(auxStartPoint, auxEndPoint);
                 }
             }
         }
@@ -1093,8 +1093,8 @@ namespace pelnovel
                         Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints50[1], originalLine, true);
                         Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints50[2], originalLine, true);
 
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpoint2, rounedpoints50[1]),
-                                       Geo.GetDistanceBeetveenTwoPoints3D(cpoint3, rounedpoints50[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint2, rounedpoints50[1]),
+                                       Geo.GetDistanceBetweenTwoPoints3D(cpoint3, rounedpoints50[2])))
                         {
                             p1_p3 = cpoint2;
                         }
@@ -1120,23 +1120,23 @@ namespace pelnovel
                         Point cpointC12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[1], ci.Point1, p1_p3, true);
                         Point cpointC13 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[2], ci.Point1, p1_p3, true);
                         Segment seg1;
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpointC110, rounedPoints20[1]), Geo.GetDistanceBeetveenTwoPoints3D(cpointC111, rounedPoints20[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpointC110, rounedPoints20[1]), Geo.GetDistanceBetweenTwoPoints3D(cpointC111, rounedPoints20[2])))
                         {
-                            seg1 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p0, cpointC110), nearPoints.ToArray());
+                            seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p0, cpointC110), nearPoints.ToArray());
                         }
                         else
                         {
-                            seg1 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p0, cpointC111), nearPoints.ToArray());
+                            seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p0, cpointC111), nearPoints.ToArray());
                         }
 
                         Segment seg2;
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpointC12, rounedPoints20[1]), Geo.GetDistanceBeetveenTwoPoints3D(cpointC13, rounedPoints20[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpointC12, rounedPoints20[1]), Geo.GetDistanceBetweenTwoPoints3D(cpointC13, rounedPoints20[2])))
                         {
-                            seg2 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p3, cpointC12), nearPoints.ToArray());
+                            seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p3, cpointC12), nearPoints.ToArray());
                         }
                         else
                         {
-                            seg2 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p3, cpointC13), nearPoints.ToArray());
+                            seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p3, cpointC13), nearPoints.ToArray());
                         }
 
                         this[0] = seg1;
@@ -1144,8 +1144,8 @@ namespace pelnovel
                     }
                     else
                     {
-                        this[0] = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p0, ci.Point1), nearPoints.ToArray());
-                        this[1] = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p3, ci.Point1), nearPoints.ToArray());
+                        this[0] = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p0, ci.Point1), nearPoints.ToArray());
+                        this[1] = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p3, ci.Point1), nearPoints.ToArray());
                     }
 
                     //Internal Radius points
@@ -1183,7 +1183,7 @@ namespace pelnovel
             for (int i = 0; i < Count; ++i)
             {
 
-                double p1 = Geo.GetDistanceBeetveenTwoPoints2D(this[i].MainPoint1, this[i].MainPoint2);
+                double p1 = Geo.GetDistanceBetweenTwoPoints2D(this[i].MainPoint1, this[i].MainPoint2);
 
                 if (Compare.GT(this[i].Length, maxDist3d))
                 {
@@ -1241,7 +1241,7 @@ namespace pelnovel
                 // Spacing
                 double spacing = (double)circleRebarGroup.Spacings[0];
 
-                double distance = Geo.GetDistanceBeetveenTwoPoints3D(auxSegment.Point1, auxSegment.Point2);
+                double distance = Geo.GetDistanceBetweenTwoPoints3D(auxSegment.Point1, auxSegment.Point2);
                 double totalCount = distance / spacing;
 
                 circumference = perimeter * totalCount;
@@ -1618,7 +1618,7 @@ namespace pelnovel
                             double maxlength = 0;
                             for (int i = 0; i < Count - 1; ++i)
                             {
-                                double length = Geo.GetDistanceBeetveenTwoPoints3D(this[i], this[i + 1]);
+                                double length = Geo.GetDistanceBetweenTwoPoints3D(this[i], this[i + 1]);
                                 if (Compare.GT(length, maxlength))
                                 {
                                     maxlength = length;
