@@ -65,7 +65,7 @@ namespace pelnovel
 
             ConvertCircleRebar(geometryWithoutHooks, ref points, out pts, out initialRebarGeom, out singleBar, out pointsSwapped, out rotAngle);
 
-            TiltAndBendedCheck(points);
+            TiltAndBendCheck(points);
 
             UpdateGeometry(Geometry, rebarDiameter);
 
@@ -666,7 +666,7 @@ namespace pelnovel
         /// segment is measured in a plane stacked on the previous one, so its angles are relative
         /// to the segment before it. It needs at least two points.
         /// </summary>
-        private void TiltAndBendedCheck(List<Point> points)
+        private void TiltAndBendCheck(List<Point> points)
         {
             Point zeroPoint = new Point(0, 0, 0);
             SetPlane plane = new SetPlane(new TSM.Model());
@@ -803,7 +803,7 @@ namespace pelnovel
         /// <summary>
         /// Sets each segment length to the bend-aware length from GetBetweenAngles, less the
         /// distance between the bar-centre points computed here. The lengths from
-        /// TiltAndBendedCheck are added to that difference. This assumes Count matches the number
+        /// TiltAndBendCheck are added to that difference. This assumes Count matches the number
         /// of shape segments.
         /// </summary>
         private void UpdateGeometry(RebarGeometry geometry, double diameter)
@@ -1048,7 +1048,7 @@ namespace pelnovel
             // before the radii are read by the merges.
             Tuple<bool, bool> iniPointsOrientation = Geometry.UpdatePoints();
 
-            Point auxStartPoint = MergeStartdSlightSegments(points, iniPointsOrientation);
+            Point auxStartPoint = MergeStartSlightSegments(points, iniPointsOrientation);
             Point auxEndPoint = MergeEndSlightSegments(points, iniPointsOrientation);
 
             if (Count - 2 == 1)
@@ -1064,7 +1064,7 @@ namespace pelnovel
         /// This mirrors the end merge at the start: the first two segments become one and the
         /// angles at index 1 and 2 are summed. It needs at least four points.
         /// </summary>
-        private Point MergeStartdSlightSegments(List<Point> points, Tuple<bool, bool> initialPointsOrientation)
+        private Point MergeStartSlightSegments(List<Point> points, Tuple<bool, bool> initialPointsOrientation)
         {
             Point auxStartPoint = null;
 
@@ -1171,7 +1171,7 @@ namespace pelnovel
         }
 
         /// <summary>
-        /// Rescans all segments after merging and rounding, since indices from TiltAndBendedCheck
+        /// Rescans all segments after merging and rounding, since indices from TiltAndBendCheck
         /// no longer match the list. Ties keep the first index. The 2D measure uses the longest
         /// point pair of each segment.
         /// </summary>
