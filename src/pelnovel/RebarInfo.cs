@@ -148,7 +148,7 @@ namespace pelnovel
         /// counts. Above 90 degrees the bend radius counts as well. Example: with diameter 20 and
         /// angle PI/2, tan(PI/4) is 1, so the result is 10.
         /// </summary>
-        private static double AngleFromRadius(double diameter, double angle, double r)
+        private static double BendDistance(double diameter, double angle, double r)
         {
             //Devuelve la medida desde el punto de intersección al final del doblez
             if(angle <= Math.PI/2) return (diameter/2)/Math.Tan((Math.PI-angle)/2);
@@ -161,21 +161,21 @@ namespace pelnovel
         /// only one end added. The result has Points.Count - 1 entries and is indexed the same way
         /// as this list.
         /// </summary>
-        private static IList<double> GetBetweenAngles(RebarGeometry geometry)
+        private static IList<double> GetLengthsWithBends(RebarGeometry geometry)
         {
-            var betweenAngles = new List<double>();
+            var lengths = new List<double>();
             Vector b = null;
             for (int i = 1; i < geometry.Shape.Points.Count; ++i) {
                 var a = new Vector(
                   (Point)geometry.Shape.Points[i] -
                   (Point)geometry.Shape.Points[i - 1]);
-                double betweenAngle = a.GetLength();
+                double length = a.GetLength();
                 if (b != null) {
-                    var angleAngle = b.GetAngleBetween(a);
+                    var angleToStart = b.GetAngleBetween(a);
                     // BendingRadiuses[i - 2] is the radius of the bend at the start of segment i -
                     // 1, between the previous vector b and the current one a.
-                    var rectA = AngleFromRadius(geometry.Diameter, angleAngle, (double)geometry.BendingRadiuses[i - 2]);
-                    betweenAngle += rectA;
+                    var startBend = BendDistance(geometry.Diameter, angleToStart, (double)geometry.BendingRadiuses[i - 2]);
+                    length += startBend;
                 }
                 if(i < geometry.Shape.Points.Count - 1) {
                     var c = new Vector(
@@ -184,13 +184,13 @@ namespace pelnovel
                     var angleToEnd = a.GetAngleBetween(c);
                     // BendingRadiuses[i - 1] is the radius of the bend at the end of this segment.
                     // There must be at least Points.Count - 2 radii, one per inner point.
-                    var rectB = AngleFromRadius(geometry.Diameter, angleToEnd, (double)geometry.BendingRadiuses[i - 1]);
-                    betweenAngle += rectB;
+                    var endBend = BendDistance(geometry.Diameter, angleToEnd, (double)geometry.BendingRadiuses[i - 1]);
+                    length += endBend;
                 }
-                betweenAngles.Add(betweenAngle);
+                lengths.Add(length);
                 b = a;
             }
-            return betweenAngles;
+            return lengths;
         }
 
         /// <summary>
@@ -248,18 +248,16 @@ namespace pelnovel
         /// axis length. It needs at least three points. With fewer, the loop does not run and the
         /// extremes stay at the MinValue/MaxValue seeds.
         /// </summary>
-        private static Tuple<Point, Vector, Vector, double> GetMinimumBoxAround2DPoints(List<Point> shape)
+        private static Tuple<Point, Vector, Vector, double> GetHelixAxis(List<Point> shape)
         {
             Point max2D = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
             Point min2D = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
 
-            // The names are kept but inverted: "max" is fed GetSmallest and "min" is fed
-            // GetBiggest. Each pair brackets the spread of the scaled bend normals, taken in both
-            // signs.
-            Point maxNormalizedZ = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
-            Point minNormalizedZ = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
-            Point maxNormalizedmZ = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
-            Point minNormalizedmZ = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
+            // Each pair brackets the spread of the scaled bend normals, taken in both signs.
+            Point minNormalizedZ = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
+            Point maxNormalizedZ = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
+            Point minNormalizedmZ = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
+            Point maxNormalizedmZ = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
 
             for (int i = 0; i < shape.Count - 2; i++)
             {
@@ -281,15 +279,15 @@ namespace pelnovel
 
                 // Normals are scaled by 100 so their spread is large enough for the point
                 // comparisons used to find the centre.
-                maxNormalizedZ = Geo.GetSmallest(cross * 100.0, maxNormalizedZ);
-                minNormalizedZ = Geo.GetBiggest(cross * 100.0, minNormalizedZ);
-                maxNormalizedmZ = Geo.GetSmallest(cross * -100.0, maxNormalizedmZ);
-                minNormalizedmZ = Geo.GetBiggest(cross * -100.0, minNormalizedmZ);
+                minNormalizedZ = Geo.GetSmallest(cross * 100.0, minNormalizedZ);
+                maxNormalizedZ = Geo.GetBiggest(cross * 100.0, maxNormalizedZ);
+                minNormalizedmZ = Geo.GetSmallest(cross * -100.0, minNormalizedmZ);
+                maxNormalizedmZ = Geo.GetBiggest(cross * -100.0, maxNormalizedmZ);
 
             }
 
-            Point centerNormalized = Geo.GetCenterPoint3D(maxNormalizedZ, minNormalizedZ);
-            Point centerNormalizedmZ = Geo.GetCenterPoint3D(maxNormalizedmZ, minNormalizedmZ);
+            Point centerNormalized = Geo.GetCenterPoint3D(minNormalizedZ, maxNormalizedZ);
+            Point centerNormalizedmZ = Geo.GetCenterPoint3D(minNormalizedmZ, maxNormalizedmZ);
             Vector dirZNormalized = new Vector(centerNormalizedmZ - centerNormalized);
             dirZNormalized.Normalize();
 
@@ -606,7 +604,7 @@ namespace pelnovel
                     Geometry = new RebarGeometry(this.Parent, originalGeom, originalGeom);
 
 
-                    Tuple<Point, Vector, Vector, double> geomData = GetMinimumBoxAround2DPoints(auxPts);
+                    Tuple<Point, Vector, Vector, double> geomData = GetHelixAxis(auxPts);
                     Vector ori = geomData.Item3;
                     auxSegment = new LineSegment(geomData.Item1, geomData.Item1 + (geomData.Item2 * geomData.Item4));
 
@@ -801,14 +799,14 @@ namespace pelnovel
         }
 
         /// <summary>
-        /// Sets each segment length to the bend-aware length from GetBetweenAngles, less the
+        /// Sets each segment length to the bend-aware length from GetLengthsWithBends, less the
         /// distance between the bar-centre points computed here. The lengths from
         /// TiltAndBendCheck are added to that difference. This assumes Count matches the number
         /// of shape segments.
         /// </summary>
         private void UpdateGeometry(RebarGeometry geometry, double diameter)
         {
-            IList<double> localBendings = GetBetweenAngles(geometry);
+            IList<double> lengthsWithBends = GetLengthsWithBends(geometry);
             List<double> localSegmentLengths = new List<double>();
 
             List<Point> segmentPoints = geometry.Shape.Points.Cast<Point>().ToList();
@@ -919,7 +917,7 @@ namespace pelnovel
             //Subtacting angle radius
             for (int i = 0; i < Count; ++i)
             {
-                this[i] = this[i] + (localBendings[i] - localSegmentLengths[i]);
+                this[i] = this[i] + (lengthsWithBends[i] - localSegmentLengths[i]);
             }
         }
 
@@ -1183,16 +1181,16 @@ namespace pelnovel
             for (int i = 0; i < Count; ++i)
             {
 
-                double p1 = Geo.GetDistanceBetweenTwoPoints2D(this[i].MainPoint1, this[i].MainPoint2);
+                double length2D = Geo.GetDistanceBetweenTwoPoints2D(this[i].MainPoint1, this[i].MainPoint2);
 
                 if (Compare.GT(this[i].Length, maxDist3d))
                 {
                     maxDist3d = this[i].Length;
                     IndexOfLongestSegment3D = i;
                 }
-                if (Compare.GT(p1, maxDist2d))
+                if (Compare.GT(length2D, maxDist2d))
                 {
-                    maxDist2d = p1;
+                    maxDist2d = length2D;
                     IndexOfLongestSegment2D = i;
                 }
             }
