@@ -731,12 +731,12 @@ namespace pelnovel
                     {
                         Point p3 = new Point(points[i + 1]);
                         double r = (double)Geometry.BendingRadiuses[i - 1] + Geometry.Diameter / 2;
-                        List<Point> aux_points = GetPointsRounded(point2_2D, point1_2D, p3, r);
+                        List<Point> roundedPoints = GetPointsRounded(point2_2D, point1_2D, p3, r);
 
                         //Get minimun distance between point2 to point1
-                        Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[1], point1_2D, point2_2D, true);
-                        Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[2], point1_2D, point2_2D, true);
-                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, aux_points[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, aux_points[2])))
+                        Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], point1_2D, point2_2D, true);
+                        Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], point1_2D, point2_2D, true);
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, roundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, roundedPoints[2])))
                         {
                             point2_2D = pc11;
                         }
@@ -750,12 +750,12 @@ namespace pelnovel
                     {
                         Point p4 = new Point(points[i - 2]);
                         double r = (double)Geometry.BendingRadiuses[i - 2] + Geometry.Diameter / 2;
-                        List<Point> aux_points = GetPointsRounded(point1_2D, point2_2D, p4, r);
+                        List<Point> roundedPoints = GetPointsRounded(point1_2D, point2_2D, p4, r);
 
                         //Get minimun distance between point1 to point2
-                        Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[1], point2_2D, point1_2D, true);
-                        Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[2], point2_2D, point1_2D, true);
-                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, aux_points[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, aux_points[2])))
+                        Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], point2_2D, point1_2D, true);
+                        Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], point2_2D, point1_2D, true);
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, roundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, roundedPoints[2])))
                         {
                             point1_2D = pc11;
                         }
@@ -830,13 +830,13 @@ namespace pelnovel
                 if (pointIndex + 1 < segmentPoints.Count && Compare.GT(System.Math.Abs(ang1), 90))
                 {
                     Point p2 = new Point(segmentPoints[pointIndex + 1]);
-                    double r30 = (double)geometry.BendingRadiuses[pointIndex - 1] + geometry.Diameter / 2;
-                    List<Point> pts30 = GetPointsRounded(p1, p0, p2, r30);
+                    double r = (double)geometry.BendingRadiuses[pointIndex - 1] + geometry.Diameter / 2;
+                    List<Point> roundedPoints = GetPointsRounded(p1, p0, p2, r);
 
                     //Get minimun distance between point2 to point1
-                    Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[1], p0, p1, true);
-                    Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[2], p0, p1, true);
-                    if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, pts30[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, pts30[2])))
+                    Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], p0, p1, true);
+                    Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], p0, p1, true);
+                    if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, roundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, roundedPoints[2])))
                     {
                         p1 = pc11;
                     }
@@ -866,14 +866,14 @@ namespace pelnovel
                 }
                 if (pointIndex > 1 && Compare.GT(System.Math.Abs(ang2), 90))
                 {
-                    Point p30 = new Point(segmentPoints[pointIndex - 2]);
-                    double r30 = (double)geometry.BendingRadiuses[pointIndex - 2] + geometry.Diameter / 2;
-                    List<Point> pts30 = GetPointsRounded(p0, p1, p30, r30);
+                    Point previous = new Point(segmentPoints[pointIndex - 2]);
+                    double r = (double)geometry.BendingRadiuses[pointIndex - 2] + geometry.Diameter / 2;
+                    List<Point> roundedPoints = GetPointsRounded(p0, p1, previous, r);
 
                     //Get minimun distance between point1 to point2
-                    Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[1], p1, p0, true);
-                    Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[2], p1, p0, true);
-                    if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, pts30[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, pts30[2])))
+                    Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], p1, p0, true);
+                    Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], p1, p0, true);
+                    if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, roundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, roundedPoints[2])))
                     {
                         p0 = pc11;
                     }
@@ -951,13 +951,13 @@ namespace pelnovel
                     {
                         LineSegment originalLine = new LineSegment(points[points.Count - 3], p2_p2);
 
-                        double round50 = (double)Geometry.BendingRadiuses[Geometry.BendingRadiuses.Count - 2];
-                        var rondedpoints = GetPointsRounded(p2_p2, points[points.Count - 3], points[points.Count - 5], round50);
-                        Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rondedpoints[1], originalLine, true);
-                        Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rondedpoints[2], originalLine, true);
+                        double bendRadius = (double)Geometry.BendingRadiuses[Geometry.BendingRadiuses.Count - 2];
+                        var roundedPoints = GetPointsRounded(p2_p2, points[points.Count - 3], points[points.Count - 5], bendRadius);
+                        Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], originalLine, true);
+                        Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], originalLine, true);
 
-                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint2, rondedpoints[1]),
-                                       Geo.GetDistanceBetweenTwoPoints3D(cpoint3, rondedpoints[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint2, roundedPoints[1]),
+                                       Geo.GetDistanceBetweenTwoPoints3D(cpoint3, roundedPoints[2])))
                         {
                             p2_p2 = cpoint2;
                         }
@@ -978,15 +978,15 @@ namespace pelnovel
 
                     if (Compare.GT(Math.Abs(Geometry.EndHook.Angle), 90))
                     {
-                        double round201 = Geometry.EndHook.Radius + Geometry.Diameter / 2;
-                        var rounedpoints201 = GetPointsRounded(ci.Point1, p1_p1, p2_p2, round201);
-                        Point cpoint210 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints201[1], ci.Point1, p1_p1, true);
-                        Point cpoint211 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints201[2], ci.Point1, p1_p1, true);
-                        Point cpoint212 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints201[1], ci.Point1, p2_p2, true);
-                        Point cpoint213 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints201[2], ci.Point1, p2_p2, true);
+                        double hookRadius = Geometry.EndHook.Radius + Geometry.Diameter / 2;
+                        var hookRoundedPoints = GetPointsRounded(ci.Point1, p1_p1, p2_p2, hookRadius);
+                        Point cpoint210 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[1], ci.Point1, p1_p1, true);
+                        Point cpoint211 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[2], ci.Point1, p1_p1, true);
+                        Point cpoint212 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[1], ci.Point1, p2_p2, true);
+                        Point cpoint213 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[2], ci.Point1, p2_p2, true);
 
                         Segment seg1;
-                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint210, rounedpoints201[1]), Geo.GetDistanceBetweenTwoPoints3D(cpoint211, rounedpoints201[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint210, hookRoundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(cpoint211, hookRoundedPoints[2])))
                         {
                             seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p1, cpoint210), nearPoints.ToArray());
                         }
@@ -996,7 +996,7 @@ namespace pelnovel
                         }
 
                         Segment seg2;
-                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint212, rounedpoints201[1]), Geo.GetDistanceBetweenTwoPoints3D(cpoint213, rounedpoints201[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint212, hookRoundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(cpoint213, hookRoundedPoints[2])))
                         {
                             seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p2, cpoint212), nearPoints.ToArray());
                         }
@@ -1086,13 +1086,13 @@ namespace pelnovel
                         LineSegment originalLine = new LineSegment(points[2], p1_p3);
 
                         // UpdatePoints took out index 1, so the radius of the bend at points[3] is now at 1.
-                        double round50 = (double)Geometry.BendingRadiuses[1];
-                        var rounedpoints50 = GetPointsRounded(p1_p3, points[2], points[4], round50);
-                        Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints50[1], originalLine, true);
-                        Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints50[2], originalLine, true);
+                        double bendRadius = (double)Geometry.BendingRadiuses[1];
+                        var roundedPoints = GetPointsRounded(p1_p3, points[2], points[4], bendRadius);
+                        Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], originalLine, true);
+                        Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], originalLine, true);
 
-                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint2, rounedpoints50[1]),
-                                       Geo.GetDistanceBetweenTwoPoints3D(cpoint3, rounedpoints50[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint2, roundedPoints[1]),
+                                       Geo.GetDistanceBetweenTwoPoints3D(cpoint3, roundedPoints[2])))
                         {
                             p1_p3 = cpoint2;
                         }
@@ -1111,14 +1111,14 @@ namespace pelnovel
 
                     if (Compare.GT(Math.Abs(Geometry.StartHook.Angle), 90))
                     {
-                        double round20 = Geometry.StartHook.Radius + Geometry.Diameter / 2;
-                        var rounedPoints20 = GetPointsRounded(ci.Point1, p2_p0, p1_p3, round20);
-                        Point cpointC110 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[1], ci.Point1, p2_p0, true);
-                        Point cpointC111 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[2], ci.Point1, p2_p0, true);
-                        Point cpointC12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[1], ci.Point1, p1_p3, true);
-                        Point cpointC13 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[2], ci.Point1, p1_p3, true);
+                        double hookRadius = Geometry.StartHook.Radius + Geometry.Diameter / 2;
+                        var hookRoundedPoints = GetPointsRounded(ci.Point1, p2_p0, p1_p3, hookRadius);
+                        Point cpointC110 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[1], ci.Point1, p2_p0, true);
+                        Point cpointC111 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[2], ci.Point1, p2_p0, true);
+                        Point cpointC12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[1], ci.Point1, p1_p3, true);
+                        Point cpointC13 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[2], ci.Point1, p1_p3, true);
                         Segment seg1;
-                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpointC110, rounedPoints20[1]), Geo.GetDistanceBetweenTwoPoints3D(cpointC111, rounedPoints20[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpointC110, hookRoundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(cpointC111, hookRoundedPoints[2])))
                         {
                             seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p0, cpointC110), nearPoints.ToArray());
                         }
@@ -1128,7 +1128,7 @@ namespace pelnovel
                         }
 
                         Segment seg2;
-                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpointC12, rounedPoints20[1]), Geo.GetDistanceBetweenTwoPoints3D(cpointC13, rounedPoints20[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpointC12, hookRoundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(cpointC13, hookRoundedPoints[2])))
                         {
                             seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p3, cpointC12), nearPoints.ToArray());
                         }
