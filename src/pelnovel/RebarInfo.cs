@@ -1347,28 +1347,28 @@ namespace pelnovel
                     //SingleRebar, RebarGroup, RebarMesh and CircleRebarGroup are derived from Reinforcement
                     if (reinforcement is TSM.SingleRebar)
                     {
-                        TSM.SingleRebar obj = reinforcement as TSM.SingleRebar;
-                        StartHook = obj.StartHook;
-                        EndHook = obj.EndHook;
+                        TSM.SingleRebar singleRebar = reinforcement as TSM.SingleRebar;
+                        StartHook = singleRebar.StartHook;
+                        EndHook = singleRebar.EndHook;
                     }
                     else if (reinforcement is TSM.RebarGroup)
                     {
-                        TSM.RebarGroup obj = reinforcement as TSM.RebarGroup;
-                        StartHook = obj.StartHook;
-                        EndHook = obj.EndHook;
+                        TSM.RebarGroup rebarGroup = reinforcement as TSM.RebarGroup;
+                        StartHook = rebarGroup.StartHook;
+                        EndHook = rebarGroup.EndHook;
                     }
                     else if (reinforcement is TSM.RebarMesh)
                     {
-                        TSM.RebarMesh obj = reinforcement as TSM.RebarMesh;
-                        StartHook = obj.StartHook;
-                        EndHook = obj.EndHook;
+                        TSM.RebarMesh rebarMesh = reinforcement as TSM.RebarMesh;
+                        StartHook = rebarMesh.StartHook;
+                        EndHook = rebarMesh.EndHook;
                     }
 
                     else if (reinforcement is TSM.CircleRebarGroup)
                     {
-                        TSM.CircleRebarGroup obj = reinforcement as TSM.CircleRebarGroup;
-                        StartHook = obj.StartHook;
-                        EndHook = obj.EndHook;
+                        TSM.CircleRebarGroup circleRebarGroup = reinforcement as TSM.CircleRebarGroup;
+                        StartHook = circleRebarGroup.StartHook;
+                        EndHook = circleRebarGroup.EndHook;
                     }
 
                     // Has shape hooks
@@ -1435,11 +1435,11 @@ namespace pelnovel
 
             public virtual void Reverse()
             {
-                ArrayList arrPoint = this.Shape.Points;
+                ArrayList shapePoints = this.Shape.Points;
                 TSM.RebarHookData hook = this.StartHook;
                 base.Reverse();
 
-                arrPoint.Reverse();
+                shapePoints.Reverse();
 
                 this.StartHook = this.EndHook;
                 this.EndHook = hook;
@@ -1466,16 +1466,16 @@ namespace pelnovel
                 return new Tuple<bool, bool>(initialPointOrientation, finalPointOrientation);
             }
 
-            private bool CheckHookAngle(TSM.RebarHookData hookEn)
+            private bool CheckHookAngle(TSM.RebarHookData hook)
             {
                 bool hookValid = false;
 
-                switch (hookEn.Shape)
+                switch (hook.Shape)
                 {
                     case TSM.RebarHookData.RebarHookShapeEnum.NO_HOOK:
                         break;
                     default:
-                        if (Shape.Points.Count > 3 && ((Compare.GE(hookEn.Angle, -180) && Compare.LT(hookEn.Angle, -90)) || (Compare.GT(hookEn.Angle, 90) && Compare.LE(hookEn.Angle, 180))))
+                        if (Shape.Points.Count > 3 && ((Compare.GE(hook.Angle, -180) && Compare.LT(hook.Angle, -90)) || (Compare.GT(hook.Angle, 90) && Compare.LE(hook.Angle, 180))))
                         {
                             hookValid = true;
                             BendingRadiuses.RemoveAt(1);
