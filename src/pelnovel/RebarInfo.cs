@@ -28,8 +28,7 @@ namespace pelnovel
             _lengthsType = lengthsType;
             Parent = reinforcement;
             Geometry = new RebarGeometry(Parent, geometryWithHooks, geometryWithoutHooks);
-            string origRebarSize = Geometry.RebarSize; //Save the original value of Rebarsize
-            NominalDiameter = origRebarSize;
+            NominalDiameter = Geometry.RebarSize;
             MandrelSize = Geometry.MandrelSize;
             _rotationXAngle = new List<double>();
             _bendingYAngle = new List<double>();
@@ -296,10 +295,10 @@ namespace pelnovel
             // The first axis guess is a line through the bounding-box centre, spanning the box
             // diagonal both ways. It is then clipped to the planes through the first and last
             // shape points.
-            LineSegment XZLine = new LineSegment(centerLine + (Point)(dirZNormalized * XLength), centerLine - (Point)(dirZNormalized * XLength));
+            LineSegment XZLine = new LineSegment(centerLine + dirZNormalized * XLength, centerLine - dirZNormalized * XLength);
 
-            Point interZ1 = Intersect.RayToPlaneIntersection3D(centerLine + (Point)dirZNormalized, dirZNormalized,dirZNormalized, shape.First(), false);
-            Point interZ2 = Intersect.RayToPlaneIntersection3D(centerLine + (Point)dirZNormalized, dirZNormalized, dirZNormalized, shape.Last(), false);
+            Point interZ1 = Intersect.RayToPlaneIntersection3D(centerLine + dirZNormalized, dirZNormalized,dirZNormalized, shape.First(), false);
+            Point interZ2 = Intersect.RayToPlaneIntersection3D(centerLine + dirZNormalized, dirZNormalized, dirZNormalized, shape.Last(), false);
 
 
             if (interZ1 != null) XZLine.Point1 = interZ1;
@@ -465,8 +464,7 @@ namespace pelnovel
             {
                 double xp = roundedCenter.X + Math.Cos(angle2 * Math.PI / 180 - Math.PI / 2) * distanceRounded;
                 double yp = roundedCenter.Y + Math.Sin(angle2 * Math.PI / 180 - Math.PI / 2) * distanceRounded;
-                Point point = new Point(xp, yp);
-                pointList.Add(point);
+                pointList.Add(new Point(xp, yp));
             }
 
             if(Compare.LT(Geo.GetDistanceBetweenTwoPoints2D(pointList[4],p1),Geo.GetDistanceBetweenTwoPoints2D(pointList[1],p1)))
@@ -493,8 +491,6 @@ namespace pelnovel
             SetPlane plane = new SetPlane(new TSM.Model());
             plane.Add(new Point[] { p1, p2, p3 });
             plane.Begin(Geo.GetCoordinateSystemFromPolygon(new List<Point>() { p1, p2, p3 }));
-
-            Point roundedCenter;
 
             double roundD = (double)geometry.BendingRadiuses[i];
             double diameter = geometry.Diameter;
@@ -557,11 +553,9 @@ namespace pelnovel
 
             plane.Add(new Point[] { originalpt });
 
-            roundedCenter = originalpt;
-
             plane.End();
 
-            return roundedCenter;
+            return originalpt;
         }
 
         /// <summary>
@@ -638,9 +632,9 @@ namespace pelnovel
                     // direction, with a second point one unit along the axis-cross-up direction.
                     // The order of the two points again follows the distance from the origin, and
                     // the sign of the rotation follows that order.
-                    Point p1m = geomData.Item1 - (Point)(ori * (double)circleRebarGroup.RadiusValues[0]);
+                    Point p1m = geomData.Item1 - ori * (double)circleRebarGroup.RadiusValues[0];
                     Vector cross = geomData.Item2.Cross(ori); cross.Normalize();
-                    Point p2m = p1m + (Point)cross;
+                    Point p2m = p1m + cross;
                     if (Compare.LT(Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, p2m), Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, p1m)))
                     {
                         Point temp = p1m; p1m = p2m; p2m = temp;
