@@ -13,8 +13,6 @@ namespace pelnovel
         /// </summary>
         public const double CS_EPSILON = 0.001;
 
-        public const double PI = Math.PI;
-
         public const double RAD_TO_DEG = 180.0 / Math.PI;
 
         public const double DEG_TO_RAD = Math.PI / 180.0;

@@ -386,7 +386,7 @@ namespace pelnovel
                 }
             }
 
-            return af * (radians ? System.Math.PI / 180 : 1);
+            return af * (radians ? Constants.DEG_TO_RAD : 1);
         }
 
         /// <summary>
@@ -767,7 +767,7 @@ namespace pelnovel
                     if (Geometry.BendingRadiuses != null && Geometry.BendingRadiuses.Count > i - 1)
                         this.Add(new Segment(length, points[i - 1], points[i]));
                     else
-                        this.Add(new Segment(Math.Round(length, 2), points[i - 1], points[i]));
+                        this.Add(new Segment(Math.Round(length, DecimalDigitsRounded), points[i - 1], points[i]));
 
                     if (this[Count - 1] > longestSegment)
                     {
@@ -900,7 +900,7 @@ namespace pelnovel
                 }
                 else
                 {
-                    localSegmentLengths.Add(System.Math.Round(d, 2));
+                    localSegmentLengths.Add(System.Math.Round(d, DecimalDigitsRounded));
                 }
 
                 pointIndex++;
@@ -941,7 +941,7 @@ namespace pelnovel
                     // moved to its fillet tangent point before the hook lines are intersected.
                     if (points.Count - 5 >= 0 &&
                         Compare.LT(Geo.GetAngle3D(p2_p2, points[points.Count - 5], points[points.Count - 3]),
-                               ((Constants.PI) / 2)))
+                               Math.PI / 2))
                     {
                         LineSegment originalLine = new LineSegment(points[points.Count - 3], p2_p2);
 
@@ -1075,7 +1075,7 @@ namespace pelnovel
 
                     if (points.Count > 4 &&
                         Compare.LT(Geo.GetAngle3D(p1_p3, points[4], points[2]),
-                               ((Constants.PI) / 2)))
+                               Math.PI / 2))
                     {
                         LineSegment originalLine = new LineSegment(points[2], p1_p3);
 
@@ -1225,7 +1225,7 @@ namespace pelnovel
                 if (Compare.GE(remainingAngle, 360))
                 {
                     Point p2 = new Point(radius0, geometryWithoutHooks.Diameter, 0);
-                    rotationX = Geo.GetAngle3D(zeroPoint, point0, p2) * (180 / Math.PI);
+                    rotationX = Geo.GetAngle3D(zeroPoint, point0, p2) * Constants.RAD_TO_DEG;
                 }
             }
             else
@@ -1240,7 +1240,7 @@ namespace pelnovel
 
                 double ratio = spacing / radius0;
                 // The X rotation is the climb per turn taken as Asin(spacing / radius).
-                rotationX = Math.Asin(ratio) * (180 / Math.PI);
+                rotationX = Math.Asin(ratio) * Constants.RAD_TO_DEG;
 
                 // Asin returns NaN whe spacing is bigger than the radius     
                 if (Double.IsNaN(rotationX))
