@@ -413,17 +413,17 @@ namespace pelnovel
             if (p2 == null) throw new System.ArgumentNullException();
             if (p3 == null) throw new System.ArgumentNullException();
 
-            SetPlane sp = new SetPlane(new TSM.Model());
-            sp.Add(new Point[] { p1, p2, p3 });
+            SetPlane plane = new SetPlane(new TSM.Model());
+            plane.Add(new Point[] { p1, p2, p3 });
 
-            sp.Begin(Geo.GetCoordinateSystemFromPolygon(new List<Point>() { p2, p1, p3 }));
+            plane.Begin(Geo.GetCoordinateSystemFromPolygon(new List<Point>() { p2, p1, p3 }));
 
             Point v1 = new Point(p1 - p2);
             Point v2 = new Point(p1 - p3);
-            //Angle between vectors
-            double angle = System.Math.Abs(System.Math.Tan((System.Math.Atan2(v1.Y, v1.X) - System.Math.Atan2(v2.Y, v2.X)) / 2));
+            //Tangent of half the angle between the vectors
+            double tanHalfAngle = System.Math.Abs(System.Math.Tan((System.Math.Atan2(v1.Y, v1.X) - System.Math.Atan2(v2.Y, v2.X)) / 2));
 
-            double u = r / angle;
+            double u = r / tanHalfAngle;
             double distanceRounded = r;
             double v1Length = Geo.GetVectorLength2D(v1);
             double v2Length = Geo.GetVectorLength2D(v2);
@@ -433,19 +433,19 @@ namespace pelnovel
             if (u > distanceM)
             {
                 u = distanceM;
-                distanceRounded = distanceM * angle;
+                distanceRounded = distanceM * tanHalfAngle;
             }
             Point ptr1 = GetPointOnLineByAngle(p1, u, v1Length, v1.X, v1.Y);
             Point ptr2 = GetPointOnLineByAngle(p1, u, v2Length, v2.X, v2.Y);
 
             Point roundedcenterVector = new Point(p1.X * 2 - ptr1.X - ptr2.X, p1.Y * 2 - ptr1.Y - ptr2.Y);
 
-            double roundedcenterVectorLenght = Geo.GetVectorLength2D(roundedcenterVector);
+            double roundedcenterVectorLength = Geo.GetVectorLength2D(roundedcenterVector);
             double distanceCenterVector = Geo.GetVectorLength2D(u, distanceRounded);
-            Point roundedCenter = GetPointOnLineByAngle(p1, distanceCenterVector, roundedcenterVectorLenght, roundedcenterVector.X, roundedcenterVector.Y);
+            Point roundedCenter = GetPointOnLineByAngle(p1, distanceCenterVector, roundedcenterVectorLength, roundedcenterVector.X, roundedcenterVector.Y);
 
-            double roundedcenterCompute1 = Math.Min(GetAngleToZero(roundedCenter, ptr2, false), GetAngleToZero(roundedCenter, ptr1, false));
-            double roundedcenterCompute2 = Math.Max(GetAngleToZero(roundedCenter, ptr2, false), GetAngleToZero(roundedCenter, ptr1, false));
+            double minTangentAngle = Math.Min(GetAngleToZero(roundedCenter, ptr2, false), GetAngleToZero(roundedCenter, ptr1, false));
+            double maxTangentAngle = Math.Max(GetAngleToZero(roundedCenter, ptr2, false), GetAngleToZero(roundedCenter, ptr1, false));
 
             List<Point> pointList = new List<Point>();
             List<double> radiusAngles = new List<double>();
@@ -453,12 +453,12 @@ namespace pelnovel
             // The angles are the two tangent directions from the centre and quarter turns either
             // side of them. Cosine and sine below subtract 90 degrees to line up with the
             // convention of GetAngleToZero.
-            radiusAngles.Add(roundedcenterCompute1);
-            radiusAngles.Add(roundedcenterCompute1 - 90.0);
-            radiusAngles.Add(roundedcenterCompute2 + 90.0);
-            radiusAngles.Add(roundedcenterCompute2);
-            radiusAngles.Add(roundedcenterCompute1 + 90.0);
-            radiusAngles.Add(roundedcenterCompute2 - 90.0);
+            radiusAngles.Add(minTangentAngle);
+            radiusAngles.Add(minTangentAngle - 90.0);
+            radiusAngles.Add(maxTangentAngle + 90.0);
+            radiusAngles.Add(maxTangentAngle);
+            radiusAngles.Add(minTangentAngle + 90.0);
+            radiusAngles.Add(maxTangentAngle - 90.0);
 
             foreach( double angle2 in radiusAngles)
             {
@@ -474,8 +474,8 @@ namespace pelnovel
             }
 
 
-            sp.Add(pointList);
-            sp.End();
+            plane.Add(pointList);
+            plane.End();
 
             return pointList;
         }
@@ -492,7 +492,7 @@ namespace pelnovel
             plane.Add(new Point[] { p1, p2, p3 });
             plane.Begin(Geo.GetCoordinateSystemFromPolygon(new List<Point>() { p1, p2, p3 }));
 
-            double roundD = (double)geometry.BendingRadiuses[i];
+            double bendRadius = (double)geometry.BendingRadiuses[i];
             double diameter = geometry.Diameter;
 
             List<Point> p = new List<Point>();
@@ -504,7 +504,7 @@ namespace pelnovel
             // the offset always goes toward the inside of the bend.
             double angle = PolygonOperation.GetPolygonOrientation(p) ? -Math.PI / 2 : Math.PI/2;
 
-            double r = roundD + diameter / 2;
+            double r = bendRadius + diameter / 2;
 
             Point r1pt = Geo.GetPointByAngleDistance2D(p1, p2, angle, r);
             Point r2pt = Geo.GetPointByAngleDistance2D(p2, p1, -angle, r);
@@ -515,13 +515,13 @@ namespace pelnovel
             // that centre.
             LineSegment result = Intersection.LineToLine(new Line(r1pt, r2pt), new Line(r3pt, r4pt));
 
-            List<Point> QPs = new List<Point>();
-            Intersect.IntersectLineToCircle2D(p1, p2, result.Point1, r, ref QPs);
+            List<Point> hits = new List<Point>();
+            Intersect.IntersectLineToCircle2D(p1, p2, result.Point1, r, ref hits);
 
             Point originalpt = null;
-            if (QPs.Count > 0)
+            if (hits.Count > 0)
             {
-                Point i0 = QPs[0];
+                Point i0 = hits[0];
                 Point limit = p2;
 
                 while (originalpt == null && Compare.NZ(Geo.GetDistanceBetweenTwoPoints3D(i0, limit)))
@@ -529,16 +529,16 @@ namespace pelnovel
                     Point pointMiddle = Geo.MovePointOnLine(i0, limit, Geo.GetDistanceBetweenTwoPoints3D(i0, limit) / 2);
                     Point outp = Geo.GetPointByAngleDistance2D(pointMiddle, limit, angle, 1000);
 
-                    Intersect.IntersectLineToCircle2D(pointMiddle, outp, result.Point1, r + diameter, ref QPs);
+                    Intersect.IntersectLineToCircle2D(pointMiddle, outp, result.Point1, r + diameter, ref hits);
 
-                    if (QPs.Count == 1)
+                    if (hits.Count == 1)
                     {
                         originalpt = i0;
                     }
-                    else if (QPs.Count > 0)
+                    else if (hits.Count > 0)
                     {
                         i0 = pointMiddle;
-                        if (Compare.LE(Geo.GetDistanceBetweenTwoPoints3D(QPs[0], QPs[QPs.Count - 1]), 5))
+                        if (Compare.LE(Geo.GetDistanceBetweenTwoPoints3D(hits[0], hits[hits.Count - 1]), 5))
                         {
                             originalpt = i0;
                         }
