@@ -48,17 +48,15 @@ namespace pelnovel
             {
                 rebarDiameter = double.Parse(NominalDiameter, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
               try
               {
-                ex.ToString();
                 String regexDiameter = Regex.Replace(NominalDiameter, @"[^\d" + System.Globalization.CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator + @"]", "");
                 rebarDiameter = double.Parse(regexDiameter, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture);
               }
-              catch(Exception ex2)
+              catch(Exception)
               {
-                ex2.ToString();
               }
             }
 
@@ -1562,7 +1560,7 @@ namespace pelnovel
 
                 bool result = Compare.EQ(Length, other.Length);
 
-                #region Check angle between _edgeCoordinates = ZERO or Not
+                #region Check the angle between the segments
                 if (result)
                 {
                     var v1 = Geo.GetVectorLineSegment(MainPoint1, MainPoint2);

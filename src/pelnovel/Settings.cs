@@ -118,7 +118,7 @@ namespace pelnovel
         /// </summary>
         void check_decimal_point()
         {
-            const decimal d = (decimal)0.1;
+            const decimal d = 0.1m;
             if (d.ToString()[1] == ',')
                 m_bReplaceCommaWithPeriod = true;
         }
