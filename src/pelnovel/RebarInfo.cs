@@ -516,13 +516,13 @@ namespace pelnovel
             List<Point> hits = new List<Point>();
             Intersect.IntersectLineToCircle2D(p1, p2, result.Point1, r, ref hits);
 
-            Point originalpt = null;
+            Point touchPoint = null;
             if (hits.Count > 0)
             {
                 Point i0 = hits[0];
                 Point limit = p2;
 
-                while (originalpt == null && Compare.NZ(Geo.GetDistanceBetweenTwoPoints3D(i0, limit)))
+                while (touchPoint == null && Compare.NZ(Geo.GetDistanceBetweenTwoPoints3D(i0, limit)))
                 {
                     Point pointMiddle = Geo.MovePointOnLine(i0, limit, Geo.GetDistanceBetweenTwoPoints3D(i0, limit) / 2);
                     Point outp = Geo.GetPointByAngleDistance2D(pointMiddle, limit, angle, 1000);
@@ -531,14 +531,14 @@ namespace pelnovel
 
                     if (hits.Count == 1)
                     {
-                        originalpt = i0;
+                        touchPoint = i0;
                     }
                     else if (hits.Count > 0)
                     {
                         i0 = pointMiddle;
                         if (Compare.LE(Geo.GetDistanceBetweenTwoPoints3D(hits[0], hits[hits.Count - 1]), 5))
                         {
-                            originalpt = i0;
+                            touchPoint = i0;
                         }
                     }
                     else
@@ -547,13 +547,13 @@ namespace pelnovel
                     }
                 }
             }
-            if (originalpt == null) originalpt = p2;
+            if (touchPoint == null) touchPoint = p2;
 
-            plane.Add(new Point[] { originalpt });
+            plane.Add(new Point[] { touchPoint });
 
             plane.End();
 
-            return originalpt;
+            return touchPoint;
         }
 
         /// <summary>
@@ -597,7 +597,7 @@ namespace pelnovel
 
 
                     Tuple<Point, Vector, Vector, double> geomData = GetHelixAxis(auxPts);
-                    Vector ori = geomData.Item3;
+                    Vector upDirection = geomData.Item3;
                     auxSegment = new LineSegment(geomData.Item1, geomData.Item1 + (geomData.Item2 * geomData.Item4));
 
                     // The axis is oriented to start at the end nearer the model origin, so the
@@ -630,8 +630,8 @@ namespace pelnovel
                     // direction, with a second point one unit along the axis-cross-up direction.
                     // The order of the two points again follows the distance from the origin, and
                     // the sign of the rotation follows that order.
-                    Point p1m = geomData.Item1 - ori * (double)circleRebarGroup.RadiusValues[0];
-                    Vector cross = geomData.Item2.Cross(ori); cross.Normalize();
+                    Point p1m = geomData.Item1 - upDirection * (double)circleRebarGroup.RadiusValues[0];
+                    Vector cross = geomData.Item2.Cross(upDirection); cross.Normalize();
                     Point p2m = p1m + cross;
                     if (Compare.LT(Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, p2m), Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, p1m)))
                     {
