@@ -28,8 +28,7 @@ namespace pelnovel
             _lengthsType = lengthsType;
             Parent = reinforcement;
             Geometry = new RebarGeometry(Parent, geometryWithHooks, geometryWithoutHooks);
-            string origRebarSize = Geometry.RebarSize; //Save the original value of Rebarsize
-            NominalDiameter = origRebarSize;
+            NominalDiameter = Geometry.RebarSize;
             MandrelSize = Geometry.MandrelSize;
             _rotationXAngle = new List<double>();
             _bendingYAngle = new List<double>();
@@ -49,23 +48,21 @@ namespace pelnovel
             {
                 rebarDiameter = double.Parse(NominalDiameter, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
               try
               {
-                ex.ToString();
                 String regexDiameter = Regex.Replace(NominalDiameter, @"[^\d" + System.Globalization.CultureInfo.InvariantCulture.NumberFormat.NumberDecimalSeparator + @"]", "");
                 rebarDiameter = double.Parse(regexDiameter, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture);
               }
-              catch(Exception ex2)
+              catch(Exception)
               {
-                ex2.ToString();
               }
             }
 
             ConvertCircleRebar(geometryWithoutHooks, ref points, out pts, out initialRebarGeom, out singleBar, out pointsSwapped, out rotAngle);
 
-            TiltAndBendedCheck(points);
+            TiltAndBendCheck(points);
 
             UpdateGeometry(Geometry, rebarDiameter);
 
@@ -148,7 +145,7 @@ namespace pelnovel
         /// counts. Above 90 degrees the bend radius counts as well. Example: with diameter 20 and
         /// angle PI/2, tan(PI/4) is 1, so the result is 10.
         /// </summary>
-        private static double AngleFromRadius(double diameter, double angle, double r)
+        private static double BendDistance(double diameter, double angle, double r)
         {
             //Devuelve la medida desde el punto de intersección al final del doblez
             if(angle <= Math.PI/2) return (diameter/2)/Math.Tan((Math.PI-angle)/2);
@@ -161,21 +158,21 @@ namespace pelnovel
         /// only one end added. The result has Points.Count - 1 entries and is indexed the same way
         /// as this list.
         /// </summary>
-        private static IList<double> GetBetweenAngles(RebarGeometry geometry)
+        private static IList<double> GetLengthsWithBends(RebarGeometry geometry)
         {
-            var betweenAngles = new List<double>();
+            var lengths = new List<double>();
             Vector b = null;
             for (int i = 1; i < geometry.Shape.Points.Count; ++i) {
                 var a = new Vector(
                   (Point)geometry.Shape.Points[i] -
                   (Point)geometry.Shape.Points[i - 1]);
-                double betweenAngle = a.GetLength();
+                double length = a.GetLength();
                 if (b != null) {
-                    var angleAngle = b.GetAngleBetween(a);
+                    var angleToStart = b.GetAngleBetween(a);
                     // BendingRadiuses[i - 2] is the radius of the bend at the start of segment i -
                     // 1, between the previous vector b and the current one a.
-                    var rectA = AngleFromRadius(geometry.Diameter, angleAngle, (double)geometry.BendingRadiuses[i - 2]);
-                    betweenAngle += rectA;
+                    var startBend = BendDistance(geometry.Diameter, angleToStart, (double)geometry.BendingRadiuses[i - 2]);
+                    length += startBend;
                 }
                 if(i < geometry.Shape.Points.Count - 1) {
                     var c = new Vector(
@@ -184,13 +181,13 @@ namespace pelnovel
                     var angleToEnd = a.GetAngleBetween(c);
                     // BendingRadiuses[i - 1] is the radius of the bend at the end of this segment.
                     // There must be at least Points.Count - 2 radii, one per inner point.
-                    var rectB = AngleFromRadius(geometry.Diameter, angleToEnd, (double)geometry.BendingRadiuses[i - 1]);
-                    betweenAngle += rectB;
+                    var endBend = BendDistance(geometry.Diameter, angleToEnd, (double)geometry.BendingRadiuses[i - 1]);
+                    length += endBend;
                 }
-                betweenAngles.Add(betweenAngle);
+                lengths.Add(length);
                 b = a;
             }
-            return betweenAngles;
+            return lengths;
         }
 
         /// <summary>
@@ -248,18 +245,16 @@ namespace pelnovel
         /// axis length. It needs at least three points. With fewer, the loop does not run and the
         /// extremes stay at the MinValue/MaxValue seeds.
         /// </summary>
-        private static Tuple<Point, Vector, Vector, double> GetMinimumBoxAround2DPoints(List<Point> shape)
+        private static Tuple<Point, Vector, Vector, double> GetHelixAxis(List<Point> shape)
         {
             Point max2D = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
             Point min2D = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
 
-            // The names are kept but inverted: "max" is fed GetSmallest and "min" is fed
-            // GetBiggest. Each pair brackets the spread of the scaled bend normals, taken in both
-            // signs.
-            Point maxNormalizedZ = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
-            Point minNormalizedZ = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
-            Point maxNormalizedmZ = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
-            Point minNormalizedmZ = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
+            // Each pair brackets the spread of the scaled bend normals, taken in both signs.
+            Point minNormalizedZ = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
+            Point maxNormalizedZ = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
+            Point minNormalizedmZ = new Point(Double.MaxValue, Double.MaxValue, Double.MaxValue);
+            Point maxNormalizedmZ = new Point(Double.MinValue, Double.MinValue, Double.MinValue);
 
             for (int i = 0; i < shape.Count - 2; i++)
             {
@@ -281,33 +276,33 @@ namespace pelnovel
 
                 // Normals are scaled by 100 so their spread is large enough for the point
                 // comparisons used to find the centre.
-                maxNormalizedZ = Geo.GetSmallest(cross * 100.0, maxNormalizedZ);
-                minNormalizedZ = Geo.GetBiggest(cross * 100.0, minNormalizedZ);
-                maxNormalizedmZ = Geo.GetSmallest(cross * -100.0, maxNormalizedmZ);
-                minNormalizedmZ = Geo.GetBiggest(cross * -100.0, minNormalizedmZ);
+                minNormalizedZ = Geo.GetSmallest(cross * 100.0, minNormalizedZ);
+                maxNormalizedZ = Geo.GetBiggest(cross * 100.0, maxNormalizedZ);
+                minNormalizedmZ = Geo.GetSmallest(cross * -100.0, minNormalizedmZ);
+                maxNormalizedmZ = Geo.GetBiggest(cross * -100.0, maxNormalizedmZ);
 
             }
 
-            Point centerNormalized = Geo.GetCenterPoint3D(maxNormalizedZ, minNormalizedZ);
-            Point centerNormalizedmZ = Geo.GetCenterPoint3D(maxNormalizedmZ, minNormalizedmZ);
+            Point centerNormalized = Geo.GetCenterPoint3D(minNormalizedZ, maxNormalizedZ);
+            Point centerNormalizedmZ = Geo.GetCenterPoint3D(minNormalizedmZ, maxNormalizedmZ);
             Vector dirZNormalized = new Vector(centerNormalizedmZ - centerNormalized);
             dirZNormalized.Normalize();
 
-            double XLength = Geo.GetDistanceBeetveenTwoPoints3D(min2D, max2D);
+            double XLength = Geo.GetDistanceBetweenTwoPoints3D(min2D, max2D);
             Point centerLine = Geo.GetCenterPoint3D(min2D, max2D);
             // The first axis guess is a line through the bounding-box centre, spanning the box
             // diagonal both ways. It is then clipped to the planes through the first and last
             // shape points.
-            LineSegment XZLine = new LineSegment(centerLine + (Point)(dirZNormalized * XLength), centerLine - (Point)(dirZNormalized * XLength));
+            LineSegment XZLine = new LineSegment(centerLine + dirZNormalized * XLength, centerLine - dirZNormalized * XLength);
 
-            Point interZ1 = Intersect.RayToPlaneIntersection3D(centerLine + (Point)dirZNormalized, dirZNormalized,dirZNormalized, shape.First(), false);
-            Point interZ2 = Intersect.RayToPlaneIntersection3D(centerLine + (Point)dirZNormalized, dirZNormalized, dirZNormalized, shape.Last(), false);
+            Point interZ1 = Intersect.RayToPlaneIntersection3D(centerLine + dirZNormalized, dirZNormalized,dirZNormalized, shape.First(), false);
+            Point interZ2 = Intersect.RayToPlaneIntersection3D(centerLine + dirZNormalized, dirZNormalized, dirZNormalized, shape.Last(), false);
 
 
             if (interZ1 != null) XZLine.Point1 = interZ1;
             if (interZ2 != null) XZLine.Point2 = interZ2;
 
-            double newXLength = Geo.GetDistanceBeetveenTwoPoints3D(XZLine.Point2, XZLine.Point1);
+            double newXLength = Geo.GetDistanceBetweenTwoPoints3D(XZLine.Point2, XZLine.Point1);
             // The direction is recomputed from the clipped segment only when it kept a length.
             // Otherwise the averaged normal direction stays.
             if (Compare.GT(newXLength, 0))
@@ -389,7 +384,7 @@ namespace pelnovel
                 }
             }
 
-            return af * (radians ? System.Math.PI / 180 : 1);
+            return af * (radians ? Constants.DEG_TO_RAD : 1);
         }
 
         /// <summary>
@@ -416,17 +411,17 @@ namespace pelnovel
             if (p2 == null) throw new System.ArgumentNullException();
             if (p3 == null) throw new System.ArgumentNullException();
 
-            SetPlane sp = new SetPlane(new TSM.Model());
-            sp.Add(new Point[] { p1, p2, p3 });
+            SetPlane plane = new SetPlane(new TSM.Model());
+            plane.Add(new Point[] { p1, p2, p3 });
 
-            sp.Begin(Geo.GetCoordinateSystemFromPolygon(new List<Point>() { p2, p1, p3 }));
+            plane.Begin(Geo.GetCoordinateSystemFromPolygon(new List<Point>() { p2, p1, p3 }));
 
             Point v1 = new Point(p1 - p2);
             Point v2 = new Point(p1 - p3);
-            //Angle between vectors
-            double angle = System.Math.Abs(System.Math.Tan((System.Math.Atan2(v1.Y, v1.X) - System.Math.Atan2(v2.Y, v2.X)) / 2));
+            //Tangent of half the angle between the vectors
+            double tanHalfAngle = System.Math.Abs(System.Math.Tan((System.Math.Atan2(v1.Y, v1.X) - System.Math.Atan2(v2.Y, v2.X)) / 2));
 
-            double u = r / angle;
+            double u = r / tanHalfAngle;
             double distanceRounded = r;
             double v1Length = Geo.GetVectorLength2D(v1);
             double v2Length = Geo.GetVectorLength2D(v2);
@@ -436,19 +431,19 @@ namespace pelnovel
             if (u > distanceM)
             {
                 u = distanceM;
-                distanceRounded = distanceM * angle;
+                distanceRounded = distanceM * tanHalfAngle;
             }
             Point ptr1 = GetPointOnLineByAngle(p1, u, v1Length, v1.X, v1.Y);
             Point ptr2 = GetPointOnLineByAngle(p1, u, v2Length, v2.X, v2.Y);
 
             Point roundedcenterVector = new Point(p1.X * 2 - ptr1.X - ptr2.X, p1.Y * 2 - ptr1.Y - ptr2.Y);
 
-            double roundedcenterVectorLenght = Geo.GetVectorLength2D(roundedcenterVector);
+            double roundedcenterVectorLength = Geo.GetVectorLength2D(roundedcenterVector);
             double distanceCenterVector = Geo.GetVectorLength2D(u, distanceRounded);
-            Point roundedCenter = GetPointOnLineByAngle(p1, distanceCenterVector, roundedcenterVectorLenght, roundedcenterVector.X, roundedcenterVector.Y);
+            Point roundedCenter = GetPointOnLineByAngle(p1, distanceCenterVector, roundedcenterVectorLength, roundedcenterVector.X, roundedcenterVector.Y);
 
-            double roundedcenterCompute1 = Math.Min(GetAngleToZero(roundedCenter, ptr2, false), GetAngleToZero(roundedCenter, ptr1, false));
-            double roundedcenterCompute2 = Math.Max(GetAngleToZero(roundedCenter, ptr2, false), GetAngleToZero(roundedCenter, ptr1, false));
+            double minTangentAngle = Math.Min(GetAngleToZero(roundedCenter, ptr2, false), GetAngleToZero(roundedCenter, ptr1, false));
+            double maxTangentAngle = Math.Max(GetAngleToZero(roundedCenter, ptr2, false), GetAngleToZero(roundedCenter, ptr1, false));
 
             List<Point> pointList = new List<Point>();
             List<double> radiusAngles = new List<double>();
@@ -456,30 +451,29 @@ namespace pelnovel
             // The angles are the two tangent directions from the centre and quarter turns either
             // side of them. Cosine and sine below subtract 90 degrees to line up with the
             // convention of GetAngleToZero.
-            radiusAngles.Add(roundedcenterCompute1);
-            radiusAngles.Add(roundedcenterCompute1 - 90.0);
-            radiusAngles.Add(roundedcenterCompute2 + 90.0);
-            radiusAngles.Add(roundedcenterCompute2);
-            radiusAngles.Add(roundedcenterCompute1 + 90.0);
-            radiusAngles.Add(roundedcenterCompute2 - 90.0);
+            radiusAngles.Add(minTangentAngle);
+            radiusAngles.Add(minTangentAngle - 90.0);
+            radiusAngles.Add(maxTangentAngle + 90.0);
+            radiusAngles.Add(maxTangentAngle);
+            radiusAngles.Add(minTangentAngle + 90.0);
+            radiusAngles.Add(maxTangentAngle - 90.0);
 
             foreach( double angle2 in radiusAngles)
             {
                 double xp = roundedCenter.X + Math.Cos(angle2 * Math.PI / 180 - Math.PI / 2) * distanceRounded;
                 double yp = roundedCenter.Y + Math.Sin(angle2 * Math.PI / 180 - Math.PI / 2) * distanceRounded;
-                Point point = new Point(xp, yp);
-                pointList.Add(point);
+                pointList.Add(new Point(xp, yp));
             }
 
-            if(Compare.LT(Geo.GetDistanceBeetveenTwoPoints2D(pointList[4],p1),Geo.GetDistanceBeetveenTwoPoints2D(pointList[1],p1)))
+            if(Compare.LT(Geo.GetDistanceBetweenTwoPoints2D(pointList[4],p1),Geo.GetDistanceBetweenTwoPoints2D(pointList[1],p1)))
             {
                 pointList[1] = new Point(pointList[4]);
                 pointList[2] = new Point(pointList[5]);
             }
 
 
-            sp.Add(pointList);
-            sp.End();
+            plane.Add(pointList);
+            plane.End();
 
             return pointList;
         }
@@ -496,9 +490,7 @@ namespace pelnovel
             plane.Add(new Point[] { p1, p2, p3 });
             plane.Begin(Geo.GetCoordinateSystemFromPolygon(new List<Point>() { p1, p2, p3 }));
 
-            Point roundedCenter;
-
-            double roundD = (double)geometry.BendingRadiuses[i];
+            double bendRadius = (double)geometry.BendingRadiuses[i];
             double diameter = geometry.Diameter;
 
             List<Point> p = new List<Point>();
@@ -510,7 +502,7 @@ namespace pelnovel
             // the offset always goes toward the inside of the bend.
             double angle = PolygonOperation.GetPolygonOrientation(p) ? -Math.PI / 2 : Math.PI/2;
 
-            double r = roundD + diameter / 2;
+            double r = bendRadius + diameter / 2;
 
             Point r1pt = Geo.GetPointByAngleDistance2D(p1, p2, angle, r);
             Point r2pt = Geo.GetPointByAngleDistance2D(p2, p1, -angle, r);
@@ -521,32 +513,32 @@ namespace pelnovel
             // that centre.
             LineSegment result = Intersection.LineToLine(new Line(r1pt, r2pt), new Line(r3pt, r4pt));
 
-            List<Point> QPs = new List<Point>();
-            Intersect.IntersectLineToCircle2D(p1, p2, result.Point1, r, ref QPs);
+            List<Point> hits = new List<Point>();
+            Intersect.IntersectLineToCircle2D(p1, p2, result.Point1, r, ref hits);
 
-            Point originalpt = null;
-            if (QPs.Count > 0)
+            Point touchPoint = null;
+            if (hits.Count > 0)
             {
-                Point i0 = QPs[0];
+                Point i0 = hits[0];
                 Point limit = p2;
 
-                while (originalpt == null && Compare.NZ(Geo.GetDistanceBeetveenTwoPoints3D(i0, limit)))
+                while (touchPoint == null && Compare.NZ(Geo.GetDistanceBetweenTwoPoints3D(i0, limit)))
                 {
-                    Point pointMiddle = Geo.MovePointOnLine(i0, limit, Geo.GetDistanceBeetveenTwoPoints3D(i0, limit) / 2);
+                    Point pointMiddle = Geo.MovePointOnLine(i0, limit, Geo.GetDistanceBetweenTwoPoints3D(i0, limit) / 2);
                     Point outp = Geo.GetPointByAngleDistance2D(pointMiddle, limit, angle, 1000);
 
-                    Intersect.IntersectLineToCircle2D(pointMiddle, outp, result.Point1, r + diameter, ref QPs);
+                    Intersect.IntersectLineToCircle2D(pointMiddle, outp, result.Point1, r + diameter, ref hits);
 
-                    if (QPs.Count == 1)
+                    if (hits.Count == 1)
                     {
-                        originalpt = i0;
+                        touchPoint = i0;
                     }
-                    else if (QPs.Count > 0)
+                    else if (hits.Count > 0)
                     {
                         i0 = pointMiddle;
-                        if (Compare.LE(Geo.GetDistanceBeetveenTwoPoints3D(QPs[0], QPs[QPs.Count - 1]), 5))
+                        if (Compare.LE(Geo.GetDistanceBetweenTwoPoints3D(hits[0], hits[hits.Count - 1]), 5))
                         {
-                            originalpt = i0;
+                            touchPoint = i0;
                         }
                     }
                     else
@@ -555,15 +547,13 @@ namespace pelnovel
                     }
                 }
             }
-            if (originalpt == null) originalpt = p2;
+            if (touchPoint == null) touchPoint = p2;
 
-            plane.Add(new Point[] { originalpt });
-
-            roundedCenter = originalpt;
+            plane.Add(new Point[] { touchPoint });
 
             plane.End();
 
-            return roundedCenter;
+            return touchPoint;
         }
 
         /// <summary>
@@ -606,14 +596,14 @@ namespace pelnovel
                     Geometry = new RebarGeometry(this.Parent, originalGeom, originalGeom);
 
 
-                    Tuple<Point, Vector, Vector, double> geomData = GetMinimumBoxAround2DPoints(auxPts);
-                    Vector ori = geomData.Item3;
+                    Tuple<Point, Vector, Vector, double> geomData = GetHelixAxis(auxPts);
+                    Vector upDirection = geomData.Item3;
                     auxSegment = new LineSegment(geomData.Item1, geomData.Item1 + (geomData.Item2 * geomData.Item4));
 
                     // The axis is oriented to start at the end nearer the model origin, so the
                     // result does not depend on the polygon direction.
-                    if (Compare.LT(Geo.GetDistanceBeetveenTwoPoints3D(zeroPoint, auxSegment.Point2),
-                                   Geo.GetDistanceBeetveenTwoPoints3D(zeroPoint, auxSegment.Point1)))
+                    if (Compare.LT(Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, auxSegment.Point2),
+                                   Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, auxSegment.Point1)))
                     {
                         geomData = new Tuple<Point, Vector, Vector, double>(auxSegment.Point2, geomData.Item2 * -1, geomData.Item3, geomData.Item4);
                         auxSegment = new LineSegment(geomData.Item1, geomData.Item1 + (geomData.Item2 * geomData.Item4));
@@ -640,10 +630,10 @@ namespace pelnovel
                     // direction, with a second point one unit along the axis-cross-up direction.
                     // The order of the two points again follows the distance from the origin, and
                     // the sign of the rotation follows that order.
-                    Point p1m = geomData.Item1 - (Point)(ori * (double)circleRebarGroup.RadiusValues[0]);
-                    Vector cross = geomData.Item2.Cross(ori); cross.Normalize();
-                    Point p2m = p1m + (Point)cross;
-                    if (Compare.LT(Geo.GetDistanceBeetveenTwoPoints3D(zeroPoint, p2m), Geo.GetDistanceBeetveenTwoPoints3D(zeroPoint, p1m)))
+                    Point p1m = geomData.Item1 - upDirection * (double)circleRebarGroup.RadiusValues[0];
+                    Vector cross = geomData.Item2.Cross(upDirection); cross.Normalize();
+                    Point p2m = p1m + cross;
+                    if (Compare.LT(Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, p2m), Geo.GetDistanceBetweenTwoPoints3D(zeroPoint, p1m)))
                     {
                         Point temp = p1m; p1m = p2m; p2m = temp;
                         sortPoints = true;
@@ -666,7 +656,7 @@ namespace pelnovel
         /// segment is measured in a plane stacked on the previous one, so its angles are relative
         /// to the segment before it. It needs at least two points.
         /// </summary>
-        private void TiltAndBendedCheck(List<Point> points)
+        private void TiltAndBendCheck(List<Point> points)
         {
             Point zeroPoint = new Point(0, 0, 0);
             SetPlane plane = new SetPlane(new TSM.Model());
@@ -733,12 +723,12 @@ namespace pelnovel
                     {
                         Point p3 = new Point(points[i + 1]);
                         double r = (double)Geometry.BendingRadiuses[i - 1] + Geometry.Diameter / 2;
-                        List<Point> aux_points = GetPointsRounded(point2_2D, point1_2D, p3, r);
+                        List<Point> roundedPoints = GetPointsRounded(point2_2D, point1_2D, p3, r);
 
                         //Get minimun distance between point2 to point1
-                        Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[1], point1_2D, point2_2D, true);
-                        Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[2], point1_2D, point2_2D, true);
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(pc11, aux_points[1]), Geo.GetDistanceBeetveenTwoPoints3D(pc12, aux_points[2])))
+                        Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], point1_2D, point2_2D, true);
+                        Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], point1_2D, point2_2D, true);
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, roundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, roundedPoints[2])))
                         {
                             point2_2D = pc11;
                         }
@@ -752,12 +742,12 @@ namespace pelnovel
                     {
                         Point p4 = new Point(points[i - 2]);
                         double r = (double)Geometry.BendingRadiuses[i - 2] + Geometry.Diameter / 2;
-                        List<Point> aux_points = GetPointsRounded(point1_2D, point2_2D, p4, r);
+                        List<Point> roundedPoints = GetPointsRounded(point1_2D, point2_2D, p4, r);
 
                         //Get minimun distance between point1 to point2
-                        Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[1], point2_2D, point1_2D, true);
-                        Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(aux_points[2], point2_2D, point1_2D, true);
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(pc11, aux_points[1]), Geo.GetDistanceBeetveenTwoPoints3D(pc12, aux_points[2])))
+                        Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], point2_2D, point1_2D, true);
+                        Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], point2_2D, point1_2D, true);
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, roundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, roundedPoints[2])))
                         {
                             point1_2D = pc11;
                         }
@@ -768,14 +758,14 @@ namespace pelnovel
                     }
 
                     double length = Distance.PointToPoint(point1_2D, point2_2D);
-                    double length2d = Geo.GetDistanceBeetveenTwoPoints2D(point1_2D, point2_2D);
+                    double length2d = Geo.GetDistanceBetweenTwoPoints2D(point1_2D, point2_2D);
 
                     // Segments that have a bend radius keep full precision. Only a trailing
                     // segment without a radius is rounded to 2 decimals here.
                     if (Geometry.BendingRadiuses != null && Geometry.BendingRadiuses.Count > i - 1)
                         this.Add(new Segment(length, points[i - 1], points[i]));
                     else
-                        this.Add(new Segment(Math.Round(length, 2), points[i - 1], points[i]));
+                        this.Add(new Segment(Math.Round(length, DecimalDigitsRounded), points[i - 1], points[i]));
 
                     if (this[Count - 1] > longestSegment)
                     {
@@ -801,14 +791,14 @@ namespace pelnovel
         }
 
         /// <summary>
-        /// Sets each segment length to the bend-aware length from GetBetweenAngles, less the
+        /// Sets each segment length to the bend-aware length from GetLengthsWithBends, less the
         /// distance between the bar-centre points computed here. The lengths from
-        /// TiltAndBendedCheck are added to that difference. This assumes Count matches the number
+        /// TiltAndBendCheck are added to that difference. This assumes Count matches the number
         /// of shape segments.
         /// </summary>
         private void UpdateGeometry(RebarGeometry geometry, double diameter)
         {
-            IList<double> localBendings = GetBetweenAngles(geometry);
+            IList<double> lengthsWithBends = GetLengthsWithBends(geometry);
             List<double> localSegmentLengths = new List<double>();
 
             List<Point> segmentPoints = geometry.Shape.Points.Cast<Point>().ToList();
@@ -832,13 +822,13 @@ namespace pelnovel
                 if (pointIndex + 1 < segmentPoints.Count && Compare.GT(System.Math.Abs(ang1), 90))
                 {
                     Point p2 = new Point(segmentPoints[pointIndex + 1]);
-                    double r30 = (double)geometry.BendingRadiuses[pointIndex - 1] + geometry.Diameter / 2;
-                    List<Point> pts30 = GetPointsRounded(p1, p0, p2, r30);
+                    double r = (double)geometry.BendingRadiuses[pointIndex - 1] + geometry.Diameter / 2;
+                    List<Point> roundedPoints = GetPointsRounded(p1, p0, p2, r);
 
                     //Get minimun distance between point2 to point1
-                    Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[1], p0, p1, true);
-                    Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[2], p0, p1, true);
-                    if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(pc11, pts30[1]), Geo.GetDistanceBeetveenTwoPoints3D(pc12, pts30[2])))
+                    Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], p0, p1, true);
+                    Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], p0, p1, true);
+                    if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, roundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, roundedPoints[2])))
                     {
                         p1 = pc11;
                     }
@@ -868,14 +858,14 @@ namespace pelnovel
                 }
                 if (pointIndex > 1 && Compare.GT(System.Math.Abs(ang2), 90))
                 {
-                    Point p30 = new Point(segmentPoints[pointIndex - 2]);
-                    double r30 = (double)geometry.BendingRadiuses[pointIndex - 2] + geometry.Diameter / 2;
-                    List<Point> pts30 = GetPointsRounded(p0, p1, p30, r30);
+                    Point previous = new Point(segmentPoints[pointIndex - 2]);
+                    double r = (double)geometry.BendingRadiuses[pointIndex - 2] + geometry.Diameter / 2;
+                    List<Point> roundedPoints = GetPointsRounded(p0, p1, previous, r);
 
                     //Get minimun distance between point1 to point2
-                    Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[1], p1, p0, true);
-                    Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(pts30[2], p1, p0, true);
-                    if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(pc11, pts30[1]), Geo.GetDistanceBeetveenTwoPoints3D(pc12, pts30[2])))
+                    Point pc11 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], p1, p0, true);
+                    Point pc12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], p1, p0, true);
+                    if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(pc11, roundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(pc12, roundedPoints[2])))
                     {
                         p0 = pc11;
                     }
@@ -908,7 +898,7 @@ namespace pelnovel
                 }
                 else
                 {
-                    localSegmentLengths.Add(System.Math.Round(d, 2));
+                    localSegmentLengths.Add(System.Math.Round(d, DecimalDigitsRounded));
                 }
 
                 pointIndex++;
@@ -919,7 +909,7 @@ namespace pelnovel
             //Subtacting angle radius
             for (int i = 0; i < Count; ++i)
             {
-                this[i] = this[i] + (localBendings[i] - localSegmentLengths[i]);
+                this[i] = this[i] + (lengthsWithBends[i] - localSegmentLengths[i]);
             }
         }
 
@@ -949,17 +939,17 @@ namespace pelnovel
                     // moved to its fillet tangent point before the hook lines are intersected.
                     if (points.Count - 5 >= 0 &&
                         Compare.LT(Geo.GetAngle3D(p2_p2, points[points.Count - 5], points[points.Count - 3]),
-                               ((Constants.PI) / 2)))
+                               Math.PI / 2))
                     {
                         LineSegment originalLine = new LineSegment(points[points.Count - 3], p2_p2);
 
-                        double round50 = (double)Geometry.BendingRadiuses[Geometry.BendingRadiuses.Count - 2];
-                        var rondedpoints = GetPointsRounded(p2_p2, points[points.Count - 3], points[points.Count - 5], round50);
-                        Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rondedpoints[1], originalLine, true);
-                        Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rondedpoints[2], originalLine, true);
+                        double bendRadius = (double)Geometry.BendingRadiuses[Geometry.BendingRadiuses.Count - 2];
+                        var roundedPoints = GetPointsRounded(p2_p2, points[points.Count - 3], points[points.Count - 5], bendRadius);
+                        Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], originalLine, true);
+                        Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], originalLine, true);
 
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpoint2, rondedpoints[1]),
-                                       Geo.GetDistanceBeetveenTwoPoints3D(cpoint3, rondedpoints[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint2, roundedPoints[1]),
+                                       Geo.GetDistanceBetweenTwoPoints3D(cpoint3, roundedPoints[2])))
                         {
                             p2_p2 = cpoint2;
                         }
@@ -980,31 +970,31 @@ namespace pelnovel
 
                     if (Compare.GT(Math.Abs(Geometry.EndHook.Angle), 90))
                     {
-                        double round201 = Geometry.EndHook.Radius + Geometry.Diameter / 2;
-                        var rounedpoints201 = GetPointsRounded(ci.Point1, p1_p1, p2_p2, round201);
-                        Point cpoint210 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints201[1], ci.Point1, p1_p1, true);
-                        Point cpoint211 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints201[2], ci.Point1, p1_p1, true);
-                        Point cpoint212 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints201[1], ci.Point1, p2_p2, true);
-                        Point cpoint213 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints201[2], ci.Point1, p2_p2, true);
+                        double hookRadius = Geometry.EndHook.Radius + Geometry.Diameter / 2;
+                        var hookRoundedPoints = GetPointsRounded(ci.Point1, p1_p1, p2_p2, hookRadius);
+                        Point cpoint210 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[1], ci.Point1, p1_p1, true);
+                        Point cpoint211 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[2], ci.Point1, p1_p1, true);
+                        Point cpoint212 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[1], ci.Point1, p2_p2, true);
+                        Point cpoint213 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[2], ci.Point1, p2_p2, true);
 
                         Segment seg1;
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpoint210, rounedpoints201[1]), Geo.GetDistanceBeetveenTwoPoints3D(cpoint211, rounedpoints201[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint210, hookRoundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(cpoint211, hookRoundedPoints[2])))
                         {
-                            seg1 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p1, cpoint210), nearPoints.ToArray());
+                            seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p1, cpoint210), nearPoints.ToArray());
                         }
                         else
                         {
-                            seg1 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p1, cpoint211), nearPoints.ToArray());
+                            seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p1, cpoint211), nearPoints.ToArray());
                         }
 
                         Segment seg2;
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpoint212, rounedpoints201[1]), Geo.GetDistanceBeetveenTwoPoints3D(cpoint213, rounedpoints201[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint212, hookRoundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(cpoint213, hookRoundedPoints[2])))
                         {
-                            seg2 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p2, cpoint212), nearPoints.ToArray());
+                            seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p2, cpoint212), nearPoints.ToArray());
                         }
                         else
                         {
-                            seg2 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p2, cpoint213), nearPoints.ToArray());
+                            seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p2, cpoint213), nearPoints.ToArray());
                         }
 
                         this[Count - 1] = seg1;
@@ -1012,8 +1002,8 @@ namespace pelnovel
                     }
                     else
                     {
-                        this[Count - 1] = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p1, ci.Point1), nearPoints.ToArray());
-                        this[Count - 2] = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p2, ci.Point1), nearPoints.ToArray());
+                        this[Count - 1] = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p1, ci.Point1), nearPoints.ToArray());
+                        this[Count - 2] = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p2, ci.Point1), nearPoints.ToArray());
                     }
 
                     auxEndPoint = new Point(GetRoundedCenter(p2_p2, ci.Point1, p1_p1, Geometry, Geometry.BendingRadiuses.Count - 1));
@@ -1048,14 +1038,14 @@ namespace pelnovel
             // before the radii are read by the merges.
             Tuple<bool, bool> iniPointsOrientation = Geometry.UpdatePoints();
 
-            Point auxStartPoint = MergeStartdSlightSegments(points, iniPointsOrientation);
+            Point auxStartPoint = MergeStartSlightSegments(points, iniPointsOrientation);
             Point auxEndPoint = MergeEndSlightSegments(points, iniPointsOrientation);
 
             if (Count - 2 == 1)
             {
                 if (auxStartPoint != null && auxEndPoint != null)
                 {
-                    this[1].Length = Geo.GetDistanceBeetveenTwoPoints3D(auxStartPoint, auxEndPoint);
+                    this[1].Length = Geo.GetDistanceBetweenTwoPoints3D(auxStartPoint, auxEndPoint);
                 }
             }
         }
@@ -1064,7 +1054,7 @@ namespace pelnovel
         /// This mirrors the end merge at the start: the first two segments become one and the
         /// angles at index 1 and 2 are summed. It needs at least four points.
         /// </summary>
-        private Point MergeStartdSlightSegments(List<Point> points, Tuple<bool, bool> initialPointsOrientation)
+        private Point MergeStartSlightSegments(List<Point> points, Tuple<bool, bool> initialPointsOrientation)
         {
             Point auxStartPoint = null;
 
@@ -1083,18 +1073,18 @@ namespace pelnovel
 
                     if (points.Count > 4 &&
                         Compare.LT(Geo.GetAngle3D(p1_p3, points[4], points[2]),
-                               ((Constants.PI) / 2)))
+                               Math.PI / 2))
                     {
                         LineSegment originalLine = new LineSegment(points[2], p1_p3);
 
                         // UpdatePoints took out index 1, so the radius of the bend at points[3] is now at 1.
-                        double round50 = (double)Geometry.BendingRadiuses[1];
-                        var rounedpoints50 = GetPointsRounded(p1_p3, points[2], points[4], round50);
-                        Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints50[1], originalLine, true);
-                        Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedpoints50[2], originalLine, true);
+                        double bendRadius = (double)Geometry.BendingRadiuses[1];
+                        var roundedPoints = GetPointsRounded(p1_p3, points[2], points[4], bendRadius);
+                        Point cpoint2 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[1], originalLine, true);
+                        Point cpoint3 = Geo.GetClosestPointBetweenPointAndLineSegment3D(roundedPoints[2], originalLine, true);
 
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpoint2, rounedpoints50[1]),
-                                       Geo.GetDistanceBeetveenTwoPoints3D(cpoint3, rounedpoints50[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpoint2, roundedPoints[1]),
+                                       Geo.GetDistanceBetweenTwoPoints3D(cpoint3, roundedPoints[2])))
                         {
                             p1_p3 = cpoint2;
                         }
@@ -1113,30 +1103,30 @@ namespace pelnovel
 
                     if (Compare.GT(Math.Abs(Geometry.StartHook.Angle), 90))
                     {
-                        double round20 = Geometry.StartHook.Radius + Geometry.Diameter / 2;
-                        var rounedPoints20 = GetPointsRounded(ci.Point1, p2_p0, p1_p3, round20);
-                        Point cpointC110 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[1], ci.Point1, p2_p0, true);
-                        Point cpointC111 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[2], ci.Point1, p2_p0, true);
-                        Point cpointC12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[1], ci.Point1, p1_p3, true);
-                        Point cpointC13 = Geo.GetClosestPointBetweenPointAndLineSegment3D(rounedPoints20[2], ci.Point1, p1_p3, true);
+                        double hookRadius = Geometry.StartHook.Radius + Geometry.Diameter / 2;
+                        var hookRoundedPoints = GetPointsRounded(ci.Point1, p2_p0, p1_p3, hookRadius);
+                        Point cpointC110 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[1], ci.Point1, p2_p0, true);
+                        Point cpointC111 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[2], ci.Point1, p2_p0, true);
+                        Point cpointC12 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[1], ci.Point1, p1_p3, true);
+                        Point cpointC13 = Geo.GetClosestPointBetweenPointAndLineSegment3D(hookRoundedPoints[2], ci.Point1, p1_p3, true);
                         Segment seg1;
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpointC110, rounedPoints20[1]), Geo.GetDistanceBeetveenTwoPoints3D(cpointC111, rounedPoints20[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpointC110, hookRoundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(cpointC111, hookRoundedPoints[2])))
                         {
-                            seg1 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p0, cpointC110), nearPoints.ToArray());
+                            seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p0, cpointC110), nearPoints.ToArray());
                         }
                         else
                         {
-                            seg1 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p0, cpointC111), nearPoints.ToArray());
+                            seg1 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p0, cpointC111), nearPoints.ToArray());
                         }
 
                         Segment seg2;
-                        if (Compare.GT(Geo.GetDistanceBeetveenTwoPoints3D(cpointC12, rounedPoints20[1]), Geo.GetDistanceBeetveenTwoPoints3D(cpointC13, rounedPoints20[2])))
+                        if (Compare.GT(Geo.GetDistanceBetweenTwoPoints3D(cpointC12, hookRoundedPoints[1]), Geo.GetDistanceBetweenTwoPoints3D(cpointC13, hookRoundedPoints[2])))
                         {
-                            seg2 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p3, cpointC12), nearPoints.ToArray());
+                            seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p3, cpointC12), nearPoints.ToArray());
                         }
                         else
                         {
-                            seg2 = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p3, cpointC13), nearPoints.ToArray());
+                            seg2 = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p3, cpointC13), nearPoints.ToArray());
                         }
 
                         this[0] = seg1;
@@ -1144,8 +1134,8 @@ namespace pelnovel
                     }
                     else
                     {
-                        this[0] = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p2_p0, ci.Point1), nearPoints.ToArray());
-                        this[1] = new Segment(Geo.GetDistanceBeetveenTwoPoints3D(p1_p3, ci.Point1), nearPoints.ToArray());
+                        this[0] = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p2_p0, ci.Point1), nearPoints.ToArray());
+                        this[1] = new Segment(Geo.GetDistanceBetweenTwoPoints3D(p1_p3, ci.Point1), nearPoints.ToArray());
                     }
 
                     //Internal Radius points
@@ -1171,7 +1161,7 @@ namespace pelnovel
         }
 
         /// <summary>
-        /// Rescans all segments after merging and rounding, since indices from TiltAndBendedCheck
+        /// Rescans all segments after merging and rounding, since indices from TiltAndBendCheck
         /// no longer match the list. Ties keep the first index. The 2D measure uses the longest
         /// point pair of each segment.
         /// </summary>
@@ -1183,16 +1173,16 @@ namespace pelnovel
             for (int i = 0; i < Count; ++i)
             {
 
-                double p1 = Geo.GetDistanceBeetveenTwoPoints2D(this[i].MainPoint1, this[i].MainPoint2);
+                double length2D = Geo.GetDistanceBetweenTwoPoints2D(this[i].MainPoint1, this[i].MainPoint2);
 
                 if (Compare.GT(this[i].Length, maxDist3d))
                 {
                     maxDist3d = this[i].Length;
                     IndexOfLongestSegment3D = i;
                 }
-                if (Compare.GT(p1, maxDist2d))
+                if (Compare.GT(length2D, maxDist2d))
                 {
-                    maxDist2d = p1;
+                    maxDist2d = length2D;
                     IndexOfLongestSegment2D = i;
                 }
             }
@@ -1233,7 +1223,7 @@ namespace pelnovel
                 if (Compare.GE(remainingAngle, 360))
                 {
                     Point p2 = new Point(radius0, geometryWithoutHooks.Diameter, 0);
-                    rotationX = Geo.GetAngle3D(zeroPoint, point0, p2) * (180 / Math.PI);
+                    rotationX = Geo.GetAngle3D(zeroPoint, point0, p2) * Constants.RAD_TO_DEG;
                 }
             }
             else
@@ -1241,14 +1231,14 @@ namespace pelnovel
                 // Spacing
                 double spacing = (double)circleRebarGroup.Spacings[0];
 
-                double distance = Geo.GetDistanceBeetveenTwoPoints3D(auxSegment.Point1, auxSegment.Point2);
+                double distance = Geo.GetDistanceBetweenTwoPoints3D(auxSegment.Point1, auxSegment.Point2);
                 double totalCount = distance / spacing;
 
                 circumference = perimeter * totalCount;
 
                 double ratio = spacing / radius0;
                 // The X rotation is the climb per turn taken as Asin(spacing / radius).
-                rotationX = Math.Asin(ratio) * (180 / Math.PI);
+                rotationX = Math.Asin(ratio) * Constants.RAD_TO_DEG;
 
                 // Asin returns NaN whe spacing is bigger than the radius     
                 if (Double.IsNaN(rotationX))
@@ -1349,28 +1339,28 @@ namespace pelnovel
                     //SingleRebar, RebarGroup, RebarMesh and CircleRebarGroup are derived from Reinforcement
                     if (reinforcement is TSM.SingleRebar)
                     {
-                        TSM.SingleRebar obj = reinforcement as TSM.SingleRebar;
-                        StartHook = obj.StartHook;
-                        EndHook = obj.EndHook;
+                        TSM.SingleRebar singleRebar = reinforcement as TSM.SingleRebar;
+                        StartHook = singleRebar.StartHook;
+                        EndHook = singleRebar.EndHook;
                     }
                     else if (reinforcement is TSM.RebarGroup)
                     {
-                        TSM.RebarGroup obj = reinforcement as TSM.RebarGroup;
-                        StartHook = obj.StartHook;
-                        EndHook = obj.EndHook;
+                        TSM.RebarGroup rebarGroup = reinforcement as TSM.RebarGroup;
+                        StartHook = rebarGroup.StartHook;
+                        EndHook = rebarGroup.EndHook;
                     }
                     else if (reinforcement is TSM.RebarMesh)
                     {
-                        TSM.RebarMesh obj = reinforcement as TSM.RebarMesh;
-                        StartHook = obj.StartHook;
-                        EndHook = obj.EndHook;
+                        TSM.RebarMesh rebarMesh = reinforcement as TSM.RebarMesh;
+                        StartHook = rebarMesh.StartHook;
+                        EndHook = rebarMesh.EndHook;
                     }
 
                     else if (reinforcement is TSM.CircleRebarGroup)
                     {
-                        TSM.CircleRebarGroup obj = reinforcement as TSM.CircleRebarGroup;
-                        StartHook = obj.StartHook;
-                        EndHook = obj.EndHook;
+                        TSM.CircleRebarGroup circleRebarGroup = reinforcement as TSM.CircleRebarGroup;
+                        StartHook = circleRebarGroup.StartHook;
+                        EndHook = circleRebarGroup.EndHook;
                     }
 
                     // Has shape hooks
@@ -1437,11 +1427,11 @@ namespace pelnovel
 
             public virtual void Reverse()
             {
-                ArrayList arrPoint = this.Shape.Points;
+                ArrayList shapePoints = this.Shape.Points;
                 TSM.RebarHookData hook = this.StartHook;
                 base.Reverse();
 
-                arrPoint.Reverse();
+                shapePoints.Reverse();
 
                 this.StartHook = this.EndHook;
                 this.EndHook = hook;
@@ -1468,16 +1458,16 @@ namespace pelnovel
                 return new Tuple<bool, bool>(initialPointOrientation, finalPointOrientation);
             }
 
-            private bool CheckHookAngle(TSM.RebarHookData hookEn)
+            private bool CheckHookAngle(TSM.RebarHookData hook)
             {
                 bool hookValid = false;
 
-                switch (hookEn.Shape)
+                switch (hook.Shape)
                 {
                     case TSM.RebarHookData.RebarHookShapeEnum.NO_HOOK:
                         break;
                     default:
-                        if (Shape.Points.Count > 3 && ((Compare.GE(hookEn.Angle, -180) && Compare.LT(hookEn.Angle, -90)) || (Compare.GT(hookEn.Angle, 90) && Compare.LE(hookEn.Angle, 180))))
+                        if (Shape.Points.Count > 3 && ((Compare.GE(hook.Angle, -180) && Compare.LT(hook.Angle, -90)) || (Compare.GT(hook.Angle, 90) && Compare.LE(hook.Angle, 180))))
                         {
                             hookValid = true;
                             BendingRadiuses.RemoveAt(1);
@@ -1570,7 +1560,7 @@ namespace pelnovel
 
                 bool result = Compare.EQ(Length, other.Length);
 
-                #region Check angle between _edgeCoordinates = ZERO or Not
+                #region Check the angle between the segments
                 if (result)
                 {
                     var v1 = Geo.GetVectorLineSegment(MainPoint1, MainPoint2);
@@ -1618,7 +1608,7 @@ namespace pelnovel
                             double maxlength = 0;
                             for (int i = 0; i < Count - 1; ++i)
                             {
-                                double length = Geo.GetDistanceBeetveenTwoPoints3D(this[i], this[i + 1]);
+                                double length = Geo.GetDistanceBetweenTwoPoints3D(this[i], this[i + 1]);
                                 if (Compare.GT(length, maxlength))
                                 {
                                     maxlength = length;
