@@ -370,23 +370,23 @@ namespace BranoTec
             {
                 if (item.type == ListItem.ItemType.USER_DEFINED)
                 {
-                    Type typeToAS = null;
+                    Type attributeType = null;
 
                     if (userAttributesDouble.ContainsKey(item.name))
-                        typeToAS = typeof(double);
+                        attributeType = typeof(double);
                     else if (userAttributesInteger.ContainsKey(item.name))
-                        typeToAS = typeof(int);
+                        attributeType = typeof(int);
                     else if (userAttributesString.ContainsKey(item.name))
-                        typeToAS = typeof(string);
+                        attributeType = typeof(string);
 
-                    if (typeToAS != null)
+                    if (attributeType != null)
                     {
                         // If the same attribute name is later found on a part with a different
                         // type, the last type found replaces the earlier one.
                         if (!BeamParameters.userAttributeTypes.ContainsKey(item.name))
-                            BeamParameters.userAttributeTypes.Add(item.name, typeToAS);
+                            BeamParameters.userAttributeTypes.Add(item.name, attributeType);
                         else
-                            BeamParameters.userAttributeTypes[item.name] = typeToAS;
+                            BeamParameters.userAttributeTypes[item.name] = attributeType;
                     }
                 }
             }
@@ -445,8 +445,8 @@ namespace BranoTec
 
             // The main part is marked as cut if any of its virtual beams has cuts. The loop stops
             // at the first match, and hasCuts stays 0 if none has cuts.
-            foreach (VirtualBeam VB in beam.beams)
-                if (VB.properties.hasCuts == 1)
+            foreach (VirtualBeam virtualBeam in beam.beams)
+                if (virtualBeam.properties.hasCuts == 1)
                 {
                     this.hasCuts = 1;
                     break;
@@ -615,14 +615,14 @@ namespace BranoTec
         }
 
         //проверка рассчитывать ли РАЗВЕРНУТУЮ ПЛОСКОЕ ЧЕРЕЗ TS (проверка профилей для которых заранее известно, что не подадут)
-        private bool getIsTSCanCalculteGross(string profile)  
+        private bool getIsTSCanCalculateGross(string profile)  
         {
             // Walks the characters upward from 'A' and returns true as soon as the profile
             // contains one of them. The loop stops only when the character's string equals the
             // looked-up string. That string must therefore be a single character reached after
             // 'A', or the loop keeps running through every char value.
-            for (char dopSimbol = 'A'; dopSimbol.ToString() != ResourceStringTable.LookupString(27943); dopSimbol++)
-                if (profile.Contains(dopSimbol.ToString())) return true;
+            for (char letter = 'A'; letter.ToString() != ResourceStringTable.LookupString(27943); letter++)
+                if (profile.Contains(letter.ToString())) return true;
 
             // Only profiles that contain none of those characters reach the size check.
             return getIsLess(profile);
@@ -701,9 +701,9 @@ namespace BranoTec
                 beam.GetReportProperty(ResourceStringTable.LookupString(27956), ref profileType);
 
                 // Without the filter, the part counts as flat only if the profile type matches
-                // this string and getIsTSCanCalculteGross accepts the profile.
+                // this string and getIsTSCanCalculateGross accepts the profile.
                 if (profileType == ResourceStringTable.LookupString(28099))
-                    if (getIsTSCanCalculteGross(beam.Profile.ProfileString))
+                    if (getIsTSCanCalculateGross(beam.Profile.ProfileString))
                     {
                         double cutLength = 0;
                         beam.GetReportProperty(ResourceStringTable.LookupString(27945), ref cutLength);
@@ -719,11 +719,11 @@ namespace BranoTec
         //проверка через размер профиля
         private bool getIsLess(string profile)
         {
-            string[] SerSize = profile.Split(new char[] { '*' });
-            if (SerSize.Length < 2)
+            string[] sizes = profile.Split(new char[] { '*' });
+            if (sizes.Length < 2)
                 return false;
-            double heightSect = Convert.ToDouble(SerSize[0], System.Globalization.CultureInfo.InvariantCulture);
-            double widthSect = Convert.ToDouble(SerSize[1], System.Globalization.CultureInfo.InvariantCulture);
+            double heightSect = Convert.ToDouble(sizes[0], System.Globalization.CultureInfo.InvariantCulture);
+            double widthSect = Convert.ToDouble(sizes[1], System.Globalization.CultureInfo.InvariantCulture);
 
             // Both limits must hold. For example, "40*100" returns true, while "40*200" and
             // "60*100" return false.
