@@ -371,14 +371,14 @@ namespace BranoTec
                 // 120.
                 double ang1 = RadToDeg(xDirection.GetAngleBetween(cutEdgeVector));
                 double bev = AngleBetweenVectorsOnPlane(xx100, xx110);
-                double buf1 = 0; double buf2 = 0;
+                double sawCutLength = 0; double bevelCutLength = 0;
                 if (fType == BevelSaw)
                 {
                     // At the end, X values are clamped to the solid's maximum X before
                     // subtracting. For example, with pv11.X = 980, pv22.X = 1040 and max X = 1000,
                     // the length is |980 - 1000| = 20.
-                    buf1 = GetMinDist(pv11.X, pv22.X, solid.MaximumPoint.X);
-                    buf2 = GetMinDist(pv11.X, pv44.X, solid.MaximumPoint.X);
+                    sawCutLength = GetMinDist(pv11.X, pv22.X, solid.MaximumPoint.X);
+                    bevelCutLength = GetMinDist(pv11.X, pv44.X, solid.MaximumPoint.X);
                     // The bottom angle is always the supplement of the top angle, so a top of 120
                     // gives a bottom of 60; the same holds for the bevel.
                     ang1 = 180 - ang1;
@@ -389,8 +389,8 @@ namespace BranoTec
                         this.EndTopBevel1 = bev;
                         this.EndBottomSaw1 = 180 - ang1;
                         this.EndBottomBevel1 = 180 - bev;
-                        this.EndSawCutLength1 = buf1;
-                        this.EndBevelCutLength = buf2;
+                        this.EndSawCutLength1 = sawCutLength;
+                        this.EndBevelCutLength = bevelCutLength;
 
                         // On the first face at this end, the other slot gets the same values as
                         // well, so an end with a single cut reports equal 1 and 2 values.
@@ -402,7 +402,7 @@ namespace BranoTec
                             this.EndTopBevel2 = bev;
                             this.EndBottomSaw2 = 180 - ang1;
                             this.EndBottomBevel2 = 180 - bev;
-                            this.EndSawCutLength2 = buf1;
+                            this.EndSawCutLength2 = sawCutLength;
                         }
                     }
                     else
@@ -411,8 +411,8 @@ namespace BranoTec
                         this.EndTopBevel2 = bev;
                         this.EndBottomSaw2 = 180 - ang1;
                         this.EndBottomBevel2 = 180 - bev;
-                        this.EndSawCutLength2 = buf1;
-                        this.EndBevelCutLength = buf2;
+                        this.EndSawCutLength2 = sawCutLength;
+                        this.EndBevelCutLength = bevelCutLength;
 
                         if (!end)
                         {
@@ -420,7 +420,7 @@ namespace BranoTec
                             this.EndTopBevel1 = bev;
                             this.EndBottomSaw1 = 180 - ang1;
                             this.EndBottomBevel1 = 180 - bev;
-                            this.EndSawCutLength1 = buf1;
+                            this.EndSawCutLength1 = sawCutLength;
                         }
                     }
                     end = true;
@@ -429,16 +429,16 @@ namespace BranoTec
                 {
                     // At the start, X values are clamped to the solid's minimum X instead, because
                     // that end of the part sits at low X.
-                    buf1 = GetMaxDist(pv11.X, pv22.X, solid.MinimumPoint.X);
-                    buf2 = GetMaxDist(pv11.X, pv44.X, solid.MinimumPoint.X);
+                    sawCutLength = GetMaxDist(pv11.X, pv22.X, solid.MinimumPoint.X);
+                    bevelCutLength = GetMaxDist(pv11.X, pv44.X, solid.MinimumPoint.X);
                     if (setSide(pv11, pv22, pv33, fType) == 1)
                     {
                         this.StartTopSaw1 = ang1;
                         this.StartTopBevel1 = bev;
                         this.StartBottomSaw1 = 180 - ang1;
                         this.StartBottomBevel1 = 180 - bev;
-                        this.StartSawCutLength1 = buf1;
-                        this.StartBevelCutLength = buf2;
+                        this.StartSawCutLength1 = sawCutLength;
+                        this.StartBevelCutLength = bevelCutLength;
 
                         if (!start)
                         {
@@ -446,7 +446,7 @@ namespace BranoTec
                             this.StartTopBevel2 = bev;
                             this.StartBottomSaw2 = 180 - ang1;
                             this.StartBottomBevel2 = 180 - bev;
-                            this.StartSawCutLength2 = buf1;
+                            this.StartSawCutLength2 = sawCutLength;
                         }
                     }
                     else
@@ -455,8 +455,8 @@ namespace BranoTec
                         this.StartTopBevel2 = bev;
                         this.StartBottomSaw2 = 180 - ang1;
                         this.StartBottomBevel2 = 180 - bev;
-                        this.StartSawCutLength2 = buf1;
-                        this.StartBevelCutLength = buf2;
+                        this.StartSawCutLength2 = sawCutLength;
+                        this.StartBevelCutLength = bevelCutLength;
 
                         if (!start)
                         {
@@ -464,7 +464,7 @@ namespace BranoTec
                             this.StartTopBevel1 = bev;
                             this.StartBottomSaw1 = 180 - ang1;
                             this.StartBottomBevel1 = 180 - bev;
-                            this.StartSawCutLength1 = buf1;
+                            this.StartSawCutLength1 = sawCutLength;
                         }
                     }
                     start = true;
@@ -496,33 +496,33 @@ namespace BranoTec
         /// </summary>
         private int setSide(Point pv11, Point pv22, Point pv33, int fType)
         {
-            int fType2 = 1;
+            int side = 1;
 
-            Vector xaa0 = new Vector(pv22 - pv11);
-            Vector xaa2 = new Vector(pv33 - pv11);
+            Vector edgeVector = new Vector(pv22 - pv11);
+            Vector sideVector = new Vector(pv33 - pv11);
             
-            GeometricPlane xaa = new GeometricPlane(pv11, xaa0, xaa2);
+            GeometricPlane sidePlane = new GeometricPlane(pv11, edgeVector, sideVector);
 
             if (fType == BevelSaw)
             {
-                if (pelnovel.Compare.LT(xaa.Normal.X, 0))
+                if (pelnovel.Compare.LT(sidePlane.Normal.X, 0))
                 {
-                    xaa.Normal *= -1;
+                    sidePlane.Normal *= -1;
                 }
             }
             else
             {
-                if (pelnovel.Compare.GT(xaa.Normal.X, 0))
+                if (pelnovel.Compare.GT(sidePlane.Normal.X, 0))
                 {
-                    xaa.Normal *= -1;
+                    sidePlane.Normal *= -1;
                 }
             }
-            if (pelnovel.Compare.LT(xaa.Normal.Z, 0))
+            if (pelnovel.Compare.LT(sidePlane.Normal.Z, 0))
             {
-                fType2 = 2;
+                side = 2;
             }
 
-            return fType2;
+            return side;
         }
         /// <summary>
         /// Gives an angle from 0 to 360 degrees rather than the unsigned 0 to 180. When the cross
@@ -531,17 +531,17 @@ namespace BranoTec
         /// </summary>
         private double AngleBetweenVectorsOnPlane(Vector line1, Vector line2)
         {
-            double buff = RadToDeg(line1.GetAngleBetween(line2));
+            double angle = RadToDeg(line1.GetAngleBetween(line2));
 
             if (pelnovel.Compare.GT(line1.GetNormal().Cross(line2.GetNormal()).GetNormal().Y, 0))
             {
-                buff = 360 - buff;
+                angle = 360 - angle;
             }
-            return buff;
+            return angle;
         }
-        private double RadToDeg(double xaa)
+        private double RadToDeg(double radians)
         {
-            return xaa * (180 / Math.PI);
+            return radians * (180 / Math.PI);
         }
         /// <summary>
         /// Returns SawSaw when one of the box edges along local Y or Z from the minimum corner touches

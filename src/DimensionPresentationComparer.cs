@@ -8,7 +8,7 @@ namespace BranoTec
     /// </summary>
     public class DimensionPresentationComparer : IComparer<DimensionPresentation>
     {
-        #region contructors
+        #region constructors
         public DimensionPresentationComparer()
         {
         }

@@ -21,7 +21,7 @@ namespace BranoTec
         Point m_ToPoint;
         #endregion
 
-        #region contructors
+        #region constructors
         public GraphicInterpretationItemArrow(List<PictureContentPurposeType> purposes)
             : base(purposes)
         {

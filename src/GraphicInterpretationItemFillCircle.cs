@@ -16,7 +16,7 @@ namespace BranoTec
         double m_Radius;
         #endregion
 
-        #region contructors
+        #region constructors
         public GraphicInterpretationItemFillCircle(List<PictureContentPurposeType> purposes)
             : base(purposes)
         {

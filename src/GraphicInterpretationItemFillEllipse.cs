@@ -18,7 +18,7 @@ namespace BranoTec
         double m_Y;
         #endregion
 
-        #region contructors
+        #region constructors
         public GraphicInterpretationItemFillEllipse(List<PictureContentPurposeType> purposes)
             : base(purposes)
         {

@@ -20,7 +20,7 @@ namespace BranoTec
         System.Drawing.Point[] pointListArray;
         #endregion
 
-        #region contructors
+        #region constructors
         public GraphicInterpretationItemFillPolygon(List<PictureContentPurposeType> purposes) : base(purposes)
         {
 

@@ -17,7 +17,7 @@ namespace BranoTec
 
         #endregion
 
-        #region contructors
+        #region constructors
         public GraphicInterpretationItemLine(List<PictureContentPurposeType> purposes)
             : base(purposes)
         {

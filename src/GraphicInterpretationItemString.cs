@@ -18,7 +18,7 @@ namespace BranoTec
         System.Drawing.StringFormat m_StringFormat;
         #endregion
 
-        #region contructors
+        #region constructors
         public GraphicInterpretationItemString(List<PictureContentPurposeType> purposes)
             : base(purposes)
         {

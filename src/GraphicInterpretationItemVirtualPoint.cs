@@ -16,7 +16,7 @@ namespace BranoTec
         private Point point;
         #endregion
 
-        #region contructors
+        #region constructors
         public GraphicInterpretationItemVirtualPoint(List<PictureContentPurposeType> purposes)
             : base(purposes)
         {

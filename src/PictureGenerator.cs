@@ -787,10 +787,10 @@ namespace BranoTec
 										Polygon solidPolygon = new Polygon();
 										solidPolygon.Points.AddRange(finallyReturnedShape);
 
-										Point helperMinPoint = new Point();
-										Point helperMinPoint2 = new Point();
-										Point helperMinPoint3 = new Point();
-										Point helperMinPoint4 = new Point();
+										Point leftBottomCorner = new Point();
+										Point leftTopCorner = new Point();
+										Point rightBottomCorner = new Point();
+										Point rightTopCorner = new Point();
 										if (boolOnAxisPosition == ObjectAxialPositionInPartType.AtBegin)
 										{
 											// The clip rectangle runs from the later of the
@@ -801,10 +801,10 @@ namespace BranoTec
 											// 20 and a notch box from 0 to 80 give a rectangle
 											// from 20 to 80.
 											double limitX = Math.Max(partOperationStartPointAtBegin.X, box.MinPoint.X);
-											helperMinPoint = new Point(limitX, mainPartActualSolid.MinimumPoint.Y, sectionZ);
-											helperMinPoint2 = new Point(limitX, mainPartActualSolid.MaximumPoint.Y, sectionZ);
-											helperMinPoint3 = new Point(box.MaxPoint.X, mainPartActualSolid.MinimumPoint.Y, sectionZ);
-											helperMinPoint4 = new Point(box.MaxPoint.X, mainPartActualSolid.MaximumPoint.Y, sectionZ);
+											leftBottomCorner = new Point(limitX, mainPartActualSolid.MinimumPoint.Y, sectionZ);
+											leftTopCorner = new Point(limitX, mainPartActualSolid.MaximumPoint.Y, sectionZ);
+											rightBottomCorner = new Point(box.MaxPoint.X, mainPartActualSolid.MinimumPoint.Y, sectionZ);
+											rightTopCorner = new Point(box.MaxPoint.X, mainPartActualSolid.MaximumPoint.Y, sectionZ);
 										}
 										else if (boolOnAxisPosition == ObjectAxialPositionInPartType.AtEnd)
 										{
@@ -812,16 +812,16 @@ namespace BranoTec
 											// left edge to the earlier of the end operation point
 											// and the notch's right edge.
 											double limitX = Math.Min(partOperationStartPointAtEnd.X, box.MaxPoint.X);
-											helperMinPoint = new Point(box.MinPoint.X, mainPartActualSolid.MinimumPoint.Y, sectionZ);
-											helperMinPoint2 = new Point(box.MinPoint.X, mainPartActualSolid.MaximumPoint.Y, sectionZ);
-											helperMinPoint3 = new Point(limitX, mainPartActualSolid.MinimumPoint.Y, sectionZ);
-											helperMinPoint4 = new Point(limitX, mainPartActualSolid.MaximumPoint.Y, sectionZ);
+											leftBottomCorner = new Point(box.MinPoint.X, mainPartActualSolid.MinimumPoint.Y, sectionZ);
+											leftTopCorner = new Point(box.MinPoint.X, mainPartActualSolid.MaximumPoint.Y, sectionZ);
+											rightBottomCorner = new Point(limitX, mainPartActualSolid.MinimumPoint.Y, sectionZ);
+											rightTopCorner = new Point(limitX, mainPartActualSolid.MaximumPoint.Y, sectionZ);
 										}
 
 										// The four corners are ordered min-min, max-min, max-max,
 										// min-max to form a closed, non-crossing rectangle for the
 										// polygon operation.
-										ArrayList pointRectangleShape = new ArrayList() { helperMinPoint, helperMinPoint3, helperMinPoint4, helperMinPoint2 };
+										ArrayList pointRectangleShape = new ArrayList() { leftBottomCorner, rightBottomCorner, rightTopCorner, leftTopCorner };
 										Polygon polygonVariable = new Polygon();
 										polygonVariable.Points.AddRange(pointRectangleShape);
 
