@@ -56,7 +56,7 @@ namespace BranoTec
         #endregion
 
         /// <summary>
-        /// The angles of one part end (Begin/Start or End).
+        /// The angles of one part end (Begin or End).
         /// </summary>
         public SawAndBevelPropertiesOnSide GetPropertiesFromSide(PartSideTypes side)
         {
